@@ -1,0 +1,270 @@
+using System.Collections.Generic;
+using log4net;
+using GaldaVio.Dom.Dynamic;
+
+internal sealed class DynamicPanel : SwitchLevelControl
+{
+    private static readonly ILog _log = LogManager.GetLogger(typeof(ViewerPanel));
+
+    #region Children primitives
+    private DataField _enabledField;
+    private DataField _limitField;
+    private DataField _offsetField;
+    private DataField _sizeField;
+    private DataField _nameField;
+    private ThemeOptions _primaryOptions;
+    private ThemeOptions _secondaryOptions;
+    private ThemeOptions _tertiaryOptions;
+    private ThemeOptions _extraOptions;
+    #endregion Children primitives
+
+    public DynamicPanel()
+    {
+        SetEnabledField(new DataField(ResourceStringTable.GetString(-386594712), new BooleanValue(false)));
+        AddItem(GetEnabledField());
+        SetLimitField(new DataField(ResourceStringTable.GetString(-386594432), new IntValue(0)));
+        AddItem(GetLimitField());
+        SetOffsetField(new DataField(ResourceStringTable.GetString(-386594381), new IntValue(0)));
+        AddItem(GetOffsetField());
+        SetSizeField(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
+        AddItem(GetSizeField());
+        SetTypeName(ResourceStringTable.GetString(-386594114));
+        SetPrimaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
+        AddItem(GetPrimaryOptions());
+        SetSecondaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
+        AddItem(GetSecondaryOptions());
+        SetTertiaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
+        AddItem(GetTertiaryOptions());
+        SetExtraOptions(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
+        AddItem(GetExtraOptions());
+        SetNameField(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
+        AddItem(GetNameField());
+    }
+
+    private ProxyContext GetProxyContext()
+    {
+        return owner as ProxyContext;
+    }
+
+    #region Child nodes Accessors / Fluent
+    internal DataField GetEnabledField()
+    {
+        return _enabledField;
+    }
+    private void SetEnabledField(DataField value)
+    {
+        _enabledField = value;
+    }
+
+    internal DataField GetLimitField()
+    {
+        return _limitField;
+    }
+    private void SetLimitField(DataField value)
+    {
+        _limitField = value;
+    }
+
+    internal DataField GetOffsetField()
+    {
+        return _offsetField;
+    }
+    private void SetOffsetField(DataField value)
+    {
+        _offsetField = value;
+    }
+
+    internal DataField GetSizeField()
+    {
+        return _sizeField;
+    }
+    private void SetSizeField(DataField value)
+    {
+        _sizeField = value;
+    }
+
+    internal DataField GetNameField()
+    {
+        return _nameField;
+    }
+    internal void SetNameField(DataField value)
+    {
+        _nameField = value;
+    }
+
+    internal bool GetEnabled()
+    {
+        return GetEnabledField().GetBoolValue();
+    }
+    internal void SetEnabled(bool value)
+    {
+        GetEnabledField().SetBoolValue(value);
+    }
+
+    internal int GetLimit()
+    {
+        return GetLimitField().GetIntValue();
+    }
+    internal void SetLimit(int value)
+    {
+        GetLimitField().SetIntValue(value);
+    }
+
+    internal int GetOffset()
+    {
+        return GetOffsetField().GetIntValue();
+    }
+    internal void SetOffset(int value)
+    {
+        GetOffsetField().SetIntValue(value);
+    }
+
+    internal int GetSize()
+    {
+        return GetSizeField().GetIntValue();
+    }
+    internal void SetSize(int value)
+    {
+        GetSizeField().SetIntValue(value);
+    }
+
+    internal string GetName()
+    {
+        return GetNameField().GetStringValue();
+    }
+    internal void SetName(string value)
+    {
+        GetNameField().SetStringValue(value);
+    }
+
+    internal ThemeOptions GetPrimaryOptions()
+    {
+        return _primaryOptions;
+    }
+    private void SetPrimaryOptions(ThemeOptions value)
+    {
+        _primaryOptions = value;
+    }
+
+    internal ThemeOptions GetSecondaryOptions()
+    {
+        return _secondaryOptions;
+    }
+    private void SetSecondaryOptions(ThemeOptions value)
+    {
+        _secondaryOptions = value;
+    }
+
+    internal ThemeOptions GetTertiaryOptions()
+    {
+        return _tertiaryOptions;
+    }
+    private void SetTertiaryOptions(ThemeOptions value)
+    {
+        _tertiaryOptions = value;
+    }
+
+    internal ThemeOptions GetExtraOptions()
+    {
+        return _extraOptions;
+    }
+    private void SetExtraOptions(ThemeOptions value)
+    {
+        _extraOptions = value;
+    }
+    #endregion Child nodes Accessors / Fluent
+
+    #region Overrides
+    internal override ConfigurationPanel GetConfigurationPanel()
+    {
+        return null;
+    }
+
+    internal override bool CanHandleDimmer(object sender, ValueChangeArgs args)
+    {
+        ClientScriptCall call = args as ClientScriptCall;
+        if (call != null)
+        {
+            if (call.GetScriptName() == ResourceStringTable.GetString(-386567426))
+            {
+                IList<TimedKey> registrations = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594136));
+                if (registrations != null && registrations.Count != 0)
+                {
+                    ItemCollection items = new ItemCollection(false);
+                    ScopedDataRequest request = new ScopedDataRequest(registrations[0].GetKey(), items, owner);
+                    request.SetArguments(call.GetScriptArguments());
+                    RaiseDataRequest(this, request);
+                }
+            }
+            else if (call.GetScriptName() == ResourceStringTable.GetString(-386567655))
+            {
+                GetProxyContext().SetIsLocked(false);
+            }
+        }
+        return true;
+    }
+
+    internal override bool TryApplyState(bool state)
+    {
+        RequestData(state);
+        return true;
+    }
+
+    private void RequestData(bool state)
+    {
+        IList<TimedKey> registrations = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594136));
+        if (registrations != null && registrations.Count != 0)
+        {
+            GetProxyContext().SetIsLocked(true);
+            ItemCollection items = new ItemCollection(false);
+            ScopedDataRequest request = new ScopedDataRequest(registrations[0].GetKey(), items, owner);
+            RaiseDataRequest(this, request);
+            SubmitRequest(this, request);
+        }
+    }
+
+    public override void OnDimmerChanged(object sender, EntryEventArgs args)
+    {
+        if (IsMatchingEntry(args, ResourceStringTable.GetString(-386594136)))
+        {
+            bool on = false;
+            double level = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
+            if (level == 1d)
+            {
+                on = true;
+            }
+            if (NeedsRefresh() || on != isOn)
+            {
+                SetNeedsRefresh(false);
+                GetLevelField().SetDoubleValue(level);
+                isOn = on;
+                RefreshState();
+            }
+        }
+    }
+
+    internal override IDictionary<string, object> BuildClientState(ClientDomOperation operation)
+    {
+        IDictionary<string, object> state = base.BuildClientState(operation);
+        if (!state.ContainsKey(ResourceStringTable.GetString(-386578453)))
+        {
+            state.Add(ResourceStringTable.GetString(-386578453), GetNameField().GetStringValue());
+        }
+        if (state[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))
+        {
+            GetPrimaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386574088));
+            GetSecondaryOptions().SetCaptionValue(GetPrimaryOptions().GetCaptionValue());
+            GetTertiaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+            GetExtraOptions().SetCaptionValue(GetTertiaryOptions().GetCaptionValue());
+        }
+        else if (state[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
+        {
+            GetSecondaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386588954));
+            GetPrimaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386594309));
+            GetTertiaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386589164));
+            GetExtraOptions().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+        }
+        return state;
+    }
+    #endregion Overrides
+}

@@ -1,0 +1,51 @@
+using log4net;
+
+internal sealed class SettingsPanel2 : SeriesExporter
+{
+    private static readonly ILog _log = LogManager.GetLogger(typeof(SettingsPanel2));
+
+    #region Children primitives
+    private DataField _toggleField;
+    #endregion Children primitives
+
+    public SettingsPanel2()
+    {
+        SetToggleField(new DataField(ResourceStringTable.GetString(-386590994), new BooleanValue(true)));
+        AddItem(GetToggleField());
+
+        SetTypeName(ResourceStringTable.GetString(-386591201));
+    }
+
+    #region Child nodes Accessors / Fluent
+    internal DataField GetToggleField()
+    {
+        return _toggleField;
+    }
+
+    private void SetToggleField(DataField value)
+    {
+        _toggleField = value;
+    }
+
+    internal bool GetToggle()
+    {
+        return GetToggleField().GetBoolValue();
+    }
+
+    internal void SetToggle(bool value)
+    {
+        GetToggleField().SetBoolValue(value);
+    }
+    #endregion Child nodes Accessors / Fluent
+
+    #region Overrides
+    internal override void OnInitialized()
+    {
+        base.OnInitialized();
+        ChoiceSetting choice = new ChoiceSetting();
+        choice.SetSettings(owner);
+        choice.SetSelectedIndex(16);
+        GetChildren().AddItem(choice);
+    }
+    #endregion Overrides
+}

@@ -1,0 +1,306 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using GaldaVio.Dom.Dynamic;
+
+using log4net;
+
+/// <summary>
+/// Device setup page; project links are held by a SubscriptionManager
+/// </summary>
+internal sealed class DeviceSetupPage : ViewBase, IProjectController
+{
+    private event EventHandler _projectLoaded;
+    private DataField _modeValue;
+    private DataField _brightnessValue;
+    private DataField _enabledValue;
+    private DataField _labelValue;
+    private DomOperationDefaults _defaults;
+    private event EventHandler _projectSaved;
+    private event EventHandler _itemChanged;
+    internal SubscriptionManager store = new SubscriptionManager();
+
+    public DeviceSetupPage()
+    {
+        SetModeValue(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386565165), ModeChoices.GetInstance()));
+        AddItem(GetModeValue());
+        SetBrightnessValue(new DataField(ResourceStringTable.GetString(-386591107), new IntValue(0)));
+        AddItem(GetBrightnessValue());
+        SetEnabledValue(new DataField(ResourceStringTable.GetString(-386590822), new BooleanValue(true)));
+        AddItem(GetEnabledValue());
+        SetLabelValue(new DataField(ResourceStringTable.GetString(-386590835), new StringValue(ResourceStringTable.GetString(-386590810))));
+        AddItem(GetLabelValue());
+        store.SetDirty(true);
+        SetBrightness(0);
+        SetPersistent(true);
+        SetShared(false);
+        showsTitle = false;
+        SetDataType(ResourceStringTable.GetString(-386590802));
+    }
+
+    private static readonly ILog log = LogManager.GetLogger(typeof(DeviceSetupPage));
+
+    public void AddProjectLoaded(EventHandler handler)
+    {
+        _projectLoaded += handler;
+    }
+
+    public void RemoveProjectLoaded(EventHandler handler)
+    {
+        _projectLoaded -= handler;
+    }
+
+    internal DataField GetModeValue()
+    {
+        return _modeValue;
+    }
+
+    private void SetModeValue(DataField field)
+    {
+        _modeValue = field;
+    }
+
+    internal DataField GetBrightnessValue()
+    {
+        return _brightnessValue;
+    }
+
+    private void SetBrightnessValue(DataField field)
+    {
+        _brightnessValue = field;
+    }
+
+    internal DataField GetEnabledValue()
+    {
+        return _enabledValue;
+    }
+
+    private void SetEnabledValue(DataField field)
+    {
+        _enabledValue = field;
+    }
+
+    internal DataField GetLabelValue()
+    {
+        return _labelValue;
+    }
+
+    private void SetLabelValue(DataField field)
+    {
+        _labelValue = field;
+    }
+
+    internal int GetMode()
+    {
+        return GetModeValue().GetIntValue();
+    }
+
+    internal void SetMode(int mode)
+    {
+        GetModeValue().SetIntValue(mode);
+    }
+
+    internal int GetBrightness()
+    {
+        return GetBrightnessValue().GetIntValue();
+    }
+
+    internal void SetBrightness(int brightness)
+    {
+        GetBrightnessValue().SetIntValue(brightness);
+    }
+
+    internal bool IsEnabled()
+    {
+        return GetEnabledValue().GetBoolValue();
+    }
+
+    internal void SetEnabled(bool enabled)
+    {
+        GetEnabledValue().SetBoolValue(enabled);
+    }
+
+    internal string GetLabel()
+    {
+        return GetLabelValue().GetStringValue();
+    }
+
+    internal void SetLabel(string label)
+    {
+        GetLabelValue().SetStringValue(label);
+    }
+
+    internal override void PreInit()
+    {
+        base.PreInit();
+    }
+
+    internal override void LoadBindings()
+    {
+        base.LoadBindings();
+        _defaults = GetEnvironment().FindDefaults(GetCollection().GetName());
+    }
+
+    internal override IDictionary<string, object> BuildClientDom(ClientDomOperation operation)
+    {
+        IDictionary<string, object> dom = base.BuildClientDom(operation);
+        dom.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590755));
+        dom.Add(GetBrightnessValue().GetName(), GetBrightnessValue().GetDisplayLabel());
+        dom.Add(GetEnabledValue().GetName(), GetEnabledValue().GetBoolValue());
+        dom.Add(GetLabelValue().GetName(), GetLabelValue().GetDisplayLabel());
+        IDictionary<string, object> status = (dom[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>)
+            .FirstOrDefault(entry => entry[ResourceStringTable.GetString(-386575970)] as string == ResourceStringTable.GetString(-386573988));
+        if (status != null && _defaults != null)
+        {
+            status.Add(ResourceStringTable.GetString(-386590771), _defaults.FindItem(ResourceStringTable.GetString(-386574725)).GetDisplayLabel());
+            status.Add(ResourceStringTable.GetString(-386590749), _defaults.FindItem(ResourceStringTable.GetString(-386566835)).GetDisplayLabel());
+            status.Add(ResourceStringTable.GetString(-386590953), _defaults.FindItem(ResourceStringTable.GetString(-386567100)).GetDisplayLabel());
+        }
+        return dom;
+    }
+
+    internal override bool CanHandleMode(object sender, ValueChangeArgs args)
+    {
+        return true;
+    }
+
+    public bool IsLinked(GuidPairKey key)
+    {
+        return store.IsLinked(key);
+    }
+
+    public IList<TimedKey> GetDiagnostics(string name)
+    {
+        return store.GetDiagnostics(name);
+    }
+
+    public void PostDiagnostic(string name, TimedKey key)
+    {
+        store.PostDiagnostic(name, key);
+    }
+
+    public string GetDataPointName(GuidPairKey key)
+    {
+        return store.GetDataPointName(key);
+    }
+
+    public bool HasPendingChanges()
+    {
+        return store.HasPendingChanges();
+    }
+
+    public bool HasProject(Guid projectId)
+    {
+        return store.HasProject(projectId);
+    }
+
+    public bool HasProjectItem(Guid projectId, string itemName)
+    {
+        return store.HasProjectItem(projectId, itemName);
+    }
+
+    public void SetActiveProjects(HashSet<Guid> projectIds)
+    {
+        store.SetActiveProjects(projectIds);
+    }
+
+    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    {
+        store.SetProjectLinks(links);
+    }
+
+    public void UpdateDataPoint(GuidPairKey key, string name, string value, string unit)
+    {
+        store.UpdateDataPoint(key, name, value, unit);
+    }
+
+    public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
+    {
+        store.LinkDataPoints(source, name, target);
+    }
+
+    public void NotifyItemChanged(object sender, EntryEventArgs args)
+    {
+        if (GetMode() == 0)
+        {
+            TimedValueItem item = args.GetItemEntry();
+            if (item.GetValue() is StringValue && HasProject(item.GetKey().GetSecondId()))
+            {
+                string text = (item.GetValue() as StringValue).GetValue();
+                if (text.StartsWith(ResourceStringTable.GetString(-386564117)))
+                {
+                    GetCollection().FindItem(ResourceStringTable.GetString(-386574725)).SetLabel(text);
+                }
+                else
+                {
+                    GetCollection().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayLabel(text);
+                }
+                store.SetDirty(false);
+                RefreshPageState();
+            }
+        }
+    }
+
+    public void SaveAll()
+    {
+        store.SaveAll();
+    }
+
+    internal override void RefreshPageState()
+    {
+        if (store.IsDirty() && GetMode() == 0)
+        {
+            ShowUnknownState();
+            return;
+        }
+        if (GetMode() == 1)
+        {
+            ShowState(ResourceStringTable.GetString(-386590964), 0d);
+        }
+    }
+
+    public void SetProperty(string name, object value)
+    {
+    }
+
+    public void AddProjectSaved(EventHandler handler)
+    {
+        _projectSaved += handler;
+    }
+
+    public void RemoveProjectSaved(EventHandler handler)
+    {
+        _projectSaved -= handler;
+    }
+
+    public void AddItemChanged(EventHandler handler)
+    {
+        _itemChanged += handler;
+    }
+
+    public void RemoveItemChanged(EventHandler handler)
+    {
+        _itemChanged -= handler;
+    }
+
+    /// <summary>
+    /// Choices of the page mode
+    /// </summary>
+    internal sealed class ModeChoices : CodeNameMap
+    {
+        internal ModeChoices()
+        {
+            AddEntry(0, ResourceStringTable.GetString(-386591191));
+            AddEntry(1, ResourceStringTable.GetString(-386591138));
+            SetSelectedCode(new int?(0));
+        }
+
+        private static readonly ModeChoices instance = new ModeChoices();
+
+        internal static ModeChoices GetInstance()
+        {
+            return instance;
+        }
+    }
+}

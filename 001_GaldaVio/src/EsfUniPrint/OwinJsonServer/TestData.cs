@@ -1,0 +1,464 @@
+using System;
+using System.Collections.Generic;
+
+using log4net;
+
+/// <summary>
+/// Switch control; the level mode decides what value a press sends
+/// 0 = toggle 1 = up/down 2 = on 3 = off
+/// </summary>
+internal class SwitchLevelControl : ControlBase
+{
+    private DataField _levelValue;
+    internal bool isOn;
+
+    public SwitchLevelControl()
+    {
+        store.SetWidth(0d);
+        store.SetHeight(1d);
+        isOn = false;
+        SetLevelValue(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386589516), LegendEntries.GetDefault()));
+        AddItem(GetLevelValue());
+        SetDataType(ResourceStringTable.GetString(-386594683));
+    }
+
+    private static readonly ILog log = LogManager.GetLogger(typeof(SwitchLevelControl));
+
+    internal DataField GetLevelValue()
+    {
+        return _levelValue;
+    }
+
+    private void SetLevelValue(DataField field)
+    {
+        _levelValue = field;
+    }
+
+    internal int GetLevelIndex()
+    {
+        return GetLevelValue().GetIntValue();
+    }
+
+    internal void SetLevelIndex(int index)
+    {
+        GetLevelValue().SetIntValue(index);
+    }
+
+    internal override ConfigurationPanel BuildPanel()
+    {
+        return owner.GetPolicy().CreateChoicePanel(owner, store.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386594474),
+                LegendEntries.GetDefault().GetNameStrict(GetLevelValue().GetIntValue()));
+    }
+
+    internal override bool CanHandleDimmer(object sender, ValueChangeArgs args)
+    {
+        return true;
+    }
+
+    internal override bool TryApplyState(bool up)
+    {
+        if (base.TryApplyState(up))
+        {
+            return true;
+        }
+        if (GetLockedValue().GetBoolValue())
+        {
+            return true;
+        }
+        ApplyLevel(up);
+        return true;
+    }
+
+    internal override void ApplyDirection(bool up)
+    {
+        ApplyLevel(up);
+    }
+
+    private void ApplyLevel(bool up)
+    {
+        double level = ComputeLevel(up);
+        if (!double.IsNaN(level))
+        {
+            SendValue(ResourceStringTable.GetString(-386589559), level);
+        }
+    }
+
+    private double ComputeLevel(bool up)
+    {
+        double level = double.NaN;
+        switch (GetLevelValue().GetIntValue())
+        {
+            case 0:
+                if (!IsUnknown())
+                {
+                    level = isOn ? 0d : 1d;
+                }
+                else
+                {
+                    level = 0d;
+                }
+                break;
+            case 1:
+                level = up ? 1d : 0d;
+                break;
+            case 2:
+                level = 1d;
+                break;
+            case 3:
+                level = 0d;
+                break;
+        }
+        return level;
+    }
+
+    public override void OnDimmerChanged(object sender, EntryEventArgs args)
+    {
+        if (IsDataPoint(args, ResourceStringTable.GetString(-386589559)))
+        {
+            bool on = false;
+            double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
+            if (value == 1d)
+            {
+                on = true;
+            }
+            if (IsUnknown() || on != isOn)
+            {
+                SetUnknown(false);
+                GetCurrentValue().SetDoubleValue(value);
+                GetPercentValue().SetDoubleValue(value * 100d);
+                isOn = on;
+                RefreshState();
+            }
+        }
+    }
+
+    internal override void RefreshState()
+    {
+        base.RefreshState();
+        if (IsUnknown())
+        {
+            ShowUnknownState();
+            return;
+        }
+        if (isOn)
+        {
+            ShowState(ResourceStringTable.GetString(-386578106), 1d);
+            return;
+        }
+        ShowState(ResourceStringTable.GetString(-386578097), 0d);
+    }
+}
+
+/// <summary>
+/// Dimmer control with step, scale and gain settings
+/// Incoming values are held back for 5 seconds after the user changed the level
+/// </summary>
+internal sealed class DimmerController : ControlBase
+{
+    private DataField _stepSetting;
+    private DataField _scaleSetting;
+    private DataField _gainSetting;
+    private double _level;
+    private long _lastChangeTicks;
+    private bool _pending;
+
+    public DimmerController()
+    {
+        store.SetWidth(7d);
+        store.SetHeight(40d);
+        SetStepSetting(new DataField(ResourceStringTable.GetString(-386589652), new IntValue(5)));
+        AddItem(GetStepSetting());
+        GetStepSetting().AddValueChangedHandler(new EventHandler((sender, e) =>
+        {
+            if (GetStepSetting().GetIntValue() < 1)
+            {
+                GetStepSetting().SetIntValue(1);
+            }
+            else if (GetStepSetting().GetIntValue() > 5)
+            {
+                GetStepSetting().SetIntValue(5);
+            }
+            maxPosition = 2 * GetStep();
+            FieldChangedEventArgs2 changed = e as FieldChangedEventArgs2;
+            double offset = position - (changed.GetChangeSource() as IntValue).GetValue();
+            SetPosition(offset + GetStep());
+        }));
+        SetScaleSetting(new DataField(ResourceStringTable.GetString(-386589626), new DoubleValue(1d)));
+        AddItem(GetScaleSetting());
+        GetScaleSetting().AddValueChangedHandler(new EventHandler((sender, e) =>
+        {
+            if (GetScaleSetting().GetDoubleValue() < 0.5)
+            {
+                GetScaleSetting().SetDoubleValue(0.5);
+            }
+            else if (GetScaleSetting().GetDoubleValue() > 2d)
+            {
+                GetScaleSetting().SetDoubleValue(2d);
+            }
+            if (GetScaleSetting().GetDoubleValue() != 0.5 && GetScaleSetting().GetDoubleValue() != 1d
+                && GetScaleSetting().GetDoubleValue() != 1.5 && GetScaleSetting().GetDoubleValue() != 2d)
+            {
+                SnapScale();
+            }
+        }));
+        SetGainSetting(new DataField(ResourceStringTable.GetString(-386589579), new DoubleValue(0.5)));
+        AddItem(GetGainSetting());
+        repeatsOnHold = true;
+        _lastChangeTicks = 0L;
+        _pending = false;
+        SetDataType(ResourceStringTable.GetString(-386589592));
+    }
+
+    private static readonly ILog log = LogManager.GetLogger(typeof(DimmerController));
+
+    internal DataField GetStepSetting()
+    {
+        return _stepSetting;
+    }
+
+    private void SetStepSetting(DataField field)
+    {
+        _stepSetting = field;
+    }
+
+    internal DataField GetScaleSetting()
+    {
+        return _scaleSetting;
+    }
+
+    private void SetScaleSetting(DataField field)
+    {
+        _scaleSetting = field;
+    }
+
+    internal DataField GetGainSetting()
+    {
+        return _gainSetting;
+    }
+
+    private void SetGainSetting(DataField field)
+    {
+        _gainSetting = field;
+    }
+
+    internal int GetStep()
+    {
+        return GetStepSetting().GetIntValue();
+    }
+
+    internal void SetStep(int step)
+    {
+        GetStepSetting().SetIntValue(step);
+    }
+
+    internal double GetScaleValue()
+    {
+        return GetScaleSetting().GetDoubleValue();
+    }
+
+    internal void SetScaleValue(double scale)
+    {
+        GetScaleSetting().SetDoubleValue(scale);
+    }
+
+    internal double GetGainValue()
+    {
+        return GetGainSetting().GetDoubleValue();
+    }
+
+    internal void SetGainValue(double gain)
+    {
+        GetGainSetting().SetDoubleValue(gain);
+    }
+
+    /// <summary>
+    /// Rounds the scale to 0.5, 1, 1.5 or 2
+    /// </summary>
+    private void SnapScale()
+    {
+        if (GetScaleSetting().GetDoubleValue() < 0.75)
+        {
+            GetScaleSetting().SetDoubleValue(0.5);
+            return;
+        }
+        if (GetScaleSetting().GetDoubleValue() < 1.25)
+        {
+            GetScaleSetting().SetDoubleValue(1d);
+            return;
+        }
+        if (GetScaleSetting().GetDoubleValue() < 1.75)
+        {
+            GetScaleSetting().SetDoubleValue(1.5);
+            return;
+        }
+        if (GetScaleSetting().GetDoubleValue() < 2d)
+        {
+            GetScaleSetting().SetDoubleValue(2d);
+        }
+    }
+
+    internal override void InitializeState()
+    {
+        minPosition = 0d;
+        maxPosition = 2 * GetStep();
+        SetPosition(GetStep());
+        base.InitializeState();
+    }
+
+    internal override ConfigurationPanel BuildPanel()
+    {
+        return owner.GetPolicy().CreatePanel(owner, store.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386589307));
+    }
+
+    public override void OnNodeMapUpdated(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    {
+        base.OnNodeMapUpdated(links);
+        store.GroupByKey(links, ResourceStringTable.GetString(-386589273));
+    }
+
+    internal override bool CanHandleStep(object sender, ValueChangeArgs args)
+    {
+        return true;
+    }
+
+    internal override void ApplyDirectionDeferred(bool up)
+    {
+        TryApplyDirection(up);
+    }
+
+    internal override bool TryApplyDirection(bool up)
+    {
+        MoveLevel(up);
+        return true;
+    }
+
+    internal override bool TryApplyStep(bool up)
+    {
+        if (base.TryApplyStep(up))
+        {
+            return true;
+        }
+        if (GetLockedValue().GetBoolValue())
+        {
+            return true;
+        }
+        MoveLevel(up);
+        return true;
+    }
+
+    internal override void ApplyDirectionInstant(bool up)
+    {
+        MoveLevel(up);
+    }
+
+    private void MoveLevel(bool up)
+    {
+        int delta = up ? 1 : -1;
+        if (ChangeLevel(delta))
+        {
+            NotifyLevelChanged(_level);
+            PublishLevel();
+        }
+        _lastChangeTicks = DateTime.Now.Ticks;
+        _pending = true;
+    }
+
+    private bool ChangeLevel(double delta)
+    {
+        bool changed = false;
+        double level = _level + delta;
+        if (level < minPosition)
+        {
+            level = minPosition;
+        }
+        if (level > maxPosition)
+        {
+            level = maxPosition;
+        }
+        if (level != _level)
+        {
+            _level = level;
+            changed = true;
+        }
+        return changed;
+    }
+
+    internal override void NotifyLevelChanged(double level)
+    {
+        SendValue(ResourceStringTable.GetString(-386589237), (level - GetStep()) * GetScaleValue() / GetGainValue());
+    }
+
+    public override void OnLevelChanged(object sender, EntryEventArgs args)
+    {
+        if (args.GetItemEntry().GetValue() is DoubleValue)
+        {
+            double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
+            string name = store.GetDataPointName(args.GetItemEntry().GetKey());
+            if (name == ResourceStringTable.GetString(-386589478))
+            {
+                if (IsUnknown() || value != GetCurrentValue().GetDoubleValue())
+                {
+                    SetUnknown(false);
+                    GetCurrentValue().SetDoubleValue(value);
+                    RefreshStepState();
+                    return;
+                }
+            }
+            else if (name == ResourceStringTable.GetString(-386589273))
+            {
+                if (_pending)
+                {
+                    pendingEntries[args.GetItemEntry().GetKey()] = args;
+                    return;
+                }
+                _level = GetStep() + value * GetGainValue() / GetScaleValue();
+                SetPosition(_level);
+                if (GetEnvironment().GetRunMode() == 1 && GetLockedValue().GetBoolValue())
+                {
+                    RaiseChanged(this, EventArgs.Empty);
+                }
+            }
+        }
+    }
+
+    private void PublishLevel()
+    {
+        SetPosition(_level);
+        if (GetEnvironment().GetRunMode() == 1 && GetLockedValue().GetBoolValue())
+        {
+            RaiseChanged(this, EventArgs.Empty);
+        }
+    }
+
+    internal override void RefreshStepState()
+    {
+        base.RefreshStepState();
+        if (IsUnknown())
+        {
+            ShowUnknownState();
+            return;
+        }
+        ShowLevel(GetCurrentValue().GetDoubleValue(), store.GetWidth(), store.GetHeight());
+    }
+
+    public override void PollPending()
+    {
+        if (_pending)
+        {
+            if (DateTime.Now.Ticks - _lastChangeTicks > 50000000L)
+            {
+                _pending = false;
+                FlushPending();
+            }
+        }
+    }
+
+    private void FlushPending()
+    {
+        foreach (KeyValuePair<GuidPairKey, EntryEventArgs> entry in pendingEntries)
+        {
+            OnLevelChanged(null, entry.Value);
+        }
+        pendingEntries.Clear();
+    }
+}

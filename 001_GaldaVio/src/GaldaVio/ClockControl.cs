@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using GaldaVio.Dom.Dynamic;
+
+internal sealed class ClockControl : ElementNode, IProjectController
+{
+    private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(ClockControl));
+
+    private DateTimeInput _ownerKey;
+    private DataField _lastUpdated;
+    internal SubscriptionManager store = new SubscriptionManager();
+
+    public event EventHandler ProjectLoaded;
+    public event EventHandler ProjectSaved;
+    public event EventHandler ItemChanged;
+
+    public ClockControl()
+    {
+        SetOwnerKey(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
+        AddItem(GetOwnerKey());
+        SetLastUpdated(new DataField(ResourceStringTable.GetString(-386590072), new BlobValue()));
+        AddItem(GetLastUpdated());
+        SetEnabled(true);
+    }
+
+    internal DateTimeInput GetOwnerKey()
+    {
+        return _ownerKey;
+    }
+
+    private void SetOwnerKey(DateTimeInput value)
+    {
+        _ownerKey = value;
+    }
+
+    internal DataField GetLastUpdated()
+    {
+        return _lastUpdated;
+    }
+
+    private void SetLastUpdated(DataField value)
+    {
+        _lastUpdated = value;
+    }
+
+    internal bool IsEnabled()
+    {
+        return store.IsDirty();
+    }
+
+    internal void SetEnabled(bool value)
+    {
+        store.SetDirty(value);
+    }
+
+    internal override void Initialize()
+    {
+        base.Initialize();
+        SubscribeSlotChanges(GetOwnerKey());
+    }
+
+    internal override void LoadAttributes()
+    {
+        base.LoadAttributes();
+        Reset();
+    }
+
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
+    {
+        IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
+        dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590019));
+        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetOwnerKey()));
+        return dictionary;
+    }
+
+    internal override bool ResolveFlag(bool value)
+    {
+        return false;
+    }
+
+    internal override bool ReleaseFlag(bool value)
+    {
+        return false;
+    }
+
+    internal override bool CheckFlag(bool value)
+    {
+        return false;
+    }
+
+    internal override bool ConfirmFlag(bool value)
+    {
+        return false;
+    }
+
+    internal override bool Accepts(object sender, ValueChangeArgs args)
+    {
+        return true;
+    }
+
+    public void NotifyItemChanged(object sender, EntryEventArgs args)
+    {
+        BlobValue value = new BlobValue(args.GetItemEntry().GetTimestamp().ToLocalTime());
+        if (value != null)
+        {
+            SetEnabled(false);
+            GetLastUpdated().SetDateValue(value.GetDateTime());
+            Reset();
+        }
+    }
+
+    internal override void Reset()
+    {
+        if (IsEnabled())
+        {
+            ResolveAll();
+            return;
+        }
+        ApplyDateToAll(ResourceStringTable.GetString(-386590647), GetLastUpdated().GetDateValue());
+    }
+
+    internal override void ResolveAll()
+    {
+        base.ResolveAll();
+        ResolveNodeReference(GetOwnerKey());
+    }
+
+    internal override void ApplyDateToAll(string name, DateTime value)
+    {
+        base.ApplyDateToAll(name, value);
+        ApplyDateValue(GetOwnerKey(), name, value);
+    }
+
+    public bool ContainsDataPoint(GuidPairKey key)
+    {
+        return store.ContainsDataPoint(key);
+    }
+
+    public void PostDiagnostic(string name, TimedKey key)
+    {
+        store.PostDiagnostic(name, key);
+    }
+
+    public IList<TimedKey> GetDiagnostics(string name)
+    {
+        return store.GetDiagnostics(name);
+    }
+
+    public string GetDataPointName(GuidPairKey key)
+    {
+        return store.GetDataPointName(key);
+    }
+
+    public bool HasChanges()
+    {
+        return store.HasChanges();
+    }
+
+    public bool HasProject(Guid projectId)
+    {
+        return store.HasProject(projectId);
+    }
+
+    public bool HasProjectItem(Guid projectId, string itemName)
+    {
+        return store.HasProjectItem(projectId, itemName);
+    }
+
+    public void SetActiveProjects(HashSet<Guid> projects)
+    {
+        store.SetActiveProjects(projects);
+    }
+
+    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    {
+        store.SetProjectLinks(links);
+    }
+
+    public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)
+    {
+        store.UpdateDataPoint(key, name, type, value);
+    }
+
+    public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
+    {
+        store.LinkDataPoints(source, name, target);
+    }
+
+    public void SaveAll()
+    {
+        store.SaveAll();
+    }
+
+    public void SetProperty(string name, object value)
+    {
+    }
+}

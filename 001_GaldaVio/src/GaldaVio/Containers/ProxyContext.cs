@@ -1,0 +1,423 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using log4net;
+using NGettext;
+
+internal sealed class ProxyContext : ISessionContext, IProjectSettings
+{
+    internal IRecordProperties Application;
+    private ISessionContext _target;
+    private IDocumentLoader _profile;
+    private ICatalogLoader _catalog;
+    private ControlFactory _schedule;
+    private IStringResolver _resolver;
+    private string[] _tags;
+    private IFilterSet _filter;
+    private bool _enabled;
+    private int _retryCount;
+    private int _retries;
+    private int _version;
+    private string _userName;
+    private long _startTicks;
+    private long _expiryTicks;
+    private bool _isLocked;
+
+    /// <summary>
+    /// The Logger.
+    /// </summary>
+    private static readonly ILog Log = LogManager.GetLogger(typeof(ProxyContext));
+
+    public ProxyContext()
+    {
+    }
+
+    internal ISessionContext GetTarget()
+    {
+        return _target;
+    }
+
+    internal void SetTarget(ISessionContext target)
+    {
+        _target = target;
+    }
+
+    public AppConfiguration GetNavigator()
+    {
+        return GetTarget().GetNavigator();
+    }
+
+    public void SetNavigator(AppConfiguration value)
+    {
+        GetTarget().SetNavigator(value);
+    }
+
+    public PairLookup GetRenderer()
+    {
+        return GetTarget().GetRenderer();
+    }
+
+    public void SetRenderer(PairLookup value)
+    {
+        GetTarget().SetRenderer(value);
+    }
+
+    public IDictionary<string, IRecordProperties> GetRecordSets()
+    {
+        return GetTarget().GetRecordSets();
+    }
+
+    public void SetRecordSets(IDictionary<string, IRecordProperties> value)
+    {
+        GetTarget().SetRecordSets(value);
+    }
+
+    public IRecordProperties GetPolicy()
+    {
+        return Application;
+    }
+
+    public void SetPolicy(IRecordProperties value)
+    {
+        Application = value;
+    }
+
+    public IConfigurationStore GetConfiguration()
+    {
+        return GetTarget().GetConfiguration();
+    }
+
+    public void SetConfiguration(IConfigurationStore value)
+    {
+        GetTarget().SetConfiguration(value);
+    }
+
+    public string GetLocale()
+    {
+        return GetTarget().GetLocale();
+    }
+
+    public void SetLocale(string value)
+    {
+        GetTarget().SetLocale(value);
+    }
+
+    string IProjectSettings.GetLabel()
+    {
+        return GetLocale();
+    }
+
+    void IProjectSettings.SetLabel(string value)
+    {
+        SetLocale(value);
+    }
+
+    public Exception GetLastError()
+    {
+        return GetTarget().GetLastError();
+    }
+
+    public void SetLastError(Exception value)
+    {
+        GetTarget().SetLastError(value);
+    }
+
+    public RouteTable GetRouter()
+    {
+        return GetTarget().GetRouter();
+    }
+
+    public void SetRouter(RouteTable value)
+    {
+        GetTarget().SetRouter(value);
+    }
+
+    public FileSyncJob GetTemplates()
+    {
+        return GetTarget().GetTemplates();
+    }
+
+    public void SetTemplates(FileSyncJob value)
+    {
+        GetTarget().SetTemplates(value);
+    }
+
+    public HashSet<string> GetPermissions()
+    {
+        return GetTarget().GetPermissions();
+    }
+
+    public void SetPermissions(HashSet<string> value)
+    {
+        GetTarget().SetPermissions(value);
+    }
+
+    public string GetTheme()
+    {
+        return GetTarget().GetTheme();
+    }
+
+    public void SetTheme(string value)
+    {
+        GetTarget().SetTheme(value);
+    }
+
+    public IDictionary<string, Catalog> GetCatalogs()
+    {
+        return GetTarget().GetCatalogs();
+    }
+
+    public void SetCatalogs(IDictionary<string, Catalog> value)
+    {
+        GetTarget().SetCatalogs(value);
+    }
+
+    public IDocumentLoader GetProfile()
+    {
+        return _profile;
+    }
+
+    public void SetProfile(IDocumentLoader value)
+    {
+        _profile = value;
+    }
+
+    public ICatalogLoader GetCatalog()
+    {
+        return _catalog;
+    }
+
+    public void SetCatalog(ICatalogLoader value)
+    {
+        _catalog = value;
+    }
+
+    public ControlFactory GetSchedule()
+    {
+        return _schedule;
+    }
+
+    public void SetSchedule(ControlFactory value)
+    {
+        _schedule = value;
+    }
+
+    public IStringResolver GetResolver()
+    {
+        return _resolver;
+    }
+
+    public void SetResolver(IStringResolver value)
+    {
+        _resolver = value;
+    }
+
+    public string[] GetTags()
+    {
+        return _tags;
+    }
+
+    public void SetTags(string[] value)
+    {
+        _tags = value;
+    }
+
+    public IFilterSet GetFilter()
+    {
+        return _filter;
+    }
+
+    public void SetFilter(IFilterSet value)
+    {
+        _filter = value;
+    }
+
+    public bool GetEnabled()
+    {
+        return _enabled;
+    }
+
+    public void SetEnabled(bool value)
+    {
+        _enabled = value;
+    }
+
+    public int GetRetryCount()
+    {
+        return _retryCount;
+    }
+
+    void IProjectSettings.SetRetries(int value)
+    {
+        _retryCount = value;
+    }
+
+    internal int GetRetries()
+    {
+        return _retries;
+    }
+
+    internal void SetRetries(int value)
+    {
+        _retries = value;
+    }
+
+    internal int GetVersion()
+    {
+        return _version;
+    }
+
+    internal void SetVersion(int value)
+    {
+        _version = value;
+    }
+
+    internal bool IsAuthorized()
+    {
+        return GetRouter().Contains(GetUserName());
+    }
+
+    internal string GetUserName()
+    {
+        return _userName;
+    }
+
+    internal void SetUserName(string value)
+    {
+        _userName = value;
+    }
+
+    internal long GetStartTicks()
+    {
+        return _startTicks;
+    }
+
+    internal void SetStartTicks(long value)
+    {
+        _startTicks = value;
+    }
+
+    internal long GetExpiryTicks()
+    {
+        return _expiryTicks;
+    }
+
+    internal void SetExpiryTicks(long value)
+    {
+        _expiryTicks = value;
+    }
+
+    internal bool GetIsLocked()
+    {
+        return _isLocked;
+    }
+
+    internal void SetIsLocked(bool value)
+    {
+        _isLocked = value;
+    }
+
+    internal static string ResolveLanguage(string currentLang, HashSet<string> supportedCatalogLanguages, string[] messageCatalogLanguages)
+    {
+        string language = currentLang;
+        foreach (string lang in messageCatalogLanguages)
+        {
+            if (supportedCatalogLanguages.Contains(lang))
+            {
+                language = lang;
+                break;
+            }
+            else
+            {
+                string partialLang = LanguageWithoutCountry(lang);
+                if(!String.IsNullOrEmpty(partialLang))
+                {
+                    if (supportedCatalogLanguages.Contains(partialLang))
+                    {
+                        language = partialLang;
+                        break;
+                    }
+                    else
+                    {
+                        bool found = false;
+                        foreach (string currentSupportedLang in supportedCatalogLanguages)
+                        {
+                            string partialCurrentSupportedLang = LanguageWithoutCountry(currentSupportedLang);
+                            if (partialLang == partialCurrentSupportedLang)
+                            {
+                                language = currentSupportedLang;
+                                found = true;
+                                break;
+                            }                                
+                        }
+                        if(found)
+                        {
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+        return language;
+    }
+
+    private static string LanguageWithoutCountry(string lang )
+    {
+        string partialLang = string.Empty;
+        if (!string.IsNullOrEmpty(lang))
+        {
+            partialLang = lang.Split(new char[] { '-' })[0];
+        }
+        return partialLang;
+    }
+
+    internal Catalog GetCatalog()
+    {
+        string language = ResolveLanguage(ResourceStringTable.GetString(-386573164), GetPermissions(), getSupportedCatalogs(GetTags()));
+        Catalog catalog = null;
+
+        if (!GetCatalogs().TryGetValue(language, out catalog))
+        {
+            CultureInfo cultureInfo = null;
+            try
+            {
+                cultureInfo = new CultureInfo(language);
+            }
+            catch (Exception e1)
+            {
+                try
+                {
+                    string partialLang = LanguageWithoutCountry(language);
+                    Log.Error(ResourceStringTable.GetString(-386573155) + partialLang, e1);
+                    cultureInfo = new CultureInfo(partialLang);
+                }
+                catch(Exception e2)
+                {
+                    // fall back to default language
+                    Log.Error(ResourceStringTable.GetString(-386573145), e2);
+                    cultureInfo = new CultureInfo(ResourceStringTable.GetString(-386573164));
+                }
+            }
+            catalog = new Catalog(ResourceStringTable.GetString(-386573061), GetTheme(), cultureInfo);
+            GetCatalogs().Add(language, catalog);
+        }
+        return catalog;
+    }
+
+    private string[] getSupportedCatalogs(string[] strings)
+    {
+        if (strings == null)
+        {
+            return new string[0];
+        }
+        string[] catalogs = new string[strings.Length];
+        int cIndex = 0;
+        foreach(string lang in strings)
+        {
+            string[] @as = lang.Split(new char[] { ';' });
+            catalogs[cIndex] = @as[0].ToLowerInvariant();
+            ++cIndex;
+        }
+        return catalogs;
+    }
+}

@@ -1,0 +1,13 @@
+internal sealed class RetryPolicy : DimmerControl
+{
+    public RetryPolicy()
+    {
+        SetCaption(ResourceStringTable.GetString(-386592121));
+    }
+
+    internal override void Initialize()
+    {
+        base.Initialize();
+        SetMode(1);
+    }
+}

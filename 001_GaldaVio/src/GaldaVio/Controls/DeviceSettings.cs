@@ -1,0 +1,275 @@
+using System.Collections.Generic;
+
+using log4net;
+
+using GaldaVio.Dom.Dynamic;
+
+internal class DeviceSettings : ControlPanelModel, IProjectController
+{
+    private DataField nameField;
+    private ViewSettings2 firstItem;
+    private ViewSettings2 secondItem;
+    private TextStyle thirdItem;
+    private ThemeOptions lastItem;
+    internal string title;
+    internal bool isCompact;
+    private DataField descriptionField;
+
+    public DeviceSettings()
+    {
+        title = ResourceStringTable.GetString(-386594635);
+        isCompact = false;
+        SetNameField(new DataField(ResourceStringTable.GetString(-386578814), new StringValue(ResourceStringTable.GetString(-386594653))));
+        AddItem(GetName());
+        SetFirstItem(new ViewSettings2(ResourceStringTable.GetString(-386594604)));
+        AddItem(GetFirstItem());
+        if (!isCompact)
+        {
+            SetSecondItem(new NumericTextField(ResourceStringTable.GetString(-386576855)));
+            AddItem(GetSecondItem());
+            SetThirdItem(new TextStyle(ResourceStringTable.GetString(-386591581)));
+            AddItem(GetThirdItem());
+        }
+        SetLastItem(new ThemeOptions(ResourceStringTable.GetString(-386594624)));
+        AddItem(GetLastItem());
+        SetClassName(ResourceStringTable.GetString(-386594610));
+        SetDescriptionField(new DataField(ResourceStringTable.GetString(-386594583), new StringValue(string.Empty)));
+        AddItem(GetDescription());
+    }
+
+    private static readonly ILog log = LogManager.GetLogger(typeof(DeviceSettings));
+
+    internal DataField GetName()
+    {
+        return nameField;
+    }
+
+    private void SetNameField(DataField field)
+    {
+        nameField = field;
+    }
+
+    internal ViewSettings2 GetFirstItem()
+    {
+        return firstItem;
+    }
+
+    private void SetFirstItem(ViewSettings2 item)
+    {
+        firstItem = item;
+    }
+
+    internal ViewSettings2 GetSecondItem()
+    {
+        return secondItem;
+    }
+
+    private void SetSecondItem(ViewSettings2 item)
+    {
+        secondItem = item;
+    }
+
+    internal TextStyle GetThirdItem()
+    {
+        return thirdItem;
+    }
+
+    private void SetThirdItem(TextStyle item)
+    {
+        thirdItem = item;
+    }
+
+    internal ThemeOptions GetLastItem()
+    {
+        return lastItem;
+    }
+
+    private void SetLastItem(ThemeOptions item)
+    {
+        lastItem = item;
+    }
+
+    internal string GetNameValue()
+    {
+        return GetName().GetStringValue();
+    }
+
+    internal void SetNameValue(string value)
+    {
+        GetName().SetStringValue(value);
+    }
+
+    internal DataField GetDescription()
+    {
+        return descriptionField;
+    }
+
+    private void SetDescriptionField(DataField field)
+    {
+        descriptionField = field;
+    }
+
+    internal string GetDescriptionValue()
+    {
+        return GetDescription().GetStringValue();
+    }
+
+    internal void SetDescriptionValue(string value)
+    {
+        GetDescription().SetStringValue(value);
+    }
+
+    internal override void BindControls()
+    {
+        base.BindControls();
+        GetFirstItem().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594790));
+        SubscribeSlotChanges(GetFirstItem());
+        if (!isCompact)
+        {
+            GetSecondItem().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594808));
+            GetLastItem().FindItem(ResourceStringTable.GetString(-386578596)).SetStringValue(ResourceStringTable.GetString(-386594767));
+            GetLastItem().FindItem(ResourceStringTable.GetString(-386567100)).SetIntValue(0);
+            SubscribeSlotChanges(GetSecondItem());
+            SubscribeSlotChanges(GetThirdItem());
+        }
+        SubscribeSlotChanges(GetLastItem());
+    }
+
+    internal override void ResetMarkers()
+    {
+        base.ResetMarkers();
+        GetName().SetStringValue(GetDataStore().GetDisplayName());
+    }
+
+    internal override bool HandleValueEvent(object sender, ValueChangeArgs args)
+    {
+        if (args is PairedChannelHost)
+        {
+            PairedChannelHost host = args as PairedChannelHost;
+            if (host.SecondaryText() == ResourceStringTable.GetString(-386578106))
+            {
+                SetProperty(ResourceStringTable.GetString(-386576830), 1d);
+                RefreshView();
+                return true;
+            }
+            if (host.SecondaryText() == ResourceStringTable.GetString(-386578097))
+            {
+                SetProperty(ResourceStringTable.GetString(-386576830), 0d);
+                RefreshView();
+                return true;
+            }
+            SetProperty(ResourceStringTable.GetString(-386589559), host.PrimaryValue());
+            RefreshView();
+            return true;
+        }
+        return base.HandleValueEvent(sender, args);
+    }
+
+    internal override bool SetActive(bool active)
+    {
+        base.SetActive(active);
+        if (GetChildren().GetCount() > 0)
+        {
+            RaiseContext(this, new ContextEventArgs(GetChildren()));
+        }
+        return true;
+    }
+
+    internal bool IsHidden()
+    {
+        return false;
+    }
+
+    internal override void RefreshView()
+    {
+        base.RefreshView();
+    }
+
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
+    {
+        base.NotifyItemChanged(sender, args);
+    }
+
+    internal ConfigurationPanel CreateInfo()
+    {
+        return null;
+    }
+
+    internal override IDictionary<string, object> BuildDomOperationParameters(ClientDomOperation operation)
+    {
+        IDictionary<string, object> parameters = base.BuildDomOperationParameters(operation);
+        if (!parameters.ContainsKey(ResourceStringTable.GetString(-386565165)))
+        {
+            parameters.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594753));
+        }
+        else
+        {
+            parameters[ResourceStringTable.GetString(-386565165)] = ResourceStringTable.GetString(-386594753);
+        }
+        string category = GetDataStore().GetCategory();
+        if (!parameters.ContainsKey(ResourceStringTable.GetString(-386566569)))
+        {
+            if (!string.IsNullOrEmpty(category))
+            {
+                parameters.Add(ResourceStringTable.GetString(-386566569), category);
+            }
+            else
+            {
+                parameters.Add(ResourceStringTable.GetString(-386566569), ResourceStringTable.GetString(-386579360));
+            }
+        }
+        if (!parameters.ContainsKey(ResourceStringTable.GetString(-386578814)))
+        {
+            parameters.Add(ResourceStringTable.GetString(-386578814), GetName().GetStringValue());
+        }
+        if (!parameters.ContainsKey(ResourceStringTable.GetString(-386594583)))
+        {
+            parameters.Add(ResourceStringTable.GetString(-386594583), GetDescription().GetStringValue());
+        }
+        IList<IDictionary<string, object>> children = parameters[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>;
+        children.Add(ElementNode.CreateNodeDictionary(GetFirstItem()));
+        if (!isCompact)
+        {
+            children.Add(ElementNode.CreateNodeDictionary(GetSecondItem()));
+            children.Add(ElementNode.CreateNodeDictionary(GetThirdItem()));
+        }
+        children.Add(ElementNode.CreateNodeDictionary(GetLastItem()));
+        return parameters;
+    }
+
+    internal override void RefreshTracks()
+    {
+        base.RefreshTracks();
+        ResolveNodeReference(GetFirstItem());
+        if (!isCompact)
+        {
+            ResolveNodeReference(GetSecondItem());
+            ResolveNodeReference(GetThirdItem());
+        }
+        ResolveNodeReference(GetLastItem());
+    }
+
+    internal override void ApplyChildValue(string name, double value)
+    {
+        base.ApplyChildValue(name, value);
+        ApplyDoubleValue(GetFirstItem(), name, value);
+        if (!isCompact)
+        {
+            ApplyDoubleValue(GetSecondItem(), name, value);
+            ApplyDoubleValue(GetThirdItem(), name, value);
+        }
+        ApplyDoubleValue(GetLastItem(), name, value);
+    }
+
+    internal override void ApplyRange(double value, double minimum, double maximum)
+    {
+        base.ApplyRange(value, minimum, maximum);
+        ApplyPointValue(GetFirstItem(), value, minimum, maximum);
+        if (!isCompact)
+        {
+            ApplyPointValue(GetSecondItem(), value, minimum, maximum);
+            ApplyPointValue(GetThirdItem(), value, minimum, maximum);
+        }
+        ApplyPointValue(GetLastItem(), value, minimum, maximum);
+    }
+}

@@ -1,0 +1,261 @@
+using System;
+using System.Collections;
+
+using log4net;
+
+internal sealed class SizeScaler : IDeviceCommandSink
+{
+    private int firstDimension;
+    private int secondDimension;
+    private int thirdDimension;
+    private double unitFactorX;
+    private double unitFactorY;
+    private double scaleX;
+    private double scaleY;
+    private RenderOptions host;
+
+    internal SizeScaler(RenderOptions host, int firstDimension, int secondDimension, int thirdDimension)
+    {
+        SetHost(host);
+        this.firstDimension = firstDimension;
+        this.secondDimension = secondDimension;
+        this.thirdDimension = thirdDimension;
+        InitializeUnitFactors();
+        InitializeScales();
+    }
+
+    private static readonly ILog log = LogManager.GetLogger(typeof(SizeScaler));
+
+    internal RenderOptions GetHost()
+    {
+        return host;
+    }
+
+    internal void SetHost(RenderOptions value)
+    {
+        host = value;
+    }
+
+    internal double GetXScale()
+    {
+        return scaleX;
+    }
+
+    internal double GetYScale()
+    {
+        return scaleY;
+    }
+
+    private void InitializeUnitFactors()
+    {
+        unitFactorX = 0.03779527559055118;
+        unitFactorY = 0.03779527559055118;
+    }
+
+    private void InitializeScales()
+    {
+        scaleX = 1d;
+        scaleY = 1d;
+    }
+
+    public void VisitDocument(DomDocument document, bool enter, int depth)
+    {
+        if (enter)
+        {
+            document.VisitChildren(this, depth);
+            document.docVersion = (int)(document.currentIndex * scaleX);
+            document.docRevision = (int)(document.lastIndex * scaleY);
+            document.scaleX = (int)(100d * scaleX);
+            document.scaleY = (int)(100d * scaleY);
+        }
+    }
+
+    public void VisitElement(ElementNode element, bool enter, int depth)
+    {
+        ScaleElement(element);
+    }
+
+    private void ScaleElement(ElementNode element)
+    {
+        ScalePosition(element);
+        ScaleNamedOperations(element);
+    }
+
+    private void ScalePosition(ElementNode element)
+    {
+        if (element.GetParent() is ContainerNode)
+        {
+            element.SetNumericValue1(0);
+            element.SetNumericValue2(0);
+        }
+        else
+        {
+            ScaleField(element.NumericSlot1(), unitFactorX, scaleX);
+            ScaleField(element.NumericSlot2(), unitFactorY, scaleY);
+        }
+        if (element is ViewSettings && (element as ViewSettings).GetSecondaryFlag() && element.GetParent() is ContainerNode)
+        {
+            element.SetNumericValue2(element.GetNumericValue2() + (int)(Math.Round(846d * unitFactorY, 0) * scaleY));
+        }
+        ScaleDimensions(element);
+    }
+
+    private void ScaleDimensions(ElementNode element)
+    {
+        ScaleField(element.NumericSlot3(), unitFactorX, scaleX);
+        ScaleField(element.NumericSlot4(), unitFactorY, scaleY);
+        ScaleField(element.NumericSlot5(), unitFactorX, scaleX);
+        ScaleField(element.NumericSlot6(), unitFactorY, scaleY);
+        ScaleField(element.NumericSlot7(), unitFactorX, scaleX);
+        ScaleField(element.NumericSlot8(), unitFactorY, scaleY);
+        ScaleField(element.NumericSlot9(), unitFactorX, scaleX);
+        ScaleField(element.NumericSlot10(), unitFactorY, scaleY);
+        ScaleField(element.NumericSlot11(), unitFactorX, scaleX);
+        ScaleField(element.NumericSlot12(), unitFactorY, scaleY);
+        ScaleReport(element.GetSlotGroup());
+        if (element is ReadOnlyPanel)
+        {
+            ScaleView((element as ReadOnlyPanel).GetViewSettings());
+        }
+        if (element is DynamicPanel2)
+        {
+            ScaleView((element as DynamicPanel2).GetViewSettings());
+        }
+        if (element is RangeSliderControl2)
+        {
+            ScaleView((element as RangeSliderControl2).GetUnitEntry());
+        }
+        if (element is DateValueBinding)
+        {
+            ScaleView((element as DateValueBinding).ClientNode());
+        }
+        if (element is ClockControl)
+        {
+            ScaleView((element as ClockControl).GetOwnerKey());
+        }
+        if (element is FormSectionBase)
+        {
+            ScaleView((element as FormSectionBase).GetDetailsGroup());
+            ScaleView((element as FormSectionBase).GetOptionsGroup());
+        }
+        if (element is ControlPanelModel)
+        {
+            ScaleField((element as ControlPanelModel).AutoRefreshDelaySetting(), unitFactorX, scaleX);
+            ScaleField((element as ControlPanelModel).AutoRefreshPeriodSetting(), unitFactorX, scaleX);
+            ScaleField((element as ControlPanelModel).MirrorOffsetSetting(), unitFactorX, scaleX);
+            ScaleField((element as ControlPanelModel).MirrorLimitSetting(), unitFactorX, scaleX);
+            ScaleField((element as ControlPanelModel).GridSizeSetting(), unitFactorX, scaleX);
+            ScaleField((element as ControlPanelModel).WindowWidthSetting(), unitFactorX, scaleX);
+            ScaleField((element as ControlPanelModel).WindowHeightSetting(), unitFactorY, scaleY);
+        }
+        if (element is AlarmSheetControl)
+        {
+            for (int index = 0; index < 2; index++)
+            {
+                ScaleField((element as AlarmSheetControl).GetFdSet13()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetFdSet14()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetFdSet03()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetFdSet04()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetFdSet06()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetFdSet09()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetFdSet10()[index], unitFactorY, scaleY);
+            }
+        }
+    }
+
+    private void ScaleField(DataField field, double unitFactor, double scale)
+    {
+        if (field.GetIntValue() > 0)
+        {
+            field.SetIntValue((int)((int)Math.Round(field.GetIntValue() * unitFactor, 0) * scale));
+            if (field.GetIntValue() < 1)
+            {
+                field.SetIntValue(1);
+            }
+        }
+    }
+
+    private void ScaleNamedOperations(ElementNode element)
+    {
+        foreach (DictionaryEntry entry in element.GetDataStore())
+        {
+            if (entry.Value is NameSetting)
+            {
+                DualTextField fields;
+                NamedOperation operation;
+                fields = (entry.Value as NameSetting).FindItem(ResourceStringTable.GetString(-386580252)) as DualTextField;
+                if (fields != null)
+                {
+                    foreach (DictionaryEntry field in fields)
+                    {
+                        operation = field.Value as NamedOperation;
+                        ScaleOperation(operation);
+                    }
+                }
+            }
+        }
+    }
+
+    private void ScaleOperation(NamedOperation operation)
+    {
+        if (operation != null)
+        {
+            DomOperationDefaults defaults = operation.FindItem(ResourceStringTable.GetString(-386580024)) as DomOperationDefaults;
+            if (!ScaleDefaults(defaults))
+            {
+                LayoutSettings layout = operation.FindItem(ResourceStringTable.GetString(-386580392)) as LayoutSettings;
+                if (layout != null)
+                {
+                    defaults = (layout.FindItem(ResourceStringTable.GetString(-386580093)) as BlankRecord).FindItem(ResourceStringTable.GetString(-386580024)) as DomOperationDefaults;
+                    ScaleDefaults(defaults);
+                    foreach (DictionaryEntry entry in layout.FindItem(ResourceStringTable.GetString(-386580040)) as ItemCollection)
+                    {
+                        defaults = (entry.Value as BlankRecord).FindItem(ResourceStringTable.GetString(-386580024)) as DomOperationDefaults;
+                        ScaleDefaults(defaults);
+                    }
+                }
+            }
+        }
+    }
+
+    private bool ScaleDefaults(DomOperationDefaults defaults)
+    {
+        if (ScaleReport(defaults))
+        {
+            return true;
+        }
+        if (ScaleView(defaults))
+        {
+            return true;
+        }
+        return false;
+    }
+
+    private bool ScaleReport(DomOperationDefaults defaults)
+    {
+        bool scaled = false;
+        if (defaults != null && defaults is ReportSettings)
+        {
+            ReportSettings report = defaults as ReportSettings;
+            report.GetTertiaryCountSetting().SetIntValue(report.GetPrimaryCount());
+            report.GetSecondaryCountSetting().SetIntValue(report.GetPrimaryCount());
+            ScaleField(report.GetTertiaryCountSetting(), unitFactorX, scaleX);
+            ScaleField(report.GetSecondaryCountSetting(), unitFactorY, scaleY);
+            ScaleField(report.GetPrimaryCountSetting(), unitFactorY, scaleX);
+            scaled = true;
+        }
+        return scaled;
+    }
+
+    private bool ScaleView(DomOperationDefaults defaults)
+    {
+        bool scaled = false;
+        if (defaults != null && defaults is ViewSettings2)
+        {
+            ViewSettings2 view = defaults as ViewSettings2;
+            ScaleField(view.GetPageSizeField(), 1d, scaleY);
+            scaled = true;
+        }
+        return scaled;
+    }
+}

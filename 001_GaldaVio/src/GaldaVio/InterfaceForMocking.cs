@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using EsfUtils;
+using Microsoft.Synchronization.Files;
+using Newtonsoft.Json.Linq;
+
+interface IDynamicResponder
+{
+    void Subscribe(ClientSession session);
+    void Unsubscribe(ClientSession session);
+    GaldaVio.Dom.Dynamic.ServerResponse InvokeCommand(RequestTracker tracker,ClientSession session,string command,string argument);
+    GaldaVio.Dom.Dynamic.ServerResponse HandleGet(ClientSession session,System.Collections.Generic.IDictionary<string,string> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse HandlePost(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse HandlePut(ClientSession session,System.Collections.Generic.IDictionary<string,string> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse HandlePatch(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse HandleDelete(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
+}
+
+interface IConfigurationStore
+{
+    void Load();
+    void Save();
+    int Import(string source,string target);
+    void SetLimit(int limit);
+    System.Collections.Generic.IList<string> GetNames();
+    int GetCount();
+    bool Contains(IJobStore store);
+    void Add(IJobStore store);
+    IJobStore GetCurrent();
+    bool IsEmpty();
+    IJobStore FindById(System.Guid id);
+    void RemoveById(System.Guid id);
+    void Configure(GaldaVio.Model.JsonModel.ProcessConfiguration configuration);
+    ILifecycleGate GetGate(string name);
+    System.Collections.Generic.IList<string> ListKeys();
+    string Translate(string text);
+}
+
+interface IItemCursor<T0> : IValueHolder,IResettable
+{
+    new T0 Current { get; }
+}
+
+interface ILifecycleGate
+{
+    bool IsReady();
+    void Start();
+}
+
+interface IDocumentLoader
+{
+    string GetSource();
+    DomDocument LoadFromPath(string path);
+    DomDocument LoadFromDocument(System.Xml.Linq.XDocument document);
+}
+
+interface IServiceLocator
+{
+    TextStyle ResolveStorage();
+    ThemeOptions ResolveNetwork();
+    ReportSettings ResolveLogger();
+}
+
+interface ISubscriptionRegistry
+{
+    void AddChangeListener(System.EventHandler handler);
+    void RemoveChangeListener(System.EventHandler handler);
+    void OnNotified(object sender,EntryEventArgs args);
+    System.Collections.Generic.HashSet<System.Guid> GetActiveIds();
+    System.Collections.Generic.IDictionary<System.Guid,System.Collections.Generic.HashSet<GuidPairKey>> GetSubscriptions();
+}
+
+interface IIterable
+{
+    IValueHolder GetIterator();
+}
+
+interface IStringResolver2
+{
+    string Resolve(string text);
+}
+
+interface IContextFactory
+{
+    ProxyContext CreateView(ISessionContext context);
+}
+
+interface IIterableCollection<T0> : IIterable
+{
+    new IItemCursor<T0> GetEnumerator();
+}
+
+interface ISessionContext
+{
+    AppConfiguration GetNavigator();
+    void SetNavigator(AppConfiguration navigator);
+    PairLookup GetRenderer();
+    void SetRenderer(PairLookup renderer);
+    System.Collections.Generic.IDictionary<string,IRecordProperties> GetRecordSets();
+    void SetRecordSets(System.Collections.Generic.IDictionary<string,IRecordProperties> recordSets);
+    IConfigurationStore GetConfiguration();
+    void SetConfiguration(IConfigurationStore configuration);
+    string GetLocale();
+    void SetLocale(string locale);
+    System.Exception GetLastError();
+    void SetLastError(System.Exception error);
+    RouteTable GetRouter();
+    void SetRouter(RouteTable router);
+    FileSyncJob GetTemplates();
+    void SetTemplates(FileSyncJob templates);
+    string GetTheme();
+    void SetTheme(string theme);
+    System.Collections.Generic.HashSet<string> GetPermissions();
+    void SetPermissions(System.Collections.Generic.HashSet<string> permissions);
+    System.Collections.Generic.IDictionary<string,NGettext.Catalog> GetCatalogs();
+    void SetCatalogs(System.Collections.Generic.IDictionary<string,NGettext.Catalog> catalogs);
+}
+
+interface IDisplayOptions
+{
+    int GetRetryCount();
+    void SetRetryCount(int retryCount);
+    int GetTimeoutSeconds();
+    void SetTimeoutSeconds(int timeoutSeconds);
+    string GetDisplayName();
+    void SetDisplayName(string displayName);
+}
+
+interface IEventSource
+{
+    void AddValueChanged(System.EventHandler handler);
+    void RemoveValueChanged(System.EventHandler handler);
+    void AddSelectionChanged(System.EventHandler handler);
+    void RemoveSelectionChanged(System.EventHandler handler);
+    int GetCurrentIndex();
+    ElementNode GetItemAt(int index);
+    void SetItemAt(ElementNode item);
+    bool IsValidIndex(int index);
+}
+
+interface IRecordProperties
+{
+    string GetTitle();
+    string GetDescription();
+    string GetOwner();
+    void SetOwner(string owner);
+    string GetCreatedBy();
+    void SetCreatedBy(string createdBy);
+    string GetUpdatedBy();
+    void SetUpdatedBy(string updatedBy);
+    string GetNotes();
+    void SetNotes(string notes);
+    string GetCategory();
+    void SetCategory(string category);
+    IStringResolver2 GetTranslator();
+    ConfigurationPanel CreateFilter(IProjectSettings settings,string field,string value);
+    ConfigurationPanel CreateSort(IProjectSettings settings,string field,string direction,string value);
+    ChannelGroup FindRelation(string name);
+    string FormatLabel(string text);
+    string FormatKey(string text);
+    string NormalizeName(string text);
+    string EscapeValue(string text);
+}
+
+interface IJobStore
+{
+    System.Guid GetSessionId();
+    int GetVersion();
+    bool IsLocked();
+    bool IsClosed();
+    void Close();
+    int GetStatus();
+    void SetStatus(int status);
+    void SetKeys(int index,System.Collections.Generic.HashSet<GuidPairKey> keys);
+    void MoveRecord(int fromIndex,GuidPairKey key,int toIndex);
+    void AddEntry(int index,TimedValueItem entry);
+    void AddEntries(System.Collections.Generic.IList<TimedValueItem> entries);
+    System.Collections.Generic.IDictionary<string,object> GetMetadata(System.Guid id);
+    void SetMetadata(System.Guid id,System.Collections.Generic.IDictionary<string,object> metadata);
+    System.Collections.Generic.IDictionary<string,object> GetAttributes(System.Guid id);
+    void SetAttributes(System.Guid id,System.Collections.Generic.IDictionary<string,object> attributes);
+    System.Collections.Generic.IDictionary<string,object> GetObjectMetadata();
+    void SetObjectMetadata(object owner,System.Collections.Generic.IDictionary<string,object> metadata);
+    System.Collections.Generic.IDictionary<string,object> GetProperties(System.Guid id);
+    void SetProperties(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
+    System.Collections.Generic.IList<EntryEventArgs> GetMessages(int index);
+    System.Collections.Generic.IList<System.Exception> GetErrors(int index);
+}

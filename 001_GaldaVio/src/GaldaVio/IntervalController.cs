@@ -1,0 +1,306 @@
+using System;
+using System.Collections.Generic;
+
+internal sealed class IntervalController : ControlBase
+{
+    private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(IntervalController));
+
+    private DataField _firstOption;
+    private DataField _secondOption;
+    private DataField _thirdOption;
+    private DataField _fourthOption;
+    private DataField _fifthOption;
+    private DataField _intervalSetting;
+    private int _currentMode;
+    private bool _hasEnabledModes;
+    private bool _isCycling;
+    private int _pendingMode;
+    private long _lastPressTicks;
+    private bool[] _enabledModes = new bool[4];
+
+    public IntervalController()
+    {
+        _isCycling = false;
+        _pendingMode = 0;
+        _lastPressTicks = 0L;
+        BindingRegistry.SetWidth(1d);
+        BindingRegistry.SetHeight(4d);
+        SetIntervalSetting(new DataField(ResourceStringTable.GetString(-386590269), new IntValue(5)));
+        AddItem(GetIntervalSetting());
+        SetFirstOption(new DataField(ResourceStringTable.GetString(-386590611), new BooleanValue(false)));
+        AddItem(GetFirstOption());
+        SetSecondOption(new DataField(ResourceStringTable.GetString(-386590221), new BooleanValue(true)));
+        AddItem(GetSecondOption());
+        SetThirdOption(new DataField(ResourceStringTable.GetString(-386590231), new BooleanValue(true)));
+        AddItem(GetThirdOption());
+        SetFourthOption(new DataField(ResourceStringTable.GetString(-386590433), new BooleanValue(true)));
+        AddItem(GetFourthOption());
+        SetFifthOption(new DataField(ResourceStringTable.GetString(-386590413), new BooleanValue(true)));
+        AddItem(GetFifthOption());
+        SetTypeName(ResourceStringTable.GetString(-386590420));
+    }
+
+    internal DataField GetFirstOption()
+    {
+        return _firstOption;
+    }
+
+    private void SetFirstOption(DataField value)
+    {
+        _firstOption = value;
+    }
+
+    internal DataField GetSecondOption()
+    {
+        return _secondOption;
+    }
+
+    private void SetSecondOption(DataField value)
+    {
+        _secondOption = value;
+    }
+
+    internal DataField GetThirdOption()
+    {
+        return _thirdOption;
+    }
+
+    private void SetThirdOption(DataField value)
+    {
+        _thirdOption = value;
+    }
+
+    internal DataField GetFourthOption()
+    {
+        return _fourthOption;
+    }
+
+    private void SetFourthOption(DataField value)
+    {
+        _fourthOption = value;
+    }
+
+    internal DataField GetFifthOption()
+    {
+        return _fifthOption;
+    }
+
+    private void SetFifthOption(DataField value)
+    {
+        _fifthOption = value;
+    }
+
+    internal DataField GetIntervalSetting()
+    {
+        return _intervalSetting;
+    }
+
+    private void SetIntervalSetting(DataField value)
+    {
+        _intervalSetting = value;
+    }
+
+    internal bool IsFirstOn()
+    {
+        return GetFirstOption().GetBoolValue();
+    }
+
+    internal void SetFirstOn(bool value)
+    {
+        GetFirstOption().SetBoolValue(value);
+    }
+
+    internal bool IsSecondOn()
+    {
+        return GetSecondOption().GetBoolValue();
+    }
+
+    internal void SetSecondOn(bool value)
+    {
+        GetSecondOption().SetBoolValue(value);
+    }
+
+    internal bool IsThirdOn()
+    {
+        return GetThirdOption().GetBoolValue();
+    }
+
+    internal void SetThirdOn(bool value)
+    {
+        GetThirdOption().SetBoolValue(value);
+    }
+
+    internal bool IsFourthOn()
+    {
+        return GetFourthOption().GetBoolValue();
+    }
+
+    internal void SetFourthOn(bool value)
+    {
+        GetFourthOption().SetBoolValue(value);
+    }
+
+    internal bool IsFifthOn()
+    {
+        return GetFifthOption().GetBoolValue();
+    }
+
+    internal void SetFifthOn(bool value)
+    {
+        GetFifthOption().SetBoolValue(value);
+    }
+
+    internal int GetInterval()
+    {
+        return GetIntervalSetting().GetIntValue();
+    }
+
+    internal void SetInterval(int value)
+    {
+        GetIntervalSetting().SetIntValue(value);
+    }
+
+    internal override void OnRefreshRequested()
+    {
+        base.OnRefreshRequested();
+        _hasEnabledModes = AnyModeEnabled();
+        _enabledModes[0] = IsSecondOn();
+        _enabledModes[1] = IsThirdOn();
+        _enabledModes[2] = IsFourthOn();
+        _enabledModes[3] = IsFifthOn();
+    }
+
+    private bool AnyModeEnabled()
+    {
+        return IsSecondOn() || IsThirdOn() || IsFourthOn() || IsFifthOn();
+    }
+
+    internal override ConfigurationPanel CreateConfigurationPanel()
+    {
+        return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386590389));
+    }
+
+    internal override bool CanHandle(object sender, ValueChangeArgs args)
+    {
+        return true;
+    }
+
+    internal override bool OnRequest(bool pressed)
+    {
+        if (base.OnRequest(pressed))
+        {
+            return true;
+        }
+        if (GetLockedField().GetBoolValue())
+        {
+            return true;
+        }
+        AdvanceMode(pressed);
+        return true;
+    }
+
+    internal override void OnToggle(bool pressed)
+    {
+        AdvanceMode(pressed);
+    }
+
+    private void AdvanceMode(bool pressed)
+    {
+        if (_hasEnabledModes)
+        {
+            if (!_isCycling)
+            {
+                _pendingMode = _currentMode;
+                if (IsStateUnknown())
+                {
+                    _pendingMode = 4;
+                }
+            }
+            _lastPressTicks = DateTime.Now.Ticks;
+            _isCycling = true;
+            _pendingMode = NextEnabledMode(_pendingMode);
+            string name = StatusLabels.GetInstance().GetNameStrict(_pendingMode);
+            ApplyDoubleToAll(name, 0d);
+        }
+    }
+
+    private int NextEnabledMode(int mode)
+    {
+        int index = mode - 1;
+        do
+        {
+            index = (index + 1) % 4;
+        } while (!_enabledModes[index]);
+        return index + 1;
+    }
+
+    public override void OnDataChanged(object sender, EntryEventArgs args)
+    {
+        if (_isCycling)
+        {
+            pendingEntries[args.GetItemEntry().GetKey()] = args;
+            return;
+        }
+        if (args.GetItemEntry().GetValue() is DoubleValue && HasProject(args.GetItemEntry().GetKey().GetSecondId()))
+        {
+            int mode = 0;
+            int raw = (int)(args.GetItemEntry().GetValue() as DoubleValue).GetNumber();
+            if (!IsFirstOn())
+            {
+                for (int bit = 0; bit < 4; bit++)
+                {
+                    int mask = (int)Math.Pow(2d, bit);
+                    if ((raw & mask) > 0)
+                    {
+                        mode = bit + 1;
+                        break;
+                    }
+                }
+            }
+            else
+            {
+                mode = raw;
+            }
+            if (IsStateUnknown() || mode != _currentMode)
+            {
+                SetStateUnknown(false);
+                _currentMode = mode;
+                Refresh();
+            }
+        }
+    }
+
+    public override void OnTick()
+    {
+        if (_isCycling)
+        {
+            if (DateTime.Now.Ticks - _lastPressTicks >= GetInterval() * 1000 * 10000)
+            {
+                _isCycling = false;
+                SendValue(ResourceStringTable.GetString(-386590256), _pendingMode);
+                FlushPendingEntries();
+            }
+        }
+    }
+
+    private void FlushPendingEntries()
+    {
+        foreach (KeyValuePair<GuidPairKey, EntryEventArgs> pair in pendingEntries)
+        {
+            OnDataChanged(null, pair.Value);
+        }
+        pendingEntries.Clear();
+    }
+
+    internal override void Refresh()
+    {
+        base.Refresh();
+        if (IsStateUnknown() || _currentMode < 1 || _currentMode > 4)
+        {
+            ResolveAll();
+            return;
+        }
+        string name = StatusLabels.GetInstance().GetNameStrict(_currentMode);
+        ApplyDoubleToAll(name, 0d);
+    }
+}

@@ -1,0 +1,293 @@
+using System;
+using System.Collections.Generic;
+using log4net;
+
+internal sealed class PrefixRewriter : IDeviceCommandSink
+{
+    private static readonly ILog LOG = LogManager.GetLogger(typeof(PrefixRewriter));
+
+    private List<PrefixMapping> _nameQueue;
+
+    private String _copyPattern = String.Empty;
+
+    private DomDocument _analysisupFile;
+
+    internal PrefixRewriter(DomDocument aniFile)
+    {
+        this._nameQueue = new List<PrefixMapping>();
+        this._analysisupFile = aniFile;
+    }
+
+    public void fileRealCopyEnd(DomDocument aniFile, Boolean objes, int stage)
+    {
+        if (objes)
+        {
+            // 名称の差しかえ(ループする事により再帰的に名称の修正を行う)
+            this.GameObjectRename(aniFile, stage);
+            // 次のステージで再度実行
+            if (stage + 1 < 2)
+            {
+                this.fileRealCopyEnd(aniFile, true, stage + 1);
+                return;
+            }
+            this._nameQueue.Clear();
+        }
+    }
+
+    public void VisitElement(ElementNode aniElem, Boolean ireide, int setLv)
+    {
+        this.DispatchElement(aniElem, setLv);
+    }
+
+    private void GameObjectRename(DomDocument aniFile, int stage)
+    {
+        aniFile.VisitChildren(this, stage);
+    }
+
+    private void DispatchElement(ElementNode aniElem, int setLv)
+    {
+        switch (setLv)
+        {
+            case 0:
+            {
+                if (aniElem is ObjectNode)
+                {
+                    // ゲームオブジェクトの場合演算子の登録を実行
+                    this.RegisterOperators((ObjectNode)aniElem);
+                }
+                break;
+            }
+            case 1:
+            {
+                // プロパティの場合リネームを実行
+                if (aniElem is ViewBase)
+                {
+                    this.RenameKeys((ViewBase)aniElem);
+                }
+                break;
+            }
+            case 10:
+            {
+                // アニメーションプロパティの場合登録を実行
+                if (aniElem is ViewBase)
+                {
+                    this.AddCopyKeys((ViewBase)aniElem);
+                }
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 演算子登録リネーム
+    /// </summary>
+    /// <param name="editObj">
+    /// 編集済みゲームオブジェクト
+    /// </param>
+    private void RegisterOperators(ObjectNode editObj)
+    {
+        List<ElementNode> keyList = new List<ElementNode>();
+
+        // ゲームオブジェクト配下の要素をリストに格納
+        for (int i = 0; i < editObj.GetCurrentIndex(); i++)
+        {
+            keyList.Add(editObj.GetChild(i));
+        }
+
+        for (int i = 0; i < keyList.Count; i++)
+        {
+            if (keyList[i] is ViewSettings)
+            {
+                // 演算子の場合登録処理を行う
+                if (((ViewSettings)keyList[i]).GetPrimaryText().Equals(ResourceStringTable.GetString(-386566079)))
+                {
+                    // 演算子処理実施
+                    this.RegisterOperator((ViewSettings)keyList[i], i, editObj);
+                }
+            }
+        }
+
+        keyList.Clear();
+    }
+
+    /// <summary>
+    /// 演算子登録
+    /// </summary>
+    /// <param name="opeObj">
+    /// 演算子情報
+    /// </param>
+    /// <param name="opeNum">
+    /// 演算子位置番号
+    /// </param>
+    /// <param name="gameObj">
+    /// ゲームオブジェクト情報
+    /// </param>
+    private void RegisterOperator(ViewSettings opeObj, int opeNum, ObjectNode gameObj)
+    {
+        List<ElementNode> keyList = new List<ElementNode>();
+        this._copyPattern = gameObj.GetCaption();
+        // set the vars to store strings in to derive parent and children objects
+        this._nameQueue.Add(new PrefixMapping(opeObj.GetCaption(), gameObj.GetCaption()));
+        // 演算子直下の情報を取得
+        int count;
+        for (count = 0; count < opeObj.GetCurrentIndex(); count++)
+        {
+            keyList.Add(opeObj.GetChild(count));
+        }
+
+        // ゲームオブジェクト、プロパティ移動
+        gameObj.IsValidIndex(opeNum);
+        opeObj.Clear();
+
+        this.AniDataRename(keyList);
+
+        for (count = keyList.Count; count > 0; count--)
+        {
+            // まず同じ名前のパスは無いかチェック
+            string anifilePath = this._copyPattern + ResourceStringTable.GetString(-386566098) + keyList[count - 1].GetCaption();
+            // 同じ名前のパスがあれば一意な値であろうパス名になるまでサフィックスを付けて探す
+            string suffix = String.Empty;
+            while (this._analysisupFile.FindElement(anifilePath + suffix) != null)
+            {
+                suffix += ResourceStringTable.GetString(-386566030);
+            }
+            ElementNode element = keyList[count - 1];
+            element.SetName(element.GetName() + suffix);
+
+            gameObj.InsertChild(keyList[count - 1], keyList[count - 1].GetName(), opeNum);
+        }
+
+        keyList.Clear();
+    }
+
+    /// <summary>
+    /// 要素のリネーム
+    /// </summary>
+    /// <param name="dataQueue">
+    /// 要素のリスト
+    /// </param>
+    private void AniDataRename(List<ElementNode> dataQueue)
+    {
+        foreach (ElementNode aniElement in dataQueue)
+        {
+            aniElement.AcceptVisitor(this, 10);
+        }
+    }
+
+    /// <summary>
+    /// アニメーションプロパティ登録
+    /// </summary>
+    /// <param name="animObj">
+    /// プロパティ情報
+    /// </param>
+    private void AddCopyKeys(ViewBase animObj)
+    {
+        for (int count = 0; count < animObj.GetKeyList().GetCount(); count++)
+        {
+            ChoiceSetting keyData = animObj.GetKeyList()[count] as ChoiceSetting;
+
+            if (keyData.GetSelectedIndex() == 0
+                && keyData.FindItem(ResourceStringTable.GetString(-386566022)).GetStringValue() == ResourceStringTable.GetString(-386566039)
+                && keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue().StartsWith(this._copyPattern))
+            {
+                ChoiceSetting copyKey = new ChoiceSetting();
+                copyKey.SetSettings(animObj.GetOwner2());
+                copyKey.SetSelectedIndex(2);
+                copyKey.SetItem(ResourceStringTable.GetString(-386565754),
+                    new DataField(ResourceStringTable.GetString(-386565735), new StringValue(this._copyPattern)));
+                (animObj.FindItem(ResourceStringTable.GetString(-386580196)) as ItemCollection).AddItem(copyKey);
+            }
+        }
+    }
+
+    /// <summary>
+    /// プロパティ登録リネーム
+    /// </summary>
+    /// <param name="prpObj">
+    /// プロパティ情報
+    /// </param>
+    private void RenameKeys(ViewBase prpObj)
+    {
+        for (int count = 0; count < prpObj.GetKeyList().GetCount(); count++)
+        {
+            ChoiceSetting keyData = prpObj.GetKeyList()[count] as ChoiceSetting;
+            if (keyData.GetSelectedIndex() == 0)
+            {
+                string fieldStr = keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();
+
+                string fieldChepa = this.ConvertName(fieldStr);
+                keyData.FindItem(ResourceStringTable.GetString(-386565735)).SetStringValue(fieldChepa);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 文字列の名前変換
+    /// </summary>
+    /// <param name="beforeStr">
+    /// 変換前文字列
+    /// </param>
+    /// <returns>
+    /// 変換後文字列
+    /// </returns>
+    private string ConvertName(string beforeStr)
+    {
+        String longestStr = String.Empty;
+
+        String convertStr = String.Empty;
+
+        foreach (PrefixMapping nameData in this._nameQueue)
+        {
+            if (beforeStr.StartsWith(nameData.OldPrefix))
+            {
+                if (longestStr == String.Empty)
+                {
+                    longestStr = nameData.OldPrefix;
+                    convertStr = nameData.NewPrefix;
+                }
+                else
+                {
+                    // 親が入れ替わる場合は、より長い親で変換
+                    if (nameData.OldPrefix.StartsWith(longestStr))
+                    {
+                        longestStr = nameData.OldPrefix;
+                        convertStr = nameData.NewPrefix;
+                    }
+                }
+            }
+        }
+
+        return convertStr + beforeStr.Substring(longestStr.Length);
+    }
+
+    /// <summary>
+    /// 親となるObject名と変換後のObject名を保持する
+    /// </summary>
+    private sealed class PrefixMapping
+    {
+        /// <summary>
+        /// 親となるObject名
+        /// </summary>
+        internal string OldPrefix;
+
+        /// <summary>
+        /// 変換後のObject名
+        /// </summary>
+        internal string NewPrefix;
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="parName">
+        /// 親となるObject名
+        /// </param>
+        /// <param name="chilName">
+        /// 変換後のObject名
+        /// </param>
+        internal PrefixMapping(string parName, string chilName)
+        {
+            this.OldPrefix = parName;
+            this.NewPrefix = chilName;
+        }
+    }
+}

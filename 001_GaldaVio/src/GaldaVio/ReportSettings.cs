@@ -1,0 +1,127 @@
+internal sealed class ReportSettings : DomOperationDefaults
+{
+    private DataField _primaryCount;
+    private DataField _secondaryCount;
+    private DataField _tertiaryCount;
+    private DataField _primaryLabel;
+    private DataField _secondaryLabel;
+
+    public ReportSettings() : this(string.Empty)
+    {
+    }
+
+    public ReportSettings(string name)
+    {
+        SetName(name);
+        SetSecondaryCountSetting(new DataField(ResourceStringTable.GetString(-386567146), new IntValue(0)));
+        AddItem(GetSecondaryCountSetting());
+        SetTertiaryCountSetting(new DataField(ResourceStringTable.GetString(-386567157), new IntValue(0)));
+        AddItem(GetTertiaryCountSetting());
+        SetPrimaryCountSetting(new DataField(ResourceStringTable.GetString(-386567136), new IntValue(0)));
+        AddItem(GetPrimaryCountSetting());
+        SetPrimaryLabelSetting(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(ResourceStringTable.GetString(-386574088))));
+        AddItem(GetPrimaryLabelSetting());
+        SetSecondaryLabelSetting(new DataField(ResourceStringTable.GetString(-386567124), new StringValue(ResourceStringTable.GetString(-386567080))));
+        AddItem(GetSecondaryLabelSetting());
+    }
+
+    internal DataField GetPrimaryCountSetting()
+    {
+        return _primaryCount;
+    }
+
+    private void SetPrimaryCountSetting(DataField value)
+    {
+        _primaryCount = value;
+    }
+
+    internal DataField GetSecondaryCountSetting()
+    {
+        return _secondaryCount;
+    }
+
+    private void SetSecondaryCountSetting(DataField value)
+    {
+        _secondaryCount = value;
+    }
+
+    internal DataField GetTertiaryCountSetting()
+    {
+        return _tertiaryCount;
+    }
+
+    private void SetTertiaryCountSetting(DataField value)
+    {
+        _tertiaryCount = value;
+    }
+
+    internal DataField GetPrimaryLabelSetting()
+    {
+        return _primaryLabel;
+    }
+
+    private void SetPrimaryLabelSetting(DataField value)
+    {
+        _primaryLabel = value;
+    }
+
+    internal DataField GetSecondaryLabelSetting()
+    {
+        return _secondaryLabel;
+    }
+
+    private void SetSecondaryLabelSetting(DataField value)
+    {
+        _secondaryLabel = value;
+    }
+
+    internal int GetPrimaryCount()
+    {
+        return GetPrimaryCountSetting().GetIntValue();
+    }
+
+    internal void SetPrimaryCount(int value)
+    {
+        GetPrimaryCountSetting().SetIntValue(value);
+    }
+
+    internal int GetSecondaryCount()
+    {
+        return GetSecondaryCountSetting().GetIntValue();
+    }
+
+    internal void SetSecondaryCount(int value)
+    {
+        GetSecondaryCountSetting().SetIntValue(value);
+    }
+
+    internal int GetTertiaryCount()
+    {
+        return GetTertiaryCountSetting().GetIntValue();
+    }
+
+    internal void SetTertiaryCount(int value)
+    {
+        GetTertiaryCountSetting().SetIntValue(value);
+    }
+
+    internal string GetPrimaryLabel()
+    {
+        return GetPrimaryLabelSetting().GetStringValue();
+    }
+
+    internal void SetPrimaryLabel(string value)
+    {
+        GetPrimaryLabelSetting().SetStringValue(value);
+    }
+
+    internal string GetSecondaryLabel()
+    {
+        return GetSecondaryLabelSetting().GetStringValue();
+    }
+
+    internal void SetSecondaryLabel(string value)
+    {
+        GetSecondaryLabelSetting().SetStringValue(value);
+    }
+}

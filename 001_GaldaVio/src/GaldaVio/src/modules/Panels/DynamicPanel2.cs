@@ -1,0 +1,307 @@
+using System;
+using System.Collections.Generic;
+
+using log4net;
+
+using GaldaVio.Dom.Dynamic;
+
+/// <summary>
+/// A panel element whose text is taken from the project data and can be changed by the user.
+/// </summary>
+internal sealed class DynamicPanel2 : ElementNode, IProjectController
+{
+    /// <summary>
+    /// A logger for logging.
+    /// </summary>
+    private static readonly ILog log = LogManager.GetLogger(typeof(DynamicPanel2));
+
+    /// <summary>
+    /// The view settings of the panel.
+    /// </summary>
+    private ViewSettings2 viewSettings;
+
+    /// <summary>
+    /// The field holding the current text.
+    /// </summary>
+    private DataField dataField;
+
+    /// <summary>
+    /// Raised when a project was loaded.
+    /// </summary>
+    private event EventHandler projectLoaded;
+
+    /// <summary>
+    /// Raised when a project was saved.
+    /// </summary>
+    private event EventHandler projectSaved;
+
+    /// <summary>
+    /// Raised when an item changed.
+    /// </summary>
+    private event EventHandler itemChanged;
+
+    /// <summary>
+    /// The subscription manager that handles the project access.
+    /// </summary>
+    internal SubscriptionManager core = new SubscriptionManager();
+
+    /// <summary>
+    /// Default constructor.
+    /// </summary>
+    public DynamicPanel2()
+    {
+        SetViewSettings(new ViewSettings2(ResourceStringTable.GetString(-386576855)));
+        AddItem(GetViewSettings());
+        SetDataField(new DataField(ResourceStringTable.GetString(-386590072), new StringValue()));
+        AddItem(GetDataField());
+        SetCompact(true);
+        core.AddProjectLoaded(RaiseChanged);
+    }
+
+    /// <summary>
+    /// Getter for the view settings.
+    /// </summary>
+    /// <returns>The view settings.</returns>
+    internal ViewSettings2 GetViewSettings()
+    {
+        return viewSettings;
+    }
+
+    /// <summary>
+    /// Setter for the view settings.
+    /// </summary>
+    /// <param name="value">The new view settings.</param>
+    private void SetViewSettings(ViewSettings2 value)
+    {
+        viewSettings = value;
+    }
+
+    /// <summary>
+    /// Getter for the data field.
+    /// </summary>
+    /// <returns>The data field.</returns>
+    internal DataField GetDataField()
+    {
+        return dataField;
+    }
+
+    /// <summary>
+    /// Setter for the data field.
+    /// </summary>
+    /// <param name="value">The new data field.</param>
+    private void SetDataField(DataField value)
+    {
+        dataField = value;
+    }
+
+    /// <summary>
+    /// Gets the compact state.
+    /// </summary>
+    internal bool IsCompact()
+    {
+        return core.IsDirty();
+    }
+
+    /// <summary>
+    /// Sets the compact state.
+    /// </summary>
+    internal void SetCompact(bool value)
+    {
+        core.SetDirty(value);
+    }
+
+    internal override void Initialize()
+    {
+        base.Initialize();
+        SubscribeSlotChanges(GetViewSettings());
+    }
+
+    internal override void LoadAttributes()
+    {
+        base.LoadAttributes();
+        Reset();
+    }
+
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation option)
+    {
+        IDictionary<string, object> clientOperation = base.BuildClientDictionary(option);
+        clientOperation.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594441));
+        (clientOperation[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetViewSettings()));
+        return clientOperation;
+    }
+
+    internal override bool ResolveFlag(bool value)
+    {
+        return false;
+    }
+
+    internal override bool VerifyFlag(bool value)
+    {
+        return false;
+    }
+
+    internal override bool CheckFlag(bool value)
+    {
+        return false;
+    }
+
+    internal override bool ConfirmFlag(bool value)
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Checks whether a text may be taken over.
+    /// </summary>
+    private bool IsValidValue(string value)
+    {
+        return true;
+    }
+
+    internal override bool Accepts(object sender, ValueChangeArgs args)
+    {
+        string text = ((object)args as LabelHost).LabelText();
+        if (IsValidValue(text))
+        {
+            SetProperty(ResourceStringTable.GetString(-386589559), text);
+            GetDataField().SetStringValue(text);
+        }
+        return true;
+    }
+
+    public void NotifyItemChanged(object sender, EntryEventArgs args)
+    {
+        StringValue value = args.GetItemEntry().GetValue() as StringValue;
+        if (value != null)
+        {
+            SetCompact(false);
+            GetDataField().SetStringValue(value.GetText());
+            Reset();
+        }
+    }
+
+    internal override void Reset()
+    {
+        if (IsCompact())
+        {
+            ResolveAll();
+            return;
+        }
+        ApplyStringToAll(ResourceStringTable.GetString(-386590647), GetDataField().GetStringValue());
+    }
+
+    internal override void ResolveAll()
+    {
+        base.ResolveAll();
+        ResolveNodeReference(GetViewSettings());
+    }
+
+    internal override void ApplyStringToAll(string name, string value)
+    {
+        base.ApplyStringToAll(name, value);
+        ApplyStringValue(GetViewSettings(), name, value);
+    }
+
+    public void AddProjectLoaded(EventHandler handler)
+    {
+        projectLoaded += handler;
+    }
+
+    public void RemoveProjectLoaded(EventHandler handler)
+    {
+        projectLoaded -= handler;
+    }
+
+    public bool HasDataPoint(GuidPairKey key)
+    {
+        return core.HasDataPoint(key);
+    }
+
+    public void PostDiagnostic(string message, TimedKey key)
+    {
+        core.PostDiagnostic(message, key);
+    }
+
+    public IList<TimedKey> GetDiagnostics(string name)
+    {
+        return core.GetDiagnostics(name);
+    }
+
+    public string GetDataPointName(GuidPairKey key)
+    {
+        return core.GetDataPointName(key);
+    }
+
+    public bool HasChanges()
+    {
+        return core.HasChanges();
+    }
+
+    public bool HasProject(Guid projectId)
+    {
+        return core.HasProject(projectId);
+    }
+
+    public bool HasProjectItem(Guid projectId, string name)
+    {
+        return core.HasProjectItem(projectId, name);
+    }
+
+    public void SetActiveProjects(HashSet<Guid> projects)
+    {
+        core.SetActiveProjects(projects);
+    }
+
+    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    {
+        core.SetProjectLinks(links);
+    }
+
+    public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)
+    {
+        core.UpdateDataPoint(key, name, type, value);
+    }
+
+    public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
+    {
+        core.LinkDataPoints(source, name, target);
+    }
+
+    public void SaveAll()
+    {
+        core.SaveAll();
+    }
+
+    public void SetProperty(string name, object value)
+    {
+        core.SetProperty(name, value);
+    }
+
+    /// <summary>
+    /// Forwards the project loaded notification to the own subscribers.
+    /// </summary>
+    public void RaiseChanged(object sender, EventArgs e)
+    {
+        projectLoaded?.Invoke(sender, e);
+    }
+
+    public void AddProjectSaved(EventHandler handler)
+    {
+        projectSaved += handler;
+    }
+
+    public void RemoveProjectSaved(EventHandler handler)
+    {
+        projectSaved -= handler;
+    }
+
+    public void AddItemChanged(EventHandler handler)
+    {
+        itemChanged += handler;
+    }
+
+    public void RemoveItemChanged(EventHandler handler)
+    {
+        itemChanged -= handler;
+    }
+}

@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+
+using log4net;
+
+/// <summary>
+/// Keeps the newest value of each data point and queues the change events for every subscriber.
+/// </summary>
+internal sealed class SubscriptionHub : IJobStore
+{
+    /// <summary>
+    /// A logger for logging.
+    /// </summary>
+    private static readonly ILog log = LogManager.GetLogger(typeof(SubscriptionHub));
+
+    /// <summary>
+    /// The id for the next subscriber.
+    /// </summary>
+    private int nextId;
+
+    /// <summary>
+    /// Whether the worker is running.
+    /// </summary>
+    private bool running;
+
+    /// <summary>
+    /// The session id.
+    /// </summary>
+    private Guid sessionId;
+
+    /// <summary>
+    /// Lock for the pending events.
+    /// </summary>
+    private readonly object subscribersLock = new object();
+
+    /// <summary>
+    /// The pending events per subscriber.
+    /// </summary>
+    private Dictionary<int, IList<EntryEventArgs>> pendingEvents = new Dictionary<int, IList<EntryEventArgs>>();
+
+    /// <summary>
+    /// Lock for the latest values.
+    /// </summary>
+    private readonly object valuesLock = new object();
+
+    /// <summary>
+    /// The latest value per data point.
+    /// </summary>
+    private IDictionary<GuidPairKey, TimedKey> latestValues = new Dictionary<GuidPairKey, TimedKey>();
+
+    /// <summary>
+    /// The worker that applies the updates.
+    /// </summary>
+    private ActionQueueWorker worker = new ActionQueueWorker();
+
+    /// <summary>
+    /// Lock for the running state.
+    /// </summary>
+    private readonly object stateLock = new object();
+
+    public Guid GetSessionId()
+    {
+        return sessionId;
+    }
+
+    public void SetSessionId(Guid value)
+    {
+        sessionId = value;
+    }
+
+    public int GetVersion()
+    {
+        return pendingEvents.Count;
+    }
+
+    public bool IsLocked()
+    {
+        lock (stateLock)
+        {
+            return running;
+        }
+    }
+
+    public bool IsClosed()
+    {
+        lock (stateLock)
+        {
+            if (!running)
+            {
+                running = true;
+                worker.Start();
+            }
+        }
+        return true;
+    }
+
+    public void Close()
+    {
+        lock (stateLock)
+        {
+            if (running)
+            {
+                running = false;
+                worker.Stop();
+            }
+        }
+    }
+
+    public int GetStatus()
+    {
+        int id = -1;
+        lock (subscribersLock)
+        {
+            id = nextId;
+            nextId++;
+            pendingEvents.Add(id, new List<EntryEventArgs>());
+        }
+        if (log.IsInfoEnabled)
+        {
+            log.Info(ResourceStringTable.GetString(-386546137) + id);
+        }
+        return id;
+    }
+
+    public void SetStatus(int id)
+    {
+        if (log.IsInfoEnabled)
+        {
+            log.Info(ResourceStringTable.GetString(-386546087) + id);
+        }
+        lock (subscribersLock)
+        {
+            IList<EntryEventArgs> events = null;
+            if (pendingEvents.TryGetValue(id, out events))
+            {
+                pendingEvents.Remove(id);
+                if (log.IsDebugEnabled && pendingEvents.Count == 0)
+                {
+                    log.Info(ResourceStringTable.GetString(-386547210));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Queues the latest values of the given data points for a subscriber.
+    /// </summary>
+    /// <param name="id">The subscriber id.</param>
+    /// <param name="keys">The data points.</param>
+    public void QueueCurrentValues(int id, HashSet<GuidPairKey> keys)
+    {
+        lock (valuesLock)
+        {
+            lock (subscribersLock)
+            {
+                foreach (GuidPairKey key in keys)
+                {
+                    TimedKey value;
+                    if (latestValues.TryGetValue(key, out value))
+                    {
+                        IList<EntryEventArgs> events = null;
+                        if (pendingEvents.TryGetValue(id, out events))
+                        {
+                            events.Add(new EntryEventArgs(value as TimedValueItem));
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    public void AddEntry(int id, TimedValueItem item)
+    {
+        if (!(item.GetValue() is ValueBase2))
+        {
+            if (log.IsWarnEnabled)
+            {
+                log.Warn(ResourceStringTable.GetString(-386545758) + item.GetValue().ToString());
+            }
+            return;
+        }
+        worker.Enqueue(() => ApplyUpdate(item));
+    }
+
+    /// <summary>
+    /// Stores a copy of the entry if it is newer and queues it for all subscribers.
+    /// </summary>
+    /// <param name="item">The entry.</param>
+    private void ApplyUpdate(TimedValueItem item)
+    {
+        ValueBase2 copy = (ValueBase2)(item.GetValue() as ValueBase2).Clone();
+        TimedValueItem snapshot = new TimedValueItem(item.GetTimestamp(), item.GetKey().GetFirstId(), item.GetKey().GetSecondId(), copy);
+        bool isNewer = true;
+        lock (valuesLock)
+        {
+            TimedKey current = null;
+            if (latestValues.TryGetValue(item.GetKey(), out current) && item.GetTimestamp() < current.GetTimestamp())
+            {
+                isNewer = false;
+            }
+            if (isNewer)
+            {
+                latestValues[item.GetKey()] = snapshot;
+            }
+        }
+        if (isNewer)
+        {
+            lock (subscribersLock)
+            {
+                foreach (KeyValuePair<int, IList<EntryEventArgs>> pair in pendingEvents)
+                {
+                    pair.Value.Add(new EntryEventArgs(snapshot));
+                }
+            }
+        }
+    }
+
+    public void AddEntries(IList<TimedValueItem> items)
+    {
+    }
+
+    public IList<EntryEventArgs> GetMessages(int id)
+    {
+        lock (subscribersLock)
+        {
+            IList<EntryEventArgs> events = null;
+            if (pendingEvents.TryGetValue(id, out events))
+            {
+                pendingEvents[id] = new List<EntryEventArgs>();
+            }
+            else
+            {
+                events = new List<EntryEventArgs>();
+            }
+            return events;
+        }
+    }
+}

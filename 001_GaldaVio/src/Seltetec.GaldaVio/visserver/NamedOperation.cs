@@ -1,0 +1,11 @@
+internal sealed class NamedOperation : LifecycleNode
+{
+    public NamedOperation()
+    {
+    }
+
+    public NamedOperation(string e)
+    {
+        SetName(e);
+    }
+}

@@ -1,0 +1,437 @@
+using log4net;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+
+/// <summary>
+/// Finds the stored scene size that best fits a device screen.
+/// </summary>
+internal sealed class PairLookup
+{
+    private static readonly ILog logger = LogManager.GetLogger(typeof(PairLookup));
+
+    internal static KeyValuePair<int, int> FindNearestPair(string sceneArrayStringSizeValue, int deviceHS, int deviceVS)
+    {
+        try
+        {
+            List<KeyValuePair<int, int>> portraitListOrSquareOfDictionaryItemsInSceneSizeArray;
+            List<KeyValuePair<int, int>> landScapeListOfDictionaryItemsInSceneSizeArray;
+
+            SplitByDiagonal(LoadPairIndex()[sceneArrayStringSizeValue], out portraitListOrSquareOfDictionaryItemsInSceneSizeArray, out landScapeListOfDictionaryItemsInSceneSizeArray);
+            KeyValuePair<int, int> bestSceneSizeAspectRatioFit = new KeyValuePair<int, int>(0, 0);
+            if (deviceHS >= deviceVS)
+            {
+                //If width is greater than or equal to height
+
+                bestSceneSizeAspectRatioFit = FindNearestPoint(deviceHS, deviceVS, portraitListOrSquareOfDictionaryItemsInSceneSizeArray);
+                
+                if (bestSceneSizeAspectRatioFit.Key == 0 && bestSceneSizeAspectRatioFit.Value == 0)
+                {
+                    bestSceneSizeAspectRatioFit = FindNearestPoint(deviceVS, deviceHS, landScapeListOfDictionaryItemsInSceneSizeArray);
+                }
+            }
+            else
+            {
+                //If width is less than height
+
+                bestSceneSizeAspectRatioFit = FindNearestPoint(deviceHS, deviceVS, landScapeListOfDictionaryItemsInSceneSizeArray);
+                
+                if (bestSceneSizeAspectRatioFit.Key == 0 && bestSceneSizeAspectRatioFit.Value == 0)
+                {
+                    bestSceneSizeAspectRatioFit = FindNearestPoint(deviceVS, deviceHS, portraitListOrSquareOfDictionaryItemsInSceneSizeArray);
+                }
+            }
+            if (bestSceneSizeAspectRatioFit.Key == 0 && bestSceneSizeAspectRatioFit.Value == 0)
+            {
+                throw new Exception();
+            }
+            return bestSceneSizeAspectRatioFit;
+        }
+        catch (Exception exce)
+        {
+            throw new ConfigException(error_code.design_loading_failed, false, exce);
+        }
+    }
+
+    internal static KeyValuePair<int, int> FindNearestPoint(int keyValue, int subKeyValue, List<KeyValuePair<int, int>> deswp)
+    {
+        KeyValuePair<int, int> localKeyValuePair = new KeyValuePair<int, int>(0, 0);
+        if (deswp.Count > 0)
+        {
+            localKeyValuePair = deswp[0];
+            for (int ll = 0; ll < deswp.Count; ll++)
+            {
+                if ((Math.Abs(deswp[ll].Key - keyValue) + Math.Abs(deswp[ll].Value - subKeyValue)) < (Math.Abs(localKeyValuePair.Key - keyValue) + Math.Abs(localKeyValuePair.Value - subKeyValue)))
+                {
+                    localKeyValuePair = deswp[ll];
+                }
+            }
+        }
+        return localKeyValuePair;
+    }
+
+    internal static void SplitByDiagonal(List<KeyValuePair<int, int>> vd, out List<KeyValuePair<int, int>> ds, out List<KeyValuePair<int, int>> dls)
+    {
+        ds = new List<KeyValuePair<int, int>>();
+        dls  = new List<KeyValuePair<int, int>>();
+        foreach (KeyValuePair<int, int> rslt in vd)
+        {
+            if (rslt.Key >= rslt.Value)
+            {
+                ds.Add(rslt);
+            }
+            else
+            {
+                dls.Add(rslt);
+            }
+        }
+    }
+
+    internal static Dictionary<string, List<KeyValuePair<int, int>>> LoadPairIndex()
+    {
+        return BuildPairIndex(ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386572554)]);
+    }
+
+    internal static Dictionary<string, List<KeyValuePair<int, int>>> BuildPairIndex(string ds)
+    {
+        String keyValue;
+        System.IO.DirectoryInfo dynamicSceneProjectPathForDevices = new System.IO.DirectoryInfo(Path.Combine(ds, ResourceStringTable.GetString(-386567907)));
+        DirectoryInfo[] dynamicSceneProjectPathFileArray = null;
+        try
+        {
+            // return children directories
+            dynamicSceneProjectPathFileArray = dynamicSceneProjectPathForDevices.GetDirectories();
+        }
+        catch (Exception exp)
+        {
+            logger.Info(exp.Message);
+        }
+        Dictionary<string, List<KeyValuePair<int, int>>> localDictionaryTypeDecodeDictionary = new Dictionary<string, List<KeyValuePair<int, int>>>();
+        if (dynamicSceneProjectPathFileArray != null)
+        {
+            for (int ll = 0; ll < dynamicSceneProjectPathFileArray.Length; ll++)
+            {
+                keyValue = dynamicSceneProjectPathFileArray[ll].Name;
+                
+                try
+                {
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(keyValue, ResourceStringTable.GetString(-386580860)))
+                    {
+                        int subKeyIndexValueIndexValue = keyValue.IndexOf(ResourceStringTable.GetString(-386573846));
+                        String subKeyValue = string.Empty;
+                        if (subKeyIndexValueIndexValue > 0)
+                        {
+                            subKeyValue = keyValue.Substring(0, subKeyIndexValueIndexValue);
+                        }
+                        if (System.Text.RegularExpressions.Regex.IsMatch(subKeyValue, ResourceStringTable.GetString(-386580808)) && keyValue.Length > subKeyIndexValueIndexValue + 1)
+                        {
+                            keyValue = keyValue.Substring(subKeyIndexValueIndexValue + 1);
+                            if (!localDictionaryTypeDecodeDictionary.ContainsKey(keyValue))
+                            {
+                                localDictionaryTypeDecodeDictionary.Add(keyValue, new List<KeyValuePair<int, int>>());
+                            }
+                            localDictionaryTypeDecodeDictionary[keyValue].Add(convertFolderNameStringValueToBestMatchSceneSizeValue(subKeyValue));
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    logger.Error(ResourceStringTable.GetString(-386580784) + keyValue);
+                }
+            }
+        }
+        return localDictionaryTypeDecodeDictionary;
+    }
+
+    private static KeyValuePair<int, int> convertFolderNameStringValueToBestMatchSceneSizeValue(string ds)
+    {
+        int deviceHSInt = Convert.ToInt32(ds.Substring(0, ds.IndexOf(ResourceStringTable.GetString(-386567926))));
+        int screenVS = Convert.ToInt32(ds.Substring(ds.IndexOf(ResourceStringTable.GetString(-386567926)) + 1));
+        return new KeyValuePair<int, int>(deviceHSInt, screenVS);
+    }
+}
+
+/// <summary>
+/// Holds the viewer panel of the visualization.
+/// </summary>
+internal sealed class ViewerPanel : SwitchLevelControl
+{
+    private DataField autoRefreshSetting;
+    private DataField pageIndexSetting;
+    private DataField pageCountSetting;
+    private DataField zoomSetting;
+    private DataField titleSetting;
+    private ThemeOptions headerLabel;
+    private ThemeOptions footerLabel;
+    private ThemeOptions statusLabel;
+    private ThemeOptions helpLabel;
+
+    public ViewerPanel()
+    {
+        SetHeaderLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
+        AddItem(GetHeaderLabel());
+        SetFooterLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
+        AddItem(GetFooterLabel());
+        SetStatusLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
+        AddItem(GetStatusLabel());
+        SetHelpLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
+        AddItem(GetHelpLabel());
+        SetAutoRefreshSetting(new DataField(ResourceStringTable.GetString(-386594712), new BooleanValue(false)));
+        AddItem(GetAutoRefreshSetting());
+        SetPageIndexSetting(new DataField(ResourceStringTable.GetString(-386594432), new IntValue(0)));
+        AddItem(GetPageIndexSetting());
+        SetPageCountSetting(new DataField(ResourceStringTable.GetString(-386594381), new IntValue(0)));
+        AddItem(GetPageCountSetting());
+        SetZoomSetting(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
+        AddItem(GetZoomSetting());
+        SetTitleSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
+        AddItem(GetTitleSetting());
+        cri(ResourceStringTable.GetString(-386594454));
+    }
+
+    private static readonly ILog _logger = LogManager.GetLogger(typeof(ViewerPanel));
+
+    private ProxyContext GetProxyContext()
+    {
+        return owner as ProxyContext;
+    }
+
+    internal DataField GetAutoRefreshSetting()
+    {
+        return autoRefreshSetting;
+    }
+
+    private void SetAutoRefreshSetting(DataField value)
+    {
+        autoRefreshSetting = value;
+    }
+
+    internal DataField GetPageIndexSetting()
+    {
+        return pageIndexSetting;
+    }
+
+    private void SetPageIndexSetting(DataField value)
+    {
+        pageIndexSetting = value;
+    }
+
+    internal DataField GetPageCountSetting()
+    {
+        return pageCountSetting;
+    }
+
+    private void SetPageCountSetting(DataField value)
+    {
+        pageCountSetting = value;
+    }
+
+    internal DataField GetZoomSetting()
+    {
+        return zoomSetting;
+    }
+
+    private void SetZoomSetting(DataField value)
+    {
+        zoomSetting = value;
+    }
+
+    internal DataField GetTitleSetting()
+    {
+        return titleSetting;
+    }
+
+    private void SetTitleSetting(DataField value)
+    {
+        titleSetting = value;
+    }
+
+    internal bool IsAutoRefresh()
+    {
+        return GetAutoRefreshSetting().GetBoolValue();
+    }
+
+    internal void SetAutoRefresh(bool value)
+    {
+        GetAutoRefreshSetting().SetBoolValue(value);
+    }
+
+    internal int GetPageIndex()
+    {
+        return GetPageIndexSetting().GetIntValue();
+    }
+
+    internal void SetPageIndex(int value)
+    {
+        GetPageIndexSetting().SetIntValue(value);
+    }
+
+    internal int GetPageCount()
+    {
+        return GetPageCountSetting().GetIntValue();
+    }
+
+    internal void SetPageCount(int value)
+    {
+        GetPageCountSetting().SetIntValue(value);
+    }
+
+    internal int GetZoom()
+    {
+        return GetZoomSetting().GetIntValue();
+    }
+
+    internal void SetZoom(int value)
+    {
+        GetZoomSetting().SetIntValue(value);
+    }
+
+    internal string GetTitle()
+    {
+        return GetTitleSetting().GetStringValue();
+    }
+
+    internal void SetTitle(string value)
+    {
+        GetTitleSetting().SetStringValue(value);
+    }
+
+    internal ThemeOptions GetHeaderLabel()
+    {
+        return headerLabel;
+    }
+
+    private void SetHeaderLabel(ThemeOptions value)
+    {
+        headerLabel = value;
+    }
+
+    internal ThemeOptions GetFooterLabel()
+    {
+        return footerLabel;
+    }
+
+    private void SetFooterLabel(ThemeOptions value)
+    {
+        footerLabel = value;
+    }
+
+    internal ThemeOptions GetStatusLabel()
+    {
+        return statusLabel;
+    }
+
+    private void SetStatusLabel(ThemeOptions value)
+    {
+        statusLabel = value;
+    }
+
+    internal ThemeOptions GetHelpLabel()
+    {
+        return helpLabel;
+    }
+
+    private void SetHelpLabel(ThemeOptions value)
+    {
+        helpLabel = value;
+    }
+
+    internal override ConfigurationPanel __nece1e38c1619d36884de2703()
+    {
+        return null;
+    }
+
+    internal override bool CanHandleDimmer(Object sender, ValueChangeArgs eup)
+    {
+        ClientScriptCall entry = eup as ClientScriptCall;
+        if (entry != null)
+        {
+            if (entry.GetScriptName() == ResourceStringTable.GetString(-386567572))
+            {
+                IList<TimedKey> dynamicScreenContainers = BindingRegistry.__n75f4ebad4109130b322d464a(ResourceStringTable.GetString(-386594171));
+                if (dynamicScreenContainers != null && dynamicScreenContainers.Count != 0)
+                {
+                    ItemCollection project = new ItemCollection(false);
+                    ViewAdapter screen = new ViewAdapter(dynamicScreenContainers[0].GetKey(), project, owner);
+                    screen.SetClientData(entry.GetScriptArguments());
+
+                    __n22a8977419ae837da56a45ea(this, screen);
+                }
+            }
+            else if (entry.GetScriptName() == ResourceStringTable.GetString(-386567247))
+            {
+                GetProxyContext().SetIsLocked(false);
+            }
+        }
+        return true;
+    }
+
+    internal override bool TryApplyState(bool prevChildMarkedForDelete)
+    {
+        esVDP_VisUpdated_Touches_ChangeInterface(prevChildMarkedForDelete);
+        return true;
+    }
+
+    private void esVDP_VisUpdated_Touches_ChangeInterface(bool existingTouchesTimeout)
+    {
+        IList<TimedKey> dynamicScreenContainers = BindingRegistry.__n75f4ebad4109130b322d464a(ResourceStringTable.GetString(-386594171));
+        if (dynamicScreenContainers != null && dynamicScreenContainers.Count != 0)
+        {
+            GetProxyContext().SetIsLocked(true);
+
+            ItemCollection project = new ItemCollection(false);
+            ViewAdapter screen = new ViewAdapter(dynamicScreenContainers[0].GetKey(), project, owner);
+
+            __n22a8977419ae837da56a45ea(this, screen);
+
+            csn(this, screen);
+        }
+    }
+
+    public override void OnDimmerChanged(Object sender, EntryEventArgs ee)
+    {
+        if (__n8215e9dc4c2929bf6a51fb99(ee, ResourceStringTable.GetString(-386594171)))
+        {
+            bool tmp = false;
+            double holderValue = ((ee.GetItemEntry().duj() as DoubleValue).cov());
+            if (holderValue == 1d)
+            {
+                tmp = true;
+            }
+
+            if (aif() || tmp != isOn)
+            {
+                aig(false);
+                ahx().SetDoubleValue(holderValue);
+                isOn = tmp;
+                RefreshState();
+            }
+        }
+    }
+
+    internal override IDictionary<string, object> BuildClientOperationResult(GaldaVio.Dom.Dynamic.ClientDomOperation clientDomOperation)
+    {
+        IDictionary<string, object> synchronizationOptions = base.BuildClientOperationResult(clientDomOperation);
+        if (!synchronizationOptions.ContainsKey(ResourceStringTable.GetString(-386578453)))
+        {
+            synchronizationOptions.Add(ResourceStringTable.GetString(-386578453), GetTitleSetting().GetStringValue());
+        }
+
+        if (synchronizationOptions[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))
+        {
+            GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386574088));
+            GetFooterLabel().SetCaptionValue(GetHeaderLabel().GetCaptionValue());
+            GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+            GetHelpLabel().SetCaptionValue(GetStatusLabel().GetCaptionValue());
+        }
+        else if (synchronizationOptions[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
+        {
+            GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386594309));
+            GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386589164));
+            GetFooterLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
+            GetHelpLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+        }
+        return synchronizationOptions;
+    }
+}

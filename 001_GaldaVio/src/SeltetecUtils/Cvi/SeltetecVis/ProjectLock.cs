@@ -1,0 +1,92 @@
+using System;
+using System.Runtime.InteropServices;
+using log4net;
+
+/// <summary>
+/// locks the vis api
+/// </summary>
+internal sealed class ProjectLock {
+    /// <summary>
+    /// logger
+    /// </summary>
+    private static readonly ILog VisLogger = LogManager.GetLogger(typeof(ProjectLock));
+
+    /// <summary>
+    /// vis dom
+    /// </summary>
+    private readonly StationEventListener _visDom;
+
+    /// <summary>
+    /// guid of the site
+    /// </summary>
+    private readonly Guid _siteGuid;
+
+    /// <summary>
+    /// object created by a server com call
+    /// </summary>
+    private readonly ESFCSTATIONOBJECTSLib.ISeltetecADomCtlr _objectFromServerComCall;
+
+    ///****************************************
+    /// access locking of vis site 
+    ///****************************************
+    private ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess _visProjectAccess;
+
+    public ProjectLock(StationEventListener visDom, Guid siteGuid, ESFCSTATIONOBJECTSLib.ISeltetecADomCtlr objectFromServerComCall) {
+        _visDom = visDom;
+        _siteGuid = siteGuid;
+        _objectFromServerComCall = objectFromServerComCall;
+        _visProjectAccess = null;
+
+        {
+            try {
+                Guid coclass = typeof(ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess).GUID;
+                _visProjectAccess = _objectFromServerComCall.SeltetecQueryService(_visDom.GetUserGuid(), ref coclass) as ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess;
+            } catch (COMException comEx) {
+                VisLogger.Debug("unable to query service: ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess", comEx);
+            }
+        }
+    }
+
+
+
+    /// <summary>
+    ///     locks the site
+    /// </summary>
+    /// <returns></returns>
+    public bool Lock() {
+        return LockVisApi(true);
+    }
+
+    public void Unlock() {
+        LockVisApi(false);
+    }
+
+    private bool LockVisApi(bool doLock) {
+        if (VisLogger.IsDebugEnabled) {
+            VisLogger.Debug("Vis " + _visDom.GetUserGuid() + " : lockVisApi gidSite=" + _siteGuid);
+        }
+
+        if (_visProjectAccess == null) {
+            VisLogger.Debug("VisApiLock is null!");
+            return false;
+        }
+
+        var ok = false;
+        var wWait = (uint)1;
+        var pwLocked = default(uint);
+        try {
+            if (doLock) {
+                _visProjectAccess.SeltetecLock(_siteGuid, wWait, out pwLocked);
+            } else {
+                _visProjectAccess.SeltetecUnlock(_siteGuid, wWait, out pwLocked);
+
+            }
+            ok = true;
+        } catch (COMException comEx) {
+            VisLogger.Debug("unable to lock vis: ", comEx);
+        }
+
+        return ok;
+
+    }
+}

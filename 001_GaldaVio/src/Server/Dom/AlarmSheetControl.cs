@@ -1,0 +1,737 @@
+using System.Collections.Generic;
+using System.Linq;
+using GaldaVio.Dom.Dynamic;
+
+/// <summary>
+///    Control with two slots whose values are sent to the client.
+/// </summary>
+internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
+{
+    /// <summary>
+    ///    The number of slots of each set.
+    /// </summary>
+    private const int SlotCount = 2;
+
+    private DataField[] fdSet01;
+    private DataField[] fdSet02;
+    private DataField[] fdSet03;
+    private DataField[] fdSet04;
+    private DataField[] fdSet05;
+    private DataField[] fdSet06;
+    private DataField[] fdSet07;
+    private DataField[] fdSet08;
+    private DataField[] fdSet09;
+    private DataField[] fdSet10;
+    private DataField[] fdSet11;
+    private DataField[] fdSet12;
+    private DataField[] fdSet13;
+    private DataField[] fdSet14;
+    private DataField[] fdSet15;
+    private DataField[] fdSet16;
+    private DataField[] fdSet17;
+    private DataField[] fdSet18;
+    private DataField[] fdSet19;
+    private TextStyle[] textSet01;
+    private TextStyle[] textSet02;
+    private TextStyle[] textSet03;
+    private ViewSettings2[] labelSet01;
+    private ViewSettings2[] labelSet02;
+    private NumericTextField[] enumSet01;
+    private TextStyle[] textSet04;
+    private DataField[] fdSet20;
+
+    /// <summary>
+    ///    Initializes a new instance of the <see cref="AlarmSheetControl"/> class.
+    /// </summary>
+    public AlarmSheetControl()
+    {
+        this.SetFdSet11(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566264), new IntValue(0)));
+        this.GetFdSet11().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet12(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566217), new IntValue(100)));
+        this.GetFdSet12().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet01(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590167), new StringValue(ResourceStringTable.GetString(-386590117))));
+        this.GetFdSet01().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet02(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386573798), new BooleanValue(false)));
+        this.GetFdSet02().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet03(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590135), new IntValue(79)));
+        this.GetFdSet03().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet04(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590085), new IntValue(53)));
+        this.GetFdSet04().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet05(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589805), new BooleanValue(true)));
+        this.GetFdSet05().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet06(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589820), new IntValue(132)));
+        this.GetFdSet06().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet07(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589766), new StringValue(ResourceStringTable.GetString(-386567080))));
+        this.GetFdSet07().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet08(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589742), new StringValue(ResourceStringTable.GetString(-386574088))));
+        this.GetFdSet08().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet09(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589750), new IntValue(1693)));
+        this.GetFdSet09().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet10(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589702), new IntValue(794)));
+        this.GetFdSet10().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet13(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589717), new IntValue(1191)));
+        this.GetFdSet13().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet14(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589948), new IntValue(794)));
+        this.GetFdSet14().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet15(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589916), new BooleanValue(true)));
+        this.GetFdSet15().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet16(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589867), new BooleanValue(true)));
+        this.GetFdSet16().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet17(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589882), new BooleanValue(true)));
+        this.GetFdSet17().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet18(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589833), new IntValue(500)));
+        this.GetFdSet18().ToList().ForEach(field => this.AddItem(field));
+        this.SetFdSet19(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591600), new IntValue(5000)));
+        this.GetFdSet19().ToList().ForEach(field => this.AddItem(field));
+
+        this.SetTextSet01(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574003)));
+        this.GetTextSet01().ToList().ForEach(text => this.AddItem(text));
+        this.SetTextSet02(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386573641)));
+        this.GetTextSet02().ToList().ForEach(text => this.AddItem(text));
+        this.SetTextSet03(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574079)));
+        this.GetTextSet03().ToList().ForEach(text => this.AddItem(text));
+        this.SetLabelSet01(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591611)));
+        this.GetLabelSet01().ToList().ForEach(label => this.AddItem(label));
+        this.SetLabelSet02(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591564)));
+        this.GetLabelSet02().ToList().ForEach(label => this.AddItem(label));
+        this.SetEnumSet01(CreateEnumSlots(SlotCount, ResourceStringTable.GetString(-386576855)));
+        this.GetEnumSet01().ToList().ForEach(field => this.AddItem(field));
+        this.SetTextSet04(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386591581)));
+        this.GetTextSet04().ToList().ForEach(text => this.AddItem(text));
+
+        this.SetFdSet20(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591536), new DoubleValue(double.NaN)));
+        this.SetElementName(ResourceStringTable.GetString(-386591547));
+    }
+
+    internal DataField[] GetFdSet01()
+    {
+        return this.fdSet01;
+    }
+
+    private void SetFdSet01(DataField[] value)
+    {
+        this.fdSet01 = value;
+    }
+
+    internal DataField[] GetFdSet02()
+    {
+        return this.fdSet02;
+    }
+
+    private void SetFdSet02(DataField[] value)
+    {
+        this.fdSet02 = value;
+    }
+
+    internal DataField[] GetFdSet03()
+    {
+        return this.fdSet03;
+    }
+
+    private void SetFdSet03(DataField[] value)
+    {
+        this.fdSet03 = value;
+    }
+
+    internal DataField[] GetFdSet04()
+    {
+        return this.fdSet04;
+    }
+
+    private void SetFdSet04(DataField[] value)
+    {
+        this.fdSet04 = value;
+    }
+
+    internal DataField[] GetFdSet05()
+    {
+        return this.fdSet05;
+    }
+
+    private void SetFdSet05(DataField[] value)
+    {
+        this.fdSet05 = value;
+    }
+
+    internal DataField[] GetFdSet06()
+    {
+        return this.fdSet06;
+    }
+
+    private void SetFdSet06(DataField[] value)
+    {
+        this.fdSet06 = value;
+    }
+
+    internal DataField[] GetFdSet07()
+    {
+        return this.fdSet07;
+    }
+
+    private void SetFdSet07(DataField[] value)
+    {
+        this.fdSet07 = value;
+    }
+
+    internal DataField[] GetFdSet08()
+    {
+        return this.fdSet08;
+    }
+
+    private void SetFdSet08(DataField[] value)
+    {
+        this.fdSet08 = value;
+    }
+
+    internal DataField[] GetFdSet09()
+    {
+        return this.fdSet09;
+    }
+
+    private void SetFdSet09(DataField[] value)
+    {
+        this.fdSet09 = value;
+    }
+
+    internal DataField[] GetFdSet10()
+    {
+        return this.fdSet10;
+    }
+
+    private void SetFdSet10(DataField[] value)
+    {
+        this.fdSet10 = value;
+    }
+
+    internal DataField[] GetFdSet11()
+    {
+        return this.fdSet11;
+    }
+
+    private void SetFdSet11(DataField[] value)
+    {
+        this.fdSet11 = value;
+    }
+
+    internal DataField[] GetFdSet12()
+    {
+        return this.fdSet12;
+    }
+
+    private void SetFdSet12(DataField[] value)
+    {
+        this.fdSet12 = value;
+    }
+
+    internal DataField[] GetFdSet13()
+    {
+        return this.fdSet13;
+    }
+
+    private void SetFdSet13(DataField[] value)
+    {
+        this.fdSet13 = value;
+    }
+
+    internal DataField[] GetFdSet14()
+    {
+        return this.fdSet14;
+    }
+
+    private void SetFdSet14(DataField[] value)
+    {
+        this.fdSet14 = value;
+    }
+
+    internal DataField[] GetFdSet15()
+    {
+        return this.fdSet15;
+    }
+
+    private void SetFdSet15(DataField[] value)
+    {
+        this.fdSet15 = value;
+    }
+
+    internal DataField[] GetFdSet16()
+    {
+        return this.fdSet16;
+    }
+
+    private void SetFdSet16(DataField[] value)
+    {
+        this.fdSet16 = value;
+    }
+
+    internal DataField[] GetFdSet17()
+    {
+        return this.fdSet17;
+    }
+
+    private void SetFdSet17(DataField[] value)
+    {
+        this.fdSet17 = value;
+    }
+
+    internal DataField[] GetFdSet18()
+    {
+        return this.fdSet18;
+    }
+
+    private void SetFdSet18(DataField[] value)
+    {
+        this.fdSet18 = value;
+    }
+
+    internal DataField[] GetFdSet19()
+    {
+        return this.fdSet19;
+    }
+
+    private void SetFdSet19(DataField[] value)
+    {
+        this.fdSet19 = value;
+    }
+
+    internal TextStyle[] GetTextSet01()
+    {
+        return this.textSet01;
+    }
+
+    private void SetTextSet01(TextStyle[] value)
+    {
+        this.textSet01 = value;
+    }
+
+    internal TextStyle[] GetTextSet02()
+    {
+        return this.textSet02;
+    }
+
+    private void SetTextSet02(TextStyle[] value)
+    {
+        this.textSet02 = value;
+    }
+
+    internal TextStyle[] GetTextSet03()
+    {
+        return this.textSet03;
+    }
+
+    private void SetTextSet03(TextStyle[] value)
+    {
+        this.textSet03 = value;
+    }
+
+    internal ViewSettings2[] GetLabelSet01()
+    {
+        return this.labelSet01;
+    }
+
+    private void SetLabelSet01(ViewSettings2[] value)
+    {
+        this.labelSet01 = value;
+    }
+
+    internal ViewSettings2[] GetLabelSet02()
+    {
+        return this.labelSet02;
+    }
+
+    private void SetLabelSet02(ViewSettings2[] value)
+    {
+        this.labelSet02 = value;
+    }
+
+    internal NumericTextField[] GetEnumSet01()
+    {
+        return this.enumSet01;
+    }
+
+    private void SetEnumSet01(NumericTextField[] value)
+    {
+        this.enumSet01 = value;
+    }
+
+    internal TextStyle[] GetTextSet04()
+    {
+        return this.textSet04;
+    }
+
+    private void SetTextSet04(TextStyle[] value)
+    {
+        this.textSet04 = value;
+    }
+
+    internal DataField[] GetFdSet20()
+    {
+        return this.fdSet20;
+    }
+
+    private void SetFdSet20(DataField[] value)
+    {
+        this.fdSet20 = value;
+    }
+
+    /// <summary>
+    ///    Sets the given texts on the fields, one per field.
+    /// </summary>
+    internal static DataField[] ApplyTexts(DataField[] fields, string[] values)
+    {
+        for (int index = 0; index < fields.Count(); index++)
+        {
+            fields[index].SetStringValue(values[index]);
+        }
+
+        return fields;
+    }
+
+    /// <summary>
+    ///    Sets the given flags on the fields, one per field.
+    /// </summary>
+    internal static DataField[] ApplyFlags(DataField[] fields, bool[] values)
+    {
+        for (int index = 0; index < fields.Count(); index++)
+        {
+            fields[index].SetBoolValue(values[index]);
+        }
+
+        return fields;
+    }
+
+    /// <summary>
+    ///    Sets the given numbers on the fields, one per field.
+    /// </summary>
+    internal static DataField[] ApplyNumbers(DataField[] fields, int[] values)
+    {
+        for (int index = 0; index < fields.Count(); index++)
+        {
+            fields[index].SetIntValue(values[index]);
+        }
+
+        return fields;
+    }
+
+    /// <summary>
+    ///    Creates a copy of the given value.
+    /// </summary>
+    private static ValueBase CloneValue(ValueBase value)
+    {
+        ValueBase copy = null;
+        if (value is DoubleValue)
+        {
+            copy = new DoubleValue((value as DoubleValue).GetValue());
+        }
+        else if (value is StringValue)
+        {
+            copy = new StringValue((value as StringValue).GetValue());
+        }
+        else if (value is IntValue)
+        {
+            copy = new IntValue((value as IntValue).GetValue());
+        }
+        else if (value is BooleanValue)
+        {
+            copy = new BooleanValue((value as BooleanValue).GetValue());
+        }
+
+        return copy;
+    }
+
+    /// <summary>
+    ///    Creates numbered fields that each start with a copy of the default value.
+    /// </summary>
+    internal static DataField[] CreateValueSlots(int count, string prefix, ValueBase defaultValue)
+    {
+        var slots = new DataField[count];
+        for (int index = 0; index < slots.Count(); index++)
+        {
+            slots[index] = new DataField(
+                string.Concat(prefix, ResourceStringTable.GetString(-386573846), index),
+                CloneValue(defaultValue));
+        }
+
+        return slots;
+    }
+
+    /// <summary>
+    ///    Creates numbered text elements.
+    /// </summary>
+    internal static TextStyle[] CreateTextSlots(int count, string prefix)
+    {
+        var slots = new TextStyle[count];
+        for (int index = 0; index < slots.Count(); index++)
+        {
+            slots[index] = new TextStyle(string.Concat(prefix, ResourceStringTable.GetString(-386573846), index));
+        }
+
+        return slots;
+    }
+
+    /// <summary>
+    ///    Creates numbered label elements.
+    /// </summary>
+    internal static ViewSettings2[] CreateLabelSlots(int count, string prefix)
+    {
+        var slots = new ViewSettings2[count];
+        for (int index = 0; index < slots.Count(); index++)
+        {
+            slots[index] = new ViewSettings2(string.Concat(prefix, ResourceStringTable.GetString(-386573846), index));
+        }
+
+        return slots;
+    }
+
+    /// <summary>
+    ///    Creates numbered numeric text elements.
+    /// </summary>
+    internal static NumericTextField[] CreateEnumSlots(int count, string prefix)
+    {
+        var slots = new NumericTextField[count];
+        for (int index = 0; index < slots.Count(); index++)
+        {
+            slots[index] = new NumericTextField(string.Concat(prefix, ResourceStringTable.GetString(-386573846), index));
+        }
+
+        return slots;
+    }
+
+    /// <summary>
+    ///    Builds the parameters sent to the client for a DOM operation.
+    /// </summary>
+    internal override IDictionary<string, object> BuildDomOperationParameters(ClientDomOperation operation)
+    {
+        IDictionary<string, object> parameters = base.BuildDomOperationParameters(operation);
+        string typeKey = ResourceStringTable.GetString(-386565165);
+        if (!parameters.ContainsKey(typeKey))
+        {
+            parameters.Add(typeKey, ResourceStringTable.GetString(-386591514));
+        }
+        else
+        {
+            parameters[typeKey] = ResourceStringTable.GetString(-386591514);
+        }
+
+        for (int slot = 0; slot < SlotCount; slot++)
+        {
+            parameters[string.Concat(ResourceStringTable.GetString(-386591740), slot)] = this.GetFdSet13()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591682), slot)] = this.GetFdSet14()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591649), slot)] = this.GetFdSet15()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591631), slot)] = this.GetFdSet11()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591647), slot)] = this.GetFdSet12()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591343), slot)] = this.GetFdSet01()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591356), slot)] = this.GetFdSet02()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591306), slot)] = this.GetFdSet03()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591319), slot)] = this.GetFdSet04()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591294), slot)] = this.GetFdSet05()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591244), slot)] = this.GetFdSet06()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591253), slot)] = this.GetFdSet07()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591484), slot)] = this.GetFdSet08()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591427), slot)] = this.GetFdSet09()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591442), slot)] = this.GetFdSet10()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591424), slot)] = this.GetFdSet20()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591370), slot)] = this.GetFdSet16()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591384), slot)] = this.GetFdSet17()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591078), slot)] = this.GetFdSet18()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591052), slot)] = this.GetFdSet19()[slot].GetDisplayLabel();
+        }
+
+        var children = parameters[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>;
+        for (int slot = 0; slot < SlotCount; slot++)
+        {
+            children.Add(ElementNode.CreateNodeDictionary(this.GetLabelSet01()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetLabelSet02()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet01()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet02()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet03()[slot]));
+            if (!this.isCompact)
+            {
+                children.Add(ElementNode.CreateNodeDictionary(this.GetEnumSet01()[slot]));
+                children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet04()[slot]));
+            }
+        }
+
+        children.Add(ElementNode.CreateNodeDictionary(this.GetFirstItem()));
+        children.Add(ElementNode.CreateNodeDictionary(this.GetLastItem()));
+        return parameters;
+    }
+
+    /// <summary>
+    ///    Subscribes the child elements to slot changes.
+    /// </summary>
+    internal override void BindControls()
+    {
+        base.BindControls();
+        this.GetTextSet01().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetTextSet02().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetTextSet03().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetLabelSet01().ToList().ForEach(label => this.SubscribeSlotChanges(label));
+        this.GetLabelSet02().ToList().ForEach(label => this.SubscribeSlotChanges(label));
+        this.GetEnumSet01().ToList().ForEach(field => this.SubscribeSlotChanges(field));
+        this.GetTextSet04().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetFdSet20().ToList().ForEach(field => field.AddValueChangedHandler(this.HandleItemChanged));
+    }
+
+    /// <summary>
+    ///    Resets the label elements.
+    /// </summary>
+    internal override void ResetMarkers()
+    {
+        base.ResetMarkers();
+        this.GetLabelSet01().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
+        this.GetLabelSet02().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
+    }
+
+    /// <summary>
+    ///    Resolves the references of the child elements.
+    /// </summary>
+    internal override void RefreshTracks()
+    {
+        base.RefreshTracks();
+        this.GetTextSet01().ToList().ForEach(text => this.ResolveNodeReference(text));
+        this.GetTextSet02().ToList().ForEach(text => this.ResolveNodeReference(text));
+        this.GetTextSet03().ToList().ForEach(text => this.ResolveNodeReference(text));
+        this.GetEnumSet01().ToList().ForEach(field => this.ResolveNodeReference(field));
+        this.GetTextSet04().ToList().ForEach(text => this.ResolveNodeReference(text));
+        this.ResolveNodeReference(this.GetLastItem());
+    }
+
+    /// <summary>
+    ///    Applies a new value to the elements of a slot.
+    /// </summary>
+    /// <param name="slot">The slot index.</param>
+    /// <param name="value">The value.</param>
+    /// <param name="minimum">The lower bound.</param>
+    /// <param name="maximum">The upper bound.</param>
+    internal void UpdateSlotAt(int slot, double value, double minimum, double maximum)
+    {
+        base.ApplyChildValue(ResourceStringTable.GetString(-386590647), value);
+        this.ApplyPointValue(this.GetTextSet01()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetTextSet03()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetTextSet02()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetEnumSet01()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetTextSet04()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
+    }
+
+    /// <summary>
+    ///    Handles an incoming value event.
+    /// </summary>
+    internal override bool HandleValueEvent(object sender, ValueChangeArgs args)
+    {
+        double value = double.NaN;
+        var series = args as SeriesSet;
+        if (series != null)
+        {
+            if (!string.IsNullOrEmpty(series.GetTotalLabel()))
+            {
+                if (!double.IsNaN(series.GetSecondarySeries().GetDoubleValue()))
+                {
+                    string key = ResourceStringTable.GetString(-386591062);
+                    if ((int)series.GetSecondarySeries().GetDoubleValue() == 1)
+                    {
+                        key = ResourceStringTable.GetString(-386591017);
+                    }
+
+                    this.SetSwitchValue(series.GetTotalLabel(), key);
+                    this.SetSwitchValue(series.GetTotalLabel(), ResourceStringTable.GetString(-386591038));
+                }
+            }
+            else
+            {
+                value = series.GetPrimaryValue();
+                double slot = series.GetSecondarySeries().GetDoubleValue();
+                if (!double.IsNaN(value))
+                {
+                    this.SetSlotValue(string.Concat(ResourceStringTable.GetString(-386590988), slot), value);
+                    this.NotifyChanged();
+                }
+            }
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    ///    Sets the value behind a key to 1 or 0 depending on the switch state.
+    /// </summary>
+    private bool SetSwitchValue(string state, string key)
+    {
+        bool applied = false;
+        if (state == ResourceStringTable.GetString(-386578106))
+        {
+            this.SetSlotValue(key, 1d);
+            applied = true;
+        }
+        else if (state == ResourceStringTable.GetString(-386578097))
+        {
+            this.SetSlotValue(key, 0d);
+            applied = true;
+        }
+
+        this.NotifyChanged();
+        return applied;
+    }
+
+    /// <summary>
+    ///    Refreshes the elements of a slot.
+    /// </summary>
+    /// <param name="slot">The slot index.</param>
+    internal void RefreshSlotAt(int slot)
+    {
+        base.NotifyChanged();
+        if (this.IsReady())
+        {
+            this.RefreshTracks();
+            return;
+        }
+
+        this.UpdateSlotAt(slot, this.GetDefaultSetting().GetDoubleValue(), RangeSettings.GetMinimum(), RangeSettings.GetMaximum());
+    }
+
+    /// <summary>
+    ///    Takes over a changed item value into the matching slot.
+    /// </summary>
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
+    {
+        for (int slot = 0; slot < SlotCount; slot++)
+        {
+            if (this.IsTargetedBy(args,
+                string.Concat(ResourceStringTable.GetString(-386590988), slot),
+                string.Concat(ResourceStringTable.GetString(-386591008), slot)))
+            {
+                double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
+                if (!double.IsNaN(value))
+                {
+                    if (this.IsReady() || value != this.GetFdSet20()[slot].GetDoubleValue())
+                    {
+                        this.SetReady(false);
+                        this.GetDefaultSetting().SetDoubleValue(value);
+                        this.GetFdSet20()[slot].SetDoubleValue(value);
+                        this.RefreshSlotAt(slot);
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    ///    Checks whether the event carries a numeric value for one of the given ids.
+    /// </summary>
+    public bool IsTargetedBy(EntryEventArgs args, string primaryId, string secondaryId)
+    {
+        bool targeted = false;
+        if (args.GetItemEntry().GetValue() is DoubleValue)
+        {
+            if (this.MatchesDomId(args.GetItemEntry().GetKey().GetSecondId(), secondaryId))
+            {
+                targeted = true;
+            }
+            else if (!RangeSettings.Contains(secondaryId) && this.MatchesDomId(args.GetItemEntry().GetKey().GetSecondId(), primaryId))
+            {
+                targeted = true;
+            }
+        }
+
+        return targeted;
+    }
+}

@@ -1,0 +1,354 @@
+using Seltetec.Global;
+using GaldaVio.Dom.Dynamic;
+using log4net;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocator
+{
+	private static readonly ILog Log = LogManager.GetLogger(typeof(ContainerNode));
+
+	private ItemCollection children;
+
+	private EventHandler childAdded = (object sender, EventArgs args) => {};
+
+	private EventHandler childRemoved = (object sender, EventArgs args) => {};
+
+	public ContainerNode()
+	{
+		SetChildren(new ItemCollection(false));
+		GetChildren().SetName(ResourceStringTable.GetString(-386566281));
+		AddItem(GetChildren());
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public TextStyle ResolveStorage()
+	{
+		return GetListGroup();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public ThemeOptions ResolveNetwork()
+	{
+		return GetLayerGroup();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public ReportSettings ResolveLogger()
+	{
+		return GetSlotGroup();
+	}
+
+	internal ItemCollection GetChildren()
+	{
+		return children;
+	}
+
+	internal void SetChildren(ItemCollection collection)
+	{
+		children = collection;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public void AddValueChanged(EventHandler handler)
+	{
+		EventHandler current = childAdded;
+		EventHandler previous;
+		do
+		{
+			previous = current;
+			EventHandler combined = (EventHandler)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref childAdded, combined, previous);
+		}
+		while (current != previous);
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public void RemoveValueChanged(EventHandler handler)
+	{
+		EventHandler current = childAdded;
+		EventHandler previous;
+		do
+		{
+			previous = current;
+			EventHandler combined = (EventHandler)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref childAdded, combined, previous);
+		}
+		while (current != previous);
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public void AddChildRemovedHandler(EventHandler handler)
+	{
+		EventHandler current = childRemoved;
+		EventHandler previous;
+		do
+		{
+			previous = current;
+			EventHandler combined = (EventHandler)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref childRemoved, combined, previous);
+		}
+		while (current != previous);
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public void RemoveChildRemovedHandler(EventHandler handler)
+	{
+		EventHandler current = childRemoved;
+		EventHandler previous;
+		do
+		{
+			previous = current;
+			EventHandler combined = (EventHandler)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref childRemoved, combined, previous);
+		}
+		while (current != previous);
+	}
+
+	internal override void Initialize()
+	{
+		base.Initialize();
+	}
+
+	internal override void LoadAttributes()
+	{
+		base.LoadAttributes();
+		if (CultureList.IsMirrored())
+		{
+			NumericSlot8().SetIntValue(NumericSlot12().GetIntValue());
+			NumericSlot12().SetIntValue(0);
+			NumericSlot5().SetIntValue(NumericSlot9().GetIntValue());
+			NumericSlot9().SetIntValue(0);
+			NumericSlot7().SetIntValue(NumericSlot11().GetIntValue());
+			NumericSlot11().SetIntValue(0);
+			NumericSlot6().SetIntValue(NumericSlot10().GetIntValue());
+			NumericSlot10().SetIntValue(0);
+		}
+		for (int k = 0; k < GetCurrentIndex(); k++)
+		{
+			ElementNode child = GetItemAt(k);
+			if (child != null)
+			{
+				child.LoadAttributes();
+			}
+		}
+	}
+
+	internal override void Add2()
+	{
+		base.Add2();
+		for (int i = 0; i < GetCurrentIndex(); i++)
+		{
+			ElementNode child = GetItemAt(i);
+			if (child != null)
+			{
+				child.Add2();
+			}
+		}
+	}
+
+	internal override void Remove()
+	{
+		base.Remove();
+		for (int i = 0; i < GetCurrentIndex(); i++)
+		{
+			ElementNode child = GetItemAt(i);
+			if (child != null)
+			{
+				child.Remove();
+			}
+		}
+	}
+
+	internal override void GoLive()
+	{
+		base.GoLive();
+		for (int i = 0; i < GetCurrentIndex(); i++)
+		{
+			ElementNode child = GetItemAt(i);
+			if (child != null)
+			{
+				child.GoLive();
+			}
+		}
+	}
+
+	internal override void Dispose()
+	{
+		base.Dispose();
+		for (int i = 0; i < GetCurrentIndex(); i++)
+		{
+			ElementNode child = GetItemAt(i);
+			if (child != null)
+			{
+				child.Dispose();
+			}
+		}
+	}
+
+	public int GetCurrentIndex()
+	{
+		return GetChildren().GetCount();
+	}
+
+	public ElementNode GetItemAt(int index)
+	{
+		ElementNode child = null;
+		OwnedNode entry = GetChildren()[index] as OwnedNode;
+		if (entry != null)
+		{
+			child = entry.GetOwner4();
+		}
+		return child;
+	}
+
+	public void SetItemAt(ElementNode child)
+	{
+		AttachChild(child, child.GetName());
+	}
+
+	internal void AttachChild(ElementNode child, string name)
+	{
+		OwnedNode entry = new OwnedNode(child);
+		entry.SetName(name);
+		GetChildren().AddItem(entry);
+		child.SetParent(this);
+		ItemEventArgs args = new ItemEventArgs(child);
+		RaiseChildAdded(this, args);
+	}
+
+	internal void InsertChild(ElementNode child, string name, int index)
+	{
+		OwnedNode entry = new OwnedNode(child);
+		entry.SetName(name);
+		GetChildren().InsertItem(index, entry);
+		child.SetParent(this);
+		ItemEventArgs args = new ItemEventArgs(child);
+		RaiseChildAdded(this, args);
+	}
+
+	internal void AddPlaceholder(string name)
+	{
+		OwnedNode entry = new OwnedNode();
+		entry.SetName(name);
+		GetChildren().AddItem(entry);
+	}
+
+	internal void RaiseChildAdded(object sender, ItemEventArgs args)
+	{
+		childAdded(this, args);
+	}
+
+	public bool IsValidIndex(int index)
+	{
+		bool result = false;
+		OwnedNode entry = GetChildren()[index] as OwnedNode;
+		if (entry != null)
+		{
+			ElementNode child = entry.GetOwner4();
+			if (child != null)
+			{
+				GetChildren().RemoveItemAt(index);
+				child.SetParent(null);
+				ItemEventArgs args = new ItemEventArgs(child);
+				RaiseChildRemoved(this, args);
+			}
+		}
+		return result;
+	}
+
+	internal void Clear()
+	{
+		while (GetChildren().GetCount() > 0)
+		{
+			IsValidIndex(GetChildren().GetCount() - 1);
+		}
+	}
+
+	internal void RaiseChildRemoved(object sender, ItemEventArgs args)
+	{
+		childRemoved(this, args);
+	}
+
+	internal OwnedNode FindEntry(ElementNode child)
+	{
+		OwnedNode result = null;
+		foreach (DictionaryEntry item in GetChildren())
+		{
+			OwnedNode entry = item.Value as OwnedNode;
+			if (entry != null && entry.GetOwner4() == child)
+			{
+				result = entry;
+				break;
+			}
+		}
+		return result;
+	}
+
+	internal override bool Accepts(object value, ValueChangeArgs args)
+	{
+		return false;
+	}
+
+	internal override bool ResolveFlag(bool flag)
+	{
+		return false;
+	}
+
+	internal override bool VerifyFlag(bool flag)
+	{
+		return false;
+	}
+
+	internal override bool CheckFlag(bool flag)
+	{
+		return false;
+	}
+
+	internal override bool ConfirmFlag(bool flag)
+	{
+		return false;
+	}
+
+	internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
+	{
+		IDictionary<string, object> result = base.BuildClientDictionary(operation);
+		AddChildDescriptions(operation);
+		return result;
+	}
+
+	internal virtual void AddChildDescriptions(ClientDomOperation operation)
+	{
+		for (int index = 0; index < GetCurrentIndex(); index++)
+		{
+			ElementNode child = GetItemAt(index);
+			if (child != null)
+			{
+				IDictionary<string, object> description = child.BuildClientDictionary(operation);
+				OwnedNode entry = GetChildren()[index] as OwnedNode;
+				if (entry.GetName() != string.Empty)
+				{
+					description.Add(ResourceStringTable.GetString(-386579875), entry.GetName());
+				}
+			}
+		}
+	}
+
+	internal override void AcceptVisitor(IDeviceCommandSink sink, int depth)
+	{
+		base.AcceptVisitor(sink, depth);
+		for (int index = 0; index < GetCurrentIndex(); index++)
+		{
+			ElementNode child = GetItemAt(index);
+			if (child != null)
+			{
+				child.AcceptVisitor(sink, depth);
+			}
+		}
+	}
+
+	internal override void Reset()
+	{
+	}
+}

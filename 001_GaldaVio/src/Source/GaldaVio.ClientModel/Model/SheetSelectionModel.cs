@@ -1,0 +1,346 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using log4net;
+using GaldaVio.Model;
+using GaldaVio.Dom.Dynamic;
+
+internal sealed class SheetSelectionModel : ControlBase
+{
+    private static readonly ILog L = LogManager.GetLogger(typeof(SheetSelectionModel));
+
+    private DataField valueSetting;
+    private ThemeOptions firstLabel;
+    private ThemeOptions secondLabel;
+    private ThemeOptions thirdLabel;
+    private ThemeOptions fourthLabel;
+
+    public SheetSelectionModel()
+    {
+        SetControlName(ResourceStringTable.GetString(-386589361));
+
+        SetFirstLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
+        AddItem(GetFirstLabel());
+
+        SetSecondLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
+        AddItem(GetSecondLabel());
+
+        SetThirdLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
+        AddItem(GetThirdLabel());
+
+        SetFourthLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
+        AddItem(GetFourthLabel());
+
+        SetValueSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
+        AddItem(GetValueSetting());
+    }
+
+    internal DataField GetValueSetting()
+    {
+        return valueSetting;
+    }
+
+    internal void SetValueSetting(DataField value)
+    {
+        valueSetting = value;
+    }
+
+    internal string GetValueText()
+    {
+        return GetValueSetting().GetStringValue();
+    }
+
+    internal void SetValueText(string value)
+    {
+        GetValueSetting().SetStringValue(value);
+    }
+
+    internal ThemeOptions GetFirstLabel()
+    {
+        return firstLabel;
+    }
+
+    private void SetFirstLabel(ThemeOptions value)
+    {
+        firstLabel = value;
+    }
+
+    internal ThemeOptions GetSecondLabel()
+    {
+        return secondLabel;
+    }
+
+    private void SetSecondLabel(ThemeOptions value)
+    {
+        secondLabel = value;
+    }
+
+    internal ThemeOptions GetThirdLabel()
+    {
+        return thirdLabel;
+    }
+
+    private void SetThirdLabel(ThemeOptions value)
+    {
+        thirdLabel = value;
+    }
+
+    internal ThemeOptions GetFourthLabel()
+    {
+        return fourthLabel;
+    }
+
+    private void SetFourthLabel(ThemeOptions value)
+    {
+        fourthLabel = value;
+    }
+
+    internal override void OnLoad()
+    {
+        base.OnLoad();
+    }
+
+    internal override bool HandleEvent(object sender, ValueChangeArgs args)
+    {
+        ListElement element = args as ListElement;
+        if (element != null)
+        {
+            DataField field = element.GetField();
+            if (GetChildItems().GetCount() > 0)
+            {
+                ChoiceSetting choice = GetChildItems()[0] as ChoiceSetting;
+                if (choice != null)
+                {
+                    string expected = choice.FindItem(ResourceStringTable.GetString(-386566058)).GetStringValue();
+                    if (field.GetStringValue().Equals(expected))
+                    {
+                        SendChoice(1, choice.FindItem(ResourceStringTable.GetString(-386567886)));
+                    }
+                    else
+                    {
+                        L.Info(ResourceStringTable.GetString(-386589313));
+                        SendChoice(14, field);
+                    }
+                }
+            }
+        }
+        else if (args is DictionaryModel)
+        {
+            HandleSheetItems(args);
+        }
+
+        return true;
+    }
+
+    private void HandleSheetItems(ValueChangeArgs args)
+    {
+        IDictionary<string, object> arguments = (args as DictionaryModel).GetScriptArguments();
+        if (arguments != null)
+        {
+            IList<AlexaSheetItemInformationModel> items = new List<AlexaSheetItemInformationModel>();
+            bool allValid = true;
+
+            foreach (string key in arguments.Keys)
+            {
+                AlexaSheetItemInformationModel item = arguments[key] as AlexaSheetItemInformationModel;
+                if (item != null)
+                {
+                    if (IsValidItem(item))
+                    {
+                        items.Add(item);
+                    }
+                    else
+                    {
+                        allValid = false;
+                        break;
+                    }
+                }
+            }
+
+            if (allValid)
+            {
+                RequestContext context = new RequestContext(new ItemCollection(false));
+                context.SetValues(SheetConverter.ToDictionary(items));
+                context.SetPayload(this);
+                RaiseRequest(this, context);
+                return;
+            }
+
+            L.Info(ResourceStringTable.GetString(-386589047));
+            SendChoice(20, null);
+        }
+    }
+
+    private bool IsValidItem(AlexaSheetItemInformationModel item)
+    {
+        bool rv = false;
+        if (item != null && item.Name != null)
+        {
+            item.Name = item.Name.Trim();
+            if (item.Name != string.Empty)
+            {
+                rv = true;
+            }
+        }
+
+        return rv;
+    }
+
+    internal void SendRefresh()
+    {
+        SendChoice(22, null);
+    }
+
+    private void SendChoice(int index, DataField item)
+    {
+        ItemCollection items = new ItemCollection();
+        ChoiceSetting choice = new ChoiceSetting();
+        choice.SetSettings(owner);
+        choice.SetSelectedIndex(index);
+        if (item != null)
+        {
+            choice.AddItem(item);
+        }
+
+        items.AddItem(choice);
+        RaiseContextChanged(this, new ContextEventArgs(items));
+    }
+
+    internal RequestContext BuildSheetResult(ChoiceSetting choice)
+    {
+        RequestContext rv = null;
+        ItemCollection items = new ItemCollection(false);
+        items.AddItem(choice);
+        rv = new RequestContext(items);
+        RaiseRequest(this, rv);
+
+        if (rv.GetValues() == null)
+        {
+            rv = null;
+        }
+        else if (L.IsWarnEnabled)
+        {
+            L.Warn(ResourceStringTable.GetString(-386588974));
+        }
+
+        return rv;
+    }
+
+    internal override bool OnActivate(bool active)
+    {
+        base.OnActivate(active);
+        if (GetChildItems().GetCount() > 0)
+        {
+            RaiseContextChanged(this, new ContextEventArgs(GetChildItems()));
+        }
+
+        return true;
+    }
+
+    internal override void OnRefresh()
+    {
+        base.OnRefresh();
+        UpdateDisplay(string.Empty, 0d);
+    }
+
+    internal override IDictionary<string, object> BuildClientState(ClientDomOperation operation)
+    {
+        IDictionary<string, object> rv = base.BuildClientState(operation);
+        AddSelectionState(rv);
+        AddSheetState(rv);
+        AddFlagState(rv);
+
+        if (!rv.ContainsKey(ResourceStringTable.GetString(-386578453)))
+        {
+            rv.Add(ResourceStringTable.GetString(-386578453), GetValueText());
+        }
+
+        if (rv[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))
+        {
+            GetFirstLabel().SetCaptionValue(ResourceStringTable.GetString(-386574088));
+            GetSecondLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+            GetThirdLabel().SetCaptionValue(GetFirstLabel().GetCaptionValue());
+            GetFourthLabel().SetCaptionValue(GetSecondLabel().GetCaptionValue());
+        }
+        else if (rv[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
+        {
+            GetFirstLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
+            GetSecondLabel().SetCaptionValue(ResourceStringTable.GetString(-386589164));
+            GetThirdLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
+            GetFourthLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+        }
+
+        return rv;
+    }
+
+    private void AddSelectionState(IDictionary<string, object> state)
+    {
+        if (GetChildItems().GetCount() > 0)
+        {
+            foreach (DictionaryEntry entry in GetChildItems())
+            {
+                ChoiceSetting choice = entry.Value as ChoiceSetting;
+                if (choice != null && choice.GetSelectedIndex() == 2)
+                {
+                    DataField field = choice.FindItem(ResourceStringTable.GetString(-386565754));
+                    if (field != null)
+                    {
+                        state.Add(ResourceStringTable.GetString(-386571962), ResourceStringTable.GetString(-386576651));
+                        state.Add(ResourceStringTable.GetString(-386565754), field.GetStringValue());
+                    }
+                }
+            }
+        }
+    }
+
+    private void AddSheetState(IDictionary<string, object> state)
+    {
+        if (GetChildItems().GetCount() > 0)
+        {
+            ChoiceSetting choice = (ChoiceSetting)GetChildItems()[0];
+            if (choice.GetSelectedIndex() == 9 || choice.GetSelectedIndex() == 10 || choice.GetSelectedIndex() == 11)
+            {
+                bool withSecondValue = choice.GetSelectedIndex() == 10;
+                string secondValue = null;
+                string firstValue = choice.FindItem(ResourceStringTable.GetString(-386567320)).GetStringValue();
+
+                if (withSecondValue)
+                {
+                    secondValue = choice.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();
+                    if (string.IsNullOrEmpty(secondValue))
+                    {
+                        secondValue = ResourceStringTable.GetString(-386589182);
+                    }
+                }
+
+                if (firstValue != null)
+                {
+                    state.Add(ResourceStringTable.GetString(-386567320), firstValue);
+                    if (withSecondValue)
+                    {
+                        state.Add(ResourceStringTable.GetString(-386565735), secondValue);
+                    }
+                }
+
+                state.Add(ResourceStringTable.GetString(-386589169), choice.GetSelectedIndex() == 11);
+            }
+        }
+    }
+
+    private void AddFlagState(IDictionary<string, object> state)
+    {
+        if (GetChildItems().GetCount() > 0 && ((ChoiceSetting)GetChildItems()[0]).GetSelectedIndex() == 15)
+        {
+            state.Add(ResourceStringTable.GetString(-386574790), true);
+        }
+    }
+
+    internal override ConfigurationPanel CreateConfigurationPanel()
+    {
+        return null;
+    }
+
+    public override void OnMessage(object sender, EntryEventArgs args)
+    {
+    }
+}

@@ -1,0 +1,285 @@
+using GaldaVio;
+using GaldaVio.DataTypes;
+using GaldaVio.Dom.Dynamic;
+using log4net;
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+#region classic class declaration
+
+internal sealed class DimmerControl2 : ModeControl
+{
+    internal DataField levelField = new DataField ( ResourceStringTable.GetString ( -386564152 ) , new DoubleValue ( 0.000000d ) ) ;
+
+    internal DataField ratioField = new DataField ( ResourceStringTable.GetString ( -386576855 ) , new DoubleValue ( 1.000000d ) ) ;
+
+    private static readonly ILog log = LogManager. GetLogger ( typeof ( DimmerControl2 ) ) ;
+
+    private DataField intensity ;
+    private DataField brightness ;
+    private DataField mode ;
+    private bool useAlternateLevelKey ;
+    private bool useAlternateRatioKey ;
+    private bool hasReceivedValues ;
+    private bool useAlternateModeKey ;
+    public DimmerControl2 ( )
+    {
+        componentKind = ResourceStringTable.GetString ( -386592444 ) ;
+
+        levelField . AddValueChangedHandler ( HandleItemChanged ) ;
+
+        ratioField . AddValueChangedHandler ( HandleItemChanged ) ;
+
+        SetIntensity ( new DataField ( ResourceStringTable.GetString ( -386588699 ) , new DoubleValue ( 0.000000d ) ) ) ;
+        AddItem ( GetIntensity ( ) ) ;
+        SetBrightness ( new DataField ( ResourceStringTable.GetString ( -386588901 ) , new DoubleValue ( 255.000000d ) ) ) ;
+        AddItem ( GetBrightness ( ) ) ;
+        SetMode ( new DataField ( ResourceStringTable.GetString ( -386588879 ) , new IntValue ( 0 ) ) ) ;
+        AddItem ( GetMode ( ) ) ;
+
+        SetComponentType ( ResourceStringTable.GetString ( -386592395 ) ) ;
+    }
+    #region Constructor accessors 
+
+    internal DataField GetIntensity ( )
+    {
+        return intensity ;
+    }
+
+    private void SetIntensity ( DataField field )
+    {
+        intensity = field ;
+    }
+
+    internal DataField GetBrightness ( )
+    {
+        return brightness ;
+    }
+
+    private void SetBrightness ( DataField field )
+    {
+        brightness = field ;
+    }
+
+    internal DataField GetMode ( )
+    {
+        return mode ;
+    }
+
+    private void SetMode ( DataField field )
+    {
+        mode = field ;
+    }
+
+    internal double GetIntensityValue ( )
+    {
+        return GetIntensity ( ) . GetDoubleValue ( ) ;
+    }
+
+    internal void SetIntensityValue ( double value )
+    {
+        GetIntensity ( ) . SetDoubleValue ( value ) ;
+    }
+
+    internal double GetBrightnessValue ( )
+    {
+        return GetBrightness ( ) . GetDoubleValue ( ) ;
+    }
+
+    internal void SetBrightnessValue ( double value )
+    {
+        GetBrightness ( ) . SetDoubleValue ( value ) ;
+    }
+
+    internal int GetModeValue2 ( )
+    {
+        return GetMode ( ) . GetIntValue ( ) ;
+    }
+
+    internal void SetModeValue2 ( int value )
+    {
+        GetMode ( ) . SetIntValue ( value ) ;
+    }
+    #endregion
+
+    #region Methods 
+
+    internal override void InitializeLevels ( )
+        {
+            base.InitializeLevels ( ) ;
+
+            levelField . SetDoubleValue ( BindingRegistry.GetMinimum ( ) ) ;
+        }
+
+    internal override ConfigurationPanel CreateConfigurationPanel ( )
+        {
+            return owner
+                . GetPanelFactory ( )
+                . CreatePanel ( owner , BindingRegistry.GetConfigurationPanel ( ) . GetCodeText ( ) , ResourceStringTable.GetString ( -386592411 ) ) ;
+        }
+
+    public override void ConfigureFlags ( IDictionary < Guid , HashSet < GuidPairKey > > bindings )
+        {
+            useAlternateLevelKey = BindingRegistry . HasBinding ( ResourceStringTable.GetString ( -386590508 ) ) ;
+
+            useAlternateRatioKey = BindingRegistry . HasBinding ( ResourceStringTable.GetString ( -386590515 ) ) ;
+
+            useAlternateModeKey = BindingRegistry . HasBinding ( ResourceStringTable.GetString ( -386589478 ) ) ;
+
+            SaveState ( bindings , useAlternateLevelKey , ResourceStringTable.GetString ( -386590508 ) , ResourceStringTable.GetString ( -386592430 ) ) ;
+
+            SaveState ( bindings , useAlternateRatioKey , ResourceStringTable.GetString ( -386590515 ) , ResourceStringTable.GetString ( -386592106 ) ) ;
+
+            SaveState ( bindings , useAlternateModeKey , ResourceStringTable.GetString ( -386589478 ) , ResourceStringTable.GetString ( -386592632 ) ) ;
+        }
+
+    internal override IDictionary < string , object > BuildState ( ClientDomOperation operation )
+        {
+            IDictionary < string , object > result ; result = base.BuildState ( operation ) ;
+
+            result . Add ( ResourceStringTable.GetString ( -386566264 ) , BindingRegistry.GetMinimum ( ) ) ;
+
+            result . Add ( ResourceStringTable.GetString ( -386566217 ) , BindingRegistry.GetMaximum ( ) ) ;
+
+            result [ ResourceStringTable.GetString ( -386564152 ) ] = levelField . GetDisplayLabel ( ) ;
+
+            result [ ResourceStringTable.GetString ( -386576855 ) ] = ratioField . GetDisplayLabel ( ) ;
+
+            return result ;
+        }
+
+    internal override bool CanApply ( object sender , ValueChangeArgs args )
+        {
+            NumericFieldGroup group ; group = args as NumericFieldGroup ;
+
+            if ( group != null )
+            {
+                if ( !hasReceivedValues )
+                {
+                    hasReceivedValues = true ;
+
+                    WriteLevel ( group . OffsetValue ( ) ) ;
+
+                    WriteRatio ( group . RadiusValue ( ) ) ;
+                }
+                else if ( group.QuantityValue ( ) == 0 )
+                {
+                    WriteLevel ( group.OffsetValue ( ) ) ;
+                }
+                else if ( group.QuantityValue ( ) == 1 )
+                {
+                    WriteRatio ( group.RadiusValue ( ) ) ;
+                }
+            }
+
+            return true ;
+        }
+
+    private void WriteLevel ( double level )
+    {
+        if ( !double.IsNaN ( level ) )
+        {
+            double clamped ;clamped = level . Clamp ( BindingRegistry.GetMinimum ( ) , BindingRegistry.GetMaximum ( ) ) ;
+
+            if ( GetModeValue2 ( ) == 0 )
+            {
+                double range ;range = BindingRegistry.GetMaximum ( ) - BindingRegistry.GetMinimum ( ) ;
+
+                double scaled ;scaled = 0.000000d ;
+
+                if ( GetBrightnessValue ( ) == 65535.000000d && GetIntensityValue () == 0.000000d )
+                {
+                    scaled = level . Clamp ( BindingRegistry.GetMinimum ( ) , BindingRegistry.GetMaximum ( ) ) ;
+                }
+                else
+                {
+                    scaled = ( double )Math.Floor ( ( clamped - BindingRegistry.GetMinimum ( ) ) / range * GetBrightnessValue() );
+                }
+
+                WriteValue ( ResourceStringTable.GetString ( -386592430 ) , scaled ) ;
+
+                return ;
+            }
+
+            WriteValue ( ResourceStringTable.GetString ( -386592430 ) , clamped ) ;
+        }
+    }
+
+    private void WriteRatio ( double ratio )
+    {
+        if ( !double.IsNaN ( ratio ) )
+        {
+            double clamped ;clamped = ratio . Clamp ( 0.000000d , 1.000000d ) ;
+
+            double scaled ;scaled = 0.000000d ;
+
+            if ( GetBrightnessValue ( ) == 255.000000d || GetBrightnessValue ( ) == 100.000000d )
+            {
+                scaled = ( double )Math.Floor ( clamped * GetBrightnessValue() );
+            }
+            else
+            {
+                scaled = ( double )Math.Floor ( clamped * 100.000000d );
+            }
+
+            WriteValue ( ResourceStringTable.GetString ( -386592106 ) , scaled ) ;
+        }
+    }
+
+    public override void OnChanged ( object sender , EntryEventArgs args )
+        {
+            if ( MatchesEntry ( args , ResourceStringTable.GetString ( -386589478 ) ) )
+            {
+                base.OnChanged ( sender , args ) ;
+            }
+
+            string key ;
+
+            if ( args == null || args.GetItemEntry() == null || args.GetItemEntry().GetValue() == null || !( args.GetItemEntry().GetValue() is DoubleValue ) )
+            {
+                log.Warn ( ResourceStringTable.GetString ( -386590711 ) ) ;
+
+                return ;
+            }
+
+            key = BindingRegistry . GetBindingName ( args . GetItemEntry ( ) . GetKey ( ) ) ;
+
+            double value ;
+            value = ( args.GetItemEntry().GetValue() as DoubleValue ).GetValue() ;
+
+            if ( ( useAlternateLevelKey && key == ResourceStringTable.GetString ( -386590508 ) ) || ( !useAlternateLevelKey && key == ResourceStringTable.GetString ( -386592430 ) ) )
+            {
+                if ( GetModeValue2 ( ) == 0 )
+                {
+                    if ( GetBrightnessValue ( ) == 65535.000000d && GetIntensityValue () == 0.000000d )
+                    {
+                        levelField.SetDoubleValue(value.Clamp(BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum()));
+                    }
+                    else
+                    {
+                        double range ;range = BindingRegistry.GetMaximum ( ) - BindingRegistry.GetMinimum ( ) ;
+
+                        levelField.SetDoubleValue(( double )Math.Floor(BindingRegistry.GetMinimum() + value.Clamp(0.000000d, GetBrightnessValue()) / GetBrightnessValue() * range));
+                    }
+                }
+                else
+                {
+                    levelField.SetDoubleValue(value.Clamp(BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum()));
+                }
+            }
+            else if ( ( useAlternateRatioKey && key == ResourceStringTable.GetString ( -386590515 ) ) || ( !useAlternateRatioKey && key == ResourceStringTable.GetString ( -386592106 ) ) )
+            {
+                if ( GetBrightnessValue ( ) == 255.000000d || GetBrightnessValue ( ) == 100.000000d )
+                {
+                    ratioField . SetDoubleValue ( value . Clamp ( 0.000000d , GetBrightnessValue ( ) ) / GetBrightnessValue ( ) ) ;
+                }
+                else
+                {
+                    ratioField . SetDoubleValue ( value . Clamp ( 0.000000d , 100.000000d ) / 100.000000d ) ;
+                }
+            }
+        }
+    #endregion
+}
+#endregion

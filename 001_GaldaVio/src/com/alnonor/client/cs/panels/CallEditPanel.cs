@@ -1,0 +1,700 @@
+internal sealed class RecordEditor : ViewBase, IHandlerRegistry
+{
+    private ConfigurationPanel model;
+    private DataField autoRefresh;
+    private DataField showDetails;
+    private TextStyle nameField;
+    private TextStyle labelField;
+    private TextStyle hostField;
+    private TextStyle portField;
+    private TextStyle userField;
+    private ViewSettings2 timeoutField;
+    private ThemeOptions modeField;
+    private TextStyle pathField;
+    private TextStyle tagField;
+    private TextStyle versionField;
+    internal ViewBase CurrentSource;
+    private int switchLevel = -1;
+    private string profileVersion = ResourceStringTable.GetString(-386579360);
+    internal ChannelGroup Details = new ChannelGroup(ResourceStringTable.GetString(-386593604));
+    internal DataField Altitude = new DataField(ResourceStringTable.GetString(-386591536), (ValueBase)new DoubleValue(double.NaN));
+    internal DataField Latitude = new DataField(ResourceStringTable.GetString(-386593574), (ValueBase)new DoubleValue(double.NaN));
+    internal DataField Longitude = new DataField(ResourceStringTable.GetString(-386593552), (ValueBase)new DoubleValue(double.NaN));
+    internal DataField Label = new DataField(ResourceStringTable.GetString(-386593562), (ValueBase)new StringValue(string.Empty));
+    internal DataField Description = new DataField(ResourceStringTable.GetString(-386593764), (ValueBase)new StringValue(string.Empty));
+    internal DataField Priority = new DataField(ResourceStringTable.GetString(-386593744), (ValueBase)new IntValue(-1));
+    internal DataField Enabled = new DataField(ResourceStringTable.GetString(-386593751), (ValueBase)new BooleanValue(false));
+    internal DataField Level = new DataField(ResourceStringTable.GetString(-386593720), (ValueBase)new IntValue(-1));
+    internal DataField Visible = new DataField(ResourceStringTable.GetString(-386593685), (ValueBase)new BooleanValue(false));
+    internal DataField Index = new DataField(ResourceStringTable.GetString(-386593356), (ValueBase)new IntValue(-1));
+    internal DataField Slot = new DataField(ResourceStringTable.GetString(-386593343), (ValueBase)new IntValue(-1));
+    private readonly System.Collections.Generic.HashSet<string> modelKeys = new System.Collections.Generic.HashSet<string>() { ResourceStringTable.GetString(-386572628), ResourceStringTable.GetString(-386578089), ResourceStringTable.GetString(-386574068), ResourceStringTable.GetString(-386574045), ResourceStringTable.GetString(-386593311) };
+    private readonly System.Collections.Generic.HashSet<string> detailsKeys = new System.Collections.Generic.HashSet<string>() { ResourceStringTable.GetString(-386572628), ResourceStringTable.GetString(-386578089) };
+
+    public RecordEditor()
+    {
+        SetModel(new ConfigurationPanel(ResourceStringTable.GetString(-386579755)));
+        AddItem(GetModel());
+        SetShowDetails(new DataField(ResourceStringTable.GetString(-386593518), (ValueBase)new BooleanValue(false)));
+        SetAutoRefresh(new DataField(ResourceStringTable.GetString(-386593522), (ValueBase)new BooleanValue(false)));
+        AddItem(GetShowDetails());
+        AddItem(GetAutoRefresh());
+        SetNameField(new TextStyle(ResourceStringTable.GetString(-386593503)));
+        AddItem(GetNameField());
+        SetLabelField(new TextStyle(ResourceStringTable.GetString(-386593451)));
+        AddItem(GetLabelField());
+        SetHostField(new TextStyle(ResourceStringTable.GetString(-386593460)));
+        AddItem(GetHostField());
+        SetPortField(new TextStyle(ResourceStringTable.GetString(-386593434)));
+        AddItem(GetPortField());
+        SetUserField(new TextStyle(ResourceStringTable.GetString(-386593149)));
+        AddItem(GetUserField());
+        SetTimeoutField(new ViewSettings2(ResourceStringTable.GetString(-386593094)));
+        AddItem(GetTimeoutField());
+        SetPathField(new TextStyle(ResourceStringTable.GetString(-386593071)));
+        AddItem(GetPathField());
+        SetModeField(new ThemeOptions(ResourceStringTable.GetString(-386593086)));
+        AddItem(GetModeField());
+        SetTagField(new TextStyle(ResourceStringTable.GetString(-386593030)));
+        AddItem(GetTagField());
+        SetVersionField(new TextStyle(ResourceStringTable.GetString(-386593261)));
+        AddItem(GetVersionField());
+        SetListGroup(new TextStyle(ResourceStringTable.GetString(-386593269)));
+        AddItem(GetListGroup());
+        SetLayerGroup(new ThemeOptions(ResourceStringTable.GetString(-386593246)));
+        AddItem(GetLayerGroup());
+        SetKind(ResourceStringTable.GetString(-386593186));
+    }
+
+    private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(RecordEditor));
+
+    internal ConfigurationPanel GetModel()
+    {
+        return model;
+    }
+
+    private void SetModel(ConfigurationPanel value)
+    {
+        model = value;
+    }
+
+    internal DataField GetAutoRefresh()
+    {
+        return autoRefresh;
+    }
+
+    private void SetAutoRefresh(DataField value)
+    {
+        autoRefresh = value;
+    }
+
+    internal DataField GetShowDetails()
+    {
+        return showDetails;
+    }
+
+    private void SetShowDetails(DataField value)
+    {
+        showDetails = value;
+    }
+
+    internal bool IsAutoRefreshOn()
+    {
+        return GetAutoRefresh().GetBoolValue();
+    }
+
+    private void SetAutoRefreshOn(bool value)
+    {
+        GetAutoRefresh().SetBoolValue(value);
+    }
+
+    internal bool IsShowDetailsOn()
+    {
+        return GetShowDetails().GetBoolValue();
+    }
+
+    private void SetShowDetailsOn(bool value)
+    {
+        GetShowDetails().SetBoolValue(value);
+    }
+
+    internal TextStyle GetNameField()
+    {
+        return nameField;
+    }
+
+    private void SetNameField(TextStyle value)
+    {
+        nameField = value;
+    }
+
+    internal TextStyle GetLabelField()
+    {
+        return labelField;
+    }
+
+    private void SetLabelField(TextStyle value)
+    {
+        labelField = value;
+    }
+
+    internal TextStyle GetHostField()
+    {
+        return hostField;
+    }
+
+    private void SetHostField(TextStyle value)
+    {
+        hostField = value;
+    }
+
+    internal TextStyle GetPortField()
+    {
+        return portField;
+    }
+
+    private void SetPortField(TextStyle value)
+    {
+        portField = value;
+    }
+
+    internal TextStyle GetUserField()
+    {
+        return userField;
+    }
+
+    private void SetUserField(TextStyle value)
+    {
+        userField = value;
+    }
+
+    internal ViewSettings2 GetTimeoutField()
+    {
+        return timeoutField;
+    }
+
+    private void SetTimeoutField(ViewSettings2 value)
+    {
+        timeoutField = value;
+    }
+
+    internal ThemeOptions GetModeField()
+    {
+        return modeField;
+    }
+
+    private void SetModeField(ThemeOptions value)
+    {
+        modeField = value;
+    }
+
+    internal TextStyle GetPathField()
+    {
+        return pathField;
+    }
+
+    private void SetPathField(TextStyle value)
+    {
+        pathField = value;
+    }
+
+    internal TextStyle GetTagField()
+    {
+        return tagField;
+    }
+
+    private void SetTagField(TextStyle value)
+    {
+        tagField = value;
+    }
+
+    internal TextStyle GetVersionField()
+    {
+        return versionField;
+    }
+
+    private void SetVersionField(TextStyle value)
+    {
+        versionField = value;
+    }
+
+    public override void RestoreState(IProjectSettings settings)
+    {
+        base.SetSettings(settings);
+        GetModel().SetSettings(settings);
+        profileVersion = settings.GetProfile().GetVersion();
+    }
+
+    internal override void AttachHandlers()
+    {
+        base.Initialize();
+        GetModel().Initialize();
+        SubscribeSlotChanges(GetModel());
+        SubscribeSlotChanges(Details);
+        Altitude.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Latitude.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Longitude.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Label.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Description.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Priority.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Enabled.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Level.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Visible.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Index.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Slot.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        GetModel().FindItem(ResourceStringTable.GetString(-386573988)).AddValueChangedHandler(new System.EventHandler(OnSelectionChanged));
+        GetModel().FindItem(ResourceStringTable.GetString(-386573619)).AddValueChangedHandler(new System.EventHandler(OnSelectionChanged));
+        SubscribeSlotChanges(GetNameField());
+        SubscribeSlotChanges(GetLabelField());
+        SubscribeSlotChanges(GetHostField());
+        SubscribeSlotChanges(GetPortField());
+        SubscribeSlotChanges(GetUserField());
+        SubscribeSlotChanges(GetTimeoutField());
+        SubscribeSlotChanges(GetPathField());
+        SubscribeSlotChanges(GetModeField());
+        SubscribeSlotChanges(GetTagField());
+        SubscribeSlotChanges(GetVersionField());
+        SubscribeSlotChanges(GetLayerGroup());
+    }
+
+    internal override void DetachHandlers()
+    {
+        base.LoadAttributes();
+        GetModel().LoadAttributes();
+    }
+
+    internal override bool ForwardEvent(object sender, ValueChangeArgs args)
+    {
+        if (CurrentSource == null)
+        {
+            return true;
+        }
+        if ((object)args is PairedChannelHost)
+        {
+            PairedChannelHost pairedHost = (object)args as PairedChannelHost;
+            CurrentSource.SetPairedValue(pairedHost.PrimaryValue());
+        }
+        return true;
+    }
+
+    public void HandleStatus(ViewBase view)
+    {
+        if ((object)CurrentSource == (object)view)
+        {
+            return;
+        }
+        ConfigurationPanel panel = (object)view.FindItem(ResourceStringTable.GetString(-386579755)) as ConfigurationPanel;
+        if (panel != null)
+        {
+            if (CurrentSource != null)
+            {
+                CurrentSource.RemoveSourceChangedHandler(new ViewBase.SourceEventHandler(OnSourceChanged));
+            }
+            CurrentSource = view;
+            CurrentSource.AddSourceChangedHandler(new ViewBase.SourceEventHandler(OnSourceChanged));
+            ApplySource(panel, view);
+            return;
+        }
+        Log.Error((object)(ResourceStringTable.GetString(-386593202) + view.GetCaption() + ResourceStringTable.GetString(-386592868)));
+    }
+
+    public void ClearStatus()
+    {
+        if (CurrentSource != null)
+        {
+            CurrentSource.RemoveSourceChangedHandler(new ViewBase.SourceEventHandler(OnSourceChanged));
+            CurrentSource = null;
+        }
+        GetModel().ApplyDefaults();
+    }
+
+    internal void OnSourceChanged(ViewBase source, System.EventArgs e)
+    {
+        Altitude.SetDoubleValue(CurrentSource.GetAltitude());
+    }
+
+    private void ApplySource(ConfigurationPanel panel, ViewBase source)
+    {
+        GetModel().MergeFrom(panel);
+        UpdateState();
+        RaiseChanged(this, System.EventArgs.Empty);
+        GetModel().SetSignatureText(GetTimeoutField().TitleText());
+        bool versionSupported = IsVersionAtLeast(profileVersion, ResourceStringTable.GetString(-386564391));
+        if (panel.GetActiveFlag() & versionSupported)
+        {
+            CopyFieldsToModel();
+        }
+        else
+        {
+            GetModel().SetIdentifierText(GetModel().GetLocationText());
+            GetModel().SetMaxLengthNumber(255);
+        }
+        Altitude.SetDoubleValue(CurrentSource.GetAltitude());
+        DataField latitudeField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264));
+        if (latitudeField != null)
+        {
+            Latitude.SetDoubleValue(latitudeField.GetDoubleValue());
+        }
+        else if (Log.IsWarnEnabled)
+        {
+            Log.Warn((object)(ResourceStringTable.GetString(-386592856) + CurrentSource.GetCaption()));
+        }
+        DataField longitudeField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217));
+        if (longitudeField != null)
+        {
+            Longitude.SetDoubleValue(longitudeField.GetDoubleValue());
+        }
+        else if (Log.IsWarnEnabled)
+        {
+            Log.Warn((object)(ResourceStringTable.GetString(-386592831) + CurrentSource.GetCaption()));
+        }
+        Label.SetStringValue(CurrentSource.GetCaption());
+        Description.SetStringValue(CurrentSource.GetDescriptionText());
+        Priority.SetIntValue(CurrentSource.GetPriority());
+        Enabled.SetBoolValue(CurrentSource.IsEnabled());
+        Level.SetIntValue(CurrentSource.GetLevel());
+        Visible.SetBoolValue(CurrentSource.IsVisible());
+        Index.SetIntValue(CurrentSource.GetIndex());
+        DataField slotField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
+        if (slotField != null)
+        {
+            Slot.SetIntValue(slotField.GetIntValue());
+        }
+    }
+
+    private bool IsVersionAtLeast(string version, string required)
+    {
+        int index;
+        string[] requiredParts;
+        string[] versionParts = version.Split(new char[] { '.' });
+        requiredParts = required.Split(new char[] { '.' });
+        index = 0;
+        foreach (string part in versionParts)
+        {
+            int currentPart;
+            if (int.TryParse(part, out currentPart))
+            {
+                if (System.Linq.Enumerable.Count<string>((System.Collections.Generic.IEnumerable<string>)requiredParts) > index)
+                {
+                    int requiredPart;
+                    if (int.TryParse(requiredParts[index], out requiredPart))
+                    {
+                        if (requiredPart > currentPart)
+                        {
+                            return false;
+                        }
+                        if (requiredPart < currentPart)
+                        {
+                            return true;
+                        }
+                    }
+                }
+                else
+                {
+                    return true;
+                }
+            }
+            else
+            {
+                return false;
+            }
+            index++;
+        }
+        return true;
+    }
+
+    internal void OnSelectionChanged(object sender, System.EventArgs e)
+    {
+        if (GetModel().GetIdentifier().GetLabel() == ResourceStringTable.GetString(-386592774))
+        {
+            return;
+        }
+        string name = GetModel().GetIdentifierText();
+        int separator = name.LastIndexOf(ResourceStringTable.GetString(-386575389));
+        if (separator >= 0 && separator < name.Length - 1)
+        {
+            name = BuildGroupName(name, separator);
+            if (name != null)
+            {
+                ChannelGroup group = owner.GetPolicy().FindGroup(name);
+                if (group != null)
+                {
+                    Details.MergeFrom(group);
+                }
+            }
+        }
+    }
+
+    private string BuildGroupName(string name, int separator)
+    {
+        string suffix = null;
+        switch (GetModel().GetScoreNumber())
+        {
+            case 1:
+                suffix = ResourceStringTable.GetString(-386592973);
+                break;
+            case 2:
+                suffix = ResourceStringTable.GetString(-386592977);
+                break;
+            case 0:
+                break;
+            default:
+                Log.Warn((object)ResourceStringTable.GetString(-386592909));
+                break;
+        }
+        if (suffix == null)
+        {
+            return null;
+        }
+        return name.Substring(separator + 1) + suffix;
+    }
+
+    internal override bool ForwardFlagToSource(bool value)
+    {
+        if (CurrentSource != null)
+        {
+            CurrentSource.ApplyDirection(value);
+        }
+        return true;
+    }
+
+    internal override bool ForwardSecondFlag(bool value)
+    {
+        if (CurrentSource != null)
+        {
+            CurrentSource.ApplySecondFlag(value);
+        }
+        return true;
+    }
+
+    internal override bool ForwardThirdFlag(bool value)
+    {
+        if (CurrentSource != null)
+        {
+            CurrentSource.ApplyThirdFlag(value);
+        }
+        return true;
+    }
+
+    internal override bool ForwardFourthFlag(bool value)
+    {
+        if (CurrentSource != null)
+        {
+            CurrentSource.ConfirmFlag(value);
+        }
+        return true;
+    }
+
+    internal override System.Collections.Generic.IDictionary<string, object> BuildOperationValues(GaldaVio.Dom.Dynamic.ClientDomOperation operation)
+    {
+        System.Collections.Generic.IDictionary<string, object> values = base.BuildClientDictionary(operation);
+        values.Add(ResourceStringTable.GetString(-386565165), (object)ResourceStringTable.GetString(-386594668));
+        if (IsVersionAtLeast(profileVersion, ResourceStringTable.GetString(-386564391)))
+        {
+            CopyFieldsToModel();
+        }
+        else
+        {
+            GetModel().SetMaxLengthNumber(255);
+        }
+        CollectUnlistedItems(GetModel(), values, modelKeys);
+        if (CurrentSource != null)
+        {
+            CollectUnlistedItems(Details, values, detailsKeys);
+            values[ResourceStringTable.GetString(-386591536)] = (object)CurrentSource.GetAltitude().ToString();
+            values[ResourceStringTable.GetString(-386593574)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566264)).GetDisplayLabel();
+            values[ResourceStringTable.GetString(-386593552)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566217)).GetDisplayLabel();
+            values[ResourceStringTable.GetString(-386593562)] = (object)CurrentSource.GetCaption();
+            values[ResourceStringTable.GetString(-386593764)] = (object)CurrentSource.GetDescriptionText();
+            values[ResourceStringTable.GetString(-386593744)] = (object)CurrentSource.GetPriority();
+            values[ResourceStringTable.GetString(-386593751)] = (object)CurrentSource.IsEnabled();
+            values[ResourceStringTable.GetString(-386593720)] = (object)CurrentSource.GetLevel();
+            values[ResourceStringTable.GetString(-386593685)] = (object)CurrentSource.IsVisible();
+            values[ResourceStringTable.GetString(-386593356)] = (object)CurrentSource.GetIndex();
+            DataField slotField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
+            if (slotField != null)
+            {
+                values[ResourceStringTable.GetString(-386593343)] = (object)slotField.GetDisplayLabel();
+            }
+        }
+        values[ResourceStringTable.GetString(-386593518)] = (object)IsShowDetailsOn();
+        values[ResourceStringTable.GetString(-386593522)] = (object)IsAutoRefreshOn();
+        System.Collections.Generic.IList<System.Collections.Generic.IDictionary<string, object>> nodes = values[ResourceStringTable.GetString(-386566281)] as System.Collections.Generic.IList<System.Collections.Generic.IDictionary<string, object>>;
+        nodes.Add(ElementNode.CreateNodeDictionary(GetListGroup()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetLayerGroup()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetNameField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetPortField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetHostField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetLabelField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetUserField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetTimeoutField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetPathField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetModeField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetVersionField()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetTagField()));
+        return values;
+    }
+
+    private void CopyFieldsToModel()
+    {
+        GetModel().SetIdentifierText(GetListGroup().GetDescription());
+        GetModel().SetTitleText(GetLayerGroup().GetCaptionValue());
+        GetModel().SetMaxItemsNumber(GetLayerGroup().GetPriorityValue());
+        GetModel().SetSummaryText(GetLayerGroup().GetLabelValue());
+        GetModel().SetNotesText(GetLayerGroup().GetTooltipValue());
+        GetModel().SetMinItemsNumber(GetLayerGroup().GetOpacityValue());
+        GetModel().SetAliasText(GetPathField().GetDescription());
+        switch (switchLevel)
+        {
+            case 0:
+                GetModel().SetOwnerText(string.Empty);
+                GetModel().SetEmailText(string.Empty);
+                GetModel().SetCategoryText(GetNameField().GetDescription());
+                GetModel().SetNicknameText(GetLabelField().GetDescription());
+                break;
+            case 3:
+                GetModel().SetOwnerText(GetLabelField().GetDescription());
+                GetModel().SetEmailText(GetLabelField().GetDescription());
+                GetModel().SetCategoryText(string.Empty);
+                GetModel().SetNicknameText(string.Empty);
+                break;
+            case 2:
+                GetModel().SetOwnerText(GetNameField().GetDescription());
+                GetModel().SetEmailText(GetNameField().GetDescription());
+                GetModel().SetCategoryText(string.Empty);
+                GetModel().SetNicknameText(string.Empty);
+                break;
+            default:
+                GetModel().SetOwnerText(GetNameField().GetDescription());
+                GetModel().SetEmailText(GetLabelField().GetDescription());
+                GetModel().SetCategoryText(string.Empty);
+                GetModel().SetNicknameText(string.Empty);
+                break;
+        }
+        GetModel().SetDepartmentText(GetUserField().GetDescription());
+        GetModel().SetPhoneText(GetVersionField().GetDescription());
+        GetModel().SetFaxText(GetTagField().GetDescription());
+        GetModel().SetWebsiteText(GetModeField().GetCaptionValue());
+        GetModel().SetMaxLengthNumber(GetModeField().GetOpacityValue());
+    }
+
+    internal override void UpdateState()
+    {
+        base.Reset();
+        if (CurrentSource != null)
+        {
+            CurrentSource.GetKind();
+            ApplySourceState(CurrentSource);
+            return;
+        }
+        ResetState();
+    }
+
+    internal override void ResetState()
+    {
+        base.ResolveAll();
+        ResolveNodeReference(GetListGroup());
+        ResolveNodeReference(GetLayerGroup());
+        ResolveNodeReference(GetNameField());
+        ResolveNodeReference(GetLabelField());
+        ResolveNodeReference(GetHostField());
+        ResolveNodeReference(GetPortField());
+        ResolveNodeReference(GetUserField());
+        ResolveNodeReference(GetTimeoutField());
+        ResolveNodeReference(GetPathField());
+        ResolveNodeReference(GetModeField());
+        ResolveNodeReference(GetVersionField());
+        ResolveNodeReference(GetTagField());
+    }
+
+    internal void ApplySourceState(ViewBase source)
+    {
+        string kind = CurrentSource.GetKind();
+        string[] primaryKinds = new string[] { ResourceStringTable.GetString(-386589472), ResourceStringTable.GetString(-386592130), ResourceStringTable.GetString(-386592121), ResourceStringTable.GetString(-386591954) };
+        string[] taggedKinds = new string[] { ResourceStringTable.GetString(-386589592) };
+        string[] pathKinds = new string[] { ResourceStringTable.GetString(-386589416), ResourceStringTable.GetString(-386590015), ResourceStringTable.GetString(-386591901) };
+        string[] userOnlyKinds = new string[] { ResourceStringTable.GetString(-386590334), ResourceStringTable.GetString(-386590420) };
+        string[] switchKinds = new string[] { ResourceStringTable.GetString(-386592269), ResourceStringTable.GetString(-386594683), ResourceStringTable.GetString(-386592395), ResourceStringTable.GetString(-386592758), ResourceStringTable.GetString(-386592695) };
+        string[] pathFieldKinds = pathKinds;
+        string[] addressKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)primaryKinds, (System.Collections.Generic.IEnumerable<string>)taggedKinds), (System.Collections.Generic.IEnumerable<string>)pathKinds), (System.Collections.Generic.IEnumerable<string>)switchKinds));
+        string[] modeKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)primaryKinds, (System.Collections.Generic.IEnumerable<string>)pathKinds));
+        string[] userKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)userOnlyKinds, (System.Collections.Generic.IEnumerable<string>)taggedKinds), (System.Collections.Generic.IEnumerable<string>)primaryKinds));
+        string[] titledKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)taggedKinds, (System.Collections.Generic.IEnumerable<string>)primaryKinds));
+        GetListGroup().SetDescription(string.Empty);
+        GetLayerGroup().SetCaptionValue(string.Empty);
+        GetLayerGroup().SetTooltipValue(string.Empty);
+        GetLayerGroup().SetLabelValue(string.Empty);
+        GetLayerGroup().SetPriorityValue(0);
+        GetNameField().SetDescription(string.Empty);
+        GetLabelField().SetDescription(string.Empty);
+        GetHostField().SetDescription(string.Empty);
+        GetPortField().SetDescription(string.Empty);
+        GetPathField().SetDescription(string.Empty);
+        GetModeField().SetCaptionValue(string.Empty);
+        GetVersionField().SetDescription(string.Empty);
+        GetTagField().SetDescription(string.Empty);
+        GetUserField().SetDescription(string.Empty);
+        GetTimeoutField().SetTitleText(string.Empty);
+        ApplyStringValue(GetListGroup(), kind, string.Empty);
+        ApplyStringValue(GetLayerGroup(), kind, string.Empty);
+        if (kind == ResourceStringTable.GetString(-386594683))
+        {
+            switchLevel = ((SwitchLevelControl)(object)CurrentSource).GetLevelValue().GetIntValue();
+        }
+        else
+        {
+            switchLevel = -1;
+        }
+        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)addressKinds, kind))
+        {
+            ApplyStringValue(GetHostField(), kind, string.Empty);
+            ApplyStringValue(GetPortField(), kind, string.Empty);
+            ApplyStringValue(GetNameField(), kind, string.Empty);
+            ApplyStringValue(GetLabelField(), kind, string.Empty);
+        }
+        else
+        {
+            ResolveNodeReference(GetNameField());
+            ResolveNodeReference(GetLabelField());
+            ResolveNodeReference(GetHostField());
+            ResolveNodeReference(GetPortField());
+        }
+        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)pathFieldKinds, kind))
+        {
+            ApplyStringValue(GetPathField(), kind, string.Empty);
+        }
+        else
+        {
+            ResolveNodeReference(GetPathField());
+        }
+        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)modeKinds, kind))
+        {
+            ApplyStringValue(GetModeField(), kind, string.Empty);
+        }
+        else
+        {
+            ResolveNodeReference(GetModeField());
+        }
+        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)taggedKinds, kind))
+        {
+            ApplyStringValue(GetVersionField(), kind, string.Empty);
+            ApplyStringValue(GetTagField(), kind, string.Empty);
+        }
+        else
+        {
+            ResolveNodeReference(GetVersionField());
+            ResolveNodeReference(GetTagField());
+        }
+        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)userKinds, kind))
+        {
+            if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)titledKinds, kind))
+            {
+                GetTimeoutField().SetTitleText(ResourceStringTable.GetString(-386576651));
+            }
+            ApplyStringValue(GetUserField(), kind, string.Empty);
+            return;
+        }
+        GetTimeoutField().SetTitleText(ResourceStringTable.GetString(-386576672));
+        ResolveNodeReference(GetUserField());
+    }
+}

@@ -1,0 +1,451 @@
+using log4net;
+using GaldaVio.Dom.Dynamic;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using System.Web;
+
+internal abstract class DynamicRequestHandlerBase : IDynamicResponder
+{
+	private readonly object _syncRoot = new object();
+	protected DynamicRequestHandlerBase()
+	{
+	}
+	private static readonly ILog _logger = LogManager.GetLogger(typeof(DynamicRequestHandlerBase));
+	public virtual void Subscribe(ClientSession requestContext)
+	{
+	}
+	public virtual void Unsubscribe(ClientSession requestContext)
+	{
+	}
+	public virtual ServerResponse InvokeCommand(RequestTracker tracker, ClientSession requestContext, string wtId, string eventMethod)
+	{
+		return BeginResponse(requestContext);
+	}
+	public virtual ServerResponse HandleGet(ClientSession requestContext, IDictionary<string, string> requestParameters)
+	{
+		return BeginResponse(requestContext);
+	}
+	public virtual ServerResponse HandlePost(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	{
+		return BeginResponse(requestContext);
+	}
+	public virtual ServerResponse HandlePut(ClientSession requestContext, IDictionary<string, string> requestParameters)
+	{
+		return BeginResponse(requestContext);
+	}
+	public virtual ServerResponse HandleMdiActivateViewClick(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	{
+		return BeginResponse(requestContext);
+	}
+	public virtual ServerResponse HandleDelete(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	{
+		return BeginResponse(requestContext);
+	}
+	internal ServerResponse BeginResponse(ClientSession requestContext)
+	{
+		ServerResponse serverResponse = CreateResponse(requestContext);
+		return serverResponse;
+	}
+	internal IList<ClientDomOperation> BuildPrimaryOps(ClientSession requestContext, string sceneObjectGuid)
+	{
+		return BuildOps(requestContext, sceneObjectGuid, true, 1);
+	}
+	internal IList<ClientDomOperation> BuildSecondaryOps(ClientSession requestContext, string sceneObjectGuid)
+	{
+		return BuildOps(requestContext, sceneObjectGuid, true, 2);
+	}
+	internal IList<ClientDomOperation> BuildOps(ClientSession requestContext, string sceneObjectGuid, bool changeState, int loadType)
+	{
+		CultureInfo culInfo = new CultureInfo("en-US");
+		try
+		{
+			foreach (string lang in HttpContext.Current.Request.UserLanguages)
+			{
+				if (lang.StartsWith("*"))
+				{
+					break;
+				}
+				if (lang.StartsWith("en-US"))
+				{
+					culInfo = new CultureInfo("en-US");
+					break;
+				}
+			}
+		}
+		catch (Exception) { }
+		Thread.CurrentThread.CurrentUICulture = culInfo;
+		string msg;
+		switch (loadType)
+		{
+			case 1:
+				msg = ErrorMessages.GetMessage09();
+				break;
+			case 2:
+				msg = ErrorMessages.GetMessage02();
+				break;
+			default:
+				msg = ErrorMessages.GetMessage07();
+				break;
+		}
+		if (_logger.IsInfoEnabled)
+		{
+			_logger.Info("Writing '" + sceneObjectGuid + "' delay message: " + msg);
+		}
+		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
+		IDictionary<string, object> domData = domOperations[0].Data[0];
+		domData.Add("closeConnection", false);
+		domData.Add("title", ErrorMessages.GetMessage04());
+		domData.Add("message", msg);
+		if (changeState)
+		{
+			requestContext.ChangeState(ClientSession.ClosedState);
+		}
+		requestContext.SetCurrentRevision(requestContext.GetCurrentRevision() + 1);
+		return domOperations;
+	}
+	internal IList<ClientDomOperation> BuildTimedOps(ClientSession requestContext, string sceneObjectGuid)
+	{
+		IList<ClientDomOperation> domOperations = BuildOps(requestContext, sceneObjectGuid, false, 0);
+		if (_logger.IsInfoEnabled)
+		{
+			_logger.Info("Sending cancel request to the external process for: '" + sceneObjectGuid + "', n.polls: " + requestContext.GetCurrentRevision() + ", session guid: " + requestContext.GetConnection().GetVersion());
+		}
+		IDictionary<string, object> domData = domOperations[0].Data[0];
+		domData.Add("message", string.Format(ErrorMessages.GetMessage08(), requestContext.GetConnection().GetVersion()));
+		domData.Add("n_polls", requestContext.GetConnection().GetVersion().ToString());
+		requestContext.ChangeState(ClientSession.ErrorState);
+		return domOperations;
+	}
+	internal IList<ClientDomOperation> BuildValueOps(ClientSession requestContext, long waitEventStep)
+	{
+		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
+		if (_logger.IsInfoEnabled)
+		{
+			_logger.Info("Send long pending message to the client");
+		}
+		IDictionary<String, Object> domData = domOperations[0].Data[0];
+		domData.Add("closeConnection", false);
+		domData.Add("title", PassThrough("Scene object load"));
+		domData.Add("message", string.Format(ErrorMessages.GetMessage08(), waitEventStep));
+
+		return domOperations;
+	}
+	internal IList<ClientDomOperation> BuildExpiryOps(ClientSession requestContext, string sceneObjectGuid)
+	{
+		if (_logger.IsInfoEnabled)
+		{
+			_logger.Info("Retrieving error from the client request of the external process for: '" + sceneObjectGuid + "'");
+		}
+		requestContext.SetRetryCount(requestContext.GetConnection().GetSceneModel().GetRetryCount(sceneObjectGuid));
+		requestContext.GetConnection().SetUserName(sceneObjectGuid);
+		int waitInseconds = requestContext.GetConnection().GetSceneModel().GetClientWaitDuration(sceneObjectGuid);
+		ProxyContext connection = requestContext.GetConnection();
+		System.DateTime t = new DateTime(0);
+		t = t.AddSeconds(waitInseconds);
+		connection.SetStartTicks(t.Ticks);
+		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
+		IDictionary<string, object> domData = domOperations[0].Data[0];
+		domData.Add("closeConnection", true);
+		domData.Add("errorCode", requestContext.GetBaseRevision());
+		requestContext.SetIsDirty(true);
+		requestContext.ChangeState(ClientSession.ReadingState);
+		return domOperations;
+	}
+	internal int StoreRequestResult(RequestTracker tracker, ClientSession requestContext, string elementGuid, string propertyValue)
+	{
+		int ret = 0;
+		lock (_syncRoot)
+		{
+			if (_logger.IsDebugEnabled)
+			{
+				_logger.Debug("Begin direct script generation");
+			}
+			SessionManager.EnforceLimit(tracker);
+			AlarmSiteSynchronizer.GetInstance().SynchronizeSites(requestContext.GetConnection());
+			ret = requestContext.GetConnection().GetSceneModel().GoElementModify(elementGuid, propertyValue, requestContext.GetConnection());
+			if (_logger.IsDebugEnabled)
+			{
+				_logger.Debug("End modification of the element");
+			}
+		}
+		return ret;
+	}
+	internal bool HasSession(ClientSession requestContext)
+	{
+		return requestContext.GetConnection().GetSceneModel().IsRefreshStep(HttpContext.Current.Session.SessionID);
+	}
+	internal ServerResponse ResetState(ClientSession requestContext)
+	{
+		return ExecuteSafely(requestContext, (rqC) =>
+		{
+			rqC.SetRevision(0);
+			rqC.SetServerRevision(0);
+			return BuildInfoOps(ErrorMessages.GetMessage06());
+		}
+		);
+	}
+	internal bool CheckReset(ClientSession requestContext, IDictionary<string, object> requestParameters)
+	{
+		bool isReload = false;
+		object paramValue;
+		if (requestParameters.TryGetValue(RequestParameters.PARAM_NAME_RELOAD, out paramValue))
+		{
+			isReload = true;
+			requestContext.GetPendingUpdates().Clear();
+			requestContext.SetServerRevision(0);
+			requestContext.SetRevision(0);
+			requestParameters[RequestParameters.PARAM_NAME_ACTIVE_WIDGET] = RequestParameters.WIDGET_RELOAD;
+		}
+		return isReload;
+	}
+	internal ServerResponse ProcessReset(ClientSession requestContext, IDictionary<string, object> requestParameters)
+	{
+		ServerResponse serverResponse = null;
+		if (CheckReset(requestContext, requestParameters))
+		{
+			serverResponse = CreateResponse(requestContext);
+			IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData(ClientOps.UpdateControls);
+			serverResponse.DomOps = domOperations;
+			if (requestContext.GetActivePanel() != null)
+			{
+				requestContext.GetActivePanel().OnReloadApplication();
+			}
+		}
+		else
+		{
+			serverResponse = new ServerResponse(requestContext.GetRevision());
+		}
+		return serverResponse;
+	}
+	internal ServerResponse ProcessPendingReset(ClientSession requestContext, IDictionary<string, object> requestParameters)
+	{
+		if (CheckReset(requestContext, requestParameters))
+		{
+			ServerResponse response = BuildResetResponse(requestContext, requestParameters);
+			requestContext.SetServerRevision(0);
+			requestContext.SetRevision(0);
+			return response;
+		}
+		return BeginResponse(requestContext);
+	}
+	internal ServerResponse BuildResetResponse(ClientSession requestContext, IDictionary<string, object> requestParameters)
+	{
+		ServerResponse serverResponse = CreateResponse(requestContext);
+		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData(ClientOps.UpdateControls);
+		serverResponse.DomOps = domOperations;
+		return serverResponse;
+	}
+	internal ServerResponse ExecuteSafely(ClientSession requestContext, Func<ClientSession, IList<ClientDomOperation>> func)
+	{
+		ServerResponse serverResponse = null;
+		try
+		{
+			serverResponse = CreateResponse(requestContext);
+			serverResponse.DomOps = func(requestContext);
+		}
+		catch (ConfigException exc)
+		{
+			if (!exc.IsLogged())
+			{
+				if (_logger.IsErrorEnabled)
+				{
+					_logger.Error(exc.Message, exc);
+					exc.MarkLogged(true);
+				}
+			}
+			serverResponse.DomOps = BuildErrorOps(exc);
+		}
+		catch (Exception e)
+		{
+			if (_logger.IsErrorEnabled)
+			{
+				_logger.Error(e.Message, e);
+			}
+			serverResponse.DomOps = BuildErrorOps(e);
+		}
+
+		return serverResponse;
+	}
+	internal ServerResponse ExecuteWithParams(ClientSession requestContext, IDictionary<string, string> requestParameters, Func<ClientSession, IList<ClientDomOperation>> func)
+	{
+		ServerResponse serverResponse = null;
+		try
+		{
+			serverResponse = CreateResponse(requestContext);
+			serverResponse.DomOps = func(requestContext);
+
+		}
+		catch (ConfigException exc)
+		{
+			if (!exc.IsLogged())
+			{
+				if (_logger.IsErrorEnabled)
+				{
+					_logger.Error(exc.Message, exc);
+					exc.MarkLogged(true);
+				}
+			}
+			serverResponse.DomOps = BuildErrorOps(exc);
+		}
+		catch (Exception e)
+		{
+			if (_logger.IsErrorEnabled)
+			{
+				_logger.Error(e.Message, e);
+			}
+			serverResponse.DomOps = BuildErrorOps(e);
+		}
+		return serverResponse;
+	}
+	internal IList<ClientDomOperation> BuildErrorOps(Exception e)
+	{
+		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
+		IDictionary<String, Object> domData = domOperations[0].Data[0];
+		domData.Add("title", PassThrough("Scene object load"));
+		domData.Add("message", e.Message);
+		if (e is ConfigException)
+		{
+			domData.Add("code", ((ConfigException)e).GetCode());
+		}
+		domData.Add("type", e.GetType().ToString());
+		return domOperations;
+	}
+	internal IList<ClientDomOperation> BuildInfoOps(string message)
+	{
+		return CreateDomOperationsFor_SessionDataRequest(message, ClientOps.SessionDataRequest);
+	}
+	internal IList<ClientDomOperation> BuildWarningOps(string message)
+	{
+		return CreateDomOperationsFor_SessionDataRequest(message, ClientOps.ServiceSessionDataRequest);
+	}
+	internal IList<ClientDomOperation> BuildMessageOps(string message)
+	{
+		return CreateDomOperationsFor_SessionDataRequest(message, ClientOps.WebServiceSessionDataRequest);
+	}
+	private IList<ClientDomOperation> CreateDomOperationsFor_SessionDataRequest(string message, string op)
+	{
+		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData(op);
+		IDictionary<String, Object> domData = domOperations[0].Data[0];
+		domData.Add("title", PassThrough("message"));
+		domData.Add("message", message);
+		return domOperations;
+	}
+	internal ClientDomOperation CreateRequestOp(ClientSession requestContext, DomDocument document)
+	{
+		ClientDomOperation domOperation = new ClientDomOperation(ClientOps.KickOffOperation);
+		Dictionary<string, Object> domData = new Dictionary<string, Object>();
+		domData.Add("isAlive", document.scaleX.ToString());
+		domData.Add("vedActivated", document.scaleY.ToString());
+		domData.Add("onGoingUserLogon", document.docVersion.ToString());
+		domData.Add("onGoingAuthentication", document.docRevision.ToString());
+		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetSceneInfo().GetSceneObjectGuid());
+		domData.Add("layout", requestContext.GetConnection().GetSceneInfo().GetLayoutName());
+		domData.Add("sceneObjectClass", requestContext.GetConnection().GetClassResolver().GetClassName(requestContext.GetConnection().GetSceneInfo().GetClassId()));
+		domData.Add("waitControllerStepCounter", requestContext.GetRetryCount());
+		string language = "*";
+		try
+		{
+			foreach (string lang in HttpContext.Current.Request.UserLanguages)
+			{
+				if (lang.StartsWith("*"))
+				{
+					break;
+				}
+				if (lang.StartsWith("en-US"))
+				{
+					language = "en-US";
+					break;
+				}
+			}
+		}
+		catch (Exception) { }
+		domData.Add("language", language);
+		domOperation.Data.Add(domData);
+
+		return domOperation;
+	}
+	internal ClientDomOperation CreateRequestDataOp(ClientSession requestContext)
+	{
+		ClientDomOperation domOperation = new ClientDomOperation(ClientOps.KickOffOperation);
+		Dictionary<string, Object> domData = new Dictionary<string, Object>();
+		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetSceneInfo().GetSceneObjectGuid());
+		domData.Add("layout", requestContext.GetConnection().GetSceneInfo().GetLayoutName());
+		domData.Add("sceneObjectClass", requestContext.GetConnection().GetClassResolver().GetClassName(requestContext.GetConnection().GetSceneInfo().GetClassId()));
+		string language = "*";
+		try
+		{
+			foreach (string lang in HttpContext.Current.Request.UserLanguages)
+			{
+				if (lang.StartsWith("*"))
+				{
+					break;
+				}
+				if (lang.StartsWith("en-US"))
+				{
+					language = "en-US";
+					break;
+				}
+			}
+		}
+		catch (Exception) { }
+		domData.Add("language", language);
+		domOperation.Data.Add(domData);
+
+		return domOperation;
+	}
+	internal ServerResponse HandleWithContext(RequestTracker tracker, ClientSession requestContext, string target, string action)
+	{
+		return ExecuteSafely(requestContext, (session) =>
+		{
+			IList<ClientDomOperation> domOperations = null;
+			switch (StoreRequestResult(tracker, session, target, action))
+			{
+				case 0:
+					LoadSettings(session, target);
+					domOperations = BuildExpiryOps(session, target);
+					break;
+				case 1:
+					if (session.GetConnection().GetRetries() == 1)
+					{
+						domOperations = BuildTimedOps(session, target);
+					}
+					else
+					{
+						domOperations = BuildPrimaryOps(session, target);
+					}
+					break;
+				case 2:
+					domOperations = BuildSecondaryOps(session, target);
+					break;
+			}
+			return domOperations;
+		}
+		);
+	}
+	internal static ServerResponse CreateResponse(ClientSession requestContext)
+	{
+		requestContext.SetRevision(requestContext.GetRevision() + 1);
+		return new ServerResponse(requestContext.GetRevision());
+	}
+	internal void LoadSettings(ClientSession requestContext, String sceneObjectGuid)
+	{
+		requestContext.SetCurrentFile(requestContext.GetConnection().GetSceneModel().GetFileName(sceneObjectGuid));
+		requestContext.SetStartLine(requestContext.GetConnection().GetSceneModel().GetStartLine(sceneObjectGuid));
+		requestContext.SetEndLine(requestContext.GetConnection().GetSceneModel().GetEndLine(sceneObjectGuid));
+		requestContext.SetIsReady(requestContext.GetConnection().GetSceneModel().IsReady(sceneObjectGuid));
+		if (requestContext.GetStartLine() == 0)
+		{
+			requestContext.SetStartLine(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshTemplateServerSide"]));
+		}
+		if (requestContext.GetEndLine() == 0)
+		{
+			requestContext.SetEndLine(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshRootServerSide"]));
+		}
+	}
+	internal static string PassThrough(string value)
+	{
+		return value;
+	}
+}

@@ -1,0 +1,505 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using log4net;
+
+// Zwischenspeicher der geladenen Seitendokumente
+internal sealed class TileCache : LifecycleNode, IStatusNotifier
+{
+    private static readonly ILog log = LogManager.GetLogger(typeof(TileCache));
+
+    // mögliche Dateinamen der Seitendokumente
+    private static readonly string[] templateFileNames = new string[]
+    {
+        ResourceStringTable.GetString(-386567943), ResourceStringTable.GetString(-386568173), ResourceStringTable.GetString(-386568179),
+        ResourceStringTable.GetString(-386568153), ResourceStringTable.GetString(-386568127), ResourceStringTable.GetString(-386568069),
+        ResourceStringTable.GetString(-386567787), ResourceStringTable.GetString(-386567793), ResourceStringTable.GetString(-386567767)
+    };
+
+    private static object cacheLock = new object();
+
+    private RenderOptions source;
+    private ILifecycleGate gate;
+    private DomDocument currentEntry;
+    private DomDocument baseEntry;
+    private IList<SessionDescriptor> descriptors;
+
+    private EventHandler changedHandlers = (sender, e) => { };
+    private EventHandler loadedHandlers = (sender, e) => { };
+    private EventHandler updatedHandlers = (sender, e) => { };
+    private EventHandler createdHandlers = (sender, e) => { };
+
+    private IList<DomDocument> entries = new List<DomDocument>();
+    private string basePath = string.Empty;
+    private StringHistory history = new StringHistory();
+
+    internal TileCache(string basePath, RenderOptions options, ILifecycleGate lifecycleGate)
+    {
+        this.basePath = basePath;
+        SetSource(options);
+        gate = lifecycleGate;
+    }
+
+    internal IList<DomDocument> GetEntries()
+    {
+        return entries;
+    }
+
+    internal DomDocument GetCurrentEntry()
+    {
+        return currentEntry;
+    }
+
+    internal RenderOptions GetSource()
+    {
+        return source;
+    }
+
+    internal void SetSource(RenderOptions options)
+    {
+        source = options;
+    }
+
+    internal ProxyContext GetDocument()
+    {
+        return owner as ProxyContext;
+    }
+
+    public void AddConnected(EventHandler handler)
+    {
+        changedHandlers += handler;
+    }
+
+    public void RemoveConnected(EventHandler handler)
+    {
+        changedHandlers -= handler;
+    }
+
+    public void AddDisconnected(EventHandler handler)
+    {
+        loadedHandlers += handler;
+    }
+
+    public void RemoveDisconnected(EventHandler handler)
+    {
+        loadedHandlers -= handler;
+    }
+
+    public void AddRefreshed(EventHandler handler)
+    {
+        updatedHandlers += handler;
+    }
+
+    public void RemoveRefreshed(EventHandler handler)
+    {
+        updatedHandlers -= handler;
+    }
+
+    public void AddFailed(EventHandler handler)
+    {
+        createdHandlers += handler;
+    }
+
+    public void RemoveFailed(EventHandler handler)
+    {
+        createdHandlers -= handler;
+    }
+
+    // sucht oder lädt das Dokument zum angegebenen Schlüssel und macht es zum aktuellen
+    internal bool TryAddEntry(string key, int mode, bool temporary)
+    {
+        DomDocument document;
+        bool added = false;
+        lock (cacheLock)
+        {
+            log.Debug(ResourceStringTable.GetString(-386567743));
+            document = entries.FirstOrDefault(it => it.GetRootValue() == key);
+            if (document == null)
+            {
+                document = ReadDocument(key);
+                if (document != null)
+                {
+                    TrimEntries();
+                    document.SetRootValue(key);
+                    document.versionCounter = mode;
+                    if (key.IndexOf('x') > 0 && key.IndexOf('_') > 0)
+                    {
+                        document.firstIndex = Convert.ToInt32(key.Substring(0, key.IndexOf('x')), CultureInfo.InvariantCulture);
+                        document.lastIndex = Convert.ToInt32(key.Substring(key.IndexOf('x') + 1, key.IndexOf('_') - key.IndexOf('x') - 1), CultureInfo.InvariantCulture);
+                        document.statusText = key.Substring(key.IndexOf('_') + 1);
+                    }
+                    else
+                    {
+                        document.firstIndex = 0;
+                        document.lastIndex = 0;
+                        document.statusText = key;
+                    }
+                    entries.Add(document);
+                    document.AddChangeListener(RaiseChanged);
+                    document.AddStateChanged(RaiseLoaded);
+                    document.AddLayoutChanged(RaiseUpdated);
+                    document.AddAlertRaised(HandleNameChanged);
+                    document.AddScriptRequested(ApplyTileData);
+                    document.AddProgressChanged((sender, args) =>
+                    {
+                        if (!(sender is DomDocument))
+                        {
+                            return;
+                        }
+                        if (!history.IsEmpty())
+                        {
+                            ShowRange(history.Pop(), currentEntry.versionCounter, currentEntry.firstIndex, currentEntry.lastIndex);
+                        }
+                    });
+                    document.AddTimeoutElapsed((sender, args) =>
+                    {
+                        if (!(sender is DomDocument))
+                        {
+                            return;
+                        }
+                        string startPage = GetDocument().GetRouter().GetStartPage(GetDocument().GetUserName());
+                        if (string.IsNullOrEmpty(startPage))
+                        {
+                            startPage = GetDocument().GetNavigator().GetDefaultPage();
+                        }
+                        if (currentEntry.statusText != startPage)
+                        {
+                            history.Clear();
+                            ShowRange(startPage, currentEntry.versionCounter, currentEntry.firstIndex, currentEntry.lastIndex);
+                        }
+                    });
+                    createdHandlers(this, new ResultEventArgs(document));
+                    document.Add2();
+                    document.GoLive();
+                    if (mode == 1)
+                    {
+                        document.LoadDocument(new PrefixRewriter(document));
+                    }
+                    document.LoadDocument(new SizeScaler(GetSource(), mode, document.firstIndex, document.lastIndex));
+                }
+            }
+            else
+            {
+                entries.Remove(document);
+                entries.Add(document);
+            }
+            if (document != null)
+            {
+                currentEntry = document;
+                if (!temporary)
+                {
+                    baseEntry = document;
+                }
+                added = true;
+            }
+            log.Debug(ResourceStringTable.GetString(-386567712));
+        }
+        return added;
+    }
+
+    // lädt das Dokument aus dem Arbeitsverzeichnis
+    private DomDocument ReadDocument(string key)
+    {
+        DomDocument document = null;
+        if (gate != null && gate.IsReady())
+        {
+            try
+            {
+                string path;
+                string folder = Path.Combine(basePath, ResourceStringTable.GetString(-386567907));
+                foreach (string fileName in templateFileNames)
+                {
+                    path = Path.Combine(Path.Combine(folder, key), fileName);
+                    if (IsInsideFolder(folder, path) && File.Exists(path))
+                    {
+                        document = owner.GetDocumentLoader().Load(path);
+                        break;
+                    }
+                }
+            }
+            finally
+            {
+                gate.Start();
+            }
+        }
+        else
+        {
+            throw new ConfigException(22, false, Array.Empty<string>());
+        }
+        return document;
+    }
+
+    // prüft, ob der Pfad innerhalb des angegebenen Verzeichnisses liegt
+    private static bool IsInsideFolder(string folder, string path)
+    {
+        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
+    }
+
+    internal int ShowRange(string name, int mode, int first, int last)
+    {
+        int result = CreateRangeEntry(name, mode, first, last);
+        if (GetCurrentEntry() != null)
+        {
+            baseEntry = GetCurrentEntry();
+        }
+        return result;
+    }
+
+    internal int CreateRangeEntry(string name, int mode, int first, int last)
+    {
+        string key;
+        int lower, upper;
+        int from = first;
+        int to = last;
+        if (mode == 2)
+        {
+            if (first < last)
+            {
+                from = last;
+                to = first;
+            }
+        }
+        else if (mode == 1 && last < first)
+        {
+            from = last;
+            to = first;
+        }
+        bool ascending;
+        string requestedKey;
+        KeyValuePair<int, int> pair = PairLookup.FindNearestPair(name, from, to);
+        lower = pair.Key > pair.Value ? pair.Value : pair.Key;
+        upper = pair.Key > pair.Value ? pair.Key : pair.Value;
+        ascending = true;
+        if (mode == 0)
+        {
+            lower = pair.Key;
+            upper = pair.Value;
+            key = string.Concat(new object[] { pair.Key, ResourceStringTable.GetString(-386567926), pair.Value, ResourceStringTable.GetString(-386573846), name });
+        }
+        else if (mode == 1)
+        {
+            key = string.Concat(new object[] { lower, ResourceStringTable.GetString(-386567926), upper, ResourceStringTable.GetString(-386573846), name });
+        }
+        else
+        {
+            ascending = false;
+            key = string.Concat(new object[] { upper, ResourceStringTable.GetString(-386567926), lower, ResourceStringTable.GetString(-386573846), name });
+        }
+        requestedKey = key;
+        if (!TryAddEntry(key, mode, true))
+        {
+            if (ascending)
+            {
+                mode = 2;
+                key = string.Concat(new object[] { upper, ResourceStringTable.GetString(-386567926), lower, ResourceStringTable.GetString(-386573846), name });
+            }
+            else
+            {
+                mode = 1;
+                key = string.Concat(new object[] { lower, ResourceStringTable.GetString(-386567926), upper, ResourceStringTable.GetString(-386573846), name });
+            }
+            if (!TryAddEntry(key, mode, true))
+            {
+                throw new ConfigException(28, false, new string[] { requestedKey });
+            }
+        }
+        return mode;
+    }
+
+    internal void ShiftRange(int mode, bool useBase)
+    {
+        if (mode != currentEntry.versionCounter && currentEntry.firstIndex > 0 && currentEntry.lastIndex > 0)
+        {
+            if (useBase)
+            {
+                CreateRangeEntry(baseEntry.statusText, mode, baseEntry.lastIndex, baseEntry.firstIndex);
+                return;
+            }
+            string key = string.Concat(new object[] { currentEntry.lastIndex, ResourceStringTable.GetString(-386567926), currentEntry.firstIndex, ResourceStringTable.GetString(-386573846), currentEntry.statusText });
+            TryAddEntry(key, mode, true);
+        }
+    }
+
+    internal void ShiftRangeIfChanged(int mode, bool useBase)
+    {
+        if (mode != 0)
+        {
+            ShiftRange(mode, useBase);
+        }
+    }
+
+    // entfernt das älteste Dokument, sobald die Obergrenze überschritten ist
+    private void TrimEntries()
+    {
+        if (entries.Count > owner.GetCacheLimit())
+        {
+            DomDocument oldest = entries[0];
+            oldest.RemoveChangeListener(RaiseChanged);
+            oldest.RemoveStateChanged(RaiseLoaded);
+            oldest.RemoveLayoutChanged(RaiseUpdated);
+            oldest.RemoveScriptRequested(ApplyTileData);
+            oldest.RemoveAlertRaised(HandleNameChanged);
+            entries.RemoveAt(0);
+        }
+    }
+
+    internal void RaiseChanged(object sender, EventArgs e)
+    {
+        changedHandlers(this, e);
+    }
+
+    internal void RaiseLoaded(object sender, EventArgs e)
+    {
+        loadedHandlers(this, e);
+    }
+
+    internal void RaiseUpdated(object sender, EventArgs e)
+    {
+        updatedHandlers(this, e);
+    }
+
+    internal void ApplyTileData(object sender, EventArgs e)
+    {
+        if (!(sender is DomDocument) || !(e is RequestContext))
+        {
+            return;
+        }
+        DomDocument document;
+        int index;
+        RequestContext request = e as RequestContext;
+        if (request.GetContext().GetCount() > 0)
+        {
+            ChoiceSetting setting = request.GetContext()[0] as ChoiceSetting;
+            if (setting != null && setting.ContainsItem(ResourceStringTable.GetString(-386567886)))
+            {
+                string targetKey = setting.FindItem(ResourceStringTable.GetString(-386567886)).GetStringValue();
+                document = entries.FirstOrDefault(it => it.GetRootValue() == targetKey);
+                if (document == null)
+                {
+                    document = ReadDocument(targetKey);
+                }
+                if (document != null)
+                {
+                    List<TimedKey> keys = new List<TimedKey>();
+                    for (index = 0; index < document.GetCurrentIndex(); index++)
+                    {
+                        ElementNode node = document.GetElementAt(index);
+                        if (node is ControlBase)
+                        {
+                            keys.AddRange((node as ControlBase).GetKeys());
+                        }
+                    }
+                    request.SetItems(keys);
+                }
+            }
+        }
+    }
+
+    internal void HandleNameChanged(object sender, EventArgs e)
+    {
+        if (!(sender is DomDocument) || !(e is ContextEventArgs))
+        {
+            return;
+        }
+        ContextEventArgs args = e as ContextEventArgs;
+        if (args.GetContext().GetCount() > 0)
+        {
+            ChoiceSetting setting = args.GetContext()[0] as ChoiceSetting;
+            if (setting != null)
+            {
+                string key = setting.FindItem(ResourceStringTable.GetString(-386567886)).GetStringValue();
+                if (key != null)
+                {
+                    history.Push(currentEntry.statusText);
+                    TryAddEntry(key, currentEntry.versionCounter, false);
+                }
+            }
+        }
+    }
+
+    public void NotifyStatusChanged(object sender, EntryEventArgs e)
+    {
+        if (e.GetEntry() is TimedIdentifier)
+        {
+            LoadPageLinks();
+            if (GetDocument().IsAuthorized() && descriptors != null)
+            {
+                foreach (SessionDescriptor descriptor in descriptors)
+                {
+                    if (descriptor.Identity().IsSamePair(e.GetEntry().GetKey()))
+                    {
+                        string target = descriptor.Description();
+                        if (target != null)
+                        {
+                            history.Push(currentEntry.statusText);
+                            ShowRange(target, currentEntry.versionCounter, currentEntry.firstIndex, currentEntry.lastIndex);
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+        else
+        {
+            foreach (DomDocument document in entries)
+            {
+                document.OnNotified(sender, e);
+            }
+        }
+    }
+
+    public void FlushUpdates(bool force)
+    {
+        foreach (DomDocument document in new List<DomDocument>(entries))
+        {
+            document.FlushUpdates(force);
+        }
+    }
+
+    internal DomDocument ResetCurrentEntry()
+    {
+        entries.Clear();
+        string key = currentEntry.GetRootValue();
+        int mode = currentEntry.versionCounter;
+        TryAddEntry(key, mode, true);
+        return currentEntry;
+    }
+
+    // lädt die Seitenverknüpfungen und entfernt die für den Benutzer gesperrten
+    internal void LoadPageLinks()
+    {
+        SessionDescriptor hidden;
+        string path = Path.Combine(basePath, ResourceStringTable.GetString(-386575299));
+        if (File.Exists(path))
+        {
+            descriptors = owner.GetDescriptorReader().ReadDescriptors(path);
+            IDictionary<GuidPairKey, bool> permissions = GetDocument().GetRouter().GetPermissions(GetDocument().GetUserName());
+            if (permissions != null)
+            {
+                foreach (KeyValuePair<GuidPairKey, bool> permission in permissions)
+                {
+                    hidden = null;
+                    foreach (SessionDescriptor descriptor in descriptors)
+                    {
+                        if (descriptor.Identity().IsSamePair(permission.Key))
+                        {
+                            if (permission.Value)
+                            {
+                                break;
+                            }
+                            hidden = descriptor;
+                            break;
+                        }
+                    }
+                    if (hidden != null)
+                    {
+                        descriptors.Remove(hidden);
+                    }
+                }
+            }
+        }
+    }
+}

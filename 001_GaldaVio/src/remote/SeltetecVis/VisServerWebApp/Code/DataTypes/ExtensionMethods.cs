@@ -1,0 +1,21 @@
+using System;
+
+namespace GaldaVio.DataTypes
+{
+    public static class ExtensionMethods
+    {
+        // begrenzt den Wert auf den Bereich [min, max]
+        public static T Clamp<T>(this T value, T min, T max) where T : IComparable<T>
+        {
+            if (value.CompareTo(min) < 0)
+            {
+                return min;
+            }
+            if (value.CompareTo(max) > 0)
+            {
+                return max;
+            }
+            return value;
+        }
+    }
+}

@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+
+using GaldaVio.Dom.Dynamic;
+
+using log4net;
+
+internal sealed class DateValueBinding : ElementNode, IProjectController
+{
+    private DateTimeInput clientNode;
+    private DataField dateCell;
+    internal SubscriptionManager registry = new SubscriptionManager();
+
+    public event EventHandler ProjectLoaded;
+    public event EventHandler ProjectSaved;
+    public event EventHandler ItemChanged;
+
+    public DateValueBinding()
+    {
+        SetClientNode(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
+        AddItem(ClientNode());
+        SetDateCell(new DataField(ResourceStringTable.GetString(-386590072), new BlobValue()));
+        AddItem(GetDateCell());
+        SetSuspended(true);
+    }
+
+    private static readonly ILog Log = LogManager.GetLogger(typeof(DateValueBinding));
+
+    internal DateTimeInput ClientNode()
+    {
+        return clientNode;
+    }
+
+    private void SetClientNode(DateTimeInput node)
+    {
+        clientNode = node;
+    }
+
+    internal DataField GetDateCell()
+    {
+        return dateCell;
+    }
+
+    private void SetDateCell(DataField cell)
+    {
+        dateCell = cell;
+    }
+
+    internal bool IsSuspended()
+    {
+        return registry.IsDirty();
+    }
+
+    internal void SetSuspended(bool suspended)
+    {
+        registry.SetDirty(suspended);
+    }
+
+    internal override void Initialize()
+    {
+        base.Initialize();
+        SubscribeSlotChanges(ClientNode());
+    }
+
+    internal override void LoadAttributes()
+    {
+        base.LoadAttributes();
+        Reset();
+    }
+
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
+    {
+        IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
+        dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590019));
+        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(ClientNode()));
+        return dictionary;
+    }
+
+    internal override bool ResolveFlag(bool flag)
+    {
+        return false;
+    }
+
+    internal override bool VerifyFlag(bool flag)
+    {
+        return false;
+    }
+
+    internal override bool CheckFlag(bool flag)
+    {
+        return false;
+    }
+
+    internal override bool ConfirmFlag(bool flag)
+    {
+        return false;
+    }
+
+    internal override bool Accepts(object sender, ValueChangeArgs args)
+    {
+        return true;
+    }
+
+    public void NotifyItemChanged(object sender, EntryEventArgs args)
+    {
+        BlobValue value = null;
+        if (args.GetItemEntry().GetValue() is DoubleValue)
+        {
+            value = new BlobValue(DateTime.FromOADate((args.GetItemEntry().GetValue() as DoubleValue).GetValue()));
+        }
+        else
+        {
+            value = args.GetItemEntry().GetValue() as BlobValue;
+        }
+        if (value != null)
+        {
+            SetSuspended(false);
+            GetDateCell().SetDateValue(value.GetDate());
+            Reset();
+        }
+    }
+
+    internal override void Reset()
+    {
+        if (IsSuspended())
+        {
+            ResolveAll();
+            return;
+        }
+        UpdateDate(ResourceStringTable.GetString(-386590647), GetDateCell().GetDateValue());
+    }
+
+    internal override void ResolveAll()
+    {
+        base.ResolveAll();
+        ResolveNodeReference(ClientNode());
+    }
+
+    internal override void UpdateDate(string operation, DateTime date)
+    {
+        base.UpdateDate(operation, date);
+        ApplyDateValue(ClientNode(), operation, date);
+    }
+
+    public bool ContainsDataPoint(GuidPairKey key)
+    {
+        return registry.ContainsDataPoint(key);
+    }
+
+    public void PostDiagnostic(string message, TimedKey key)
+    {
+        registry.PostDiagnostic(message, key);
+    }
+
+    public IList<TimedKey> GetKeys(string name)
+    {
+        return registry.GetKeys(name);
+    }
+
+    public string GetDataPointName(GuidPairKey key)
+    {
+        return registry.GetDataPointName(key);
+    }
+
+    public bool HasChanges()
+    {
+        return registry.HasChanges();
+    }
+
+    public bool HasProject(Guid projectId)
+    {
+        return registry.HasProject(projectId);
+    }
+
+    public bool HasProjectItem(Guid projectId, string itemName)
+    {
+        return registry.HasProjectItem(projectId, itemName);
+    }
+
+    public void SetActiveProjects(HashSet<Guid> projectIds)
+    {
+        registry.SetActiveProjects(projectIds);
+    }
+
+    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    {
+        registry.SetProjectLinks(links);
+    }
+
+    public void UpdateDataPoint(GuidPairKey key, string name, string value, string unit)
+    {
+        registry.UpdateDataPoint(key, name, value, unit);
+    }
+
+    public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
+    {
+        registry.LinkDataPoints(source, name, target);
+    }
+
+    public void SaveAll()
+    {
+        registry.SaveAll();
+    }
+
+    public void SetProperty(string name, object value)
+    {
+    }
+}
