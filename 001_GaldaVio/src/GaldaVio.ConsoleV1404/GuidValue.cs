@@ -33,7 +33,7 @@ internal sealed class GuidValue : ValueBase2
     /// <param name="text">源字符串。</param>
     public GuidValue(string text)
     {
-        this.SetFromText(text);
+        this.Parse(text);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ internal sealed class GuidValue : ValueBase2
     /// 以字符串設置值。
     /// </summary>
     /// <param name="text">字符串。</param>
-    internal override void SetFromText(string text)
+    internal override void Parse(string text)
     {
         guidValue = new Guid(text);
     }
@@ -67,7 +67,7 @@ internal sealed class GuidValue : ValueBase2
     /// 將當前值轉換為字符串。
     /// </summary>
     /// <returns>值轉換字符串</returns>
-    internal override string ConvertToString()
+    internal override string GetDisplayText()
     {
         return guidValue.ToString();
     }
@@ -76,7 +76,7 @@ internal sealed class GuidValue : ValueBase2
     /// 將當前值轉換為double類型值。
     /// </summary>
     /// <returns>double類型值。</returns>
-    internal override double ToNumber()
+    internal override double ToDouble()
     {
         throw new InvalidOperationException("Gui" + " c" + "或Double.");
     }
@@ -156,7 +156,7 @@ internal sealed class GuidValue : ValueBase2
     /// 用一個object設置值的方法。
     /// </summary>
     /// <param name="value">object類型。</param>
-    internal override void SetBoxedValue(object value)
+    internal override void SetRawValue(object value)
     {
         this.guidValue = (Guid)value;
     }

@@ -16,7 +16,7 @@ internal sealed class IntValue : ValueBase2
     }
     public IntValue(string value)
     {
-        SetFromString(value);
+        Parse(value);
     }
     #endregion Constructors
 
@@ -33,12 +33,12 @@ internal sealed class IntValue : ValueBase2
     #endregion Getters and setters
 
     #region Overrides
-    internal override void SetFromString(string value)
+    internal override void Parse(string value)
     {
         Value = Convert.ToInt32(value, CultureInfo.InvariantCulture);
     }
 
-    internal override string GetValueAsString()
+    internal override string GetDisplayText()
     {
         return Convert.ToString(Value, CultureInfo.InvariantCulture);
     }
@@ -84,7 +84,7 @@ internal sealed class IntValue : ValueBase2
             throw new ArgumentException(ResourceStringTable.GetString(-386577749) + Value.GetType() + ResourceStringTable.GetString(-386578287) + obj.GetType());
     }
 
-    internal override void SetDataFromObject(Object obj)
+    internal override void SetRawValue(Object obj)
     {
         if (obj.GetType() == typeof(int))
             Value = (int)obj;

@@ -26,7 +26,7 @@ internal sealed class UnsignedIntValue : ValueBase2
     /// </summary>
     public UnsignedIntValue(string from)
     {
-        ParseValue(from);
+        Parse(from);
     }
 
     /// <summary>
@@ -48,7 +48,7 @@ internal sealed class UnsignedIntValue : ValueBase2
     /// <summary>
     /// Parses a string using the invariant culture and keeps the result.
     /// </summary>
-    internal override void ParseValue(string from)
+    internal override void Parse(string from)
     {
         Value = System.Convert.ToUInt32(from, (System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
     }
@@ -56,7 +56,7 @@ internal sealed class UnsignedIntValue : ValueBase2
     /// <summary>
     /// Converts the contained value to a string using the invariant culture.
     /// </summary>
-    internal override string FormatValue()
+    internal override string GetDisplayText()
     {
         return System.Convert.ToString(Value, (System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
     }
@@ -127,7 +127,7 @@ internal sealed class UnsignedIntValue : ValueBase2
     /// <summary>
     /// Sets the value from a boxed uint, ushort or byte; other types are ignored.
     /// </summary>
-    internal override void AssignFrom(object from)
+    internal override void SetRawValue(object from)
     {
         if (from.GetType() == typeof(uint))
         {
