@@ -44,7 +44,7 @@ internal sealed class OwnedNode : ItemCollection
         {
             if (this.owner != null)
             {
-                this.RemoveItem(this.owner.GetName());
+                this.Remove(this.owner.GetName());
             }
         }
 

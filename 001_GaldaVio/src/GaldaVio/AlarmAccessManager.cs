@@ -16,10 +16,10 @@ internal sealed class AlarmAccessManager
 
     private AlarmAccessManager()
 	{
-		da = new AlarmStore(ConnectionFactory.dml());
-		ba = new UserStore(ConnectionFactory.dml());
-        sia = new SqliteDataAccess(ConnectionFactory.dml());
-        asDao = new AlarmSitesDAO(ConnectionFactory.dml());
+		da = new AlarmStore(ConnectionFactory.GetConnection());
+		ba = new UserStore(ConnectionFactory.GetConnection());
+        sia = new SqliteDataAccess(ConnectionFactory.GetConnection());
+        asDao = new AlarmSitesDAO(ConnectionFactory.GetConnection());
 	}
 
 
@@ -49,7 +49,7 @@ internal sealed class AlarmAccessManager
     private void InsertDefaultAdmin()
     {
         ConnectionSettings2 user = new ConnectionSettings2();
-        user.Title = ConnectionFactory.dmj;
+        user.set_Title(ConnectionFactory.dmj);
         user.SetNote(ConnectionFactory.ala);
         ba.ajr(user);
     }
@@ -113,12 +113,12 @@ internal sealed class AlarmAccessManager
 
     internal List<AlarmSheetConfig> GetAlarms()
     {
-        return da.ash();
+        return da.GetAllSheets();
     }
 
     internal List<AlarmSheetConfig> GetAlarmsWithSites()
     {
-        List<AlarmSheetConfig> items = da.ash();
+        List<AlarmSheetConfig> items = da.GetAllSheets();
         if (items!=null)
         {
             foreach (AlarmSheetConfig asi in items)
@@ -142,7 +142,7 @@ internal sealed class AlarmAccessManager
 
     internal AlarmSheetConfig GetAlarmByName(String _name)
     {
-        AlarmSheetConfig _returnValue = da.asd(_name);
+        AlarmSheetConfig _returnValue = da.GetSheet(_name);
         if (_returnValue != null)
         {
             _returnValue.SetAlarmStates(asDao.fdu(_returnValue.GetRetryCount()));
@@ -158,7 +158,7 @@ internal sealed class AlarmAccessManager
 
     internal void SetSiteAccess(Int32 domId, IDictionary<GuidPairKey, bool> eftMap)
     {
-        asDao.fdw(domId);
+        asDao.DeleteSite(domId);
         asDao.fdx(domId, eftMap);
     }
 
@@ -170,8 +170,8 @@ internal sealed class AlarmAccessManager
     /// <returns></returns>
     internal bool DeleteAlarm(AlarmSheetConfig _alarmSite)
     {
-        asDao.fdz(_alarmSite);
-        return da.asp(_alarmSite);
+        asDao.DeleteSite(_alarmSite.GetRetryCount());
+        return da.DeleteSheet(_alarmSite.SheetName);
     }
 
     internal void ClearCurrentUser()

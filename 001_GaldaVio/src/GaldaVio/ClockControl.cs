@@ -14,6 +14,13 @@ internal sealed class ClockControl : ElementNode, IProjectController
     public event EventHandler ProjectSaved;
     public event EventHandler ItemChanged;
 
+    public void AddProjectLoaded(EventHandler handler) { ProjectLoaded += handler; }
+    public void RemoveProjectLoaded(EventHandler handler) { ProjectLoaded -= handler; }
+    public void AddProjectSaved(EventHandler handler) { ProjectSaved += handler; }
+    public void RemoveProjectSaved(EventHandler handler) { ProjectSaved -= handler; }
+    public void AddItemChanged(EventHandler handler) { ItemChanged += handler; }
+    public void RemoveItemChanged(EventHandler handler) { ItemChanged -= handler; }
+
     public ClockControl()
     {
         SetOwnerKey(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
@@ -78,7 +85,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
         return false;
     }
 
-    internal override bool ReleaseFlag(bool value)
+    internal override bool ToggleFlag(bool value)
     {
         return false;
     }
@@ -104,7 +111,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
         if (value != null)
         {
             SetEnabled(false);
-            GetLastUpdated().SetDateValue(value.GetDateTime());
+            GetLastUpdated().SetDateValue(value.GetValue());
             Reset();
         }
     }
@@ -131,9 +138,9 @@ internal sealed class ClockControl : ElementNode, IProjectController
         ApplyDateValue(GetOwnerKey(), name, value);
     }
 
-    public bool ContainsDataPoint(GuidPairKey key)
+    public bool IsSubscribedTo(GuidPairKey key)
     {
-        return store.ContainsDataPoint(key);
+        return store.IsSubscribedTo(key);
     }
 
     public void PostDiagnostic(string name, TimedKey key)
@@ -143,7 +150,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
 
     public IList<TimedKey> GetDiagnostics(string name)
     {
-        return store.GetDiagnostics(name);
+        return store.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
@@ -153,7 +160,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
 
     public bool HasChanges()
     {
-        return store.HasChanges();
+        return store.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)

@@ -38,7 +38,7 @@ interface IConfigurationStore
 
 interface IItemCursor<T0> : IValueHolder,IResettable
 {
-    new T0 Current { get; }
+    new T0 GetCurrent();
 }
 
 interface ILifecycleGate
@@ -75,7 +75,7 @@ interface IIterable
     IValueHolder GetIterator();
 }
 
-interface IStringResolver2
+interface IStringResolver
 {
     string Resolve(string text);
 }
@@ -130,8 +130,8 @@ interface IEventSource
 {
     void AddValueChanged(System.EventHandler handler);
     void RemoveValueChanged(System.EventHandler handler);
-    void AddSelectionChanged(System.EventHandler handler);
-    void RemoveSelectionChanged(System.EventHandler handler);
+    void AddItemRemoved(System.EventHandler handler);
+    void RemoveItemRemoved(System.EventHandler handler);
     int GetCurrentIndex();
     ElementNode GetItemAt(int index);
     void SetItemAt(ElementNode item);
@@ -152,10 +152,10 @@ interface IRecordProperties
     void SetNotes(string notes);
     string GetCategory();
     void SetCategory(string category);
-    IStringResolver2 GetTranslator();
-    ConfigurationPanel CreateFilter(IProjectSettings settings,string field,string value);
-    ConfigurationPanel CreateSort(IProjectSettings settings,string field,string direction,string value);
-    ChannelGroup FindRelation(string name);
+    IStringResolver GetTranslator();
+    ConfigurationPanel CreatePanel(IProjectSettings settings,string field,string value);
+    ConfigurationPanel CreateChoicePanel(IProjectSettings settings,string field,string direction,string value);
+    ChannelGroup FindGroup(string name);
     string FormatLabel(string text);
     string FormatKey(string text);
     string NormalizeName(string text);

@@ -23,8 +23,8 @@ internal sealed class IntervalController : ControlBase
         _isCycling = false;
         _pendingMode = 0;
         _lastPressTicks = 0L;
-        BindingRegistry.SetWidth(1d);
-        BindingRegistry.SetHeight(4d);
+        BindingRegistry.SetMinimum(1d);
+        BindingRegistry.SetMaximum(4d);
         SetIntervalSetting(new DataField(ResourceStringTable.GetString(-386590269), new IntValue(5)));
         AddItem(GetIntervalSetting());
         SetFirstOption(new DataField(ResourceStringTable.GetString(-386590611), new BooleanValue(false)));
@@ -37,7 +37,7 @@ internal sealed class IntervalController : ControlBase
         AddItem(GetFourthOption());
         SetFifthOption(new DataField(ResourceStringTable.GetString(-386590413), new BooleanValue(true)));
         AddItem(GetFifthOption());
-        SetTypeName(ResourceStringTable.GetString(-386590420));
+        SetKind(ResourceStringTable.GetString(-386590420));
     }
 
     internal DataField GetFirstOption()
@@ -160,9 +160,9 @@ internal sealed class IntervalController : ControlBase
         GetIntervalSetting().SetIntValue(value);
     }
 
-    internal override void OnRefreshRequested()
+    internal override void LoadAttributes()
     {
-        base.OnRefreshRequested();
+        base.LoadAttributes();
         _hasEnabledModes = AnyModeEnabled();
         _enabledModes[0] = IsSecondOn();
         _enabledModes[1] = IsThirdOn();
@@ -180,14 +180,14 @@ internal sealed class IntervalController : ControlBase
         return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386590389));
     }
 
-    internal override bool CanHandle(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return true;
     }
 
-    internal override bool OnRequest(bool pressed)
+    internal override bool ResolveFlag(bool pressed)
     {
-        if (base.OnRequest(pressed))
+        if (base.ResolveFlag(pressed))
         {
             return true;
         }
@@ -199,7 +199,7 @@ internal sealed class IntervalController : ControlBase
         return true;
     }
 
-    internal override void OnToggle(bool pressed)
+    internal override void ApplyDirection(bool pressed)
     {
         AdvanceMode(pressed);
     }
@@ -211,7 +211,7 @@ internal sealed class IntervalController : ControlBase
             if (!_isCycling)
             {
                 _pendingMode = _currentMode;
-                if (IsStateUnknown())
+                if (IsUnknown())
                 {
                     _pendingMode = 4;
                 }
@@ -234,7 +234,7 @@ internal sealed class IntervalController : ControlBase
         return index + 1;
     }
 
-    public override void OnDataChanged(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
         if (_isCycling)
         {
@@ -244,7 +244,7 @@ internal sealed class IntervalController : ControlBase
         if (args.GetItemEntry().GetValue() is DoubleValue && HasProject(args.GetItemEntry().GetKey().GetSecondId()))
         {
             int mode = 0;
-            int raw = (int)(args.GetItemEntry().GetValue() as DoubleValue).GetNumber();
+            int raw = (int)(args.GetItemEntry().GetValue() as DoubleValue).GetValue();
             if (!IsFirstOn())
             {
                 for (int bit = 0; bit < 4; bit++)
@@ -261,16 +261,16 @@ internal sealed class IntervalController : ControlBase
             {
                 mode = raw;
             }
-            if (IsStateUnknown() || mode != _currentMode)
+            if (IsUnknown() || mode != _currentMode)
             {
-                SetStateUnknown(false);
+                SetUnknown(false);
                 _currentMode = mode;
-                Refresh();
+                Reset();
             }
         }
     }
 
-    public override void OnTick()
+    public override void SaveAll()
     {
         if (_isCycling)
         {
@@ -287,15 +287,15 @@ internal sealed class IntervalController : ControlBase
     {
         foreach (KeyValuePair<GuidPairKey, EntryEventArgs> pair in pendingEntries)
         {
-            OnDataChanged(null, pair.Value);
+            NotifyItemChanged(null, pair.Value);
         }
         pendingEntries.Clear();
     }
 
-    internal override void Refresh()
+    internal override void Reset()
     {
-        base.Refresh();
-        if (IsStateUnknown() || _currentMode < 1 || _currentMode > 4)
+        base.Reset();
+        if (IsUnknown() || _currentMode < 1 || _currentMode > 4)
         {
             ResolveAll();
             return;

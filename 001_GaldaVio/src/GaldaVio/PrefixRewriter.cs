@@ -18,7 +18,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         this._analysisupFile = aniFile;
     }
 
-    public void fileRealCopyEnd(DomDocument aniFile, Boolean objes, int stage)
+    public void Visit(DomDocument aniFile, Boolean objes, int stage)
     {
         if (objes)
         {
@@ -27,7 +27,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
             // 次のステージで再度実行
             if (stage + 1 < 2)
             {
-                this.fileRealCopyEnd(aniFile, true, stage + 1);
+                this.Visit(aniFile, true, stage + 1);
                 return;
             }
             this._nameQueue.Clear();
@@ -50,10 +50,10 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         {
             case 0:
             {
-                if (aniElem is ObjectNode)
+                if (aniElem is ContainerNode)
                 {
                     // ゲームオブジェクトの場合演算子の登録を実行
-                    this.RegisterOperators((ObjectNode)aniElem);
+                    this.RegisterOperators((ContainerNode)aniElem);
                 }
                 break;
             }
@@ -84,14 +84,14 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// <param name="editObj">
     /// 編集済みゲームオブジェクト
     /// </param>
-    private void RegisterOperators(ObjectNode editObj)
+    private void RegisterOperators(ContainerNode editObj)
     {
         List<ElementNode> keyList = new List<ElementNode>();
 
         // ゲームオブジェクト配下の要素をリストに格納
         for (int i = 0; i < editObj.GetCurrentIndex(); i++)
         {
-            keyList.Add(editObj.GetChild(i));
+            keyList.Add(editObj.GetItemAt(i));
         }
 
         for (int i = 0; i < keyList.Count; i++)
@@ -122,7 +122,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// <param name="gameObj">
     /// ゲームオブジェクト情報
     /// </param>
-    private void RegisterOperator(ViewSettings opeObj, int opeNum, ObjectNode gameObj)
+    private void RegisterOperator(ViewSettings opeObj, int opeNum, ContainerNode gameObj)
     {
         List<ElementNode> keyList = new List<ElementNode>();
         this._copyPattern = gameObj.GetCaption();
@@ -132,7 +132,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         int count;
         for (count = 0; count < opeObj.GetCurrentIndex(); count++)
         {
-            keyList.Add(opeObj.GetChild(count));
+            keyList.Add(opeObj.GetItemAt(count));
         }
 
         // ゲームオブジェクト、プロパティ移動
@@ -182,9 +182,9 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// </param>
     private void AddCopyKeys(ViewBase animObj)
     {
-        for (int count = 0; count < animObj.GetKeyList().GetCount(); count++)
+        for (int count = 0; count < animObj.GetChildItems().GetCount(); count++)
         {
-            ChoiceSetting keyData = animObj.GetKeyList()[count] as ChoiceSetting;
+            ChoiceSetting keyData = animObj.GetChildItems()[count] as ChoiceSetting;
 
             if (keyData.GetSelectedIndex() == 0
                 && keyData.FindItem(ResourceStringTable.GetString(-386566022)).GetStringValue() == ResourceStringTable.GetString(-386566039)
@@ -208,9 +208,9 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// </param>
     private void RenameKeys(ViewBase prpObj)
     {
-        for (int count = 0; count < prpObj.GetKeyList().GetCount(); count++)
+        for (int count = 0; count < prpObj.GetChildItems().GetCount(); count++)
         {
-            ChoiceSetting keyData = prpObj.GetKeyList()[count] as ChoiceSetting;
+            ChoiceSetting keyData = prpObj.GetChildItems()[count] as ChoiceSetting;
             if (keyData.GetSelectedIndex() == 0)
             {
                 string fieldStr = keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();

@@ -588,18 +588,18 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       XElement eleLabel = eleProp.Element(XName.Get(ResourceStringTable.GetString(-386578625), _Version));
       if (eleLabel != null)
       {
-        es.GetLabelItem().SetValue(GetValueByXmlAttr(eleLabel, ResourceStringTable.GetString(-386578596)));
+        es.GetLabelItem().SetCaptionValue(GetValueByXmlAttr(eleLabel, ResourceStringTable.GetString(-386578596)));
       }
       XElement eleValue = eleProp.Element(XName.Get(ResourceStringTable.GetString(-386578616), _Version));
       if (eleValue != null)
       {
-        es.GetValueItem().SetPrimaryValue(GetValueByXmlAttr(eleValue, ResourceStringTable.GetString(-386578589)));
-        es.GetValueItem().SetSecondaryValue(GetValueByXmlAttr(eleValue, ResourceStringTable.GetString(-386580333)));
+        es.GetValueItem().SetLabelValue(GetValueByXmlAttr(eleValue, ResourceStringTable.GetString(-386578589)));
+        es.GetValueItem().SetTooltipValue(GetValueByXmlAttr(eleValue, ResourceStringTable.GetString(-386580333)));
       }
       XElement eleColor = eleProp.Element(XName.Get(ResourceStringTable.GetString(-386580351), _Version));
       if (eleColor != null)
       {
-        es.GetColorItem().SetValue(GetValueByXmlAttr(eleColor, ResourceStringTable.GetString(-386578596)));
+        es.GetColorItem().SetCaptionValue(GetValueByXmlAttr(eleColor, ResourceStringTable.GetString(-386578596)));
       }
     }
   }

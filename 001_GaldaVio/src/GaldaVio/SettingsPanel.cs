@@ -15,10 +15,10 @@ internal sealed class SettingsPanel : ControlBase
 
     public SettingsPanel()
     {
-        this.SetDisplayName(ResourceStringTable.GetString(-386571471));
+        this.SetKind(ResourceStringTable.GetString(-386571471));
 
-        BindingRegistry.SetRotPitchY(0d);
-        BindingRegistry.SetRotPitchYMax(100d);
+        BindingRegistry.SetMinimum(0d);
+        BindingRegistry.SetMaximum(100d);
         this.ParamInitFlag = true;
         this.ParamInitReceiveFlag = false;
 
@@ -127,7 +127,7 @@ internal sealed class SettingsPanel : ControlBase
         }
     }
 
-    internal override ConfigurationPanel CreatePanel()
+    internal override ConfigurationPanel CreateConfigurationPanel()
     {
         return null;
     }
@@ -151,14 +151,14 @@ internal sealed class SettingsPanel : ControlBase
     {
         if (!Double.IsNaN(this.GetMinimum()))
         {
-            this.SendParameter(ResourceStringTable.GetString(-386571442), this.GetMinimum());
-            this.SendParameter(ResourceStringTable.GetString(-386571398), this.GetMinimum());
+            this.SendValue(ResourceStringTable.GetString(-386571442), this.GetMinimum());
+            this.SendValue(ResourceStringTable.GetString(-386571398), this.GetMinimum());
         }
     }
 
-    internal override bool ApplyFlag(bool interrupt)
+    internal override bool ToggleFlag(bool interrupt)
     {
-        if (base.ResolveFlag(interrupt))
+        if (base.ToggleFlag(interrupt))
         {
             return true;
         }
@@ -170,14 +170,14 @@ internal sealed class SettingsPanel : ControlBase
     {
         if (!Double.IsNaN(this.GetMaximum()))
         {
-            this.SendParameter(ResourceStringTable.GetString(-386571414), this.GetMaximum());
-            this.SendParameter(ResourceStringTable.GetString(-386571398), this.GetMaximum());
+            this.SendValue(ResourceStringTable.GetString(-386571414), this.GetMaximum());
+            this.SendValue(ResourceStringTable.GetString(-386571398), this.GetMaximum());
         }
     }
 
     internal override bool CheckFlag(bool interrupt)
     {
-        if (base.ResolveFlag(interrupt))
+        if (base.CheckFlag(interrupt))
         {
             return true;
         }
@@ -189,8 +189,8 @@ internal sealed class SettingsPanel : ControlBase
     {
         if (!Double.IsNaN(this.GetOffset()))
         {
-            this.SendParameter(ResourceStringTable.GetString(-386571414), this.GetOffset());
-            this.SendParameter(ResourceStringTable.GetString(-386571398), this.GetOffset());
+            this.SendValue(ResourceStringTable.GetString(-386571414), this.GetOffset());
+            this.SendValue(ResourceStringTable.GetString(-386571398), this.GetOffset());
         }
     }
 
@@ -199,7 +199,7 @@ internal sealed class SettingsPanel : ControlBase
         return false;
     }
 
-    public override void OnEntryChanged(object sender, EntryEventArgs e)
+    public override void NotifyItemChanged(object sender, EntryEventArgs e)
     {
     }
 

@@ -6,7 +6,7 @@ internal sealed class ThresholdSetting : PushButtonControl
     {
         SetLevelSetting(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386589516), LegendEntries.GetDefault()));
         AddItem(GetLevelSetting());
-        SetTypeName(ResourceStringTable.GetString(-386589531));
+        SetKind(ResourceStringTable.GetString(-386589531));
     }
 
     internal DataField GetLevelSetting()
@@ -63,7 +63,7 @@ internal sealed class ThresholdSetting : PushButtonControl
         switch (GetLevelSetting().GetIntValue())
         {
             case 0:
-                if (!IsStateUnknown())
+                if (!IsUnknown())
                 {
                     value = isOn ? 0d : 1d;
                 }

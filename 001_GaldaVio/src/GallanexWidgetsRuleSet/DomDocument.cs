@@ -35,7 +35,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     #endregion
 
     internal int versionCounter;
-    internal int updateCounter;
+    internal int firstIndex;
     internal int lastIndex;
     internal int docVersion;
     internal int docRevision;
@@ -825,9 +825,9 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         {
             return;
         }
-        if (args is ViewAdapter && sender is ViewerPanel)
+        if (args is ScopedDataRequest && sender is ViewerPanel)
         {
-            SendViewerOperation(sender as ViewerPanel, (args as ViewAdapter).GetClientData());
+            SendViewerOperation(sender as ViewerPanel, (args as ScopedDataRequest).GetArguments());
             return;
         }
         if (args is ScopedDataRequest && sender is DynamicPanel)
@@ -1268,7 +1268,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         if (value != null)
         {
             IDictionary<string, object> data = new Dictionary<string, object>();
-            data.Add(ResourceStringTable.GetString(-386570868), value.GetDoubleValue());
+            data.Add(ResourceStringTable.GetString(-386570868), value.GetValue());
             data.Add(ResourceStringTable.GetString(-386570821), item.GetKey().GetFirstId().ToString());
             data.Add(ResourceStringTable.GetString(-386570839), item.GetKey().GetSecondId().ToString());
             recorder.AddRawOperation(data);
@@ -1305,7 +1305,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         attributes.Add(ResourceStringTable.GetString(-386570779), view.GetValueItem().GetLabelValue());
         attributes.Add(ResourceStringTable.GetString(-386571007), view.GetValueItem().GetTooltipValue());
         attributes.Add(ResourceStringTable.GetString(-386580351), view.GetColorItem().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386578679), view.GetSourceItem().GetText());
+        attributes.Add(ResourceStringTable.GetString(-386578679), view.GetSourceItem().TitleText());
         attributes.Add(ResourceStringTable.GetString(-386566569), language);
         IDictionary<string, string> texts = BuildCommonTexts();
         recorder.AddStyleOperation(attributes, rows.GetRows(), texts);
@@ -1383,7 +1383,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         attributes.Add(ResourceStringTable.GetString(-386570779), panel.GetValueItem().GetLabelValue());
         attributes.Add(ResourceStringTable.GetString(-386571007), panel.GetValueItem().GetTooltipValue());
         attributes.Add(ResourceStringTable.GetString(-386580351), panel.GetColorItem().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386578679), panel.GetSourceItem().GetText());
+        attributes.Add(ResourceStringTable.GetString(-386578679), panel.GetSourceItem().TitleText());
         IDictionary<string, string> texts = BuildCommonTexts();
         recorder.AddCssOperation(attributes, rows.GetRows(), texts);
     }
@@ -1401,17 +1401,17 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         attributes.Add(ResourceStringTable.GetString(-386570779), panel.GetValueItem().GetLabelValue());
         attributes.Add(ResourceStringTable.GetString(-386571007), panel.GetValueItem().GetTooltipValue());
         attributes.Add(ResourceStringTable.GetString(-386580351), panel.GetColorItem().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386578679), panel.GetSourceItem().GetText());
-        attributes.Add(ResourceStringTable.GetString(-386578932), panel.GetIdentifier().GetText());
-        attributes.Add(ResourceStringTable.GetString(-386578898), panel.GetEnabled().GetText());
-        attributes.Add(ResourceStringTable.GetString(-386570418), panel.GetInterval().GetText());
+        attributes.Add(ResourceStringTable.GetString(-386578679), panel.GetSourceItem().TitleText());
+        attributes.Add(ResourceStringTable.GetString(-386578932), panel.GetIdentifier().TitleText());
+        attributes.Add(ResourceStringTable.GetString(-386578898), panel.GetEnabled().TitleText());
+        attributes.Add(ResourceStringTable.GetString(-386570418), panel.GetInterval().TitleText());
         IDictionary<string, string> texts = BuildCommonTexts();
         Catalog catalog = GetDocumentSite().GetCatalog();
         texts.Add(ResourceStringTable.GetString(-386570390), Translate(catalog, -386572134));
         texts.Add(ResourceStringTable.GetString(-386572150), Translate(catalog, -386572106));
         if (panel.GetLabel() != null)
         {
-            attributes.Add(ResourceStringTable.GetString(-386572126), panel.GetLabel().GetText());
+            attributes.Add(ResourceStringTable.GetString(-386572126), panel.GetLabel().TitleText());
         }
         recorder.AddClassOperation(attributes, rows.GetRows(), texts);
     }

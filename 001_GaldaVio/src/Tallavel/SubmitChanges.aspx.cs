@@ -101,7 +101,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
                                                                             Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.VIS_SERVER_PORT]
                                                                            );
                 if (sessionContext != null)
-                    sessionContext.GetConfiguration()?.ChangeSyncRegistration(processConfiguration);
+                    sessionContext.GetConfiguration()?.Configure(processConfiguration);
             }
 
             conf.SaveConfiguration();
@@ -175,7 +175,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
         {
             try
             {
-                SqliteDataAccess dataAccess = new SqliteDataAccess(ConnectionFactory.GetConnectionString());
+                SqliteDataAccess dataAccess = new SqliteDataAccess(ConnectionFactory.GetConnection());
                 dataAccess.DeleteByName(Request.QueryString[GaldaVio.SimpleUserManagement.Constants.ConfigurationName]);
             }
             catch (Exception)

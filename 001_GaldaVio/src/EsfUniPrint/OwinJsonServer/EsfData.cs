@@ -173,7 +173,7 @@ internal sealed class ConfigLoader : ICatalogLoader
         return items;
     }
 
-    public IList<SessionDescriptor> LoadItemsFromFile(string path)
+    public IList<SessionDescriptor> ReadDescriptors(string path)
     {
         try
         {

@@ -36,7 +36,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         SetPersistent(true);
         SetShared(false);
         showsTitle = false;
-        SetDataType(ResourceStringTable.GetString(-386590802));
+        SetKind(ResourceStringTable.GetString(-386590802));
     }
 
     private static readonly ILog log = LogManager.GetLogger(typeof(DeviceSetupPage));
@@ -131,20 +131,20 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         GetLabelValue().SetStringValue(label);
     }
 
-    internal override void PreInit()
+    internal override void Initialize()
     {
-        base.PreInit();
+        base.Initialize();
     }
 
-    internal override void LoadBindings()
+    internal override void LoadAttributes()
     {
-        base.LoadBindings();
-        _defaults = GetEnvironment().FindDefaults(GetCollection().GetName());
+        base.LoadAttributes();
+        _defaults = GetDataStore().FindDefaults(GetListGroup().GetName());
     }
 
-    internal override IDictionary<string, object> BuildClientDom(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> dom = base.BuildClientDom(operation);
+        IDictionary<string, object> dom = base.BuildClientDictionary(operation);
         dom.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590755));
         dom.Add(GetBrightnessValue().GetName(), GetBrightnessValue().GetDisplayLabel());
         dom.Add(GetEnabledValue().GetName(), GetEnabledValue().GetBoolValue());
@@ -160,19 +160,19 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         return dom;
     }
 
-    internal override bool CanHandleMode(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return true;
     }
 
-    public bool IsLinked(GuidPairKey key)
+    public bool IsSubscribedTo(GuidPairKey key)
     {
-        return store.IsLinked(key);
+        return store.IsSubscribedTo(key);
     }
 
     public IList<TimedKey> GetDiagnostics(string name)
     {
-        return store.GetDiagnostics(name);
+        return store.GetRegistrations(name);
     }
 
     public void PostDiagnostic(string name, TimedKey key)
@@ -187,7 +187,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
 
     public bool HasPendingChanges()
     {
-        return store.HasPendingChanges();
+        return store.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)
@@ -230,14 +230,14 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
                 string text = (item.GetValue() as StringValue).GetValue();
                 if (text.StartsWith(ResourceStringTable.GetString(-386564117)))
                 {
-                    GetCollection().FindItem(ResourceStringTable.GetString(-386574725)).SetLabel(text);
+                    GetListGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetLabel(text);
                 }
                 else
                 {
-                    GetCollection().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayLabel(text);
+                    GetListGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayLabel(text);
                 }
                 store.SetDirty(false);
-                RefreshPageState();
+                Reset();
             }
         }
     }
@@ -247,16 +247,16 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         store.SaveAll();
     }
 
-    internal override void RefreshPageState()
+    internal override void Reset()
     {
         if (store.IsDirty() && GetMode() == 0)
         {
-            ShowUnknownState();
+            ResolveAll();
             return;
         }
         if (GetMode() == 1)
         {
-            ShowState(ResourceStringTable.GetString(-386590964), 0d);
+            ApplyDoubleToAll(ResourceStringTable.GetString(-386590964), 0d);
         }
     }
 

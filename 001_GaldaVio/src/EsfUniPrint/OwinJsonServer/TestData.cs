@@ -14,12 +14,12 @@ internal class SwitchLevelControl : ControlBase
 
     public SwitchLevelControl()
     {
-        store.SetWidth(0d);
-        store.SetHeight(1d);
+        BindingRegistry.SetMinimum(0d);
+        BindingRegistry.SetMaximum(1d);
         isOn = false;
         SetLevelValue(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386589516), LegendEntries.GetDefault()));
         AddItem(GetLevelValue());
-        SetDataType(ResourceStringTable.GetString(-386594683));
+        SetKind(ResourceStringTable.GetString(-386594683));
     }
 
     private static readonly ILog log = LogManager.GetLogger(typeof(SwitchLevelControl));
@@ -44,24 +44,24 @@ internal class SwitchLevelControl : ControlBase
         GetLevelValue().SetIntValue(index);
     }
 
-    internal override ConfigurationPanel BuildPanel()
+    internal override ConfigurationPanel CreateConfigurationPanel()
     {
-        return owner.GetPolicy().CreateChoicePanel(owner, store.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386594474),
+        return owner.GetPolicy().CreateChoicePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386594474),
                 LegendEntries.GetDefault().GetNameStrict(GetLevelValue().GetIntValue()));
     }
 
-    internal override bool CanHandleDimmer(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return true;
     }
 
-    internal override bool TryApplyState(bool up)
+    internal override bool ResolveFlag(bool up)
     {
-        if (base.TryApplyState(up))
+        if (base.ResolveFlag(up))
         {
             return true;
         }
-        if (GetLockedValue().GetBoolValue())
+        if (GetLockedField().GetBoolValue())
         {
             return true;
         }
@@ -111,9 +111,9 @@ internal class SwitchLevelControl : ControlBase
         return level;
     }
 
-    public override void OnDimmerChanged(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
-        if (IsDataPoint(args, ResourceStringTable.GetString(-386589559)))
+        if (ShouldNotify(args, ResourceStringTable.GetString(-386589559)))
         {
             bool on = false;
             double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
@@ -124,28 +124,28 @@ internal class SwitchLevelControl : ControlBase
             if (IsUnknown() || on != isOn)
             {
                 SetUnknown(false);
-                GetCurrentValue().SetDoubleValue(value);
+                GetValueField().SetDoubleValue(value);
                 GetPercentValue().SetDoubleValue(value * 100d);
                 isOn = on;
-                RefreshState();
+                Reset();
             }
         }
     }
 
-    internal override void RefreshState()
+    internal override void Reset()
     {
-        base.RefreshState();
+        base.Reset();
         if (IsUnknown())
         {
-            ShowUnknownState();
+            ResolveAll();
             return;
         }
         if (isOn)
         {
-            ShowState(ResourceStringTable.GetString(-386578106), 1d);
+            ApplyDoubleToAll(ResourceStringTable.GetString(-386578106), 1d);
             return;
         }
-        ShowState(ResourceStringTable.GetString(-386578097), 0d);
+        ApplyDoubleToAll(ResourceStringTable.GetString(-386578097), 0d);
     }
 }
 
@@ -164,8 +164,8 @@ internal sealed class DimmerController : ControlBase
 
     public DimmerController()
     {
-        store.SetWidth(7d);
-        store.SetHeight(40d);
+        BindingRegistry.SetMinimum(7d);
+        BindingRegistry.SetMaximum(40d);
         SetStepSetting(new DataField(ResourceStringTable.GetString(-386589652), new IntValue(5)));
         AddItem(GetStepSetting());
         GetStepSetting().AddValueChangedHandler(new EventHandler((sender, e) =>
@@ -206,7 +206,7 @@ internal sealed class DimmerController : ControlBase
         repeatsOnHold = true;
         _lastChangeTicks = 0L;
         _pending = false;
-        SetDataType(ResourceStringTable.GetString(-386589592));
+        SetKind(ResourceStringTable.GetString(-386589592));
     }
 
     private static readonly ILog log = LogManager.GetLogger(typeof(DimmerController));
@@ -297,48 +297,48 @@ internal sealed class DimmerController : ControlBase
         }
     }
 
-    internal override void InitializeState()
+    internal override void LoadAttributes()
     {
         minPosition = 0d;
         maxPosition = 2 * GetStep();
         SetPosition(GetStep());
-        base.InitializeState();
+        base.LoadAttributes();
     }
 
-    internal override ConfigurationPanel BuildPanel()
+    internal override ConfigurationPanel CreateConfigurationPanel()
     {
-        return owner.GetPolicy().CreatePanel(owner, store.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386589307));
+        return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386589307));
     }
 
-    public override void OnNodeMapUpdated(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        base.OnNodeMapUpdated(links);
-        store.GroupByKey(links, ResourceStringTable.GetString(-386589273));
+        base.SetProjectLinks(links);
+        BindingRegistry.GroupByKey(links, ResourceStringTable.GetString(-386589273));
     }
 
-    internal override bool CanHandleStep(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return true;
     }
 
-    internal override void ApplyDirectionDeferred(bool up)
+    internal override void ApplySecondFlag(bool up)
     {
-        TryApplyDirection(up);
+        ToggleFlag(up);
     }
 
-    internal override bool TryApplyDirection(bool up)
+    internal override bool ToggleFlag(bool up)
     {
         MoveLevel(up);
         return true;
     }
 
-    internal override bool TryApplyStep(bool up)
+    internal override bool ResolveFlag(bool up)
     {
-        if (base.TryApplyStep(up))
+        if (base.ResolveFlag(up))
         {
             return true;
         }
-        if (GetLockedValue().GetBoolValue())
+        if (GetLockedField().GetBoolValue())
         {
             return true;
         }
@@ -346,7 +346,7 @@ internal sealed class DimmerController : ControlBase
         return true;
     }
 
-    internal override void ApplyDirectionInstant(bool up)
+    internal override void ApplyDirection(bool up)
     {
         MoveLevel(up);
     }
@@ -388,19 +388,19 @@ internal sealed class DimmerController : ControlBase
         SendValue(ResourceStringTable.GetString(-386589237), (level - GetStep()) * GetScaleValue() / GetGainValue());
     }
 
-    public override void OnLevelChanged(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
         if (args.GetItemEntry().GetValue() is DoubleValue)
         {
             double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
-            string name = store.GetDataPointName(args.GetItemEntry().GetKey());
+            string name = BindingRegistry.GetDataPointName(args.GetItemEntry().GetKey());
             if (name == ResourceStringTable.GetString(-386589478))
             {
-                if (IsUnknown() || value != GetCurrentValue().GetDoubleValue())
+                if (IsUnknown() || value != GetValueField().GetDoubleValue())
                 {
                     SetUnknown(false);
-                    GetCurrentValue().SetDoubleValue(value);
-                    RefreshStepState();
+                    GetValueField().SetDoubleValue(value);
+                    Reset();
                     return;
                 }
             }
@@ -413,7 +413,7 @@ internal sealed class DimmerController : ControlBase
                 }
                 _level = GetStep() + value * GetGainValue() / GetScaleValue();
                 SetPosition(_level);
-                if (GetEnvironment().GetRunMode() == 1 && GetLockedValue().GetBoolValue())
+                if (GetDataStore().GetMode() == 1 && GetLockedField().GetBoolValue())
                 {
                     RaiseChanged(this, EventArgs.Empty);
                 }
@@ -424,24 +424,24 @@ internal sealed class DimmerController : ControlBase
     private void PublishLevel()
     {
         SetPosition(_level);
-        if (GetEnvironment().GetRunMode() == 1 && GetLockedValue().GetBoolValue())
+        if (GetDataStore().GetMode() == 1 && GetLockedField().GetBoolValue())
         {
             RaiseChanged(this, EventArgs.Empty);
         }
     }
 
-    internal override void RefreshStepState()
+    internal override void Reset()
     {
-        base.RefreshStepState();
+        base.Reset();
         if (IsUnknown())
         {
-            ShowUnknownState();
+            ResolveAll();
             return;
         }
-        ShowLevel(GetCurrentValue().GetDoubleValue(), store.GetWidth(), store.GetHeight());
+        ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());
     }
 
-    public override void PollPending()
+    public override void SaveAll()
     {
         if (_pending)
         {
@@ -457,7 +457,7 @@ internal sealed class DimmerController : ControlBase
     {
         foreach (KeyValuePair<GuidPairKey, EntryEventArgs> entry in pendingEntries)
         {
-            OnLevelChanged(null, entry.Value);
+            NotifyItemChanged(null, entry.Value);
         }
         pendingEntries.Clear();
     }

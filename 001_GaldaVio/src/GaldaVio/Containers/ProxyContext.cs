@@ -22,6 +22,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
     private long _startTicks;
     private long _expiryTicks;
     private bool _isLocked;
+    private ResourceProvider _resources = new ResourceProvider();
 
     /// <summary>
     /// The Logger.
@@ -182,7 +183,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         _profile = value;
     }
 
-    public ICatalogLoader GetCatalog()
+    public ICatalogLoader GetDescriptorReader()
     {
         return _catalog;
     }
@@ -190,6 +191,16 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
     public void SetCatalog(ICatalogLoader value)
     {
         _catalog = value;
+    }
+
+    public ResourceProvider GetResourceProvider()
+    {
+        return _resources;
+    }
+
+    public int GetCacheLimit()
+    {
+        return GetNavigator().GetMaxItems();
     }
 
     public ControlFactory GetSchedule()
@@ -249,7 +260,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     void IProjectSettings.SetRetries(int value)
     {
-        _retryCount = value;
+        _retries = value;
     }
 
     internal int GetRetries()

@@ -2,7 +2,7 @@ internal sealed class RetryPolicy : DimmerControl
 {
     public RetryPolicy()
     {
-        SetCaption(ResourceStringTable.GetString(-386592121));
+        SetKind(ResourceStringTable.GetString(-386592121));
     }
 
     internal override void Initialize()

@@ -19,41 +19,41 @@ internal sealed class BrightnessControl : ControlBase
         isInteractive = true;
         lastStepTicks = 0L;
         stepPending = false;
-        SetClassName(ResourceStringTable.GetString(-386589472));
+        SetKind(ResourceStringTable.GetString(-386589472));
     }
 
     private static readonly ILog log = LogManager.GetLogger(typeof(BrightnessControl));
 
     internal override ConfigurationPanel CreateConfigurationPanel()
     {
-        return owner.GetPanelFactory().CreatePanel(owner, BindingRegistry.GetActivePanel().GetCodeText(), ResourceStringTable.GetString(-386589673));
+        return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386589673));
     }
 
-    internal override void LoadSettings()
+    internal override void LoadAttributes()
     {
-        base.LoadSettings();
+        base.LoadAttributes();
         brightness = BindingRegistry.GetMinimum();
     }
 
-    internal override bool ApplyInput(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return true;
     }
 
-    internal override void SetPowerFromRemote(bool on)
+    internal override void ApplySecondFlag(bool on)
     {
-        TogglePower(on);
+        ToggleFlag(on);
     }
 
-    internal override bool TogglePower(bool on)
+    internal override bool ToggleFlag(bool on)
     {
         StepBrightness(on);
         return true;
     }
 
-    internal override bool ApplyActivation(bool active)
+    internal override bool ResolveFlag(bool active)
     {
-        if (base.ApplyActivation(active))
+        if (base.ResolveFlag(active))
         {
             return true;
         }
@@ -65,15 +65,15 @@ internal sealed class BrightnessControl : ControlBase
         return true;
     }
 
-    internal override void ApplyPowerChange(bool on)
+    internal override void ApplyDirection(bool on)
     {
         StepBrightness(on);
     }
 
-    internal override void SetBrightness(double value)
+    internal override void SetPairedValue(double value)
     {
         brightness = NormalizeValue(value);
-        PublishBrightness(brightness);
+        NotifyLevelChanged(brightness);
     }
 
     private void StepBrightness(bool up)
@@ -81,20 +81,20 @@ internal sealed class BrightnessControl : ControlBase
         double delta = up ? 1d : -1d;
         if (TryAdjust(delta))
         {
-            PublishBrightness(brightness);
+            NotifyLevelChanged(brightness);
         }
         lastStepTicks = DateTime.Now.Ticks;
         stepPending = true;
     }
 
-    internal override void PublishBrightness(double value)
+    internal override void NotifyLevelChanged(double value)
     {
         SendValue(ResourceStringTable.GetString(-386589648), value);
     }
 
-    public override void RegisterBindings(IDictionary<Guid, HashSet<GuidPairKey>> updates)
+    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> updates)
     {
-        BindingRegistry.RegisterAll(updates);
+        BindingRegistry.GroupAllByGuid(updates);
     }
 
     private bool TryAdjust(double delta)
@@ -129,7 +129,7 @@ internal sealed class BrightnessControl : ControlBase
         }
     }
 
-    public override void HandleCommand(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
         if (stepPending)
         {
@@ -143,23 +143,23 @@ internal sealed class BrightnessControl : ControlBase
             string name = BindingRegistry.GetDataPointName(item.GetKey());
             if (name == ResourceStringTable.GetString(-386589478))
             {
-                remoteLevel = (item.GetValue() as DoubleValue).GetNumber();
-                if (IsStale() || remoteLevel != GetValueField().GetDoubleValue())
+                remoteLevel = (item.GetValue() as DoubleValue).GetValue();
+                if (IsUnknown() || remoteLevel != GetValueField().GetDoubleValue())
                 {
-                    SetStale(false);
+                    SetUnknown(false);
                     GetValueField().SetDoubleValue(remoteLevel);
                     UpdateDisplayValue(remoteLevel);
-                    RefreshView();
+                    Reset();
                 }
             }
             if (name == ResourceStringTable.GetString(-386589648))
             {
-                brightness = (item.GetValue() as DoubleValue).GetNumber();
+                brightness = (item.GetValue() as DoubleValue).GetValue();
                 ClampBrightness();
                 if (brightness != displayValue)
                 {
                     UpdateDisplayValue(brightness);
-                    RefreshView();
+                    Reset();
                 }
             }
         }
@@ -173,14 +173,14 @@ internal sealed class BrightnessControl : ControlBase
     {
         GetValueField().SetDoubleValue(brightness);
         UpdateDisplayValue(brightness);
-        RefreshView();
+        Reset();
         if (GetDataStore().GetMode() == 1 && GetLockedField().GetBoolValue())
         {
             RaiseChanged(this, EventArgs.Empty);
         }
     }
 
-    public override void PollPending()
+    public override void SaveAll()
     {
         if (stepPending)
         {
@@ -196,15 +196,15 @@ internal sealed class BrightnessControl : ControlBase
     {
         foreach (KeyValuePair<GuidPairKey, EntryEventArgs> entry in pendingEntries)
         {
-            HandleCommand(null, entry.Value);
+            NotifyItemChanged(null, entry.Value);
         }
         pendingEntries.Clear();
     }
 
-    internal override void RefreshView()
+    internal override void Reset()
     {
-        base.RefreshView();
-        if (IsStale())
+        base.Reset();
+        if (IsUnknown())
         {
             ResolveAll();
             return;

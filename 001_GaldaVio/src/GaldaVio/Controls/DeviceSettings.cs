@@ -32,7 +32,7 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         }
         SetLastItem(new ThemeOptions(ResourceStringTable.GetString(-386594624)));
         AddItem(GetLastItem());
-        SetClassName(ResourceStringTable.GetString(-386594610));
+        SetKind(ResourceStringTable.GetString(-386594610));
         SetDescriptionField(new DataField(ResourceStringTable.GetString(-386594583), new StringValue(string.Empty)));
         AddItem(GetDescription());
     }
@@ -119,9 +119,9 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         GetDescription().SetStringValue(value);
     }
 
-    internal override void BindControls()
+    internal override void Initialize()
     {
-        base.BindControls();
+        base.Initialize();
         GetFirstItem().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594790));
         SubscribeSlotChanges(GetFirstItem());
         if (!isCompact)
@@ -135,42 +135,42 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         SubscribeSlotChanges(GetLastItem());
     }
 
-    internal override void ResetMarkers()
+    internal override void LoadAttributes()
     {
-        base.ResetMarkers();
-        GetName().SetStringValue(GetDataStore().GetDisplayName());
+        base.LoadAttributes();
+        GetName().SetStringValue(GetDataStore().GetTitle());
     }
 
-    internal override bool HandleValueEvent(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         if (args is PairedChannelHost)
         {
             PairedChannelHost host = args as PairedChannelHost;
             if (host.SecondaryText() == ResourceStringTable.GetString(-386578106))
             {
-                SetProperty(ResourceStringTable.GetString(-386576830), 1d);
-                RefreshView();
+                SendValue(ResourceStringTable.GetString(-386576830), 1d);
+                Reset();
                 return true;
             }
             if (host.SecondaryText() == ResourceStringTable.GetString(-386578097))
             {
-                SetProperty(ResourceStringTable.GetString(-386576830), 0d);
-                RefreshView();
+                SendValue(ResourceStringTable.GetString(-386576830), 0d);
+                Reset();
                 return true;
             }
-            SetProperty(ResourceStringTable.GetString(-386589559), host.PrimaryValue());
-            RefreshView();
+            SendValue(ResourceStringTable.GetString(-386589559), host.PrimaryValue());
+            Reset();
             return true;
         }
-        return base.HandleValueEvent(sender, args);
+        return base.Accepts(sender, args);
     }
 
-    internal override bool SetActive(bool active)
+    internal override bool ResolveFlag(bool active)
     {
-        base.SetActive(active);
-        if (GetChildren().GetCount() > 0)
+        base.ResolveFlag(active);
+        if (GetChildItems().GetCount() > 0)
         {
-            RaiseContext(this, new ContextEventArgs(GetChildren()));
+            RaiseContextChanged(this, new ContextEventArgs(GetChildItems()));
         }
         return true;
     }
@@ -180,9 +180,9 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         return false;
     }
 
-    internal override void RefreshView()
+    internal override void Reset()
     {
-        base.RefreshView();
+        base.Reset();
     }
 
     public override void NotifyItemChanged(object sender, EntryEventArgs args)
@@ -195,9 +195,9 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         return null;
     }
 
-    internal override IDictionary<string, object> BuildDomOperationParameters(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> parameters = base.BuildDomOperationParameters(operation);
+        IDictionary<string, object> parameters = base.BuildClientDictionary(operation);
         if (!parameters.ContainsKey(ResourceStringTable.GetString(-386565165)))
         {
             parameters.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594753));
@@ -206,7 +206,7 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         {
             parameters[ResourceStringTable.GetString(-386565165)] = ResourceStringTable.GetString(-386594753);
         }
-        string category = GetDataStore().GetCategory();
+        string category = GetDataStore().GetLanguage();
         if (!parameters.ContainsKey(ResourceStringTable.GetString(-386566569)))
         {
             if (!string.IsNullOrEmpty(category))
@@ -237,9 +237,9 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         return parameters;
     }
 
-    internal override void RefreshTracks()
+    internal override void ResolveAll()
     {
-        base.RefreshTracks();
+        base.ResolveAll();
         ResolveNodeReference(GetFirstItem());
         if (!isCompact)
         {
@@ -249,9 +249,9 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         ResolveNodeReference(GetLastItem());
     }
 
-    internal override void ApplyChildValue(string name, double value)
+    internal override void ApplyDoubleToAll(string name, double value)
     {
-        base.ApplyChildValue(name, value);
+        base.ApplyDoubleToAll(name, value);
         ApplyDoubleValue(GetFirstItem(), name, value);
         if (!isCompact)
         {
@@ -261,9 +261,9 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         ApplyDoubleValue(GetLastItem(), name, value);
     }
 
-    internal override void ApplyRange(double value, double minimum, double maximum)
+    internal override void ApplyPointToAll(double value, double minimum, double maximum)
     {
-        base.ApplyRange(value, minimum, maximum);
+        base.ApplyPointToAll(value, minimum, maximum);
         ApplyPointValue(GetFirstItem(), value, minimum, maximum);
         if (!isCompact)
         {

@@ -51,7 +51,7 @@ internal sealed class LightControl : ModeControl
         AddItem(GetOffset());
         SetMaxLevelField(new DataField(ResourceStringTable.GetString(-386588901), new DoubleValue(255d)));
         AddItem(GetMaxLevel());
-        SetClassName(ResourceStringTable.GetString(-386592269));
+        SetKind(ResourceStringTable.GetString(-386592269));
     }
 
     private static readonly ILog log = LogManager.GetLogger(typeof(LightControl));
@@ -158,12 +158,12 @@ internal sealed class LightControl : ModeControl
 
     internal override ConfigurationPanel CreateConfigurationPanel()
     {
-        return owner.GetPanelFactory().CreatePanel(owner, BindingRegistry.GetActivePanel().GetCodeText(), ResourceStringTable.GetString(-386592284));
+        return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386592284));
     }
 
-    internal override void LoadSettings()
+    internal override void LoadAttributes()
     {
-        base.LoadSettings();
+        base.LoadAttributes();
         hueBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386588862));
         saturationBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386588813));
         valueBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386588821));
@@ -193,7 +193,7 @@ internal sealed class LightControl : ModeControl
         SetPowerOnState(useHsv);
     }
 
-    public override void RegisterBindings(IDictionary<Guid, HashSet<GuidPairKey>> updates)
+    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> updates)
     {
         SaveState(updates, hueBound, ResourceStringTable.GetString(-386588862), ResourceStringTable.GetString(-386592512));
         SaveState(updates, saturationBound, ResourceStringTable.GetString(-386588813), ResourceStringTable.GetString(-386592502));
@@ -205,9 +205,9 @@ internal sealed class LightControl : ModeControl
         SaveState(updates, levelBound, ResourceStringTable.GetString(-386589478), ResourceStringTable.GetString(-386592632));
     }
 
-    internal override IDictionary<string, object> BuildState(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> state = base.BuildState(operation);
+        IDictionary<string, object> state = base.BuildClientDictionary(operation);
         state[ResourceStringTable.GetString(-386592326)] = GetLevel().GetDisplayLabel();
         state[ResourceStringTable.GetString(-386592341)] = GetPowerOn().GetDisplayLabel();
         state[ResourceStringTable.GetString(-386592289)] = GetAutoMode().GetDisplayLabel();
@@ -226,7 +226,7 @@ internal sealed class LightControl : ModeControl
         return state;
     }
 
-    internal override bool CanApply(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         NumericFieldGroup group = args as NumericFieldGroup;
         if (group != null)
@@ -275,11 +275,11 @@ internal sealed class LightControl : ModeControl
         SendValue(ResourceStringTable.GetString(-386588707), Convert.ToDouble(packed));
     }
 
-    public override void OnChanged(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
-        if (IsEntryFor(args, ResourceStringTable.GetString(-386589478)))
+        if (ShouldNotify(args, ResourceStringTable.GetString(-386589478)))
         {
-            base.OnChanged(sender, args);
+            base.NotifyItemChanged(sender, args);
         }
         string name = BindingRegistry.GetDataPointName(args.GetItemEntry().GetKey());
         if (args == null || args.GetItemEntry() == null || args.GetItemEntry().GetValue() == null || !(args.GetItemEntry().GetValue() is DoubleValue))
@@ -287,7 +287,7 @@ internal sealed class LightControl : ModeControl
             log.Warn(ResourceStringTable.GetString(-386590711));
             return;
         }
-        double value = (args.GetItemEntry().GetValue() as DoubleValue).GetNumber();
+        double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
         if (useHsv)
         {
             if (hueBound && name == ResourceStringTable.GetString(-386588862) || !hueBound && name == ResourceStringTable.GetString(-386592512))

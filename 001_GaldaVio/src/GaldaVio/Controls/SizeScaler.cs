@@ -58,12 +58,12 @@ internal sealed class SizeScaler : IDeviceCommandSink
         scaleY = 1d;
     }
 
-    public void VisitDocument(DomDocument document, bool enter, int depth)
+    public void Visit(DomDocument document, bool enter, int depth)
     {
         if (enter)
         {
             document.VisitChildren(this, depth);
-            document.docVersion = (int)(document.currentIndex * scaleX);
+            document.docVersion = (int)(document.firstIndex * scaleX);
             document.docRevision = (int)(document.lastIndex * scaleY);
             document.scaleX = (int)(100d * scaleX);
             document.scaleY = (int)(100d * scaleY);

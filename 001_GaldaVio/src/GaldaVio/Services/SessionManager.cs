@@ -64,7 +64,7 @@ internal sealed class SessionManager
 
             if (context.GetLastError() == null)
             {
-                context.GetConfiguration().CreateTables();
+                context.GetConfiguration().Load();
             }
         }
         catch (ConfigException ce)
@@ -252,14 +252,14 @@ internal sealed class SessionManager
     {
         Dictionary<string, IRecordProperties> records = new Dictionary<string, IRecordProperties>();
         string address = context.GetNavigator().GetServiceUrl() + ResourceStringTable.GetString(-386575389) + context.GetNavigator().GetAccountName();
-        IStringResolver2 resolver = new ServiceStringResolver(address, ResourceStringTable.GetString(-386575381));
+        IStringResolver resolver = new ServiceStringResolver(address, ResourceStringTable.GetString(-386575381));
         string account = context.GetNavigator().GetAccountName();
         IRecordProperties record = new ItemLoader(account, address, context.GetLocale(), resolver);
         record.SetOwner(context.GetNavigator().GetFirstValue(account));
         record.SetCreatedBy(context.GetNavigator().GetSecondValue(account));
         record.SetUpdatedBy(context.GetNavigator().GetThirdValue(account));
         record.SetNotes(context.GetNavigator().GetFourthValue(account));
-        record.SetSummary(context.GetNavigator().GetFifthValue(account));
+        record.SetCategory(context.GetNavigator().GetFifthValue(account));
         ((IDictionary<string, IRecordProperties>)records).Add(record.GetTitle(), record);
         return records;
     }
@@ -404,7 +404,7 @@ internal sealed class SessionManager
         }
         ClientSession responder = GetCurrentResponder(session, 0u);
         responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().Dispatch(session, responder, action, language);
+        return responder.GetState().InvokeCommand(session, responder, action, language);
     }
 
     internal static bool IsSessionExpired(string key)
@@ -484,7 +484,7 @@ internal sealed class SessionManager
                 removed = dataAccess.DeleteByName(oldest.SecondKey());
                 if (oldest.Completion() != null)
                 {
-                    oldest.Completion().Close();
+                    oldest.Completion().Complete();
                 }
             }
         }
@@ -521,7 +521,7 @@ internal sealed class SessionManager
         }
         ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
         responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandleStringArgs(responder, queryParams);
+        return responder.GetState().HandleGet(responder, queryParams);
     }
 
     internal static ServerResponse InvokeObjectArgs(RequestTracker session, string index, IDictionary<string, object> queryParams)
@@ -532,14 +532,14 @@ internal sealed class SessionManager
         }
         ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
         responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandleObjectArgs(responder, queryParams);
+        return responder.GetState().HandlePost(responder, queryParams);
     }
 
     internal static ServerResponse InvokeStringArgsQuiet(RequestTracker session, string index, IDictionary<string, string> queryParams)
     {
         ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
         responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandleStringArgsQuiet(responder, queryParams);
+        return responder.GetState().HandlePut(responder, queryParams);
     }
 
     internal static ServerResponse InvokeObjectArgsLogged(RequestTracker session, string index, IDictionary<string, object> queryParams)
@@ -550,7 +550,7 @@ internal sealed class SessionManager
         }
         ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
         responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandleObjectArgsLogged(responder, queryParams);
+        return responder.GetState().HandlePatch(responder, queryParams);
     }
 
     internal static ServerResponse InvokeWithContext(RequestTracker session, string index, IDictionary<string, object> queryParams)
@@ -561,7 +561,7 @@ internal sealed class SessionManager
         }
         ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
         responder.SetActivePanel(session.Completion());
-        return responder.GetState().HandleWithContext(responder, queryParams);
+        return responder.GetState().HandleDelete(responder, queryParams);
     }
 
     internal static ClientSession GetCurrentResponder(RequestTracker session, uint index)

@@ -40,7 +40,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         SetNameSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
         AddItem(GetNameSetting());
         isStreaming = false;
-        cri(ResourceStringTable.GetString(-386594368));
+        SetKind(ResourceStringTable.GetString(-386594368));
     }
 
     internal DataField GetEnabledSetting()
@@ -183,14 +183,14 @@ internal sealed class ClientSubscriptionSession : ControlBase
         sortColumn = e;
     }
 
-    internal override void OnInitialized()
+    internal override void LoadAttributes()
     {
-        base.OnInitialized();
+        base.LoadAttributes();
     }
 
-    internal override IDictionary<string, object> BuildDomOperationParameters(ClientDomOperation clientDomOperation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation clientDomOperation)
     {
-        IDictionary<string, object> parameters = base.BuildDomOperationParameters(clientDomOperation);
+        IDictionary<string, object> parameters = base.BuildClientDictionary(clientDomOperation);
         if (!parameters.ContainsKey(ResourceStringTable.GetString(-386578453)))
         {
             parameters.Add(ResourceStringTable.GetString(-386578453), GetNameSetting().GetStringValue());
@@ -218,12 +218,12 @@ internal sealed class ClientSubscriptionSession : ControlBase
         return owner as ProxyContext;
     }
 
-    internal override ConfigurationPanel __nece1e38c1619d36884de2703()
+    internal override ConfigurationPanel CreateConfigurationPanel()
     {
         return null;
     }
 
-    internal override bool HandleMessage(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         LabeledModel labeled = args as LabeledModel;
         if (labeled != null)
@@ -252,7 +252,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         if (currentKey != null)
         {
             TimedValueItem item = new TimedValueItem(DateTime.Now, currentKey.GetFirstId(), currentKey.GetSecondId(), new DoubleValue(1d));
-            __n05efe1fe2f9213fca1199fba(this, new EntryEventArgs(item));
+            RaiseInvalidated(this, new EntryEventArgs(item));
         }
     }
 
@@ -266,7 +266,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
             Guid secondId = new Guid(y as string);
             DoubleValue value = new DoubleValue(Convert.ToDouble(z));
             TimedValueItem item = new TimedValueItem(DateTime.Now, firstId, secondId, value);
-            __n05efe1fe2f9213fca1199fba(this, new EntryEventArgs(item));
+            RaiseInvalidated(this, new EntryEventArgs(item));
         }
     }
 
@@ -274,17 +274,17 @@ internal sealed class ClientSubscriptionSession : ControlBase
     {
         if (e is null)
             return;
-        IList<TimedKey> keys = BindingRegistry.__n75f4ebad4109130b322d464a(ResourceStringTable.GetString(-386594547));
+        IList<TimedKey> keys = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594547));
         if (keys != null && keys.Count != 0)
         {
             ItemCollection items = new ItemCollection(false);
             NodeContext2 node = new NodeContext2(keys[0].GetKey(), items, owner);
             node.SetAttributes(e.GetScriptArguments());
-            __n22a8977419ae837da56a45ea(this, node);
+            RaiseDataRequest(this, node);
         }
     }
 
-    internal override bool SetActive(bool e)
+    internal override bool ResolveFlag(bool e)
     {
         StartStreaming(e);
         return true;
@@ -297,14 +297,14 @@ internal sealed class ClientSubscriptionSession : ControlBase
         {
             GetProxyContext().SetIsLocked(true);
             isStreaming = true;
-            csn(this, node);
+            RaiseContextChanged(this, node);
         }
     }
 
     private NodeContext2 BuildNode()
     {
         NodeContext2 node;
-        IList<TimedKey> keys = BindingRegistry.__n75f4ebad4109130b322d464a(ResourceStringTable.GetString(-386594547));
+        IList<TimedKey> keys = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594547));
         node = null;
         if (keys != null && keys.Count != 0)
         {
@@ -313,7 +313,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
             DoubleValue value, groupValue;
             ItemCollection items = new ItemCollection(false);
             node = new NodeContext2(keys[0].GetKey(), items, owner);
-            __n22a8977419ae837da56a45ea(this, node);
+            RaiseDataRequest(this, node);
             if (node.GetAttributes() != null)
             {
                 foreach (IDictionary<string, object> w in (IList<IDictionary<string, object>>)node.GetAttributes()[ResourceStringTable.GetString(-386569022)])
@@ -331,7 +331,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
                             value = ((TimedValueItem)latest).GetValue() as DoubleValue;
                             if (value != null)
                             {
-                                w.Add(ResourceStringTable.GetString(-386594497), value.cov());
+                                w.Add(ResourceStringTable.GetString(-386594497), value.GetValue());
                             }
                         }
                     }
@@ -340,7 +340,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
                         groupValue = ((TimedValueItem)latest).GetValue() as DoubleValue;
                         if (groupValue != null)
                         {
-                            w.Add(ResourceStringTable.GetString(-386594497), groupValue.cov());
+                            w.Add(ResourceStringTable.GetString(-386594497), groupValue.GetValue());
                         }
                     }
                 }
@@ -354,7 +354,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         return node;
     }
 
-    public override void OnDataReceived(object sender, EntryEventArgs e)
+    public override void NotifyItemChanged(object sender, EntryEventArgs e)
     {
         TimedValueItem item = e.GetItemEntry();
         if (item != null)
@@ -366,18 +366,18 @@ internal sealed class ClientSubscriptionSession : ControlBase
         {
             ItemCollection items = new ItemCollection(false);
             ItemContext context = new ItemContext(item, items);
-            csn(this, context);
+            RaiseContextChanged(this, context);
         }
     }
 
-    public override void RegisterKeys(IDictionary<Guid, HashSet<GuidPairKey>> e)
+    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> e)
     {
         NodeContext2 node = BuildNode();
         if (node != null)
         {
             RegisterEntries(node.GetAttributes(), e);
         }
-        base.RegisterKeys(e);
+        base.SetProjectLinks(e);
     }
 
     private void RegisterEntries(IDictionary<string, object> e, IDictionary<Guid, HashSet<GuidPairKey>> container)
@@ -407,18 +407,18 @@ internal sealed class ClientSubscriptionSession : ControlBase
             s.Add(existing);
             if (existing.GetSecondId() == Guid.Empty)
             {
-                BindingRegistry.__ne2b35c78dc2cf1b00044b62d(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, last.GetFirstId(), last.GetSecondId()));
+                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, last.GetFirstId(), last.GetSecondId()));
             }
             else
             {
-                BindingRegistry.__ne2b35c78dc2cf1b00044b62d(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, existing.GetFirstId(), existing.GetSecondId()));
+                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, existing.GetFirstId(), existing.GetSecondId()));
             }
         }
     }
 
-    internal override void ResetState()
+    internal override void Reset()
     {
-        base.ResetState();
-        __n38ea2e7879814db185fc299d(string.Empty, 0d);
+        base.Reset();
+        ApplyDoubleToAll(string.Empty, 0d);
     }
 }

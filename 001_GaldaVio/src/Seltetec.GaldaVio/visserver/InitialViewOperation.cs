@@ -6,15 +6,15 @@ internal sealed class InitialViewOperation : SeriesExporter
 
     public InitialViewOperation()
     {
-        cri(ResourceStringTable.GetString(-386590064));
+        SetKind(ResourceStringTable.GetString(-386590064));
     }
 
-    internal override void OnInitialized()
+    internal override void LoadAttributes()
     {
-        base.OnInitialized();
+        base.LoadAttributes();
         var choiceSetting = new ChoiceSetting();
         choiceSetting.SetSettings(owner);
         choiceSetting.SetSelectedIndex(6);
-        cql().AddItem(choiceSetting);
+        GetChildItems().AddItem(choiceSetting);
     }
 }

@@ -12,7 +12,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
-    internal IDictionary<GuidPairKey, EntryEventArgs> pendingItems = new Dictionary<GuidPairKey, EntryEventArgs>();
+    internal IDictionary<GuidPairKey, EntryEventArgs> pendingEntries = new Dictionary<GuidPairKey, EntryEventArgs>();
 
     private System.EventHandler projectLoaded = new System.EventHandler((e, @as) => { });
 
@@ -21,14 +21,14 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
     public SubscriptionBase()
     {
         SetDefaultSetting(new DataField(ResourceStringTable.GetString(-386590072), new DoubleValue(0d), false));
-        AddItem(GetDefaultSetting());
-        SetReady(true);
+        AddItem(GetValueField());
+        SetUnknown(true);
         subscriptionManager.AttachTo(this);
         subscriptionManager.AddProjectLoaded(new System.EventHandler(RaiseInvalidated));
-        cri(ResourceStringTable.GetString(-386594058));
+        SetKind(ResourceStringTable.GetString(-386594058));
     }
 
-    internal DataField GetDefaultSetting()
+    internal DataField GetValueField()
     {
         return defaultSetting;
     }
@@ -38,13 +38,13 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         defaultSetting = e;
     }
 
-    internal double GetSettingValue() => GetDefaultSetting().GetDoubleValue();
+    internal double GetSettingValue() => GetValueField().GetDoubleValue();
 
-    internal void SetSettingValue(double e) => GetDefaultSetting().SetDoubleValue(e);
+    internal void SetSettingValue(double e) => GetValueField().SetDoubleValue(e);
 
-    internal bool IsReady() => subscriptionManager.IsDirty();
+    internal bool IsUnknown() => subscriptionManager.IsDirty();
 
-    internal void SetReady(bool e) => subscriptionManager.SetDirty(e);
+    internal void SetUnknown(bool e) => subscriptionManager.SetDirty(e);
 
     [System.Runtime.CompilerServices.SpecialName]
     public void AddProjectLoaded(System.EventHandler e)
@@ -108,20 +108,20 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         subscriptionManager.SetSettings(e);
     }
 
-    internal override IDictionary<string, object> BuildDomOperationParameters(ClientDomOperation e)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation e)
     {
-        return base.BuildDomOperationParameters(e);
+        return base.BuildClientDictionary(e);
     }
 
-    public bool __nd7fe7f45adfd1b5b9dd192b0(GuidPairKey e) => subscriptionManager.__nd7fe7f45adfd1b5b9dd192b0(e);
+    public bool IsSubscribedTo(GuidPairKey e) => subscriptionManager.IsSubscribedTo(e);
 
-    public IList<TimedKey> __n75f4ebad4109130b322d464a(string e) => subscriptionManager.__n75f4ebad4109130b322d464a(e);
+    public IList<TimedKey> GetRegistrations(string e) => subscriptionManager.GetRegistrations(e);
 
     public void PostDiagnostic(string e, TimedKey key) => subscriptionManager.PostDiagnostic(e, key);
 
     public string GetDataPointName(GuidPairKey e) => subscriptionManager.GetDataPointName(e);
 
-    public bool __n63afff322faa32511fb9a43e() => subscriptionManager.__n63afff322faa32511fb9a43e();
+    public bool HasDefaultRegistrations() => subscriptionManager.HasDefaultRegistrations();
 
     public bool HasProject(Guid e) => subscriptionManager.HasProject(e);
 
@@ -152,7 +152,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
             {
                 notify = true;
             }
-            else if (!__n63afff322faa32511fb9a43e() && HasProjectItem(e.GetItemEntry().GetKey().GetSecondId(), item))
+            else if (!HasDefaultRegistrations() && HasProjectItem(e.GetItemEntry().GetKey().GetSecondId(), item))
             {
                 notify = true;
             }
@@ -160,15 +160,15 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         return notify;
     }
 
-    internal virtual void OnValueChanged(double e)
+    internal override void SetPairedValue(double e)
     {
     }
 
-    public void SetProperty(string e, object value) => subscriptionManager.SetProperty(e, value);
+    public void SendValue(string e, object value) => subscriptionManager.SetProperty(e, value);
 
-    internal override bool SetActive(bool e)
+    internal override bool ResolveFlag(bool e)
     {
-        if (base.SetActive(e))
+        if (base.ResolveFlag(e))
         {
             return true;
         }
@@ -207,9 +207,11 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     public void UpdateDataPoint(GuidPairKey e, string first, string second, string third)
     {
+        subscriptionManager.UpdateDataPoint(e, first, second, third);
     }
 
     public void LinkDataPoints(GuidPairKey e, string name, GuidPairKey other)
     {
+        subscriptionManager.LinkDataPoints(e, name, other);
     }
 }

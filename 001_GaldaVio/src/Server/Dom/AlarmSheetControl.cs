@@ -100,7 +100,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.GetTextSet04().ToList().ForEach(text => this.AddItem(text));
 
         this.SetFdSet20(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591536), new DoubleValue(double.NaN)));
-        this.SetElementName(ResourceStringTable.GetString(-386591547));
+        this.SetKind(ResourceStringTable.GetString(-386591547));
     }
 
     internal DataField[] GetFdSet01()
@@ -499,9 +499,9 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <summary>
     ///    Builds the parameters sent to the client for a DOM operation.
     /// </summary>
-    internal override IDictionary<string, object> BuildDomOperationParameters(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> parameters = base.BuildDomOperationParameters(operation);
+        IDictionary<string, object> parameters = base.BuildClientDictionary(operation);
         string typeKey = ResourceStringTable.GetString(-386565165);
         if (!parameters.ContainsKey(typeKey))
         {
@@ -559,9 +559,9 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <summary>
     ///    Subscribes the child elements to slot changes.
     /// </summary>
-    internal override void BindControls()
+    internal override void Initialize()
     {
-        base.BindControls();
+        base.Initialize();
         this.GetTextSet01().ToList().ForEach(text => this.SubscribeSlotChanges(text));
         this.GetTextSet02().ToList().ForEach(text => this.SubscribeSlotChanges(text));
         this.GetTextSet03().ToList().ForEach(text => this.SubscribeSlotChanges(text));
@@ -575,9 +575,9 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <summary>
     ///    Resets the label elements.
     /// </summary>
-    internal override void ResetMarkers()
+    internal override void LoadAttributes()
     {
-        base.ResetMarkers();
+        base.LoadAttributes();
         this.GetLabelSet01().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
         this.GetLabelSet02().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
     }
@@ -585,9 +585,9 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <summary>
     ///    Resolves the references of the child elements.
     /// </summary>
-    internal override void RefreshTracks()
+    internal override void ResolveAll()
     {
-        base.RefreshTracks();
+        base.ResolveAll();
         this.GetTextSet01().ToList().ForEach(text => this.ResolveNodeReference(text));
         this.GetTextSet02().ToList().ForEach(text => this.ResolveNodeReference(text));
         this.GetTextSet03().ToList().ForEach(text => this.ResolveNodeReference(text));
@@ -605,7 +605,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <param name="maximum">The upper bound.</param>
     internal void UpdateSlotAt(int slot, double value, double minimum, double maximum)
     {
-        base.ApplyChildValue(ResourceStringTable.GetString(-386590647), value);
+        base.ApplyDoubleToAll(ResourceStringTable.GetString(-386590647), value);
         this.ApplyPointValue(this.GetTextSet01()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
         this.ApplyPointValue(this.GetTextSet03()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
         this.ApplyPointValue(this.GetTextSet02()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
@@ -616,7 +616,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <summary>
     ///    Handles an incoming value event.
     /// </summary>
-    internal override bool HandleValueEvent(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         double value = double.NaN;
         var series = args as SeriesSet;
@@ -642,8 +642,8 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
                 double slot = series.GetSecondarySeries().GetDoubleValue();
                 if (!double.IsNaN(value))
                 {
-                    this.SetSlotValue(string.Concat(ResourceStringTable.GetString(-386590988), slot), value);
-                    this.NotifyChanged();
+                    this.SendValue(string.Concat(ResourceStringTable.GetString(-386590988), slot), value);
+                    this.Reset();
                 }
             }
         }
@@ -659,16 +659,16 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         bool applied = false;
         if (state == ResourceStringTable.GetString(-386578106))
         {
-            this.SetSlotValue(key, 1d);
+            this.SendValue(key, 1d);
             applied = true;
         }
         else if (state == ResourceStringTable.GetString(-386578097))
         {
-            this.SetSlotValue(key, 0d);
+            this.SendValue(key, 0d);
             applied = true;
         }
 
-        this.NotifyChanged();
+        this.Reset();
         return applied;
     }
 
@@ -678,14 +678,14 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <param name="slot">The slot index.</param>
     internal void RefreshSlotAt(int slot)
     {
-        base.NotifyChanged();
-        if (this.IsReady())
+        base.Reset();
+        if (this.IsUnknown())
         {
-            this.RefreshTracks();
+            this.ResolveAll();
             return;
         }
 
-        this.UpdateSlotAt(slot, this.GetDefaultSetting().GetDoubleValue(), RangeSettings.GetMinimum(), RangeSettings.GetMaximum());
+        this.UpdateSlotAt(slot, this.GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());
     }
 
     /// <summary>
@@ -702,10 +702,10 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
                 double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
                 if (!double.IsNaN(value))
                 {
-                    if (this.IsReady() || value != this.GetFdSet20()[slot].GetDoubleValue())
+                    if (this.IsUnknown() || value != this.GetFdSet20()[slot].GetDoubleValue())
                     {
-                        this.SetReady(false);
-                        this.GetDefaultSetting().SetDoubleValue(value);
+                        this.SetUnknown(false);
+                        this.GetValueField().SetDoubleValue(value);
                         this.GetFdSet20()[slot].SetDoubleValue(value);
                         this.RefreshSlotAt(slot);
                     }
@@ -722,11 +722,11 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         bool targeted = false;
         if (args.GetItemEntry().GetValue() is DoubleValue)
         {
-            if (this.MatchesDomId(args.GetItemEntry().GetKey().GetSecondId(), secondaryId))
+            if (this.HasProjectItem(args.GetItemEntry().GetKey().GetSecondId(), secondaryId))
             {
                 targeted = true;
             }
-            else if (!RangeSettings.Contains(secondaryId) && this.MatchesDomId(args.GetItemEntry().GetKey().GetSecondId(), primaryId))
+            else if (!BindingRegistry.IsEnabled(secondaryId) && this.HasProjectItem(args.GetItemEntry().GetKey().GetSecondId(), primaryId))
             {
                 targeted = true;
             }

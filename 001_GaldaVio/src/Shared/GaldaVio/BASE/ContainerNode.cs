@@ -79,7 +79,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public void AddChildRemovedHandler(EventHandler handler)
+	public void AddItemRemoved(EventHandler handler)
 	{
 		EventHandler current = childRemoved;
 		EventHandler previous;
@@ -93,7 +93,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public void RemoveChildRemovedHandler(EventHandler handler)
+	public void RemoveItemRemoved(EventHandler handler)
 	{
 		EventHandler current = childRemoved;
 		EventHandler previous;
@@ -296,7 +296,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		return false;
 	}
 
-	internal override bool VerifyFlag(bool flag)
+	internal override bool ToggleFlag(bool flag)
 	{
 		return false;
 	}

@@ -11,8 +11,8 @@ internal sealed class BitmaskToggleModel : ControlBase
 
     public BitmaskToggleModel()
     {
-        Bindings.SetMinimum(1d);
-        Bindings.SetMaximum(4d);
+        BindingRegistry.SetMinimum(1d);
+        BindingRegistry.SetMaximum(4d);
 
         SetCountItem(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386590601), StatusLabels.GetInstance()));
         AddItem(GetCountItem());
@@ -20,7 +20,7 @@ internal sealed class BitmaskToggleModel : ControlBase
         SetEnabledItem(new DataField(ResourceStringTable.GetString(-386590611), new BooleanValue(false)));
         AddItem(GetEnabledItem());
 
-        SetControlName(ResourceStringTable.GetString(-386590334));
+        SetKind(ResourceStringTable.GetString(-386590334));
     }
 
     internal DataField GetCountItem()
@@ -65,22 +65,22 @@ internal sealed class BitmaskToggleModel : ControlBase
 
     internal override ConfigurationPanel CreateConfigurationPanel()
     {
-        return owner.GetPanelFactory().CreatePanel(owner, Bindings.GetConfiguration().GetCodeText(), ResourceStringTable.GetString(-386590281));
+        return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386590281));
     }
 
-    internal override bool HandleEvent(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return true;
     }
 
-    internal override bool OnActivate(bool active)
+    internal override bool ResolveFlag(bool active)
     {
-        if (base.OnActivate(active))
+        if (base.ResolveFlag(active))
         {
             return true;
         }
 
-        if (GetInactiveItem().GetBoolValue())
+        if (GetLockedField().GetBoolValue())
         {
             return true;
         }
@@ -89,7 +89,7 @@ internal sealed class BitmaskToggleModel : ControlBase
         return true;
     }
 
-    internal override void OnStateChange(bool state)
+    internal override void ApplyDirection(bool state)
     {
         SendCount(state);
     }
@@ -99,10 +99,10 @@ internal sealed class BitmaskToggleModel : ControlBase
         SendValue(ResourceStringTable.GetString(-386590256), GetCount());
     }
 
-    public override void OnMessage(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
         DoubleValue number = args.GetItemEntry().GetValue() as DoubleValue;
-        if (number != null && IsBoundTo(args.GetItemEntry().GetKey().GetSecondId()))
+        if (number != null && HasProject(args.GetItemEntry().GetKey().GetSecondId()))
         {
             int mask = (int)number.ToDouble();
             bool active = false;
@@ -119,31 +119,31 @@ internal sealed class BitmaskToggleModel : ControlBase
                 active = true;
             }
 
-            if (IsStatePending() || active != isActive)
+            if (IsUnknown() || active != isActive)
             {
-                SetStatePending(false);
+                SetUnknown(false);
                 isActive = active;
-                OnRefresh();
+                Reset();
             }
         }
     }
 
-    internal override void OnRefresh()
+    internal override void Reset()
     {
-        base.OnRefresh();
+        base.Reset();
 
-        if (IsStatePending())
+        if (IsUnknown())
         {
-            ResetDisplay();
+            ResolveAll();
             return;
         }
 
         if (isActive)
         {
-            UpdateDisplay(ResourceStringTable.GetString(-386571114), 1d);
+            ApplyDoubleToAll(ResourceStringTable.GetString(-386571114), 1d);
             return;
         }
 
-        UpdateDisplay(ResourceStringTable.GetString(-386571088), 0d);
+        ApplyDoubleToAll(ResourceStringTable.GetString(-386571088), 0d);
     }
 }

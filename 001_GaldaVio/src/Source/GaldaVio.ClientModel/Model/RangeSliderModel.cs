@@ -17,12 +17,12 @@ internal sealed class RangeSliderModel : ModeControl
 
     public RangeSliderModel()
     {
-        ControlKind = ResourceStringTable.GetString(-386592685);
-        Bindings.SetMinimum(0d);
-        Bindings.SetMaximum(100d);
-        IsInteractive = true;
+        itemType = ResourceStringTable.GetString(-386592685);
+        BindingRegistry.SetMinimum(0d);
+        BindingRegistry.SetMaximum(100d);
+        isInteractive = true;
 
-        positionItem.AddValueChangedHandler(new EventHandler(OnItemValueChanged));
+        positionItem.AddValueChangedHandler(new EventHandler(HandleItemChanged));
 
         SetMinimumSetting(new DataField(ResourceStringTable.GetString(-386592547), new BooleanValue(true)));
         AddItem(GetMinimumSetting());
@@ -33,7 +33,7 @@ internal sealed class RangeSliderModel : ModeControl
         SetCurrentSetting(new DataField(ResourceStringTable.GetString(-386592535), new StringValue(ResourceStringTable.GetString(-386592740))));
         AddItem(GetCurrentSetting());
 
-        SetControlName(ResourceStringTable.GetString(-386592695));
+        SetKind(ResourceStringTable.GetString(-386592695));
     }
 
     internal DataField GetMinimumSetting()
@@ -96,46 +96,46 @@ internal sealed class RangeSliderModel : ModeControl
         GetCurrentSetting().SetStringValue(value);
     }
 
-    internal override void OnLoad()
+    internal override void LoadAttributes()
     {
-        base.OnLoad();
-        positionItem.SetDoubleValue(Bindings.GetMinimum());
-        hasExtraBinding = Bindings.HasBinding(ResourceStringTable.GetString(-386592642));
+        base.LoadAttributes();
+        positionItem.SetDoubleValue(BindingRegistry.GetMinimum());
+        hasExtraBinding = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386592642));
     }
 
     internal override ConfigurationPanel CreateConfigurationPanel()
     {
-        return owner.GetPanelFactory().CreatePanel(owner, Bindings.GetConfiguration().GetCodeText(), ResourceStringTable.GetString(-386592366));
+        return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386592366));
     }
 
-    internal override bool OnActivate(bool active)
+    internal override bool ResolveFlag(bool active)
     {
-        if (base.OnActivate(active))
+        if (base.ResolveFlag(active))
         {
             return true;
         }
 
-        GetInactiveItem().GetBoolValue();
+        GetLockedField().GetBoolValue();
         return true;
     }
 
-    internal override void OnSliderChanged(double value)
+    internal override void SetPairedValue(double value)
     {
         SendValue(ResourceStringTable.GetString(-386589559), value);
     }
 
-    public override void AddDependencies(IDictionary<Guid, HashSet<GuidPairKey>> dependencies)
+    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> dependencies)
     {
-        hasInputBinding = Bindings.HasBinding(ResourceStringTable.GetString(-386589478));
+        hasInputBinding = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386589478));
         SaveState(dependencies, hasInputBinding, ResourceStringTable.GetString(-386589478), ResourceStringTable.GetString(-386589559));
         SaveState(dependencies, hasExtraBinding, ResourceStringTable.GetString(-386592642), ResourceStringTable.GetString(-386592632));
     }
 
-    internal override IDictionary<string, object> BuildState(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> rv = base.BuildState(operation);
-        rv.Add(ResourceStringTable.GetString(-386566264), Bindings.GetMinimum());
-        rv.Add(ResourceStringTable.GetString(-386566217), Bindings.GetMaximum());
+        IDictionary<string, object> rv = base.BuildClientDictionary(operation);
+        rv.Add(ResourceStringTable.GetString(-386566264), BindingRegistry.GetMinimum());
+        rv.Add(ResourceStringTable.GetString(-386566217), BindingRegistry.GetMaximum());
         rv.Add(ResourceStringTable.GetString(-386592547), GetMinimumSetting().GetDisplayLabel());
         rv.Add(ResourceStringTable.GetString(-386592522), GetMaximumSetting().GetDisplayLabel());
         rv.Add(ResourceStringTable.GetString(-386592535), GetCurrentSetting().GetDisplayLabel());
@@ -143,23 +143,23 @@ internal sealed class RangeSliderModel : ModeControl
         return rv;
     }
 
-    internal override bool CanApply(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         NumericFieldGroup group = args as NumericFieldGroup;
         if (group != null && !double.IsNaN(group.RadiusValue()))
         {
-            double value = GaldaVio.DataTypes.ExtensionMethods.Clamp<double>(group.RadiusValue(), Bindings.GetMinimum(), Bindings.GetMaximum());
+            double value = GaldaVio.DataTypes.ExtensionMethods.Clamp<double>(group.RadiusValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());
             SendValue(ResourceStringTable.GetString(-386589559), value);
         }
 
         return true;
     }
 
-    public override void OnChanged(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
-        if (MatchesBinding(args, ResourceStringTable.GetString(-386592642)))
+        if (ShouldNotify(args, ResourceStringTable.GetString(-386592642)))
         {
-            base.OnChanged(sender, args);
+            base.NotifyItemChanged(sender, args);
         }
 
         if (args == null || args.GetItemEntry() == null || args.GetItemEntry().GetValue() == null || !(args.GetItemEntry().GetValue() is DoubleValue))
@@ -168,11 +168,11 @@ internal sealed class RangeSliderModel : ModeControl
             return;
         }
 
-        string bindingName = Bindings.GetBindingName(args.GetItemEntry().GetKey());
+        string bindingName = BindingRegistry.GetDataPointName(args.GetItemEntry().GetKey());
         double value = (args.GetItemEntry().GetValue() as DoubleValue).ToDouble();
         if (hasInputBinding && bindingName == ResourceStringTable.GetString(-386589478) || !hasInputBinding && bindingName == ResourceStringTable.GetString(-386589559))
         {
-            positionItem.SetDoubleValue(GaldaVio.DataTypes.ExtensionMethods.Clamp<double>(value, Bindings.GetMinimum(), Bindings.GetMaximum()));
+            positionItem.SetDoubleValue(GaldaVio.DataTypes.ExtensionMethods.Clamp<double>(value, BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum()));
         }
     }
 }

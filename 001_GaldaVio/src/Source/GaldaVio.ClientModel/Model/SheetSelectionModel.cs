@@ -17,7 +17,7 @@ internal sealed class SheetSelectionModel : ControlBase
 
     public SheetSelectionModel()
     {
-        SetControlName(ResourceStringTable.GetString(-386589361));
+        SetKind(ResourceStringTable.GetString(-386589361));
 
         SetFirstLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
         AddItem(GetFirstLabel());
@@ -95,12 +95,12 @@ internal sealed class SheetSelectionModel : ControlBase
         fourthLabel = value;
     }
 
-    internal override void OnLoad()
+    internal override void LoadAttributes()
     {
-        base.OnLoad();
+        base.LoadAttributes();
     }
 
-    internal override bool HandleEvent(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         ListElement element = args as ListElement;
         if (element != null)
@@ -162,7 +162,7 @@ internal sealed class SheetSelectionModel : ControlBase
                 RequestContext context = new RequestContext(new ItemCollection(false));
                 context.SetValues(SheetConverter.ToDictionary(items));
                 context.SetPayload(this);
-                RaiseRequest(this, context);
+                RaiseDataRequest(this, context);
                 return;
             }
 
@@ -212,7 +212,7 @@ internal sealed class SheetSelectionModel : ControlBase
         ItemCollection items = new ItemCollection(false);
         items.AddItem(choice);
         rv = new RequestContext(items);
-        RaiseRequest(this, rv);
+        RaiseDataRequest(this, rv);
 
         if (rv.GetValues() == null)
         {
@@ -226,9 +226,9 @@ internal sealed class SheetSelectionModel : ControlBase
         return rv;
     }
 
-    internal override bool OnActivate(bool active)
+    internal override bool ResolveFlag(bool active)
     {
-        base.OnActivate(active);
+        base.ResolveFlag(active);
         if (GetChildItems().GetCount() > 0)
         {
             RaiseContextChanged(this, new ContextEventArgs(GetChildItems()));
@@ -237,15 +237,15 @@ internal sealed class SheetSelectionModel : ControlBase
         return true;
     }
 
-    internal override void OnRefresh()
+    internal override void Reset()
     {
-        base.OnRefresh();
-        UpdateDisplay(string.Empty, 0d);
+        base.Reset();
+        ApplyDoubleToAll(string.Empty, 0d);
     }
 
-    internal override IDictionary<string, object> BuildClientState(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> rv = base.BuildClientState(operation);
+        IDictionary<string, object> rv = base.BuildClientDictionary(operation);
         AddSelectionState(rv);
         AddSheetState(rv);
         AddFlagState(rv);
@@ -340,7 +340,7 @@ internal sealed class SheetSelectionModel : ControlBase
         return null;
     }
 
-    public override void OnMessage(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
     }
 }

@@ -10,8 +10,8 @@ internal sealed class AlarmSiteSynchronizer
     private AlarmSitesDAO alarmSitesDao ;
     internal AlarmSiteSynchronizer ( )
     {
-        this.alarmStore = new AlarmStore ( ConnectionFactory.CreateConnection( ) ) ;
-        this.alarmSitesDao = new AlarmSitesDAO ( ConnectionFactory.CreateConnection( ) ) ;
+        this.alarmStore = new AlarmStore ( ConnectionFactory.GetConnection( ) ) ;
+        this.alarmSitesDao = new AlarmSitesDAO ( ConnectionFactory.GetConnection( ) ) ;
     }
 
     private static Object syncRoot = new Object ( ) ;
@@ -41,7 +41,7 @@ internal sealed class AlarmSiteSynchronizer
         sheetNames = CollectSheetNames ( sheets ) ;
 
         IList < String > siteNames ;
-        siteNames = session . GetConfiguration ( ) . GetSiteNames ( ) ;
+        siteNames = session . GetConfiguration ( ) . GetNames ( ) ;
 
         if ( siteNames != null && siteNames . Count > 0 )
         {

@@ -42,7 +42,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
         GetSensors ( ).ToList ( ).ForEach ( AddSensor ) ;
         SetOutputs ( CreateOutputs ( 2, ResourceStringTable.GetString ( -386594604 ) ) ) ;
         GetOutputs ( ).ToList ( ).ForEach ( ( ViewSettings2 output ) => { AddItem ( output ) ; } ) ;
-        SetComponentType ( ResourceStringTable.GetString ( -386593911 ) ) ;
+        SetKind ( ResourceStringTable.GetString ( -386593911 ) ) ;
     }
     #region Constructor accessors 
 
@@ -149,9 +149,9 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
     #region Methods 
 
-    internal override IDictionary < string , object > ExportClientState ( ClientDomOperation operation )
+    internal override IDictionary < string , object > BuildClientDictionary ( ClientDomOperation operation )
         {
-            IDictionary < string , object > result ; result = base.ExportClientState ( operation ) ;
+            IDictionary < string , object > result ; result = base.BuildClientDictionary ( operation ) ;
 
             if ( !result.ContainsKey ( ResourceStringTable.GetString ( -386565165 ) ) )
             {
@@ -187,9 +187,9 @@ new DoubleValue ( 0.000000d ) ) ) ;
             return result ;
         }
 
-    internal override void RefreshDisplays ( )
+    internal override void Initialize ( )
         {
-            base.RefreshDisplays ( ) ;
+            base.Initialize ( ) ;
 
             GetOutputs ( ).ToList ( ).ForEach ( ( output ) => { SubscribeSlotChanges ( output ) ; } ) ;
 
@@ -198,9 +198,9 @@ new DoubleValue ( 0.000000d ) ) ) ;
             SubscribeSlotChanges ( GetFirstElement ( ) ) ;
         }
 
-    internal override void OnInitialized ( )
+    internal override void LoadAttributes ( )
         {
-            base.OnInitialized ( ) ;
+            base.LoadAttributes ( ) ;
 
             ChoiceSetting setting ;
 
@@ -210,16 +210,16 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
             setting.SetSelectedIndex(24 ) ;
 
-            GetSettingsCollection ( ).AddItem ( setting ) ;
+            GetChildItems ( ).AddItem ( setting ) ;
         }
 
-    internal override void OnAfterLoad ( )
+    internal override void Reset ( )
         {
-            base.OnAfterLoad ( ) ;
+            base.Reset ( ) ;
 
             if ( awaitingFirstValue . All ( ( bool flag ) => { return flag ; } ) )
             {
-                UpdateAll ( ) ;
+                ResolveAll ( ) ;
             }
 
             for ( int index = 0 ; index < 2 ; index ++ )
@@ -231,9 +231,9 @@ new DoubleValue ( 0.000000d ) ) ) ;
             }
         }
 
-    internal override void UpdateAll ( )
+    internal override void ResolveAll ( )
         {
-            base.UpdateAll ( ) ;
+            base.ResolveAll ( ) ;
 
             GetOutputs ( ).ToList ( ).ForEach ( ( ViewSettings2 output ) => { ResolveNodeReference ( output ) ; } ) ;
 
@@ -254,9 +254,9 @@ new DoubleValue ( 0.000000d ) ) ) ;
             ApplyPointValue ( GetSecondElement ( ) , level , minimum , maximum ) ;
         }
 
-    public override void HandleDataChanged ( object sender , EntryEventArgs args )
+    public override void NotifyItemChanged ( object sender , EntryEventArgs args )
         {
-            base.HandleDataChanged ( sender , args ) ;
+            base.NotifyItemChanged ( sender , args ) ;
 
             int index ;
             index = 0 ;
@@ -272,7 +272,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
                     GetTertiaryChannels ( ) [ index ].SetDoubleValue ( value ) ;
                 }
 
-                OnAfterLoad ( ) ;
+                Reset ( ) ;
             }
         }
 
@@ -285,7 +285,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
             {
                 value = ( item . GetValue ( ) as DoubleValue ) . GetValue ( ) ;
 
-                string bindingName ;bindingName = BindingRegistry.GetBindingName ( item.GetKey ( ) ) ;
+                string bindingName ;bindingName = BindingRegistry.GetDataPointName ( item.GetKey ( ) ) ;
 
                 for ( int channel = 0 ; channel < 2 ; channel ++ )
                 {
@@ -301,7 +301,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
             return value ;
         }
 
-    internal override bool ResetOnEvent ( object sender , ValueChangeArgs args )
+    internal override bool Accepts ( object sender , ValueChangeArgs args )
         {
             if ( ( args as ActionArgs ) . GetActionName ( ) == ResourceStringTable.GetString ( -386589112 ) )
             {
@@ -403,7 +403,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
             return panel;
         }
 
-    internal override bool HandleRefresh ( bool publish )
+    internal override bool ResolveFlag ( bool publish )
         {
             PublishSeries ( publish ) ;
 

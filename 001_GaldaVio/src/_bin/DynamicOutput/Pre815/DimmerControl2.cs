@@ -25,7 +25,7 @@ internal sealed class DimmerControl2 : ModeControl
     private bool useAlternateModeKey ;
     public DimmerControl2 ( )
     {
-        componentKind = ResourceStringTable.GetString ( -386592444 ) ;
+        itemType = ResourceStringTable.GetString ( -386592444 ) ;
 
         levelField . AddValueChangedHandler ( HandleItemChanged ) ;
 
@@ -38,7 +38,7 @@ internal sealed class DimmerControl2 : ModeControl
         SetMode ( new DataField ( ResourceStringTable.GetString ( -386588879 ) , new IntValue ( 0 ) ) ) ;
         AddItem ( GetMode ( ) ) ;
 
-        SetComponentType ( ResourceStringTable.GetString ( -386592395 ) ) ;
+        SetKind ( ResourceStringTable.GetString ( -386592395 ) ) ;
     }
     #region Constructor accessors 
 
@@ -105,9 +105,9 @@ internal sealed class DimmerControl2 : ModeControl
 
     #region Methods 
 
-    internal override void InitializeLevels ( )
+    internal override void LoadAttributes ( )
         {
-            base.InitializeLevels ( ) ;
+            base.LoadAttributes ( ) ;
 
             levelField . SetDoubleValue ( BindingRegistry.GetMinimum ( ) ) ;
         }
@@ -115,17 +115,17 @@ internal sealed class DimmerControl2 : ModeControl
     internal override ConfigurationPanel CreateConfigurationPanel ( )
         {
             return owner
-                . GetPanelFactory ( )
-                . CreatePanel ( owner , BindingRegistry.GetConfigurationPanel ( ) . GetCodeText ( ) , ResourceStringTable.GetString ( -386592411 ) ) ;
+                . GetPolicy ( )
+                . CreatePanel ( owner , BindingRegistry.GetRootModel ( ) . GetCodeText ( ) , ResourceStringTable.GetString ( -386592411 ) ) ;
         }
 
-    public override void ConfigureFlags ( IDictionary < Guid , HashSet < GuidPairKey > > bindings )
+    public override void SetProjectLinks ( IDictionary < Guid , HashSet < GuidPairKey > > bindings )
         {
-            useAlternateLevelKey = BindingRegistry . HasBinding ( ResourceStringTable.GetString ( -386590508 ) ) ;
+            useAlternateLevelKey = BindingRegistry . IsEnabled ( ResourceStringTable.GetString ( -386590508 ) ) ;
 
-            useAlternateRatioKey = BindingRegistry . HasBinding ( ResourceStringTable.GetString ( -386590515 ) ) ;
+            useAlternateRatioKey = BindingRegistry . IsEnabled ( ResourceStringTable.GetString ( -386590515 ) ) ;
 
-            useAlternateModeKey = BindingRegistry . HasBinding ( ResourceStringTable.GetString ( -386589478 ) ) ;
+            useAlternateModeKey = BindingRegistry . IsEnabled ( ResourceStringTable.GetString ( -386589478 ) ) ;
 
             SaveState ( bindings , useAlternateLevelKey , ResourceStringTable.GetString ( -386590508 ) , ResourceStringTable.GetString ( -386592430 ) ) ;
 
@@ -134,9 +134,9 @@ internal sealed class DimmerControl2 : ModeControl
             SaveState ( bindings , useAlternateModeKey , ResourceStringTable.GetString ( -386589478 ) , ResourceStringTable.GetString ( -386592632 ) ) ;
         }
 
-    internal override IDictionary < string , object > BuildState ( ClientDomOperation operation )
+    internal override IDictionary < string , object > BuildClientDictionary ( ClientDomOperation operation )
         {
-            IDictionary < string , object > result ; result = base.BuildState ( operation ) ;
+            IDictionary < string , object > result ; result = base.BuildClientDictionary ( operation ) ;
 
             result . Add ( ResourceStringTable.GetString ( -386566264 ) , BindingRegistry.GetMinimum ( ) ) ;
 
@@ -149,7 +149,7 @@ internal sealed class DimmerControl2 : ModeControl
             return result ;
         }
 
-    internal override bool CanApply ( object sender , ValueChangeArgs args )
+    internal override bool Accepts ( object sender , ValueChangeArgs args )
         {
             NumericFieldGroup group ; group = args as NumericFieldGroup ;
 
@@ -197,12 +197,12 @@ internal sealed class DimmerControl2 : ModeControl
                     scaled = ( double )Math.Floor ( ( clamped - BindingRegistry.GetMinimum ( ) ) / range * GetBrightnessValue() );
                 }
 
-                WriteValue ( ResourceStringTable.GetString ( -386592430 ) , scaled ) ;
+                SendValue ( ResourceStringTable.GetString ( -386592430 ) , scaled ) ;
 
                 return ;
             }
 
-            WriteValue ( ResourceStringTable.GetString ( -386592430 ) , clamped ) ;
+            SendValue ( ResourceStringTable.GetString ( -386592430 ) , clamped ) ;
         }
     }
 
@@ -223,15 +223,15 @@ internal sealed class DimmerControl2 : ModeControl
                 scaled = ( double )Math.Floor ( clamped * 100.000000d );
             }
 
-            WriteValue ( ResourceStringTable.GetString ( -386592106 ) , scaled ) ;
+            SendValue ( ResourceStringTable.GetString ( -386592106 ) , scaled ) ;
         }
     }
 
-    public override void OnChanged ( object sender , EntryEventArgs args )
+    public override void NotifyItemChanged ( object sender , EntryEventArgs args )
         {
-            if ( MatchesEntry ( args , ResourceStringTable.GetString ( -386589478 ) ) )
+            if ( ShouldNotify ( args , ResourceStringTable.GetString ( -386589478 ) ) )
             {
-                base.OnChanged ( sender , args ) ;
+                base.NotifyItemChanged ( sender , args ) ;
             }
 
             string key ;
@@ -243,7 +243,7 @@ internal sealed class DimmerControl2 : ModeControl
                 return ;
             }
 
-            key = BindingRegistry . GetBindingName ( args . GetItemEntry ( ) . GetKey ( ) ) ;
+            key = BindingRegistry . GetDataPointName ( args . GetItemEntry ( ) . GetKey ( ) ) ;
 
             double value ;
             value = ( args.GetItemEntry().GetValue() as DoubleValue ).GetValue() ;

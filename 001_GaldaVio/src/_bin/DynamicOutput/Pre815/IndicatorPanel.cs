@@ -40,7 +40,7 @@ internal sealed class IndicatorPanel : ElementNode
             return false ;
         }
 
-    internal override bool ValidateFlag ( bool flag )
+    internal override bool ToggleFlag ( bool flag )
         {
             return false ;
         }

@@ -69,20 +69,20 @@ internal sealed class SubscriptionManager : IProjectController
         _dirty = value;
     }
 
-    internal double GetWidth()
+    internal double GetMinimum()
     {
         return GetWidthField().GetDoubleValue();
     }
-    internal void SetWidth(double value)
+    internal void SetMinimum(double value)
     {
         GetWidthField().SetDoubleValue(value);
     }
 
-    internal double GetHeight()
+    internal double GetMaximum()
     {
         return GetHeightField().GetDoubleValue();
     }
-    internal void SetHeight(double value)
+    internal void SetMaximum(double value)
     {
         GetHeightField().SetDoubleValue(value);
     }
@@ -132,7 +132,7 @@ internal sealed class SubscriptionManager : IProjectController
         node.AddItem(GetHeightField());
     }
 
-    public bool IsRegistered(GuidPairKey key)
+    public bool IsSubscribedTo(GuidPairKey key)
     {
         foreach (KeyValuePair<string, IList<TimedKey>> pair in RegistrationsByName)
         {
@@ -187,10 +187,10 @@ internal sealed class SubscriptionManager : IProjectController
 
     public bool HasDefaultRegistrations()
     {
-        return HasRegistrations(ResourceStringTable.GetString(-386589478));
+        return IsEnabled(ResourceStringTable.GetString(-386589478));
     }
 
-    public bool HasRegistrations(string name)
+    public bool IsEnabled(string name)
     {
         bool result = false;
         IList<TimedKey> registrations = GetRegistrations(name);

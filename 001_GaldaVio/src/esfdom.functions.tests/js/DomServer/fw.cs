@@ -20,17 +20,17 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
     public DomFlagPanel()
     {
         SetPrimaryFlag(new DataField(ResourceStringTable.GetString(-386566234), new BooleanValue()));
-        AddProperty(GetPrimaryFlag());
+        AddItem(GetPrimaryFlag());
         SetSecondaryFlag(new DataField(ResourceStringTable.GetString(-386566181), new BooleanValue()));
-        AddProperty(GetSecondaryFlag());
+        AddItem(GetSecondaryFlag());
         SetThirdFlag(new DataField(ResourceStringTable.GetString(-386566198), new BooleanValue()));
-        AddProperty(GetThirdFlag());
+        AddItem(GetThirdFlag());
         SetFourthFlag(new DataField(ResourceStringTable.GetString(-386566150), new BooleanValue()));
-        AddProperty(GetFourthFlag());
+        AddItem(GetFourthFlag());
         SetFifthFlag(new DataField(ResourceStringTable.GetString(-386566165), new BooleanValue()));
-        AddProperty(GetFifthFlag());
+        AddItem(GetFifthFlag());
         SetSixthFlag(new DataField(ResourceStringTable.GetString(-386566375), new BooleanValue()));
-        AddProperty(GetSixthFlag());
+        AddItem(GetSixthFlag());
     }
 
     private static readonly ILog Log = LogManager.GetLogger(typeof(DomFlagPanel));
@@ -299,19 +299,19 @@ internal abstract class FormSectionBase : ViewBase
         itemType = ResourceStringTable.GetString(-386594635);
         isCompact = compact;
         SetTitleItem(new DataField(ResourceStringTable.GetString(-386578814), new StringValue(ResourceStringTable.GetString(-386594653))));
-        AddProperty(GetTitleItem());
+        AddItem(GetTitleItem());
         SetDetailsGroup(new ViewSettings2(ResourceStringTable.GetString(-386594604)));
-        AddProperty(GetDetailsGroup());
+        AddItem(GetDetailsGroup());
         if (!isCompact)
         {
             SetOptionsGroup(new NumericTextField(ResourceStringTable.GetString(-386576855)));
-            AddProperty(GetOptionsGroup());
+            AddItem(GetOptionsGroup());
             SetNotesItem(new TextStyle(ResourceStringTable.GetString(-386591581)));
-            AddProperty(GetNotesItem());
+            AddItem(GetNotesItem());
         }
 
         SetFooterItem(new ThemeOptions(ResourceStringTable.GetString(-386594624)));
-        AddProperty(GetFooterItem());
+        AddItem(GetFooterItem());
         SetTemplateName(ResourceStringTable.GetString(-386594066));
     }
     private static readonly ILog Log = LogManager.GetLogger(typeof(FormSectionBase));
@@ -373,13 +373,13 @@ internal abstract class FormSectionBase : ViewBase
     internal override void Initialize()
     {
         base.Initialize();
-        GetDetailsGroup().GetField(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594790));
+        GetDetailsGroup().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594790));
         SubscribeSlotChanges(GetDetailsGroup());
         if (!isCompact)
         {
-            GetOptionsGroup().GetField(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594808));
-            GetFooterItem().GetField(ResourceStringTable.GetString(-386578596)).SetStringValue(ResourceStringTable.GetString(-386594767));
-            GetFooterItem().GetField(ResourceStringTable.GetString(-386567100)).SetIntValue(0);
+            GetOptionsGroup().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594808));
+            GetFooterItem().FindItem(ResourceStringTable.GetString(-386578596)).SetStringValue(ResourceStringTable.GetString(-386594767));
+            GetFooterItem().FindItem(ResourceStringTable.GetString(-386567100)).SetIntValue(0);
             SubscribeSlotChanges(GetOptionsGroup());
             SubscribeSlotChanges(GetNotesItem());
         }
@@ -397,7 +397,7 @@ internal abstract class FormSectionBase : ViewBase
     {
         IDictionary<string, object> result = base.BuildClientDictionary(operation);
         result.Add(ResourceStringTable.GetString(-386565165), itemType);
-        string subtitle = GetDataStore().GetSubtitle();
+        string subtitle = GetDataStore().GetLanguage();
         if (!string.IsNullOrEmpty(subtitle))
         {
             result.Add(ResourceStringTable.GetString(-386566569), subtitle);

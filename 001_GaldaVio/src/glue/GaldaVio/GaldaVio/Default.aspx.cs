@@ -16,7 +16,7 @@ namespace GaldaVio
         protected HtmlForm FAP;
         public HtmlGenericControl Sheet;
 
-        internal void Page_Load(object sender, EventArgs e)
+        protected void Page_Load(object sender, EventArgs e)
         {
             this.Head.Title = "SELTETEC Visualisation";
 
@@ -35,7 +35,7 @@ namespace GaldaVio
             ISessionContext global = (ISessionContext)this.Application["VisServerGlobalObject"];
 
             // Check if we have any users or not
-            IList<string> users = global.GetConfiguration().GetMonitoredUsers();
+            IList<string> users = global.GetConfiguration().ListKeys();
 
             // If no users are logged into Web App
             if (users == null || users.Count == 0)

@@ -68,7 +68,7 @@ namespace GaldaVio.SimpleUserManagement
 
             try
             {
-                using (conn = this._connectionFactory.GetVisDb())
+                using (conn = this._connectionFactory.CreateConnection())
                 {
                     conn.Open();
 
@@ -105,7 +105,7 @@ namespace GaldaVio.SimpleUserManagement
 
             try
             {
-                using (conn = this._connectionFactory.GetVisDb())
+                using (conn = this._connectionFactory.CreateConnection())
                 {
                     conn.Open();
 
@@ -160,7 +160,7 @@ namespace GaldaVio.SimpleUserManagement
 
             try
             {
-                using (conn = this._connectionFactory.GetVisDb())
+                using (conn = this._connectionFactory.CreateConnection())
                 {
                     conn.Open();
 
@@ -192,7 +192,7 @@ namespace GaldaVio.SimpleUserManagement
 
             try
             {
-                using (conn = this._connectionFactory.GetVisDb())
+                using (conn = this._connectionFactory.CreateConnection())
                 {
                     conn.Open();
 
@@ -224,7 +224,7 @@ namespace GaldaVio.SimpleUserManagement
 
             try
             {
-                using (conn = this._connectionFactory.GetVisDb())
+                using (conn = this._connectionFactory.CreateConnection())
                 {
                     conn.Open();
 

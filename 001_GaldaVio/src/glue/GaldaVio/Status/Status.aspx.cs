@@ -41,12 +41,12 @@ namespace GaldaVio.Status
                             connectionInfo = new List<string>();
                             connectionInfo.Add(requestTracker.FirstKey());
                             connectionInfo.Add(clientSession.GetBaseRevision().ToString());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().GetDomain());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().GetItem());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().GetRegion());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().GetDistrict());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().GetChannelId().AsInt().ToString());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().GetChannelId().AsUInt().ToString());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().Address());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().Port());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().UserName());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().Name());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().ExtraSettings().GetWidth().ToString());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().ExtraSettings().GetHeight().ToString());
 
                             devConnInfos.Add(clientSession.GetBaseRevision(), connectionInfo);
                         }
@@ -85,7 +85,7 @@ namespace GaldaVio.Status
                 string copyright = string.Empty;
                 if (globalObject.GetConfiguration() != null)
                 {
-                    IJobStore jobStore = globalObject.GetConfiguration().GetJobStore();
+                    IJobStore jobStore = globalObject.GetConfiguration().GetCurrent();
                     if (jobStore != null)
                     {
                         copyright += " CLOUD: " + jobStore.GetVersion();

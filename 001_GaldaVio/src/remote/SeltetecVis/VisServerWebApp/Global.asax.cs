@@ -25,7 +25,7 @@ namespace GaldaVio.App
             bool connected = false;
             if (remoteMaintenance == null)
             {
-                RemoteAccessDAO dao = new RemoteAccessDAO(ConnectionFactory.CreateConnection());
+                RemoteAccessDAO dao = new RemoteAccessDAO(ConnectionFactory.GetConnection());
                 RemoteAccessUser user = dao.LoadUser();
                 if (user != null)
                 {
@@ -54,7 +54,7 @@ namespace GaldaVio.App
 
         private void ActivateRemoteMaintenance()
         {
-            RemoteAccessDAO dao = new RemoteAccessDAO(ConnectionFactory.CreateConnection());
+            RemoteAccessDAO dao = new RemoteAccessDAO(ConnectionFactory.GetConnection());
             RemoteAccessUser user = dao.LoadUser();
             if (user != null && user.IsActive && remoteMaintenance != null)
             {

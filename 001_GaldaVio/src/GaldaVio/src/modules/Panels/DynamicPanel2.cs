@@ -135,7 +135,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         return false;
     }
 
-    internal override bool VerifyFlag(bool value)
+    internal override bool ToggleFlag(bool value)
     {
         return false;
     }
@@ -175,7 +175,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         if (value != null)
         {
             SetCompact(false);
-            GetDataField().SetStringValue(value.GetText());
+            GetDataField().SetStringValue(value.GetValue());
             Reset();
         }
     }
@@ -212,9 +212,9 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         projectLoaded -= handler;
     }
 
-    public bool HasDataPoint(GuidPairKey key)
+    public bool IsSubscribedTo(GuidPairKey key)
     {
-        return core.HasDataPoint(key);
+        return core.IsSubscribedTo(key);
     }
 
     public void PostDiagnostic(string message, TimedKey key)
@@ -224,7 +224,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
 
     public IList<TimedKey> GetDiagnostics(string name)
     {
-        return core.GetDiagnostics(name);
+        return core.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
@@ -234,7 +234,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
 
     public bool HasChanges()
     {
-        return core.HasChanges();
+        return core.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)

@@ -15,23 +15,23 @@ internal sealed class GaugePanel : ControlBase
     /// </summary>
     public GaugePanel()
     {
-        core.SetHeight(100d);
-        core.SetWidth(0d);
-        SetTypeName(ResourceStringTable.GetString(-386592089));
+        BindingRegistry.SetMaximum(100d);
+        BindingRegistry.SetMinimum(0d);
+        SetKind(ResourceStringTable.GetString(-386592089));
     }
 
-    internal override bool HandleAction(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return true;
     }
 
-    internal override bool ApplyPending(bool value)
+    internal override bool ResolveFlag(bool value)
     {
-        if (base.ApplyPending(value))
+        if (base.ResolveFlag(value))
         {
             return true;
         }
-        GetStateField().GetBoolValue();
+        GetLockedField().GetBoolValue();
         return true;
     }
 
@@ -40,16 +40,16 @@ internal sealed class GaugePanel : ControlBase
         return null;
     }
 
-    public override void OnValueSelected(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
         double value = ReadGaugeValue(args.GetItemEntry());
         if (!double.IsNaN(value))
         {
-            if (IsCompact() || value != GetValueField().GetDoubleValue())
+            if (IsUnknown() || value != GetValueField().GetDoubleValue())
             {
-                SetCompact(false);
+                SetUnknown(false);
                 GetValueField().SetDoubleValue(value);
-                Refresh();
+                Reset();
                 return;
             }
         }
@@ -58,8 +58,8 @@ internal sealed class GaugePanel : ControlBase
             StringValue text = args.GetItemEntry().GetValue() as StringValue;
             if (text != null)
             {
-                SetCompact(false);
-                ApplyTitle(text.GetText());
+                SetUnknown(false);
+                ApplyTitle(text.GetValue());
             }
         }
     }
@@ -72,22 +72,22 @@ internal sealed class GaugePanel : ControlBase
     private double ReadGaugeValue(TimedValueItem item)
     {
         double result = double.NaN;
-        if (item != null && item.GetValue() is DoubleValue && core.GetDataPointName(item.GetKey()) == ResourceStringTable.GetString(-386589478))
+        if (item != null && item.GetValue() is DoubleValue && BindingRegistry.GetDataPointName(item.GetKey()) == ResourceStringTable.GetString(-386589478))
         {
-            result = (item.GetValue() as DoubleValue).GetNumber();
+            result = (item.GetValue() as DoubleValue).GetValue();
         }
         return result;
     }
 
-    internal override void Refresh()
+    internal override void Reset()
     {
-        base.Refresh();
-        if (IsCompact())
+        base.Reset();
+        if (IsUnknown())
         {
             ResolveAll();
             return;
         }
-        ApplyPointToAll(GetValueField().GetDoubleValue(), core.GetWidth(), core.GetHeight());
+        ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());
     }
 
     /// <summary>
@@ -96,14 +96,14 @@ internal sealed class GaugePanel : ControlBase
     /// <param name="title">The new title.</param>
     private void ApplyTitle(string title)
     {
-        DomOperationDefaults settings = GetDataStore().CreateSettings(GetItems().GetName(), core.GetWidth(), core.GetWidth(), core.GetHeight());
+        DomOperationDefaults settings = GetDataStore().CreateSettings(GetHeader().GetName(), BindingRegistry.GetMinimum(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());
         if (settings != null)
         {
             ViewSettings2 view = settings as ViewSettings2;
             if (view != null)
             {
                 view.SetTitleText(title);
-                GetItems().MergeFrom(settings);
+                GetHeader().MergeFrom(settings);
             }
         }
     }

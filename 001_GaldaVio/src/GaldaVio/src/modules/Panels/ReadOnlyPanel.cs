@@ -134,7 +134,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         return false;
     }
 
-    internal override bool VerifyFlag(bool value)
+    internal override bool ToggleFlag(bool value)
     {
         return false;
     }
@@ -160,7 +160,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         if (value != null)
         {
             SetCompact(false);
-            GetDataField().SetStringValue(value.GetText());
+            GetDataField().SetStringValue(value.GetValue());
             Reset();
         }
     }
@@ -197,9 +197,9 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         projectLoaded -= handler;
     }
 
-    public bool HasDataPoint(GuidPairKey key)
+    public bool IsSubscribedTo(GuidPairKey key)
     {
-        return core.HasDataPoint(key);
+        return core.IsSubscribedTo(key);
     }
 
     public void PostDiagnostic(string message, TimedKey key)
@@ -209,7 +209,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
 
     public IList<TimedKey> GetDiagnostics(string name)
     {
-        return core.GetDiagnostics(name);
+        return core.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
@@ -219,7 +219,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
 
     public bool HasChanges()
     {
-        return core.HasChanges();
+        return core.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)

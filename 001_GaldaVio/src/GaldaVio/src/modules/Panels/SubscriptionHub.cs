@@ -58,6 +58,14 @@ internal sealed class SubscriptionHub : IJobStore
     /// </summary>
     private readonly object stateLock = new object();
 
+    private IDictionary<Guid, IDictionary<string, object>> metadata = new Dictionary<Guid, IDictionary<string, object>>();
+
+    private IDictionary<Guid, IDictionary<string, object>> attributes = new Dictionary<Guid, IDictionary<string, object>>();
+
+    private IDictionary<Guid, IDictionary<string, object>> properties = new Dictionary<Guid, IDictionary<string, object>>();
+
+    private IDictionary<string, object> objectMetadata = new Dictionary<string, object>();
+
     public Guid GetSessionId()
     {
         return sessionId;
@@ -147,7 +155,7 @@ internal sealed class SubscriptionHub : IJobStore
     /// </summary>
     /// <param name="id">The subscriber id.</param>
     /// <param name="keys">The data points.</param>
-    public void QueueCurrentValues(int id, HashSet<GuidPairKey> keys)
+    public void SetKeys(int id, HashSet<GuidPairKey> keys)
     {
         lock (valuesLock)
         {
@@ -234,5 +242,71 @@ internal sealed class SubscriptionHub : IJobStore
             }
             return events;
         }
+    }
+
+    /// <summary>
+    /// The hub keeps no archive: the subscriber gets the latest value of the data point.
+    /// </summary>
+    public void MoveRecord(int id, GuidPairKey key, int index)
+    {
+        SetKeys(id, new HashSet<GuidPairKey>() { key });
+    }
+
+    public IDictionary<string, object> GetMetadata(Guid id)
+    {
+        return GetEntry(metadata, id);
+    }
+
+    public void SetMetadata(Guid id, IDictionary<string, object> values)
+    {
+        metadata[id] = values;
+    }
+
+    public IDictionary<string, object> GetAttributes(Guid id)
+    {
+        return GetEntry(attributes, id);
+    }
+
+    public void SetAttributes(Guid id, IDictionary<string, object> values)
+    {
+        attributes[id] = values;
+    }
+
+    public IDictionary<string, object> GetProperties(Guid id)
+    {
+        return GetEntry(properties, id);
+    }
+
+    public void SetProperties(Guid id, IDictionary<string, object> values)
+    {
+        properties[id] = values;
+    }
+
+    public IDictionary<string, object> GetObjectMetadata()
+    {
+        return objectMetadata;
+    }
+
+    public void SetObjectMetadata(object owner, IDictionary<string, object> values)
+    {
+        objectMetadata = values;
+    }
+
+    /// <summary>
+    /// The hub talks to no station, so no request of a subscriber fails.
+    /// </summary>
+    public IList<Exception> GetErrors(int id)
+    {
+        return new List<Exception>();
+    }
+
+    private IDictionary<string, object> GetEntry(IDictionary<Guid, IDictionary<string, object>> entries, Guid id)
+    {
+        IDictionary<string, object> values = null;
+        if (!entries.TryGetValue(id, out values))
+        {
+            values = new Dictionary<string, object>();
+        }
+        return values;
     }
 }

@@ -187,7 +187,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
         AddItem(GetZoomSetting());
         SetTitleSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
         AddItem(GetTitleSetting());
-        cri(ResourceStringTable.GetString(-386594454));
+        SetKind(ResourceStringTable.GetString(-386594454));
     }
 
     private static readonly ILog _logger = LogManager.GetLogger(typeof(ViewerPanel));
@@ -337,26 +337,26 @@ internal sealed class ViewerPanel : SwitchLevelControl
         helpLabel = value;
     }
 
-    internal override ConfigurationPanel __nece1e38c1619d36884de2703()
+    internal override ConfigurationPanel CreateConfigurationPanel()
     {
         return null;
     }
 
-    internal override bool CanHandleDimmer(Object sender, ValueChangeArgs eup)
+    internal override bool Accepts(Object sender, ValueChangeArgs eup)
     {
         ClientScriptCall entry = eup as ClientScriptCall;
         if (entry != null)
         {
             if (entry.GetScriptName() == ResourceStringTable.GetString(-386567572))
             {
-                IList<TimedKey> dynamicScreenContainers = BindingRegistry.__n75f4ebad4109130b322d464a(ResourceStringTable.GetString(-386594171));
+                IList<TimedKey> dynamicScreenContainers = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594171));
                 if (dynamicScreenContainers != null && dynamicScreenContainers.Count != 0)
                 {
                     ItemCollection project = new ItemCollection(false);
-                    ViewAdapter screen = new ViewAdapter(dynamicScreenContainers[0].GetKey(), project, owner);
-                    screen.SetClientData(entry.GetScriptArguments());
+                    ScopedDataRequest screen = new ScopedDataRequest(dynamicScreenContainers[0].GetKey(), project, owner);
+                    screen.SetArguments(entry.GetScriptArguments());
 
-                    __n22a8977419ae837da56a45ea(this, screen);
+                    RaiseDataRequest(this, screen);
                 }
             }
             else if (entry.GetScriptName() == ResourceStringTable.GetString(-386567247))
@@ -367,7 +367,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
         return true;
     }
 
-    internal override bool TryApplyState(bool prevChildMarkedForDelete)
+    internal override bool ResolveFlag(bool prevChildMarkedForDelete)
     {
         esVDP_VisUpdated_Touches_ChangeInterface(prevChildMarkedForDelete);
         return true;
@@ -375,44 +375,44 @@ internal sealed class ViewerPanel : SwitchLevelControl
 
     private void esVDP_VisUpdated_Touches_ChangeInterface(bool existingTouchesTimeout)
     {
-        IList<TimedKey> dynamicScreenContainers = BindingRegistry.__n75f4ebad4109130b322d464a(ResourceStringTable.GetString(-386594171));
+        IList<TimedKey> dynamicScreenContainers = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594171));
         if (dynamicScreenContainers != null && dynamicScreenContainers.Count != 0)
         {
             GetProxyContext().SetIsLocked(true);
 
             ItemCollection project = new ItemCollection(false);
-            ViewAdapter screen = new ViewAdapter(dynamicScreenContainers[0].GetKey(), project, owner);
+            ScopedDataRequest screen = new ScopedDataRequest(dynamicScreenContainers[0].GetKey(), project, owner);
 
-            __n22a8977419ae837da56a45ea(this, screen);
+            RaiseDataRequest(this, screen);
 
-            csn(this, screen);
+            RaiseContextChanged(this, screen);
         }
     }
 
-    public override void OnDimmerChanged(Object sender, EntryEventArgs ee)
+    public override void NotifyItemChanged(Object sender, EntryEventArgs ee)
     {
-        if (__n8215e9dc4c2929bf6a51fb99(ee, ResourceStringTable.GetString(-386594171)))
+        if (ShouldNotify(ee, ResourceStringTable.GetString(-386594171)))
         {
             bool tmp = false;
-            double holderValue = ((ee.GetItemEntry().duj() as DoubleValue).cov());
+            double holderValue = ((ee.GetItemEntry().GetValue() as DoubleValue).GetValue());
             if (holderValue == 1d)
             {
                 tmp = true;
             }
 
-            if (aif() || tmp != isOn)
+            if (IsUnknown() || tmp != isOn)
             {
-                aig(false);
-                ahx().SetDoubleValue(holderValue);
+                SetUnknown(false);
+                GetValueField().SetDoubleValue(holderValue);
                 isOn = tmp;
-                RefreshState();
+                Reset();
             }
         }
     }
 
-    internal override IDictionary<string, object> BuildClientOperationResult(GaldaVio.Dom.Dynamic.ClientDomOperation clientDomOperation)
+    internal override IDictionary<string, object> BuildClientDictionary(GaldaVio.Dom.Dynamic.ClientDomOperation clientDomOperation)
     {
-        IDictionary<string, object> synchronizationOptions = base.BuildClientOperationResult(clientDomOperation);
+        IDictionary<string, object> synchronizationOptions = base.BuildClientDictionary(clientDomOperation);
         if (!synchronizationOptions.ContainsKey(ResourceStringTable.GetString(-386578453)))
         {
             synchronizationOptions.Add(ResourceStringTable.GetString(-386578453), GetTitleSetting().GetStringValue());

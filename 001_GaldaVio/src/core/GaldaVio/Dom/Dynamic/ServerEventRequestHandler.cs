@@ -35,7 +35,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	{
 		return BeginResponse(requestContext);
 	}
-	public virtual ServerResponse HandleMdiActivateViewClick(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	public virtual ServerResponse HandlePatch(ClientSession requestContext, IDictionary<string, Object> requestParameters)
 	{
 		return BeginResponse(requestContext);
 	}
@@ -138,9 +138,9 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		{
 			_logger.Info("Retrieving error from the client request of the external process for: '" + sceneObjectGuid + "'");
 		}
-		requestContext.SetRetryCount(requestContext.GetConnection().GetSceneModel().GetRetryCount(sceneObjectGuid));
+		requestContext.SetRetryCount(requestContext.GetConnection().GetRouter().GetRetryCount(sceneObjectGuid));
 		requestContext.GetConnection().SetUserName(sceneObjectGuid);
-		int waitInseconds = requestContext.GetConnection().GetSceneModel().GetClientWaitDuration(sceneObjectGuid);
+		int waitInseconds = requestContext.GetConnection().GetRouter().GetClientWaitDuration(sceneObjectGuid);
 		ProxyContext connection = requestContext.GetConnection();
 		System.DateTime t = new DateTime(0);
 		t = t.AddSeconds(waitInseconds);
@@ -164,7 +164,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 			}
 			SessionManager.EnforceLimit(tracker);
 			AlarmSiteSynchronizer.GetInstance().SynchronizeSites(requestContext.GetConnection());
-			ret = requestContext.GetConnection().GetSceneModel().GoElementModify(elementGuid, propertyValue, requestContext.GetConnection());
+			ret = requestContext.GetConnection().GetRouter().GoElementModify(elementGuid, propertyValue, requestContext.GetConnection());
 			if (_logger.IsDebugEnabled)
 			{
 				_logger.Debug("End modification of the element");
@@ -174,7 +174,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal bool HasSession(ClientSession requestContext)
 	{
-		return requestContext.GetConnection().GetSceneModel().IsRefreshStep(HttpContext.Current.Session.SessionID);
+		return requestContext.GetConnection().GetRouter().IsRefreshStep(HttpContext.Current.Session.SessionID);
 	}
 	internal ServerResponse ResetState(ClientSession requestContext)
 	{
@@ -210,7 +210,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 			serverResponse.DomOps = domOperations;
 			if (requestContext.GetActivePanel() != null)
 			{
-				requestContext.GetActivePanel().OnReloadApplication();
+				requestContext.GetActivePanel().Complete();
 			}
 		}
 		else
@@ -252,7 +252,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 				if (_logger.IsErrorEnabled)
 				{
 					_logger.Error(exc.Message, exc);
-					exc.MarkLogged(true);
+					exc.SetLogged(true);
 				}
 			}
 			serverResponse.DomOps = BuildErrorOps(exc);
@@ -284,7 +284,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 				if (_logger.IsErrorEnabled)
 				{
 					_logger.Error(exc.Message, exc);
-					exc.MarkLogged(true);
+					exc.SetLogged(true);
 				}
 			}
 			serverResponse.DomOps = BuildErrorOps(exc);
@@ -340,9 +340,9 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		domData.Add("vedActivated", document.scaleY.ToString());
 		domData.Add("onGoingUserLogon", document.docVersion.ToString());
 		domData.Add("onGoingAuthentication", document.docRevision.ToString());
-		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetSceneInfo().GetSceneObjectGuid());
-		domData.Add("layout", requestContext.GetConnection().GetSceneInfo().GetLayoutName());
-		domData.Add("sceneObjectClass", requestContext.GetConnection().GetClassResolver().GetClassName(requestContext.GetConnection().GetSceneInfo().GetClassId()));
+		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetUserName());
+		domData.Add("layout", requestContext.GetCurrentFile());
+		domData.Add("sceneObjectClass", requestContext.GetConnection().GetRouter().GetRetryCount(requestContext.GetConnection().GetUserName()));
 		domData.Add("waitControllerStepCounter", requestContext.GetRetryCount());
 		string language = "*";
 		try
@@ -370,9 +370,9 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	{
 		ClientDomOperation domOperation = new ClientDomOperation(ClientOps.KickOffOperation);
 		Dictionary<string, Object> domData = new Dictionary<string, Object>();
-		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetSceneInfo().GetSceneObjectGuid());
-		domData.Add("layout", requestContext.GetConnection().GetSceneInfo().GetLayoutName());
-		domData.Add("sceneObjectClass", requestContext.GetConnection().GetClassResolver().GetClassName(requestContext.GetConnection().GetSceneInfo().GetClassId()));
+		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetUserName());
+		domData.Add("layout", requestContext.GetCurrentFile());
+		domData.Add("sceneObjectClass", requestContext.GetConnection().GetRouter().GetRetryCount(requestContext.GetConnection().GetUserName()));
 		string language = "*";
 		try
 		{
@@ -431,10 +431,10 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal void LoadSettings(ClientSession requestContext, String sceneObjectGuid)
 	{
-		requestContext.SetCurrentFile(requestContext.GetConnection().GetSceneModel().GetFileName(sceneObjectGuid));
-		requestContext.SetStartLine(requestContext.GetConnection().GetSceneModel().GetStartLine(sceneObjectGuid));
-		requestContext.SetEndLine(requestContext.GetConnection().GetSceneModel().GetEndLine(sceneObjectGuid));
-		requestContext.SetIsReady(requestContext.GetConnection().GetSceneModel().IsReady(sceneObjectGuid));
+		requestContext.SetCurrentFile(requestContext.GetConnection().GetRouter().GetFileName(sceneObjectGuid));
+		requestContext.SetStartLine(requestContext.GetConnection().GetRouter().GetStartLine(sceneObjectGuid));
+		requestContext.SetEndLine(requestContext.GetConnection().GetRouter().GetEndLine(sceneObjectGuid));
+		requestContext.SetIsReady(requestContext.GetConnection().GetRouter().IsReady(sceneObjectGuid));
 		if (requestContext.GetStartLine() == 0)
 		{
 			requestContext.SetStartLine(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshTemplateServerSide"]));

@@ -15,6 +15,13 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
     public event EventHandler ProjectSaved;
     public event EventHandler ItemChanged;
 
+    public void AddProjectLoaded(EventHandler handler) { ProjectLoaded += handler; }
+    public void RemoveProjectLoaded(EventHandler handler) { ProjectLoaded -= handler; }
+    public void AddProjectSaved(EventHandler handler) { ProjectSaved += handler; }
+    public void RemoveProjectSaved(EventHandler handler) { ProjectSaved -= handler; }
+    public void AddItemChanged(EventHandler handler) { ItemChanged += handler; }
+    public void RemoveItemChanged(EventHandler handler) { ItemChanged -= handler; }
+
     public DateValueBinding()
     {
         SetClientNode(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
@@ -81,7 +88,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         return false;
     }
 
-    internal override bool VerifyFlag(bool flag)
+    internal override bool ToggleFlag(bool flag)
     {
         return false;
     }
@@ -115,7 +122,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         if (value != null)
         {
             SetSuspended(false);
-            GetDateCell().SetDateValue(value.GetDate());
+            GetDateCell().SetDateValue(value.GetValue());
             Reset();
         }
     }
@@ -127,7 +134,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
             ResolveAll();
             return;
         }
-        UpdateDate(ResourceStringTable.GetString(-386590647), GetDateCell().GetDateValue());
+        ApplyDateToAll(ResourceStringTable.GetString(-386590647), GetDateCell().GetDateValue());
     }
 
     internal override void ResolveAll()
@@ -136,15 +143,15 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         ResolveNodeReference(ClientNode());
     }
 
-    internal override void UpdateDate(string operation, DateTime date)
+    internal override void ApplyDateToAll(string operation, DateTime date)
     {
-        base.UpdateDate(operation, date);
+        base.ApplyDateToAll(operation, date);
         ApplyDateValue(ClientNode(), operation, date);
     }
 
-    public bool ContainsDataPoint(GuidPairKey key)
+    public bool IsSubscribedTo(GuidPairKey key)
     {
-        return registry.ContainsDataPoint(key);
+        return registry.IsSubscribedTo(key);
     }
 
     public void PostDiagnostic(string message, TimedKey key)
@@ -154,7 +161,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
 
     public IList<TimedKey> GetKeys(string name)
     {
-        return registry.GetKeys(name);
+        return registry.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
@@ -164,7 +171,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
 
     public bool HasChanges()
     {
-        return registry.HasChanges();
+        return registry.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)

@@ -16,7 +16,7 @@ internal sealed class NumericValueBinding : ControlBase
 
     private static readonly ILog Log = LogManager.GetLogger(typeof(NumericValueBinding));
 
-    public override void OnValueChanged(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
         Guid projectId = Guid.Empty;
         try
@@ -31,11 +31,11 @@ internal sealed class NumericValueBinding : ControlBase
         if (HasProjectItem(projectId, ResourceStringTable.GetString(-386594264)))
         {
             double value = ReadDouble(args.GetItemEntry());
-            if (!double.IsNaN(value) && (IsSuspended() || value != GetValueField().GetDoubleValue()))
+            if (!double.IsNaN(value) && (IsUnknown() || value != GetValueField().GetDoubleValue()))
             {
-                SetSuspended(false);
+                SetUnknown(false);
                 GetValueField().SetDoubleValue(value);
-                Refresh();
+                Reset();
                 return;
             }
         }
@@ -46,7 +46,7 @@ internal sealed class NumericValueBinding : ControlBase
             {
                 slotIndex = slot;
                 slotPending = false;
-                Refresh();
+                Reset();
             }
         }
     }
@@ -77,21 +77,21 @@ internal sealed class NumericValueBinding : ControlBase
         return value;
     }
 
-    internal override bool AcceptsChange(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         return false;
     }
 
-    internal override void Refresh()
+    internal override void Reset()
     {
-        base.Refresh();
-        if (IsSuspended())
+        base.Reset();
+        if (IsUnknown())
         {
             ResolveAll();
         }
         else
         {
-            base.ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetWidth(), BindingRegistry.GetHeight());
+            base.ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());
         }
         if (!slotPending)
         {
@@ -105,9 +105,9 @@ internal sealed class NumericValueBinding : ControlBase
         return new ConfigurationPanel();
     }
 
-    internal override IDictionary<string, object> GetClientOperationArgs(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> dictionary = base.GetClientOperationArgs(operation);
+        IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
         if (!dictionary.ContainsKey(ResourceStringTable.GetString(-386565165)))
         {
             dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594194));
@@ -116,7 +116,7 @@ internal sealed class NumericValueBinding : ControlBase
         {
             dictionary[ResourceStringTable.GetString(-386565165)] = ResourceStringTable.GetString(-386594194);
         }
-        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetControlNode()));
+        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetHeader()));
         return dictionary;
     }
 }

@@ -28,7 +28,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         AddItem(GetOffsetField());
         SetSizeField(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
         AddItem(GetSizeField());
-        SetTypeName(ResourceStringTable.GetString(-386594114));
+        SetKind(ResourceStringTable.GetString(-386594114));
         SetPrimaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
         AddItem(GetPrimaryOptions());
         SetSecondaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
@@ -175,12 +175,12 @@ internal sealed class DynamicPanel : SwitchLevelControl
     #endregion Child nodes Accessors / Fluent
 
     #region Overrides
-    internal override ConfigurationPanel GetConfigurationPanel()
+    internal override ConfigurationPanel CreateConfigurationPanel()
     {
         return null;
     }
 
-    internal override bool CanHandleDimmer(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         ClientScriptCall call = args as ClientScriptCall;
         if (call != null)
@@ -204,7 +204,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         return true;
     }
 
-    internal override bool TryApplyState(bool state)
+    internal override bool ResolveFlag(bool state)
     {
         RequestData(state);
         return true;
@@ -219,13 +219,13 @@ internal sealed class DynamicPanel : SwitchLevelControl
             ItemCollection items = new ItemCollection(false);
             ScopedDataRequest request = new ScopedDataRequest(registrations[0].GetKey(), items, owner);
             RaiseDataRequest(this, request);
-            SubmitRequest(this, request);
+            RaiseContextChanged(this, request);
         }
     }
 
-    public override void OnDimmerChanged(object sender, EntryEventArgs args)
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
-        if (IsMatchingEntry(args, ResourceStringTable.GetString(-386594136)))
+        if (ShouldNotify(args, ResourceStringTable.GetString(-386594136)))
         {
             bool on = false;
             double level = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
@@ -233,19 +233,19 @@ internal sealed class DynamicPanel : SwitchLevelControl
             {
                 on = true;
             }
-            if (NeedsRefresh() || on != isOn)
+            if (IsUnknown() || on != isOn)
             {
-                SetNeedsRefresh(false);
-                GetLevelField().SetDoubleValue(level);
+                SetUnknown(false);
+                GetValueField().SetDoubleValue(level);
                 isOn = on;
-                RefreshState();
+                Reset();
             }
         }
     }
 
-    internal override IDictionary<string, object> BuildClientState(ClientDomOperation operation)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> state = base.BuildClientState(operation);
+        IDictionary<string, object> state = base.BuildClientDictionary(operation);
         if (!state.ContainsKey(ResourceStringTable.GetString(-386578453)))
         {
             state.Add(ResourceStringTable.GetString(-386578453), GetNameField().GetStringValue());

@@ -10,7 +10,7 @@ internal sealed class LayoutSettings : LifecycleNode
     private DataField _marginField;
     #endregion children pimitives
 
-    internal LayoutSettings() : this(String.Empty)
+    public LayoutSettings() : this(String.Empty)
     {
 
     }

@@ -13,7 +13,7 @@ internal sealed class SettingsPanel2 : SeriesExporter
         SetToggleField(new DataField(ResourceStringTable.GetString(-386590994), new BooleanValue(true)));
         AddItem(GetToggleField());
 
-        SetTypeName(ResourceStringTable.GetString(-386591201));
+        SetKind(ResourceStringTable.GetString(-386591201));
     }
 
     #region Child nodes Accessors / Fluent
@@ -39,13 +39,13 @@ internal sealed class SettingsPanel2 : SeriesExporter
     #endregion Child nodes Accessors / Fluent
 
     #region Overrides
-    internal override void OnInitialized()
+    internal override void LoadAttributes()
     {
-        base.OnInitialized();
+        base.LoadAttributes();
         ChoiceSetting choice = new ChoiceSetting();
         choice.SetSettings(owner);
         choice.SetSelectedIndex(16);
-        GetChildren().AddItem(choice);
+        GetChildItems().AddItem(choice);
     }
     #endregion Overrides
 }

@@ -218,14 +218,14 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         versionField = value;
     }
 
-    public override void RestoreState(IProjectSettings settings)
+    public override void SetSettings(IProjectSettings settings)
     {
         base.SetSettings(settings);
         GetModel().SetSettings(settings);
-        profileVersion = settings.GetProfile().GetVersion();
+        profileVersion = settings.GetProfile().GetSource();
     }
 
-    internal override void AttachHandlers()
+    internal override void Initialize()
     {
         base.Initialize();
         GetModel().Initialize();
@@ -257,13 +257,13 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         SubscribeSlotChanges(GetLayerGroup());
     }
 
-    internal override void DetachHandlers()
+    internal override void LoadAttributes()
     {
         base.LoadAttributes();
         GetModel().LoadAttributes();
     }
 
-    internal override bool ForwardEvent(object sender, ValueChangeArgs args)
+    internal override bool Accepts(object sender, ValueChangeArgs args)
     {
         if (CurrentSource == null)
         {
@@ -298,7 +298,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         Log.Error((object)(ResourceStringTable.GetString(-386593202) + view.GetCaption() + ResourceStringTable.GetString(-386592868)));
     }
 
-    public void ClearStatus()
+    public void Refresh()
     {
         if (CurrentSource != null)
         {
@@ -316,7 +316,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
     private void ApplySource(ConfigurationPanel panel, ViewBase source)
     {
         GetModel().MergeFrom(panel);
-        UpdateState();
+        Reset();
         RaiseChanged(this, System.EventArgs.Empty);
         GetModel().SetSignatureText(GetTimeoutField().TitleText());
         bool versionSupported = IsVersionAtLeast(profileVersion, ResourceStringTable.GetString(-386564391));
@@ -449,7 +449,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         return name.Substring(separator + 1) + suffix;
     }
 
-    internal override bool ForwardFlagToSource(bool value)
+    internal override bool ResolveFlag(bool value)
     {
         if (CurrentSource != null)
         {
@@ -458,7 +458,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         return true;
     }
 
-    internal override bool ForwardSecondFlag(bool value)
+    internal override bool ToggleFlag(bool value)
     {
         if (CurrentSource != null)
         {
@@ -467,7 +467,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         return true;
     }
 
-    internal override bool ForwardThirdFlag(bool value)
+    internal override bool CheckFlag(bool value)
     {
         if (CurrentSource != null)
         {
@@ -476,7 +476,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         return true;
     }
 
-    internal override bool ForwardFourthFlag(bool value)
+    internal override bool ConfirmFlag(bool value)
     {
         if (CurrentSource != null)
         {
@@ -485,7 +485,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         return true;
     }
 
-    internal override System.Collections.Generic.IDictionary<string, object> BuildOperationValues(GaldaVio.Dom.Dynamic.ClientDomOperation operation)
+    internal override System.Collections.Generic.IDictionary<string, object> BuildClientDictionary(GaldaVio.Dom.Dynamic.ClientDomOperation operation)
     {
         System.Collections.Generic.IDictionary<string, object> values = base.BuildClientDictionary(operation);
         values.Add(ResourceStringTable.GetString(-386565165), (object)ResourceStringTable.GetString(-386594668));
@@ -578,7 +578,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         GetModel().SetMaxLengthNumber(GetModeField().GetOpacityValue());
     }
 
-    internal override void UpdateState()
+    internal override void Reset()
     {
         base.Reset();
         if (CurrentSource != null)
@@ -587,10 +587,10 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             ApplySourceState(CurrentSource);
             return;
         }
-        ResetState();
+        ResolveAll();
     }
 
-    internal override void ResetState()
+    internal override void ResolveAll()
     {
         base.ResolveAll();
         ResolveNodeReference(GetListGroup());

@@ -2,7 +2,7 @@ internal sealed class SliderElement : DimmerControl
 {
     public SliderElement()
     {
-        SetTypeName(ResourceStringTable.GetString(-386591954));
+        SetKind(ResourceStringTable.GetString(-386591954));
     }
 
     internal override void ResetValue()
@@ -16,7 +16,7 @@ internal sealed class SliderElement : DimmerControl
         if (GetMode() == 0 && !double.IsNaN(level))
         {
             currentLevel = level;
-            SetProperty(ResourceStringTable.GetString(-386589559), currentLevel);
+            SendValue(ResourceStringTable.GetString(-386589559), currentLevel);
         }
     }
 
@@ -24,7 +24,7 @@ internal sealed class SliderElement : DimmerControl
     {
         if (!double.IsNaN(level))
         {
-            SetProperty(ResourceStringTable.GetString(-386589559), level);
+            SendValue(ResourceStringTable.GetString(-386589559), level);
         }
     }
 
@@ -32,7 +32,7 @@ internal sealed class SliderElement : DimmerControl
     {
         if (!double.IsNaN(level))
         {
-            SetProperty(ResourceStringTable.GetString(-386589559), level);
+            SendValue(ResourceStringTable.GetString(-386589559), level);
         }
     }
 }

@@ -162,7 +162,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                         string startPage = GetDocument().GetRouter().GetStartPage(GetDocument().GetUserName());
                         if (string.IsNullOrEmpty(startPage))
                         {
-                            startPage = GetDocument().GetNavigator().GetDefaultPage();
+                            startPage = GetDocument().GetNavigator().GetSecondaryName();
                         }
                         if (currentEntry.statusText != startPage)
                         {
@@ -170,7 +170,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                             ShowRange(startPage, currentEntry.versionCounter, currentEntry.firstIndex, currentEntry.lastIndex);
                         }
                     });
-                    createdHandlers(this, new ResultEventArgs(document));
+                    createdHandlers(this, new ItemChangedEventArgs(document));
                     document.Add2();
                     document.GoLive();
                     if (mode == 1)
@@ -214,7 +214,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                     path = Path.Combine(Path.Combine(folder, key), fileName);
                     if (IsInsideFolder(folder, path) && File.Exists(path))
                     {
-                        document = owner.GetDocumentLoader().Load(path);
+                        document = owner.GetProfile().LoadFromPath(path);
                         break;
                     }
                 }
@@ -386,7 +386,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                     List<TimedKey> keys = new List<TimedKey>();
                     for (index = 0; index < document.GetCurrentIndex(); index++)
                     {
-                        ElementNode node = document.GetElementAt(index);
+                        ElementNode node = document.GetItemAt(index);
                         if (node is ControlBase)
                         {
                             keys.AddRange((node as ControlBase).GetKeys());

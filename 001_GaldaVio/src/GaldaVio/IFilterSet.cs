@@ -1,0 +1,7 @@
+/// <summary>
+/// Decides whether a value from a page file is a label (a key to be resolved) rather than the value itself.
+/// </summary>
+internal interface IFilterSet
+{
+    bool DsCheckValue(DataField field, string value);
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// What the nodes of a page need from their session (ProxyContext): the application root, the page loader,
+/// the control factory, the value filter, the record policy, the page links, the client resources and the
+/// page cache size.
+/// </summary>
+internal interface IProjectSettings
+{
+    string GetLabel();
+    void SetLabel(string value);
+    void SetRetries(int value);
+    IFilterSet GetFilter();
+    IDocumentLoader GetProfile();
+    ControlFactory GetSchedule();
+    IRecordProperties GetPolicy();
+    ICatalogLoader GetDescriptorReader();
+    ResourceProvider GetResourceProvider();
+    int GetCacheLimit();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that releases what it holds.
+/// </summary>
+internal interface IResettable
+{
+    void ResetState();
+}

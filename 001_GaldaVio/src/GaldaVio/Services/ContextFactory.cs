@@ -1,0 +1,23 @@
+using System.Linq;
+
+/// <summary>
+/// Makes the view of a new session on the server's global context.
+/// </summary>
+internal sealed class ContextFactory : IContextFactory
+{
+    public ProxyContext CreateView(ISessionContext context)
+    {
+        ProxyContext proxy = new ProxyContext();
+        proxy.SetTarget(context);
+        proxy.SetProfile(new SchemaConfigLoader(proxy));
+        proxy.SetSchedule(new ControlFactory(proxy));
+        proxy.SetCatalog(new ConfigLoader(proxy));
+        IRecordProperties policy = context.GetRecordSets().Values.First();
+        proxy.SetPolicy(policy);
+        proxy.SetResolver(policy.GetTranslator());
+        proxy.SetFilter(new FilterSet(new ResourceResolver(policy.GetTranslator())));
+        proxy.SetRetries(context.GetNavigator().GetRetryAttempts());
+        proxy.SetVersion(context.GetNavigator().GetExpiryMinutes() * 60);
+        return proxy;
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Names of the client operations the request states send besides the page's own.
+/// </summary>
+internal static class ClientOps
+{
+    internal static readonly string KickOffOperation = ResourceStringTable.GetString(-386500822);
+    internal static readonly string SessionDataRequest = ResourceStringTable.GetString(-386500823);
+    internal static readonly string ServiceSessionDataRequest = ResourceStringTable.GetString(-386500824);
+    internal static readonly string WebServiceSessionDataRequest = ResourceStringTable.GetString(-386500825);
+    internal static readonly string UpdateControls = ResourceStringTable.GetString(-386500826);
+}
