@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using EsfUtils;
 using ESFCFP1TIMESWOBJLib;
 using ESFCPROJECTOBJECTSLib;
 using log4net;
