@@ -5,6 +5,8 @@ using ESFCPROJECTOBJECTSLib;
 using ESFCSTATIONLib;
 using ESFCSTATIONOBJECTSLib;
 using ESFCVISOBJECTSLib;
+using IEsfAPacket = ESFCSTATIONOBJECTSLib.IEsfAPacket;
+using IEsfAPacketListener = ESFCSTATIONOBJECTSLib.IEsfAPacketListener;
 using log4net;
 using Newtonsoft.Json;
 
@@ -349,7 +351,7 @@ internal sealed class StationEventListener : IEsfAPacketListener
     /// </summary>
     private void CreateUser()
     {
-        EsfCStationUser stationUser = (EsfCStationUser)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("30CB29EC-B2B2-11D2-A7DE-006094B35F93")));
+        EsfCStationUser stationUser = new EsfCStationUser();
         user = (IEsfAUser)stationUser;
 
         if (user == null)
@@ -363,7 +365,7 @@ internal sealed class StationEventListener : IEsfAPacketListener
     /// </summary>
     private void CreateConfigHandler()
     {
-        configHandler = (EsfCStdConfigHandler)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("30CB2A04-B2B2-11D2-A7DE-006094B35F93")));
+        configHandler = new EsfCStdConfigHandler();
 
         if (configHandler == null)
         {
@@ -522,7 +524,7 @@ internal sealed class StationEventListener : IEsfAPacketListener
     {
         if (comObject != null)
         {
-            Marshal.ReleaseComObject(comObject);
+            if (Marshal.IsComObject(comObject)) Marshal.ReleaseComObject(comObject);
         }
     }
 
@@ -578,7 +580,7 @@ internal sealed class StationEventListener : IEsfAPacketListener
             else
             {
                 //release
-                Marshal.ReleaseComObject(controller);
+                if (Marshal.IsComObject(controller)) Marshal.ReleaseComObject(controller);
 
                 throw new ConfigException(13, false);
             }

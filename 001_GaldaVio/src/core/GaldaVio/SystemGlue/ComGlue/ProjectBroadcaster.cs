@@ -133,7 +133,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 		{
 			if (_esfProjectCtlr != null)
 			{
-				Marshal.ReleaseComObject(_esfProjectCtlr);
+				if (Marshal.IsComObject(_esfProjectCtlr)) Marshal.ReleaseComObject(_esfProjectCtlr);
 				_esfProjectCtlr = null;
 			}
 		}
