@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using GaldaVio.Model;
 
 /// <summary>
 /// Converts the items of an alarm sheet into the values the document reads (the entries list with the
-/// domain id, item id, name and description of each item).
+/// domain id, item id, name and description of each item), and keeps the global properties of a station
+/// project in its object store.
 /// </summary>
 internal static class SheetConverter
 {
@@ -22,5 +24,15 @@ internal static class SheetConverter
         IDictionary<string, object> values = new Dictionary<string, object>();
         values.Add(ResourceStringTable.GetString(-386569022), entries);
         return values;
+    }
+
+    internal static IDictionary<string, object> loadSceneObjectProperties(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController)
+    {
+        throw new NotImplementedException();
+    }
+
+    internal static void storeSceneObjectProperties(object owner, ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, IDictionary<string, object> properties)
+    {
+        throw new NotImplementedException();
     }
 }

@@ -160,7 +160,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
-	public void	Subscribe(int clientId, HashSet<GuidPairKey> keys)
+	public void	SetKeys(int clientId, HashSet<GuidPairKey> keys)
 	{
 		lock (cacheLock)
 		{
@@ -201,6 +201,14 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
+	public void	AddEntries(IList<TimedValueItem> items)
+	{
+		foreach (TimedValueItem item in items)
+		{
+			UpdateAndPublish(item);
+		}
+	}
+
 	public void	MoveRecord(int clientId, GuidPairKey key, int index)
 	{
 		worker.Enqueue(() =>
@@ -231,15 +239,15 @@ internal sealed class ValueSubscriptionManager : IJobStore
 				{
 					if (item.GetValue() is DoubleValue)
 					{
-						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as DoubleValue).cov());
+						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as DoubleValue).GetValue());
 					}
 					else if (item.GetValue() is StringValue)
 					{
-						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as StringValue).bbk());
+						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as StringValue).GetValue());
 					}
 					else if (item.GetValue() is BlobValue)
 					{
-						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as BlobValue).bdi());
+						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as BlobValue).GetValue());
 					}
 
 				}
@@ -443,7 +451,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 					DateTime
 						valueTime		= PvFileTimeToDateTime(fileTime);
 					ValueBase2			converted	= ValueConverterFactory.Instance.CreateFromValue(value.EsfGetValue());
-					message.baw(valueTime, converted);
+					message.AddSample(valueTime, converted);
 				}
 			}
 			Publish(message);
@@ -575,7 +583,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 
 	private TimedValueItem	CreateNumericItem(Guid id, DateTime timestamp, object raw)
 	{
-		DoubleValue	value	= new DoubleValue(ValueConverterFactory.Instance.CreateFromValue(raw).__n6bb5d18ffb2bdbd94f40717e());
+		DoubleValue	value	= new DoubleValue(ValueConverterFactory.Instance.CreateFromValue(raw).ToDouble());
 		return new TimedValueItem(timestamp, GetSessionId(), id, value);
 	}
 
@@ -590,10 +598,10 @@ internal sealed class ValueSubscriptionManager : IJobStore
 	{
 		ValueBase2	value	= ValueConverterFactory.Instance.CreateFromValue(raw);
 		StringValue	text	= value as StringValue;
-		int	terminator	= text.bbk().IndexOf('\0');
+		int	terminator	= text.GetValue().IndexOf('\0');
 		if (terminator >= 0)
 		{
-			text.bbl(text.bbk().Remove(terminator));
+			text.SetValue(text.GetValue().Remove(terminator));
 		}
 		TimedValueItem	item	= new TimedValueItem(timestamp, GetSessionId(), id, value);
 		UpdateAndPublish(item);
