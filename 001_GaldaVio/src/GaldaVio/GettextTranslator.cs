@@ -25,7 +25,7 @@ internal sealed class GettextTranslator : ISessionContext
 
     private HashSet<String> _projectsLibCheck;
 
-    private IDictionary<String, Catalog> _localizerCatalogDic;
+    private IDictionary<String, Catalog> _localizerCatalogDic = new Dictionary<String, Catalog>();
 
     public AppConfiguration GetNavigator()
     {

@@ -5,7 +5,7 @@ using log4net;
 /// <summary>
 /// locks the vis api
 /// </summary>
-internal sealed class ProjectLock {
+internal sealed class ProjectLock : ILifecycleGate {
     /// <summary>
     /// logger
     /// </summary>
@@ -53,11 +53,11 @@ internal sealed class ProjectLock {
     ///     locks the site
     /// </summary>
     /// <returns></returns>
-    public bool Lock() {
+    public bool IsReady() {
         return LockVisApi(true);
     }
 
-    public void Unlock() {
+    public void Start() {
         LockVisApi(false);
     }
 
