@@ -274,7 +274,7 @@ internal sealed class IntervalController : ControlBase
     {
         if (_isCycling)
         {
-            if (DateTime.Now.Ticks - _lastPressTicks >= GetInterval() * 1000 * 10000)
+            if (DateTime.Now.Ticks - _lastPressTicks >= GetInterval() * 1000L * 10000)
             {
                 _isCycling = false;
                 SendValue(ResourceStringTable.GetString(-386590256), _pendingMode);

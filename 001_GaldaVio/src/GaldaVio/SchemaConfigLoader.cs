@@ -1013,9 +1013,9 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     if (eleLogger != null)
     {
       RestoreAttribute(es.ResolveLogger(), eleLogger);
-      if (es.ResolveStorage().GetName() != ResourceStringTable.GetString(-386579954))
+      if (es.ResolveLogger().GetName() != ResourceStringTable.GetString(-386500834))
       {
-        es.ResolveStorage().SetName(ResourceStringTable.GetString(-386579954));
+        es.ResolveLogger().SetName(ResourceStringTable.GetString(-386500834));
       }
     }
   }

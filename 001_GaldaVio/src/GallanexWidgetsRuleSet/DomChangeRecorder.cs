@@ -6,12 +6,13 @@ using GaldaVio.Model;
 /// <summary>
 /// Collects the client operations a page's changes make, until the session takes them (TakeOperations):
 /// changed display fields, elements added, hidden, shown or changed as a whole, and the operations the
-/// document builds for its views. While suppressed (the page is being set up) it records nothing.
+/// document builds for its views. While suppressed it records nothing: from its start until the page is set
+/// up (the end of the page's first LoadDocument), and while a visitor rewrites the page.
 /// </summary>
 internal sealed class DomChangeRecorder
 {
     private IList<ClientDomOperation> operations = new List<ClientDomOperation>();
-    private bool suppressed;
+    private bool suppressed = true;
 
     internal void SetSuppressed(bool value)
     {

@@ -201,7 +201,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
             GetLeftColumn().SetCaptionValue(ResourceStringTable.GetString(-386574088));
             GetRightColumn().SetCaptionValue(ResourceStringTable.GetString(-386566802));
             GetKeyColumn().SetCaptionValue(GetLeftColumn().GetCaptionValue());
-            GetSortColumn().SetCaptionValue(GetSortColumn().GetCaptionValue());
+            GetSortColumn().SetCaptionValue(GetRightColumn().GetCaptionValue());
         }
         else if (parameters[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
         {

@@ -264,7 +264,7 @@ internal sealed class SheetSelectionModel : ControlBase
         }
         else if (rv[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
         {
-            GetFirstLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
+            GetFirstLabel().SetCaptionValue(ResourceStringTable.GetString(-386594309));
             GetSecondLabel().SetCaptionValue(ResourceStringTable.GetString(-386589164));
             GetThirdLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
             GetFourthLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
