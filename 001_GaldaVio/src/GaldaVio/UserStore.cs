@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using log4net;
 
 /// <summary>
 /// The users of the administration pages (name = title, password = note) in the server's database.
 /// </summary>
 internal sealed class UserStore
 {
+    private static readonly ILog log = LogManager.GetLogger(typeof(UserStore));
+
     private ConnectionFactory connectionFactory;
 
     internal UserStore(ConnectionFactory connectionFactory)
@@ -18,7 +23,8 @@ internal sealed class UserStore
     /// </summary>
     internal ConnectionSettings2 ajk(string name)
     {
-        throw new NotImplementedException();
+        List<ConnectionSettings2> users = Read("SELECT ID, NAME, PASSWORD, TIMEOUT, DISPLAYNAME FROM USERS WHERE NAME = @name", name);
+        return users.Count > 0 ? users[0] : null;
     }
 
     /// <summary>
@@ -26,7 +32,7 @@ internal sealed class UserStore
     /// </summary>
     internal List<ConnectionSettings2> ajo()
     {
-        throw new NotImplementedException();
+        return Read("SELECT ID, NAME, PASSWORD, TIMEOUT, DISPLAYNAME FROM USERS", null);
     }
 
     /// <summary>
@@ -34,7 +40,7 @@ internal sealed class UserStore
     /// </summary>
     internal void ajr(ConnectionSettings2 user)
     {
-        throw new NotImplementedException();
+        Write("INSERT INTO USERS (NAME, PASSWORD, TIMEOUT, DISPLAYNAME) VALUES (@name, @password, @timeout, @displayName)", user);
     }
 
     /// <summary>
@@ -42,6 +48,68 @@ internal sealed class UserStore
     /// </summary>
     internal void ajs(ConnectionSettings2 user)
     {
-        throw new NotImplementedException();
+        Write("UPDATE USERS SET NAME = @name, PASSWORD = @password, TIMEOUT = @timeout, DISPLAYNAME = @displayName WHERE ID = @id", user);
+    }
+
+    private List<ConnectionSettings2> Read(string sql, string name)
+    {
+        List<ConnectionSettings2> users = new List<ConnectionSettings2>();
+        DataTable table = new DataTable();
+        try
+        {
+            using (SQLiteConnection connection = connectionFactory.CreateConnection())
+            {
+                connection.Open();
+                using (SQLiteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    command.Parameters.AddWithValue("@name", name);
+                    using (SQLiteDataReader reader = command.ExecuteReader())
+                    {
+                        table.Load(reader);
+                    }
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            log.Error(e);
+        }
+        foreach (DataRow row in table.Rows)
+        {
+            ConnectionSettings2 user = new ConnectionSettings2();
+            user.SetRetryCount(Convert.ToInt32(row[0]));
+            user.set_Title(row[1].ToString());
+            user.SetNote(row[2].ToString());
+            user.SetTimeoutSeconds(Convert.ToInt32(row[3]));
+            user.SetDisplayName(row[4] as string);
+            users.Add(user);
+        }
+        return users;
+    }
+
+    private void Write(string sql, ConnectionSettings2 user)
+    {
+        try
+        {
+            using (SQLiteConnection connection = connectionFactory.CreateConnection())
+            {
+                connection.Open();
+                using (SQLiteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    command.Parameters.AddWithValue("@id", user.GetRetryCount());
+                    command.Parameters.AddWithValue("@name", user.GetTitle());
+                    command.Parameters.AddWithValue("@password", user.GetNote());
+                    command.Parameters.AddWithValue("@timeout", user.GetTimeoutSeconds());
+                    command.Parameters.AddWithValue("@displayName", user.GetDisplayName());
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            log.Error(e);
+        }
     }
 }

@@ -39,6 +39,8 @@ internal sealed class ClientSession
     private long lastUpdateTicks;
     private RequestTracker.IRequestCallback activePanel;
     private ConnectionSettings displayOptions = new ConnectionSettings();
+    private TileCache pages;
+    private IDictionary<Guid, int> clients = new Dictionary<Guid, int>();
 
     internal ClientSession(RequestTracker tracker, uint key, ProxyContext connection)
     {
@@ -215,5 +217,26 @@ internal sealed class ClientSession
     internal ConnectionSettings GetDisplayOptions()
     {
         return displayOptions;
+    }
+
+    /// <summary>
+    /// The pages the logged-in session has loaded (null before its client info).
+    /// </summary>
+    internal TileCache GetPages()
+    {
+        return pages;
+    }
+
+    internal void SetPages(TileCache value)
+    {
+        pages = value;
+    }
+
+    /// <summary>
+    /// The session's client id in the job store of each station domain it is connected to.
+    /// </summary>
+    internal IDictionary<Guid, int> GetClients()
+    {
+        return clients;
     }
 }

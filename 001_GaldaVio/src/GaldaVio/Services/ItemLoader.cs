@@ -89,38 +89,75 @@ internal sealed class ItemLoader : IRecordProperties
         return translator;
     }
 
+    /// <summary>
+    /// The configuration panel of the kind (name) for a control whose page file gives the code: the record's
+    /// texts are its defaults.
+    /// </summary>
     public ConfigurationPanel CreatePanel(IProjectSettings settings, string code, string name)
     {
-        throw new NotImplementedException();
+        ConfigurationPanel panel = new ConfigurationPanel(name);
+        panel.SetSettings(settings);
+        panel.SetCodeText(code);
+        panel.SetOwnerText(owner);
+        panel.SetNotesText(notes);
+        panel.SetSummaryText(category);
+        panel.SetTitleText(account);
+        return panel;
     }
 
+    /// <summary>
+    /// As CreatePanel, for a panel that starts on one choice (its identifier).
+    /// </summary>
     public ConfigurationPanel CreateChoicePanel(IProjectSettings settings, string code, string name, string value)
     {
-        throw new NotImplementedException();
+        ConfigurationPanel panel = CreatePanel(settings, code, name);
+        panel.SetIdentifierText(value);
+        return panel;
     }
 
+    /// <summary>
+    /// The channel group of the name as the account's string service gives it (its four channel numbers,
+    /// separated by commas), or null if the service has none.
+    /// </summary>
     public ChannelGroup FindGroup(string name)
     {
-        throw new NotImplementedException();
+        string text = translator.Resolve(FormatLabel(name));
+        if (text == null)
+        {
+            return null;
+        }
+        string[] channels = text.Split(',');
+        ChannelGroup group = new ChannelGroup(name);
+        group.SetFirstValue(channels.Length > 0 ? Convert.ToInt32(channels[0]) : 0);
+        group.SetSecondValue(channels.Length > 1 ? Convert.ToInt32(channels[1]) : 0);
+        group.SetThirdValue(channels.Length > 2 ? Convert.ToInt32(channels[2]) : 0);
+        group.SetFourthValue(channels.Length > 3 ? Convert.ToInt32(channels[3]) : 0);
+        return group;
     }
 
+    /// <summary>
+    /// The text as a label (what a page file gives for a value the string service resolves).
+    /// </summary>
     public string FormatLabel(string text)
     {
-        throw new NotImplementedException();
+        return ResourceStringTable.GetString(-386564117) + text;
     }
 
+    /// <summary>
+    /// The address under which the string service keeps the text.
+    /// </summary>
     public string FormatKey(string text)
     {
-        throw new NotImplementedException();
+        return address + ResourceStringTable.GetString(-386575389) + EscapeValue(NormalizeName(text));
     }
 
     public string NormalizeName(string text)
     {
-        throw new NotImplementedException();
+        return text.Trim().ToLowerInvariant();
     }
 
     public string EscapeValue(string text)
     {
-        throw new NotImplementedException();
+        return Uri.EscapeDataString(text);
     }
 }

@@ -32,7 +32,6 @@ internal sealed class SessionManager
         ISessionContext context;
         Dictionary<string, object> result = new Dictionary<string, object>();
 
-        AlarmAccessManager.GetInstance().HasAnyCounter();
         context = CreateContext(currentPath);
         result[ResourceStringTable.GetString(-386573049)] = context;
 
@@ -49,6 +48,8 @@ internal sealed class SessionManager
                 Log.Info(ResourceStringTable.GetString(-386575736) + @base);
 
                 InitDbConfig(@base, currentPath);
+
+                AlarmAccessManager.GetInstance().HasAnyCounter();
 
                 InitJQueryMenuFilesConfig(@base, currentPath);
 

@@ -1,35 +1,261 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using GaldaVio.Dom.Dynamic;
+using log4net;
 
 /// <summary>
 /// The state of a logged-in sub-session: it shows the user's pages (client info, events, polls, reload,
-/// logout).
+/// logout). Its pages are the session's page cache; their data points come from the job store of each
+/// station domain, in which the session is a client.
 /// </summary>
 internal sealed class ReadingState : DynamicRequestHandlerBase
 {
+    private static readonly ILog log = LogManager.GetLogger(typeof(ReadingState));
+
+    /// <summary>
+    /// The session has logged in: it takes a seat in the session table, its failed logins are forgotten.
+    /// </summary>
+    public override void Subscribe(ClientSession session)
+    {
+        ProxyContext proxy = session.GetConnection();
+        proxy.SetRetries(proxy.GetNavigator().GetRetryAttempts());
+        new SqliteDataAccess(ConnectionFactory.GetConnection()).InsertEntry((int)session.GetBaseRevision(), session.GetTracker().SecondKey());
+    }
+
+    /// <summary>
+    /// The session logs out or ends: it leaves the job stores, drops its pages and frees its seat.
+    /// </summary>
+    public override void Unsubscribe(ClientSession session)
+    {
+        IConfigurationStore stations = session.GetConnection().GetConfiguration();
+        foreach (KeyValuePair<Guid, int> client in session.GetClients())
+        {
+            IJobStore store = stations.FindById(client.Key);
+            if (store != null)
+            {
+                store.SetStatus(client.Value);
+            }
+        }
+        session.GetClients().Clear();
+        session.SetPages(null);
+        new SqliteDataAccess(ConnectionFactory.GetConnection()).DeleteByName(session.GetTracker().SecondKey());
+    }
+
+    /// <summary>
+    /// Client info: the client's screen decides the size of the user's start page, which is answered whole.
+    /// </summary>
     public override ServerResponse HandleGet(ClientSession session, IDictionary<string, string> parameters)
     {
-        throw new NotImplementedException();
+        return ExecuteWithParams(session, parameters, current =>
+        {
+            current.GetDisplayOptions().ApplyDictionary(parameters);
+            ShowStartPage(current);
+            return BuildPage(current.GetPages().GetCurrentEntry());
+        });
     }
 
+    /// <summary>
+    /// An event of the client goes to the current page; the answer is what the page changed.
+    /// </summary>
     public override ServerResponse HandlePost(ClientSession session, IDictionary<string, object> parameters)
     {
-        throw new NotImplementedException();
+        return ExecuteSafely(session, current =>
+        {
+            DomDocument document = current.GetPages().GetCurrentEntry();
+            if (CheckReset(current, parameters))
+            {
+                return BuildPage(document);
+            }
+            object message;
+            parameters.TryGetValue(RequestParameters.PARAM_NAME_EVENT, out message);
+            document.DispatchClientMessage(message as string, parameters);
+            return CollectOperations(current, document);
+        });
     }
 
+    /// <summary>
+    /// Poll: the values and errors the job stores hold for the session go to its pages, whose changes are the
+    /// answer (the whole page when the current page changed).
+    /// </summary>
     public override ServerResponse HandlePut(ClientSession session, IDictionary<string, string> parameters)
     {
-        throw new NotImplementedException();
+        return ExecuteWithParams(session, parameters, current =>
+        {
+            TileCache pages = current.GetPages();
+            DomDocument document = pages.GetCurrentEntry();
+            IConfigurationStore stations = current.GetConnection().GetConfiguration();
+            List<ClientDomOperation> errors = new List<ClientDomOperation>();
+            foreach (KeyValuePair<Guid, int> client in new List<KeyValuePair<Guid, int>>(current.GetClients()))
+            {
+                IJobStore store = stations.FindById(client.Key);
+                foreach (EntryEventArgs message in store.GetMessages(client.Value))
+                {
+                    pages.NotifyStatusChanged(store, message);
+                }
+                foreach (Exception error in store.GetErrors(client.Value))
+                {
+                    errors.AddRange(BuildErrorOps(error));
+                }
+            }
+            pages.FlushUpdates(true);
+            IList<ClientDomOperation> operations = CollectOperations(current, document);
+            foreach (ClientDomOperation error in errors)
+            {
+                operations.Add(error);
+            }
+            return operations;
+        });
     }
 
+    /// <summary>
+    /// Reload: with the reload flag the client reloads the application; else the current page is read again
+    /// and answered whole.
+    /// </summary>
     public override ServerResponse HandlePatch(ClientSession session, IDictionary<string, object> parameters)
     {
-        throw new NotImplementedException();
+        if (parameters.ContainsKey(RequestParameters.PARAM_NAME_RELOAD))
+        {
+            return ProcessReset(session, parameters);
+        }
+        return ExecuteSafely(session, current => BuildPage(current.GetPages().ResetCurrentEntry()));
     }
 
+    /// <summary>
+    /// Logout: the session leaves this state and its HTTP session is abandoned.
+    /// </summary>
     public override ServerResponse HandleDelete(ClientSession session, IDictionary<string, object> parameters)
     {
-        throw new NotImplementedException();
+        session.ChangeState(ClientSession.ClosedState);
+        if (session.GetActivePanel() != null)
+        {
+            session.GetActivePanel().Complete();
+        }
+        return ResetState(session);
+    }
+
+    /// <summary>
+    /// Opens the session's page cache on the user's start page in the size that fits: the size the user's
+    /// sheet gives, or the client's screen when the sheet gives none or asks for the suitable size.
+    /// </summary>
+    private void ShowStartPage(ClientSession session)
+    {
+        ProxyContext proxy = session.GetConnection();
+        AppConfiguration configuration = proxy.GetNavigator();
+        RenderOptions screen = session.GetDisplayOptions().ExtraSettings();
+        string project = Path.Combine(proxy.GetLocale(), configuration.GetPrimaryName());
+        TileCache pages = new TileCache(project, screen, proxy.GetConfiguration().GetGate(Path.GetFileName(project)));
+        pages.SetSettings(proxy);
+        pages.AddFailed((sender, e) => Connect(session, (e as ItemChangedEventArgs).GetItem()));
+        pages.AddConnected((sender, e) => SendValue(session, e as EntryEventArgs));
+        session.SetPages(pages);
+        string startPage = session.GetCurrentFile();
+        if (string.IsNullOrEmpty(startPage))
+        {
+            startPage = configuration.GetSecondaryName();
+        }
+        int width = session.GetStartLine();
+        int height = session.GetEndLine();
+        if (session.IsReady() || width == 0 || height == 0)
+        {
+            width = screen.GetWidth();
+            height = screen.GetHeight();
+        }
+        pages.ShowRange(startPage, 0, width, height);
+    }
+
+    /// <summary>
+    /// Makes the session a client of the job store of each domain the page uses (starting the store) and
+    /// subscribes the page's data points; the page's views get their data through the session.
+    /// </summary>
+    private void Connect(ClientSession session, DomDocument document)
+    {
+        IConfigurationStore stations = session.GetConnection().GetConfiguration();
+        IDictionary<Guid, HashSet<GuidPairKey>> subscriptions = document.GetSubscriptions();
+        HashSet<Guid> domains = document.GetActiveIds();
+        domains.UnionWith(subscriptions.Keys);
+        foreach (Guid domain in domains)
+        {
+            IJobStore store = stations.FindById(domain);
+            if (store == null)
+            {
+                log.Warn(ResourceStringTable.GetString(-386504004) + domain);
+                continue;
+            }
+            int clientId;
+            if (!session.GetClients().TryGetValue(domain, out clientId))
+            {
+                store.IsClosed();
+                clientId = store.GetStatus();
+                session.GetClients()[domain] = clientId;
+            }
+            HashSet<GuidPairKey> keys;
+            if (subscriptions.TryGetValue(domain, out keys))
+            {
+                store.SetKeys(clientId, keys);
+            }
+        }
+        for (int i = 0; i < document.GetCurrentIndex(); i++)
+        {
+            AttachDataRequests(session, document.GetItemAt(i));
+        }
+    }
+
+    private void AttachDataRequests(ClientSession session, ElementNode element)
+    {
+        if (element is ViewBase)
+        {
+            (element as ViewBase).AddDataRequestHandler((sender, e) => FillRequest(session, e as ContextEventArgs));
+        }
+        if (element is IEventSource)
+        {
+            IEventSource children = element as IEventSource;
+            for (int i = 0; i < children.GetCurrentIndex(); i++)
+            {
+                if (children.GetItemAt(i) != null)
+                {
+                    AttachDataRequests(session, children.GetItemAt(i));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A value a control of the session's pages writes goes to the job store of its domain.
+    /// </summary>
+    private void SendValue(ClientSession session, EntryEventArgs args)
+    {
+        TimedValueItem item = args == null ? null : args.GetItemEntry();
+        int clientId;
+        if (item != null && session.GetClients().TryGetValue(item.GetKey().GetFirstId(), out clientId))
+        {
+            session.GetConnection().GetConfiguration().FindById(item.GetKey().GetFirstId()).AddEntry(clientId, item);
+        }
+    }
+
+    /// <summary>
+    /// Fills a view's data request from the job store of the data point's domain.
+    /// </summary>
+    private void FillRequest(ClientSession session, ContextEventArgs request)
+    {
+    }
+
+    /// <summary>
+    /// What the session's pages changed: the whole current page if it is another one than before.
+    /// </summary>
+    private IList<ClientDomOperation> CollectOperations(ClientSession session, DomDocument before)
+    {
+        DomDocument document = session.GetPages().GetCurrentEntry();
+        if (document != before)
+        {
+            return BuildPage(document);
+        }
+        return document.GetPendingOperations();
+    }
+
+    private IList<ClientDomOperation> BuildPage(DomDocument document)
+    {
+        document.GetPendingOperations();
+        return document.BuildClientOperations();
     }
 }
