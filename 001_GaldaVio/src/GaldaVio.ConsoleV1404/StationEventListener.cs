@@ -238,7 +238,7 @@ internal sealed class StationEventListener : IEsfAPacketListener
     {
         IList<string> paths;
         string path;
-        Guid userId = this.user.EsfGetID();
+        Guid userId = this.GetUserGuid();
 
         paths = new List<string>();
 
@@ -672,7 +672,7 @@ internal sealed class StationEventListener : IEsfAPacketListener
         IEsfADomInfo domInfo;
         IEsfADomSvcInfo serviceInfo;
 
-        Guid userId = this.user.EsfGetID();
+        Guid userId = this.GetUserGuid();
 
         project = null;
 

@@ -8,83 +8,170 @@ using GaldaVio.Model.JsonModel;
 /// </summary>
 internal sealed class ProcessManager : IConfigurationStore
 {
+    private readonly StationEventListener station = new StationEventListener();
+
+    private readonly object storesLock = new object();
+
+    private readonly IDictionary<Guid, IJobStore> stores = new Dictionary<Guid, IJobStore>();
+
+    private IJobStore current;
+
+    /// <summary>
+    /// Connects to the station (at the start of the application).
+    /// </summary>
     public void Load()
     {
-        throw new NotImplementedException();
+        station.Start();
     }
 
+    /// <summary>
+    /// Closes the job stores, which releases their domains, and disconnects from the station (at shutdown).
+    /// </summary>
     public void Save()
     {
-        throw new NotImplementedException();
+        lock (storesLock)
+        {
+            foreach (IJobStore store in stores.Values)
+            {
+                store.Close();
+            }
+            stores.Clear();
+            current = null;
+        }
+        station.Stop();
     }
 
+    /// <summary>
+    /// Nothing in the server calls it, and nothing shows what it would import.
+    /// </summary>
     public int Import(string source, string target)
     {
-        throw new NotImplementedException();
+        throw new NotSupportedException();
     }
 
+    /// <summary>
+    /// Nothing in the server calls it, and nothing shows what it would limit.
+    /// </summary>
     public void SetLimit(int limit)
     {
-        throw new NotImplementedException();
+        throw new NotSupportedException();
     }
 
+    /// <summary>
+    /// The paths of the station's vis projects (the sites).
+    /// </summary>
     public IList<string> GetNames()
     {
-        throw new NotImplementedException();
+        return station.GetDomainPaths();
     }
 
     public int GetCount()
     {
-        throw new NotImplementedException();
+        lock (storesLock)
+        {
+            return stores.Count;
+        }
     }
 
     public bool Contains(IJobStore store)
     {
-        throw new NotImplementedException();
+        lock (storesLock)
+        {
+            return stores.Values.Contains(store);
+        }
     }
 
     public void Add(IJobStore store)
     {
-        throw new NotImplementedException();
+        lock (storesLock)
+        {
+            stores[store.GetSessionId()] = store;
+            current = store;
+        }
     }
 
+    /// <summary>
+    /// The job store last opened or found, or null.
+    /// </summary>
     public IJobStore GetCurrent()
     {
-        throw new NotImplementedException();
+        lock (storesLock)
+        {
+            return current;
+        }
     }
 
     public bool IsEmpty()
     {
-        throw new NotImplementedException();
+        return GetCount() == 0;
     }
 
+    /// <summary>
+    /// The job store of a station project (domain); it is made on first use. Null when the station has no such project.
+    /// </summary>
     public IJobStore FindById(Guid id)
     {
-        throw new NotImplementedException();
+        lock (storesLock)
+        {
+            IJobStore store;
+            if (!stores.TryGetValue(id, out store))
+            {
+                PacketListener domain = station.GetDomain(id);
+                if (domain == null)
+                {
+                    return null;
+                }
+                store = new ValueSubscriptionManager(domain, station);
+                stores.Add(id, store);
+            }
+            current = store;
+            return store;
+        }
     }
 
     public void RemoveById(Guid id)
     {
-        throw new NotImplementedException();
+        lock (storesLock)
+        {
+            IJobStore store;
+            if (stores.TryGetValue(id, out store))
+            {
+                store.Close();
+                stores.Remove(id);
+                if (current == store)
+                {
+                    current = null;
+                }
+            }
+        }
     }
 
     public void Configure(ProcessConfiguration configuration)
     {
-        throw new NotImplementedException();
+        station.PushConfiguration(configuration);
     }
 
+    /// <summary>
+    /// The lock of the station's vis project of that name, or null.
+    /// </summary>
     public ILifecycleGate GetGate(string name)
     {
-        throw new NotImplementedException();
+        return station.FindDomainByName(name);
     }
 
+    /// <summary>
+    /// The names of the station's authorised users.
+    /// </summary>
     public IList<string> ListKeys()
     {
-        throw new NotImplementedException();
+        return station.GetAuthUserNames();
     }
 
+    /// <summary>
+    /// The password of the station's authorised user of that name, or null.
+    /// </summary>
     public string Translate(string text)
     {
-        throw new NotImplementedException();
+        return station.GetAuthUserPassword(text);
     }
 }

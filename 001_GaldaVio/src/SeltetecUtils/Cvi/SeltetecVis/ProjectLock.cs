@@ -81,7 +81,7 @@ internal sealed class ProjectLock : ILifecycleGate {
                 _visProjectAccess.SeltetecUnlock(_siteGuid, wWait, out pwLocked);
 
             }
-            ok = true;
+            ok = doLock == (pwLocked != 0);
         } catch (COMException comEx) {
             VisLogger.Debug("unable to lock vis: ", comEx);
         }

@@ -65,9 +65,9 @@ internal sealed class ValueSubscriptionManager : IJobStore
 			{
 				if (packetListener != null)
 				{
+					packetListener.Attach();
 					packetListener.AddPacketHandler(new PacketListener.PacketHandler(OnProjectEvent));
 					stationListener.AddPacketHandler(new StationEventListener.PacketHandler(OnStationEvent));
-					packetListener.Attach();
 				}
 				isStarted = true;
 				worker.Start();
@@ -191,7 +191,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 							{
 								lock (errorsLock)
 								{
-									clientErrors[clientId].Add(ex);
+									if (clientErrors.ContainsKey(clientId)) clientErrors[clientId].Add(ex);
 								}
 							}
 						});
@@ -216,14 +216,14 @@ internal sealed class ValueSubscriptionManager : IJobStore
 			try
 			{
 				TimedKey placeholder = new TimedValueItem(new DateTime(0), GetSessionId(), key.GetSecondId(), null);
-				lastValues[key] = placeholder;
+				lock (cacheLock) if (!lastValues.ContainsKey(key)) lastValues[key] = placeholder;
 				packetListener.SendArchiveRequest(key.GetSecondId(), index);
 			}
 			catch (Exception ex)
 			{
 				lock (errorsLock)
 				{
-					clientErrors[clientId].Add(ex);
+					if (clientErrors.ContainsKey(clientId)) clientErrors[clientId].Add(ex);
 				}
 			}
 		});
@@ -249,13 +249,17 @@ internal sealed class ValueSubscriptionManager : IJobStore
 					{
 						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as BlobValue).GetValue());
 					}
+					else
+					{
+						packetListener.SendValueEvent(item.GetKey().GetSecondId(), (item.GetValue() as ValueBase2).GetBoxedValue());
+					}
 
 				}
 				catch (Exception ex)
 				{
 					lock (errorsLock)
 					{
-						clientErrors[clientId].Add(ex);
+						if (clientErrors.ContainsKey(clientId)) clientErrors[clientId].Add(ex);
 					}
 				}
 			});
@@ -474,7 +478,8 @@ internal sealed class ValueSubscriptionManager : IJobStore
 				type == typeof(UInt16) ||
 				type == typeof(Byte) ||
 				type == typeof(float) ||
-				type == typeof(decimal))
+				type == typeof(decimal) ||
+				type == typeof(bool))
 			{
 				HandleNumericValue(id, timestamp, raw);
 			}
@@ -488,7 +493,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 			}
 			else
 			{
-				if (Log.IsDebugEnabled)
+				if (Log.IsErrorEnabled)
 				{
 					Log.Error("EsfAPVValueChange: " + GetSessionId() + " - " + id + " -> Cannot serve: ");
 				}

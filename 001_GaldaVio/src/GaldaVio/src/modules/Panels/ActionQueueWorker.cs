@@ -14,6 +14,8 @@ internal sealed class ActionQueueWorker
 
     private bool running;
 
+    private Thread thread;
+
     internal void Enqueue(Action action)
     {
         lock (queue)
@@ -27,11 +29,15 @@ internal sealed class ActionQueueWorker
     {
         lock (queue)
         {
+            if (running)
+            {
+                return;
+            }
             running = true;
+            thread = new Thread(Run);
+            thread.IsBackground = true;
+            thread.Start();
         }
-        Thread thread = new Thread(Run);
-        thread.IsBackground = true;
-        thread.Start();
     }
 
     internal void Stop()
@@ -50,11 +56,11 @@ internal sealed class ActionQueueWorker
             Action action;
             lock (queue)
             {
-                while (running && queue.Count == 0)
+                while (running && thread == Thread.CurrentThread && queue.Count == 0)
                 {
                     Monitor.Wait(queue);
                 }
-                if (!running)
+                if (!running || thread != Thread.CurrentThread)
                 {
                     return;
                 }
