@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The users that may log in and the profile of each (its alarm sheet: start page, page size, inactivity
-/// time-out, page links it may use), as the administration pages keep them in the server's database.
-/// Also checks a login.
+/// The profile of each user (its alarm sheet: start page, page size, inactivity time-out, page links it may
+/// use), as the administration pages keep them in the server's database; a user without a sheet gets the
+/// defaults. Also checks a login against the station's users.
 /// </summary>
 internal sealed class RouteTable
 {
@@ -37,16 +37,17 @@ internal sealed class RouteTable
     }
 
     /// <summary>
-    /// Checks a login: 0 = the user may log in, 1 = unknown user or wrong password, 2 = the user has no
-    /// alarm sheet (nothing to show).
+    /// Checks a login against the station's users (the client sends the MD5 hash of the password): 0 = the user
+    /// may log in, 1 = unknown user or wrong password, 2 = every seat of the session table is taken.
     /// </summary>
     internal int GoElementModify(string user, string password, ProxyContext session)
     {
-        if (!AlarmAccessManager.GetInstance().TryLogin(user, password, user))
+        string stored = session.GetConfiguration().Translate(user);
+        if (stored == null || string.Compare(HashHelper.ComputeMd5Hash(stored), password, true) != 0)
         {
             return 1;
         }
-        if (GetSheet(user) == null)
+        if (new SqliteDataAccess(ConnectionFactory.GetConnection()).CountRecords() >= bufferSize)
         {
             return 2;
         }
@@ -54,11 +55,12 @@ internal sealed class RouteTable
     }
 
     /// <summary>
-    /// The id of the user's sheet.
+    /// The id of the user's sheet (0: none).
     /// </summary>
     internal int GetRetryCount(string user)
     {
-        return GetSheet(user).GetRetryCount();
+        AlarmSheetConfig sheet = GetSheet(user);
+        return sheet == null ? 0 : sheet.GetRetryCount();
     }
 
     /// <summary>
@@ -66,22 +68,25 @@ internal sealed class RouteTable
     /// </summary>
     internal int GetClientWaitDuration(string user)
     {
-        return GetSheet(user).InactivityTimeoutInSeconds;
+        AlarmSheetConfig sheet = GetSheet(user);
+        return sheet == null ? 0 : sheet.InactivityTimeoutInSeconds;
     }
 
     internal string GetFileName(string user)
     {
-        return GetSheet(user).StartSheet;
+        return GetStartPage(user);
     }
 
     internal int GetStartLine(string user)
     {
-        return GetSheet(user).Width;
+        AlarmSheetConfig sheet = GetSheet(user);
+        return sheet == null ? 0 : sheet.Width;
     }
 
     internal int GetEndLine(string user)
     {
-        return GetSheet(user).Height;
+        AlarmSheetConfig sheet = GetSheet(user);
+        return sheet == null ? 0 : sheet.Height;
     }
 
     /// <summary>
@@ -89,7 +94,8 @@ internal sealed class RouteTable
     /// </summary>
     internal bool IsReady(string user)
     {
-        return GetSheet(user).SwitchToSuitableSheet;
+        AlarmSheetConfig sheet = GetSheet(user);
+        return sheet != null && sheet.SwitchToSuitableSheet;
     }
 
     /// <summary>

@@ -6,6 +6,8 @@ using log4net;
 using GaldaVio.RemoteMaintenance;
 using GaldaVio.SimpleUserManagement;
 
+[assembly: log4net.Config.XmlConfigurator]
+
 namespace GaldaVio.App
 {
     public class Global : HttpApplication

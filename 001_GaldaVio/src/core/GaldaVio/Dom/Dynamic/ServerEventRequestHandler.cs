@@ -113,7 +113,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 			_logger.Info("Sending cancel request to the external process for: '" + sceneObjectGuid + "', n.polls: " + requestContext.GetCurrentRevision() + ", session guid: " + requestContext.GetConnection().GetVersion());
 		}
 		IDictionary<string, object> domData = domOperations[0].Data[0];
-		domData.Add("message", string.Format(ErrorMessages.GetMessage08(), requestContext.GetConnection().GetVersion()));
+		domData["message"] = string.Format(ErrorMessages.GetMessage08(), requestContext.GetConnection().GetVersion());
 		domData.Add("n_polls", requestContext.GetConnection().GetVersion().ToString());
 		requestContext.ChangeState(ClientSession.ErrorState);
 		return domOperations;
