@@ -301,6 +301,7 @@ internal sealed class DimmerController : ControlBase
     {
         minPosition = 0d;
         maxPosition = 2 * GetStep();
+        _level = GetStep();
         SetPosition(GetStep());
         base.LoadAttributes();
     }

@@ -131,6 +131,15 @@ internal abstract class ControlBase : SubscriptionBase
     }
 
     /// <summary>
+    /// After loading the control shows its state: "no value yet" until its data point reports one.
+    /// </summary>
+    internal override void LoadAttributes()
+    {
+        base.LoadAttributes();
+        Reset();
+    }
+
+    /// <summary>
     /// A value of the control's data point arrived: it becomes the control's value and is shown.
     /// </summary>
     public override void NotifyItemChanged(object sender, EntryEventArgs args)

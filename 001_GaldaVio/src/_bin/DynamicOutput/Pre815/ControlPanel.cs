@@ -303,7 +303,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
     internal override bool Accepts ( object sender , ValueChangeArgs args )
         {
-            if ( ( args as ActionArgs ) . GetActionName ( ) == ResourceStringTable.GetString ( -386589112 ) )
+            if ( args is ActionArgs && ( args as ActionArgs ) . GetActionName ( ) == ResourceStringTable.GetString ( -386589112 ) )
             {
                 pendingCount = 0 ;
                 isPublished = false ;

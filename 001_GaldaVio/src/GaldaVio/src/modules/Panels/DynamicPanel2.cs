@@ -160,6 +160,10 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
 
     internal override bool Accepts(object sender, ValueChangeArgs args)
     {
+        if (!(args is LabelHost))
+        {
+            return true;
+        }
         string text = ((object)args as LabelHost).LabelText();
         if (IsValidValue(text))
         {
