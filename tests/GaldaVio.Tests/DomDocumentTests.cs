@@ -42,7 +42,6 @@ public class DomDocumentTests
         ContainerNode group = (ContainerNode)page.Create("groupBox", "g1");
         ElementNode light = page.Create("switch", "s1", "switchMode", "on");
         DomPage.Bind(light, "setValue", Domain, Point);
-        light.LoadAttributes();
         group.AttachChild(light, "left");
         page.Register(group);
         page.Show();

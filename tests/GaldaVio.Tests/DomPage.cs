@@ -55,7 +55,6 @@ internal sealed class DomPage
         ElementNode element = Proxy.GetSchedule().CreateEs(key);
         element.SetSettings(Proxy);
         element.Initialize();
-        element.FindItem("name").SetDisplayLabel(id);
         element.FindItem("id").SetDisplayLabel(id);
         for (int i = 0; i < attributes.Length; i += 2)
         {

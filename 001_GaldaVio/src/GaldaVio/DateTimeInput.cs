@@ -29,11 +29,6 @@ internal sealed class DateTimeInput : DomOperationDefaults
         dateField = value;
     }
 
-    internal DateTime GetDate()
-    {
-        return GetDateField().GetDateValue();
-    }
-
     internal void SetDate(DateTime value)
     {
         GetDateField().SetDateValue(value);

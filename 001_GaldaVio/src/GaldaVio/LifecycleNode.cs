@@ -18,9 +18,12 @@ internal abstract class LifecycleNode : ItemCollection
         AddItem(captionItem);
     }
 
+    /// <summary>
+    /// The node's name; a node the page file gives only an id goes by its id.
+    /// </summary>
     internal override string GetName()
     {
-        return nameItem.GetStringValue();
+        return nameItem.GetStringValue() != string.Empty ? nameItem.GetStringValue() : captionItem.GetStringValue();
     }
 
     internal override void SetName(string name)
@@ -29,9 +32,12 @@ internal abstract class LifecycleNode : ItemCollection
         nameItem.SetStringValue(name ?? string.Empty);
     }
 
+    /// <summary>
+    /// The node's id (the client's key for it); a node the page file gives only a name goes by its name.
+    /// </summary>
     internal string GetCaption()
     {
-        return captionItem.GetStringValue();
+        return captionItem.GetStringValue() != string.Empty ? captionItem.GetStringValue() : nameItem.GetStringValue();
     }
 
     internal IProjectSettings GetOwner2()

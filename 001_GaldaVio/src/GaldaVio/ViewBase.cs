@@ -64,29 +64,14 @@ internal abstract class ViewBase : ElementNode
         kind = value;
     }
 
-    internal string GetTemplateName()
-    {
-        return templateName;
-    }
-
     internal void SetTemplateName(string value)
     {
         templateName = value;
     }
 
-    internal bool IsPersistent()
-    {
-        return persistent;
-    }
-
     internal void SetPersistent(bool value)
     {
         persistent = value;
-    }
-
-    internal bool IsShared()
-    {
-        return shared;
     }
 
     internal void SetShared(bool value)

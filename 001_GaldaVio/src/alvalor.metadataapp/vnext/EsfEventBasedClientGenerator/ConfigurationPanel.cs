@@ -84,11 +84,6 @@ internal sealed class ConfigurationPanel : LifecycleNode
         return codeField.GetStringValue();
     }
 
-    internal void SetCodeText(string value)
-    {
-        codeField.SetStringValue(value);
-    }
-
     internal bool GetActiveFlag()
     {
         return activeField.GetBoolValue();
