@@ -69,6 +69,7 @@ public class ControlTests
         page.Document.FlushUpdates(true);
         Assert.Equal(7d, ((ViewBase)dimmer).GetAltitude());
 
+        // the last press five seconds ago: the hold-off is over
         typeof(DimmerController).GetField("_lastChangeTicks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dimmer, 0L);
         page.Document.FlushUpdates(true);
         Assert.Equal(4d, ((ViewBase)dimmer).GetAltitude());
