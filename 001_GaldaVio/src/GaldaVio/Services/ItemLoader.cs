@@ -97,7 +97,7 @@ internal sealed class ItemLoader : IRecordProperties
     {
         ConfigurationPanel panel = new ConfigurationPanel(name);
         panel.SetSettings(settings);
-        panel.SetCodeText(code);
+        panel.FindItem(ResourceStringTable.GetString(-386578089)).SetStringValue(code);
         panel.SetOwnerText(owner);
         panel.SetNotesText(notes);
         panel.SetSummaryText(category);

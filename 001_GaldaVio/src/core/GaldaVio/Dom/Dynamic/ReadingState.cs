@@ -205,7 +205,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     {
         if (element is ViewBase)
         {
-            (element as ViewBase).AddDataRequestHandler((sender, e) => FillRequest(session, e as ContextEventArgs));
+            (element as ViewBase).AddDataRequestHandler((sender, e) => FillRequest(session, sender, e as ContextEventArgs));
         }
         if (element is IEventSource)
         {
@@ -234,10 +234,73 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     }
 
     /// <summary>
-    /// Fills a view's data request from the job store of the data point's domain.
+    /// Fills a view's data request from the job store of the data point's domain, or hands the data the client
+    /// sent with it to the store: a scene (subscription session), a time-switch schedule (viewer), the archive
+    /// properties (dynamic panel), the sheets (sheet selection). A series (node, rows) is asked of the station;
+    /// its values come with a later poll.
     /// </summary>
-    private void FillRequest(ClientSession session, ContextEventArgs request)
+    private void FillRequest(ClientSession session, object sender, ContextEventArgs request)
     {
+        IConfigurationStore stations = session.GetConnection().GetConfiguration();
+        if (request is RequestContext)
+        {
+            RequestContext sheets = request as RequestContext;
+            IJobStore current = stations.GetCurrent();
+            if (sheets.GetValues() != null)
+            {
+                current.SetObjectMetadata(sheets.GetPayload(), sheets.GetValues());
+            }
+            else
+            {
+                sheets.SetValues(current.GetObjectMetadata());
+            }
+            return;
+        }
+        GuidPairKey key = request is NodeContext2 ? (request as NodeContext2).GetNode()
+            : request is ScopedDataRequest ? (request as ScopedDataRequest).GetRequestKey()
+            : request is NodeContext ? (request as NodeContext).GetNode() : (request as RowSetController).GetNode();
+        IJobStore store = stations.FindById(key.GetFirstId());
+        Guid id = key.GetSecondId();
+        if (request is NodeContext2)
+        {
+            NodeContext2 scene = request as NodeContext2;
+            if (scene.GetAttributes() != null)
+            {
+                store.SetAttributes(id, scene.GetAttributes());
+            }
+            else
+            {
+                scene.SetAttributes(store.GetAttributes(id));
+            }
+        }
+        else if (request is ScopedDataRequest)
+        {
+            ScopedDataRequest data = request as ScopedDataRequest;
+            if (data.GetArguments() != null && sender is ViewerPanel)
+            {
+                store.SetMetadata(id, data.GetArguments());
+            }
+            else if (data.GetArguments() != null)
+            {
+                store.SetProperties(id, data.GetArguments());
+            }
+            else
+            {
+                data.SetArguments(sender is ViewerPanel ? store.GetMetadata(id) : store.GetProperties(id));
+            }
+        }
+        else
+        {
+            int clientId;
+            if (session.GetClients().TryGetValue(key.GetFirstId(), out clientId))
+            {
+                store.MoveRecord(clientId, key, session.GetConnection().GetCacheLimit());
+            }
+            if (request is NodeContext && (request as NodeContext).GetItems() == null)
+            {
+                (request as NodeContext).SetItems(new List<IDictionary<string, object>>());
+            }
+        }
     }
 
     /// <summary>
