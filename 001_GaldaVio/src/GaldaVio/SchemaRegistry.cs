@@ -7,6 +7,6 @@ internal static class SchemaRegistry
 {
     internal static readonly IDictionary<string, string> SchemaNameSpace = new Dictionary<string, string>()
     {
-        { ResourceStringTable.GetString(-386500831), ResourceStringTable.GetString(-386500832) }
+        { ResourceStringTable.GetString(-386579346), ResourceStringTable.GetString(-386502000) }
     };
 }

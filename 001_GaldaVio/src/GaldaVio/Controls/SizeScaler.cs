@@ -56,6 +56,14 @@ internal sealed class SizeScaler : IDeviceCommandSink
     {
         scaleX = 1d;
         scaleY = 1d;
+        // the screen in the page's orientation (mode 1/2 may show a page turned against the screen)
+        int width = firstDimension != 0 && (host.GetWidth() > host.GetHeight()) != (secondDimension > thirdDimension) ? host.GetHeight() : host.GetWidth();
+        int height = width == host.GetWidth() ? host.GetHeight() : host.GetWidth();
+        if (width > 0 && height > 0 && secondDimension > 0 && thirdDimension > 0)
+        {
+            scaleX = (double)width / secondDimension;
+            scaleY = (double)height / thirdDimension;
+        }
     }
 
     public void Visit(DomDocument document, bool enter, int depth)

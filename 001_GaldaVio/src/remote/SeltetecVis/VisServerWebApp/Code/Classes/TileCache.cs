@@ -124,7 +124,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                     TrimEntries();
                     document.SetRootValue(key);
                     document.versionCounter = mode;
-                    if (key.IndexOf('x') > 0 && key.IndexOf('_') > 0)
+                    if (key.IndexOf('_') > 0 && System.Text.RegularExpressions.Regex.IsMatch(key.Substring(0, key.IndexOf('_')), ResourceStringTable.GetString(-386580808)))
                     {
                         document.firstIndex = Convert.ToInt32(key.Substring(0, key.IndexOf('x')), CultureInfo.InvariantCulture);
                         document.lastIndex = Convert.ToInt32(key.Substring(key.IndexOf('x') + 1, key.IndexOf('_') - key.IndexOf('x') - 1), CultureInfo.InvariantCulture);
@@ -343,6 +343,8 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
             oldest.RemoveScriptRequested(ApplyTileData);
             oldest.RemoveAlertRaised(HandleNameChanged);
             entries.RemoveAt(0);
+            oldest.Remove();
+            oldest.Dispose();
         }
     }
 
