@@ -56,9 +56,14 @@ internal sealed class SizeScaler : IDeviceCommandSink
     {
         scaleX = 1d;
         scaleY = 1d;
-        // the screen in the page's orientation (mode 1/2 may show a page turned against the screen)
-        int width = firstDimension != 0 && (host.GetWidth() > host.GetHeight()) != (secondDimension > thirdDimension) ? host.GetHeight() : host.GetWidth();
-        int height = width == host.GetWidth() ? host.GetHeight() : host.GetWidth();
+        // the page's size (second, third) to the client's screen; in mode 1/2 the page may be turned against the screen
+        int width = host.GetWidth();
+        int height = host.GetHeight();
+        if (firstDimension != 0 && (width > height) != (secondDimension > thirdDimension))
+        {
+            width = host.GetHeight();
+            height = host.GetWidth();
+        }
         if (width > 0 && height > 0 && secondDimension > 0 && thirdDimension > 0)
         {
             scaleX = (double)width / secondDimension;
