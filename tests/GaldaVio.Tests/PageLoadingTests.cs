@@ -11,7 +11,6 @@ using Xunit;
 public class PageLoadingTests
 {
     private static readonly string WebRoot;
-    private static readonly object Gate;
 
     static PageLoadingTests()
     {
@@ -29,20 +28,18 @@ public class PageLoadingTests
         Type client = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem");
         typeof(ConfigurationManager).GetMethod("ChangeConfigurationSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
             .Invoke(null, new object[] { Activator.CreateInstance(client, true) });
-        StationEventListener station = new StationEventListener();
-        station.Start();
-        Gate = station.FindDomainByName("Demo House");
     }
 
-    // a session's page cache: the session's view of the server context, the client's screen, the project lock
+    // a session's page cache: the session's view of the server context, the client's screen, the station project's lock
     private static object OpenCache(string basePath, int width, int height)
     {
         ISessionContext context = SessionManager.CreateContext(WebRoot);
         context.SetTheme(Path.Combine(WebRoot, "locale"));
         context.SetPermissions(new HashSet<string>());
+        context.GetConfiguration().Load();
         RenderOptions screen = new RenderOptions();
         screen.ApplyValues(new Dictionary<string, string> { { "width", width.ToString() }, { "height", height.ToString() } });
-        TileCache cache = new TileCache(basePath, screen, (ILifecycleGate)Gate);
+        TileCache cache = new TileCache(basePath, screen, context.GetConfiguration().GetGate("Demo House"));
         cache.SetSettings(new ContextFactory().CreateView(context));
         cache.ShowRange("start", 0, width, height);
         return cache;
