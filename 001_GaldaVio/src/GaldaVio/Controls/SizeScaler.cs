@@ -56,6 +56,19 @@ internal sealed class SizeScaler : IDeviceCommandSink
     {
         scaleX = 1d;
         scaleY = 1d;
+        // the page's size (second, third) to the client's screen; in mode 1/2 the page may be turned against the screen
+        int width = host.GetWidth();
+        int height = host.GetHeight();
+        if (firstDimension != 0 && (width > height) != (secondDimension > thirdDimension))
+        {
+            width = host.GetHeight();
+            height = host.GetWidth();
+        }
+        if (width > 0 && height > 0 && secondDimension > 0 && thirdDimension > 0)
+        {
+            scaleX = (double)width / secondDimension;
+            scaleY = (double)height / thirdDimension;
+        }
     }
 
     public void Visit(DomDocument document, bool enter, int depth)
