@@ -54,7 +54,7 @@ namespace GaldaVio
                 string devId = dict["devId"];
 
                 script = "Seltetec.Protocol.clientData.isDevice = " + ToScriptLiteral(isDevice) + "; Seltetec.Protocol.clientData.devId = '" + HttpUtility.JavaScriptStringEncode(devId) + "';";
-                this.ClientScript.RegisterClientScriptBlock(this.GetType(), "isDevice", script);
+                this.ClientScript.RegisterClientScriptBlock(this.GetType(), "isDevice", script, true);
             }
             else
             {
@@ -90,7 +90,7 @@ namespace GaldaVio
                 Seltetec.Protocol.clientData.hmiCues = " + ToScriptLiteral(dict["hmiCues"]) + @";
             ";
 
-            this.ClientScript.RegisterClientScriptBlock(this.GetType(), "Seltetec.Protocol.clientData", script);
+            this.ClientScript.RegisterClientScriptBlock(this.GetType(), "Seltetec.Protocol.clientData", script, true);
         }
 
         private static string ToScriptLiteral(string value)
