@@ -15,7 +15,14 @@ using Xunit;
 
 // The web service as the browser calls it: the application context SessionManager.CreateSession makes at the
 // start, an HTTP session per browser (its tracker from SessionManager.BuildRequestContext, as Session_Start
-// stores it), and VisServer's web methods with the HttpContext of each call.
+// stores it), and VisServer's web methods with the HttpContext of each call. They run alone: the other tests write
+// the same station stand-in.
+[CollectionDefinition("WebService", DisableParallelization = true)]
+public class WebServiceCollection
+{
+}
+
+[Collection("WebService")]
 public class WebServiceTests
 {
     private static readonly object StartLock = new object();
@@ -56,11 +63,10 @@ public class WebServiceTests
     }
 
     // a browser: its HTTP session, and the HttpContext of each of its calls
-    private sealed class Browser : RequestTracker.IRequestCallback
+    private sealed class Browser
     {
         private readonly HttpSessionStateContainer session;
         private readonly SessionStateItemCollection items = new SessionStateItemCollection();
-        internal bool Abandoned;
 
         internal Browser()
         {
@@ -102,9 +108,9 @@ public class WebServiceTests
             return Call().HandleClientInfo("1", new Dictionary<string, string> { { "width", width.ToString() }, { "height", height.ToString() } });
         }
 
-        public void Complete()
+        internal bool Abandoned
         {
-            Abandoned = true;
+            get { return session.IsAbandoned; }
         }
     }
 
@@ -125,7 +131,7 @@ public class WebServiceTests
 
     private static IDictionary<string, object> Element(ServerResponse response, string id)
     {
-        return response.DomOps.Where(op => op.Name == "addElements").SelectMany(op => op.Data).Single(e => (string)e["id"] == id);
+        return response.DomOps.Where(op => op.Name == "addElements").SelectMany(op => op.Data).Single(e => e.ContainsKey("id") && (string)e["id"] == id);
     }
 
     [Fact]
@@ -177,10 +183,28 @@ public class WebServiceTests
     {
         Browser browser = new Browser();
         ServerResponse page = browser.Open(1024, 768);
-        Assert.Equal("switch", Element(page, "light")["type"]);
+        Assert.Equal("switchLevel", Element(page, "light")["type"]);
         Assert.Contains(page.DomOps, op => op.Name == "setDocument");
         Assert.Equal("800x600_start", browser.Sub.GetPages().GetCurrentEntry().GetRootValue());
         Assert.Equal("1024", browser.Sub.GetDisplayOptions().ExtraSettings().GetWidth().ToString());
+    }
+
+    // the light's state as the switch shows it: the caption of its theme ("On"/"Off"), if the operations change it
+    private static string LightCaption(IEnumerable<ClientDomOperation> operations)
+    {
+        return operations.Where(op => op.Name == "DomValue").SelectMany(op => op.Data)
+            .Where(d => (string)d["id"] == "light" && (string)d["name"] == "caption").Select(d => (string)d["value"]).LastOrDefault();
+    }
+
+    private static string PollLight(Browser browser, string expected)
+    {
+        string caption = null;
+        for (int wait = 0; wait < 250 && (caption == null || (expected != null && caption != expected)); wait++)
+        {
+            Thread.Sleep(20);
+            caption = LightCaption(browser.Call().Poll("1", new Dictionary<string, string>()).DomOps) ?? caption;
+        }
+        return caption;
     }
 
     [Fact]
@@ -190,19 +214,18 @@ public class WebServiceTests
         watcher.Open(800, 600);
         Browser writer = new Browser();
         writer.Open(800, 600);
-        writer.Call().Poll("1", new Dictionary<string, string>());
-
-        ServerResponse answer = writer.Call().HandleEvent("1", new Dictionary<string, object> { { "event", "activate" }, { "id", "light" }, { "state", true } });
-        Assert.NotEmpty(answer.DomOps);
-
-        List<ClientDomOperation> polled = new List<ClientDomOperation>();
-        for (int wait = 0; wait < 250 && !polled.Any(op => op.Data.Any(d => d.Values.Contains(true))); wait++)
+        SubscriptionBase light = (SubscriptionBase)writer.Sub.GetPages().GetCurrentEntry().FindElement("light");
+        for (int wait = 0; wait < 250 && light.IsUnknown(); wait++)
         {
             Thread.Sleep(20);
-            polled.AddRange(watcher.Call().Poll("1", new Dictionary<string, string>()).DomOps);
+            writer.Call().Poll("1", new Dictionary<string, string>());
         }
-        Assert.Contains(polled, op => op.Data.Any(d => d.Values.Contains(true)));
-        writer.Call().HandleEvent("1", new Dictionary<string, object> { { "event", "activate" }, { "id", "light" }, { "state", false } });
+        string after = light.GetValueField().GetDoubleValue() == 1d ? "Off" : "On";
+
+        ServerResponse answer = writer.Call().HandleEvent("1", new Dictionary<string, object> { { "event", "activate" }, { "id", "light" }, { "state", true } });
+
+        Assert.Equal(after, LightCaption(answer.DomOps) ?? PollLight(writer, after));
+        Assert.Equal(after, PollLight(watcher, after));
     }
 
     [Fact]
@@ -211,7 +234,7 @@ public class WebServiceTests
         Browser browser = new Browser();
         browser.Open(800, 600);
         ServerResponse page = browser.Call().Reload("1", new Dictionary<string, object>());
-        Assert.Equal("switch", Element(page, "light")["type"]);
+        Assert.Equal("switchLevel", Element(page, "light")["type"]);
 
         ServerResponse reload = browser.Call().Reload("1", new Dictionary<string, object> { { "reload", true } });
         Assert.Equal("UpdateControls", Assert.Single(reload.DomOps).Name);
@@ -224,7 +247,6 @@ public class WebServiceTests
         browser.Open(800, 600);
         Guid house = new Guid("0d000000-0000-4000-8000-000000000001");
         Assert.True(browser.Sub.GetClients().ContainsKey(house));
-        browser.Tracker.SetCompletion(browser);
 
         ServerResponse answer = browser.Call().Logout("1", new Dictionary<string, object>());
 

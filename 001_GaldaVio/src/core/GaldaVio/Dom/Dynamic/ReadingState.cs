@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Configuration;
 using GaldaVio.Dom.Dynamic;
 using log4net;
 
@@ -56,7 +56,8 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     }
 
     /// <summary>
-    /// An event of the client goes to the current page; the answer is what the page changed.
+    /// An event of the client goes to the current page; the answer is what the pages changed, with what the
+    /// station answered meanwhile.
     /// </summary>
     public override ServerResponse HandlePost(ClientSession session, IDictionary<string, object> parameters)
     {
@@ -70,41 +71,22 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             object message;
             parameters.TryGetValue(RequestParameters.PARAM_NAME_EVENT, out message);
             document.DispatchClientMessage(message as string, parameters);
-            return CollectOperations(current, document);
+            return Deliver(current, document);
         });
     }
 
     /// <summary>
-    /// Poll: the values and errors the job stores hold for the session go to its pages, whose changes are the
-    /// answer (the whole page when the current page changed).
+    /// Poll: the pages run their periodic work (inactivity time-out, pending control updates); the values and
+    /// errors the job stores hold for the session go to them; their changes are the answer (the whole page when
+    /// the current page changed).
     /// </summary>
     public override ServerResponse HandlePut(ClientSession session, IDictionary<string, string> parameters)
     {
         return ExecuteWithParams(session, parameters, current =>
         {
-            TileCache pages = current.GetPages();
-            DomDocument document = pages.GetCurrentEntry();
-            IConfigurationStore stations = current.GetConnection().GetConfiguration();
-            List<ClientDomOperation> errors = new List<ClientDomOperation>();
-            foreach (KeyValuePair<Guid, int> client in new List<KeyValuePair<Guid, int>>(current.GetClients()))
-            {
-                IJobStore store = stations.FindById(client.Key);
-                foreach (EntryEventArgs message in store.GetMessages(client.Value))
-                {
-                    pages.NotifyStatusChanged(store, message);
-                }
-                foreach (Exception error in store.GetErrors(client.Value))
-                {
-                    errors.AddRange(BuildErrorOps(error));
-                }
-            }
-            pages.FlushUpdates(true);
-            IList<ClientDomOperation> operations = CollectOperations(current, document);
-            foreach (ClientDomOperation error in errors)
-            {
-                operations.Add(error);
-            }
-            return operations;
+            DomDocument document = current.GetPages().GetCurrentEntry();
+            current.GetPages().FlushUpdates(true);
+            return Deliver(current, document);
         });
     }
 
@@ -136,15 +118,16 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
 
     /// <summary>
     /// Opens the session's page cache on the user's start page in the size that fits: the size the user's
-    /// sheet gives, or the client's screen when the sheet gives none or asks for the suitable size.
+    /// sheet gives, or the client's screen when the sheet gives none or asks for the suitable size. The pages
+    /// are read under the lock of the station's vis project (appSettings ProjectName) they belong to.
     /// </summary>
     private void ShowStartPage(ClientSession session)
     {
         ProxyContext proxy = session.GetConnection();
         AppConfiguration configuration = proxy.GetNavigator();
         RenderOptions screen = session.GetDisplayOptions().ExtraSettings();
-        string project = Path.Combine(proxy.GetLocale(), configuration.GetPrimaryName());
-        TileCache pages = new TileCache(project, screen, proxy.GetConfiguration().GetGate(Path.GetFileName(project)));
+        string projectName = ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386504005)];
+        TileCache pages = new TileCache(configuration.GetPrimaryName(), screen, proxy.GetConfiguration().GetGate(projectName));
         pages.SetSettings(proxy);
         pages.AddFailed((sender, e) => Connect(session, (e as ItemChangedEventArgs).GetItem()));
         pages.AddConnected((sender, e) => SendValue(session, e as EntryEventArgs));
@@ -301,6 +284,35 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
                 (request as NodeContext).SetItems(new List<IDictionary<string, object>>());
             }
         }
+    }
+
+    /// <summary>
+    /// Hands the values and errors the job stores hold for the session to its pages, and answers what the
+    /// pages changed since the document was the current one.
+    /// </summary>
+    private IList<ClientDomOperation> Deliver(ClientSession session, DomDocument document)
+    {
+        TileCache pages = session.GetPages();
+        IConfigurationStore stations = session.GetConnection().GetConfiguration();
+        List<ClientDomOperation> errors = new List<ClientDomOperation>();
+        foreach (KeyValuePair<Guid, int> client in new List<KeyValuePair<Guid, int>>(session.GetClients()))
+        {
+            IJobStore store = stations.FindById(client.Key);
+            foreach (EntryEventArgs message in store.GetMessages(client.Value))
+            {
+                pages.NotifyStatusChanged(store, message);
+            }
+            foreach (Exception error in store.GetErrors(client.Value))
+            {
+                errors.AddRange(BuildErrorOps(error));
+            }
+        }
+        IList<ClientDomOperation> operations = CollectOperations(session, document);
+        foreach (ClientDomOperation error in errors)
+        {
+            operations.Add(error);
+        }
+        return operations;
     }
 
     /// <summary>
