@@ -237,7 +237,7 @@ internal sealed class ScheduleStore {
                 var astroGateData = (IESFB_FAPTSG)persistStreamInit;
                 float _logitude;
                 float _lattitude;
-                if (GetLocationProperties(out _lattitude, out _logitude)) {
+                if (GetLocationProperties(out _logitude, out _lattitude)) {
                     astroGateData.SeltetecSetLocation(_logitude, _lattitude);
                 }
 
@@ -394,7 +394,7 @@ internal sealed class ScheduleStore {
                 min = 0.0; max = 100.0;
                 datapointReferenceEntry.Add(KEY_DATAPOINT_DISPLAY_TYPE, KEY_DP_TYPE_ANALOG);
                 if (!isMultiState) {
-                    CalculateMinMaxValue((double)datapointReference.varMinValue, (double)datapointReference.varMaxValue, ref min, ref max);
+                    CalculateMinMaxValue(Convert.ToDouble(datapointReference.varMinValue), Convert.ToDouble(datapointReference.varMaxValue), ref min, ref max);
                     datapointReferenceEntry.Add(KEY_DATAPOINT_MIN, min);
                     datapointReferenceEntry.Add(KEY_DATAPOINT_MAX, max);
                 } else {
@@ -428,16 +428,16 @@ internal sealed class ScheduleStore {
                     case (ushort)ESFB_FAPTSG_WeekCmdType_Enum.ESFB_FAPTSG_WEEKCMD_TIMER_BEFORESUNRISE:
                         weekCmdEntry.Add(KEY_WEEKCMD_TYPE, (CmdType.ASTRO));
                         weekCmdEntry.Add(KEY_WEEKCMD_SUB_TYPE, 0);
-                        weekCmdEntry.Add(KEY_WEEKCMD_HOUR, _sunrise.Hour);
-                        weekCmdEntry.Add(KEY_WEEKCMD_MINUTE, _sunrise.Minute);
-                        weekCmdEntry.Add(KEY_WEEKCMD_SECOND, _sunrise.Second);
+                        weekCmdEntry.Add(KEY_WEEKCMD_HOUR, weekCmd.wHours);
+                        weekCmdEntry.Add(KEY_WEEKCMD_MINUTE, weekCmd.wMinutes);
+                        weekCmdEntry.Add(KEY_WEEKCMD_SECOND, weekCmd.wSeconds);
                         break;
                     case (ushort)ESFB_FAPTSG_WeekCmdType_Enum.ESFB_FAPTSG_WEEKCMD_TIMER_AFTERSUNSET:
                         weekCmdEntry.Add(KEY_WEEKCMD_TYPE, (CmdType.ASTRO));
                         weekCmdEntry.Add(KEY_WEEKCMD_SUB_TYPE, 1);
-                        weekCmdEntry.Add(KEY_WEEKCMD_HOUR, _sunset.Hour);
-                        weekCmdEntry.Add(KEY_WEEKCMD_MINUTE, _sunset.Minute);
-                        weekCmdEntry.Add(KEY_WEEKCMD_SECOND, _sunset.Second);
+                        weekCmdEntry.Add(KEY_WEEKCMD_HOUR, weekCmd.wHours);
+                        weekCmdEntry.Add(KEY_WEEKCMD_MINUTE, weekCmd.wMinutes);
+                        weekCmdEntry.Add(KEY_WEEKCMD_SECOND, weekCmd.wSeconds);
                         break;
                 }
 
@@ -490,11 +490,11 @@ internal sealed class ScheduleStore {
     /// <returns></returns>
     private static ESFCFP1TIMESWOBJLib.ESFB_FAPTSG_WeekCmd[] GetWeekCommands(IDictionary<string, object> astrogates) {
         IList<ESFCFP1TIMESWOBJLib.ESFB_FAPTSG_WeekCmd> result = new List<ESFCFP1TIMESWOBJLib.ESFB_FAPTSG_WeekCmd>();
-        var datapointReferences = astrogates[KEY_DATAPOINT_REFERENCE] as Object[];
+        var datapointReferences = astrogates[KEY_DATAPOINT_REFERENCE] as System.Collections.IEnumerable;
         foreach (IDictionary<string, object> dprefEntry in datapointReferences) {
             var siteUniqueId = new Guid(dprefEntry[KEY_DATAPOINT_SITE] as string);
             var datapointUniquId = new Guid(dprefEntry[KEY_DATAPOINT_ITEM] as string);
-            var weekCommands = dprefEntry[KEY_DATAPOINT_WEEK_CMDS] as Object[];
+            var weekCommands = dprefEntry[KEY_DATAPOINT_WEEK_CMDS] as System.Collections.IEnumerable;
             foreach (IDictionary<string, object> weekCmdEntry in weekCommands) {
                 result.Add(InvertWeekcommandFormat(weekCmdEntry, siteUniqueId, datapointUniquId));
             }

@@ -41,7 +41,7 @@ internal sealed class AlarmSiteSynchronizer
         sheetNames = CollectSheetNames ( sheets ) ;
 
         IList < String > siteNames ;
-        siteNames = session . GetConfiguration ( ) . GetNames ( ) ;
+        siteNames = session . GetConfiguration ( ) . ListKeys ( ) ;
 
         if ( siteNames != null && siteNames . Count > 0 )
         {

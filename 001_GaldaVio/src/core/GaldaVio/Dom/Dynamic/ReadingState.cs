@@ -148,11 +148,16 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     }
 
     /// <summary>
-    /// Makes the session a client of the job store of each domain the page uses (starting the store) and
-    /// subscribes the page's data points; the page's views get their data through the session.
+    /// The page's views get their data through the session (a scene names its data points so); the session
+    /// becomes a client of the job store of each domain the page uses (starting the store) and subscribes the
+    /// page's data points.
     /// </summary>
     private void Connect(ClientSession session, DomDocument document)
     {
+        for (int i = 0; i < document.GetCurrentIndex(); i++)
+        {
+            AttachDataRequests(session, document.GetItemAt(i));
+        }
         IConfigurationStore stations = session.GetConnection().GetConfiguration();
         IDictionary<Guid, HashSet<GuidPairKey>> subscriptions = document.GetSubscriptions();
         HashSet<Guid> domains = document.GetActiveIds();
@@ -177,10 +182,6 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             {
                 store.SetKeys(clientId, keys);
             }
-        }
-        for (int i = 0; i < document.GetCurrentIndex(); i++)
-        {
-            AttachDataRequests(session, document.GetItemAt(i));
         }
     }
 
@@ -218,8 +219,8 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
 
     /// <summary>
     /// Fills a view's data request from the job store of the data point's domain, or hands the data the client
-    /// sent with it to the store: a scene (subscription session), a time-switch schedule (viewer), the archive
-    /// properties (dynamic panel), the sheets (sheet selection). A series (node, rows) is asked of the station;
+    /// sent with it to the store: a scene (subscription session), a time-switch schedule (dynamic panel), the
+    /// archive properties (viewer), the sheets (sheet selection). A series (node, rows) is asked of the station;
     /// its values come with a later poll.
     /// </summary>
     private void FillRequest(ClientSession session, object sender, ContextEventArgs request)
@@ -259,7 +260,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
         else if (request is ScopedDataRequest)
         {
             ScopedDataRequest data = request as ScopedDataRequest;
-            if (data.GetArguments() != null && sender is ViewerPanel)
+            if (data.GetArguments() != null && sender is DynamicPanel)
             {
                 store.SetMetadata(id, data.GetArguments());
             }
@@ -269,7 +270,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             }
             else
             {
-                data.SetArguments(sender is ViewerPanel ? store.GetMetadata(id) : store.GetProperties(id));
+                data.SetArguments(sender is DynamicPanel ? store.GetMetadata(id) : store.GetProperties(id));
             }
         }
         else

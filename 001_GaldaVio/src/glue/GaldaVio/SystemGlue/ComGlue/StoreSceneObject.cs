@@ -55,7 +55,7 @@ namespace GaldaVio.SystemGlue.ComGlue
 
                     ESFB_FP1SCENE_CHRef[] pChrefs = GetCrossReferences(pFP1Scene);
 
-                    foreach (IDictionary<string, object> sceneItem in sceneItems["SceneItems"] as object[])
+                    foreach (IDictionary<string, object> sceneItem in sceneItems["SceneItems"] as System.Collections.IEnumerable)
                     {
                         Guid domain = new Guid(sceneItem["Domain"] as string);
                         Guid item = new Guid(sceneItem["Item"] as string);
@@ -178,7 +178,7 @@ namespace GaldaVio.SystemGlue.ComGlue
                     if (!discrete)
                     {
                         // Set default max and minimum values depending on labels
-                        CalcMinMax((double)chref.varMinValue, (double)chref.varMaxValue, ref dMinOut, ref dMaxOut);
+                        CalcMinMax(Convert.ToDouble(chref.varMinValue), Convert.ToDouble(chref.varMaxValue), ref dMinOut, ref dMaxOut);
                         dataUnit.Add("MinValue", dMinOut);
                         dataUnit.Add("MaxValue", dMaxOut);
                     }
