@@ -1,10 +1,15 @@
 // Stand-in for the vendor's remote maintenance relay client (GaldaVio.RemoteMaintenance.VisRemoteMaintenance),
-// which no package registry serves. The real client opens a tunnel from the relay to the server; this one
-// keeps the registration and the activation, and opens no connection.
+// which no package registry serves. The real client opens a tunnel from the relay (an outside server) to this
+// server; this one keeps the relay's target, the server's url and the device's activation, logs them, and connects
+// nowhere.
+using log4net;
+
 namespace GaldaVio.RemoteMaintenance
 {
     public sealed class VisRemoteMaintenance
     {
+        private static readonly ILog log = LogManager.GetLogger(typeof(VisRemoteMaintenance));
+
         private readonly string targetUrl;
         private readonly string port;
         private readonly string serverUrl;
@@ -19,6 +24,7 @@ namespace GaldaVio.RemoteMaintenance
             this.targetUrl = targetUrl;
             this.port = port;
             this.serverUrl = serverUrl;
+            log.Info("Remote maintenance relay " + targetUrl + ":" + port + " (not connected: stand-in) for the server " + serverUrl);
         }
 
         /// <summary>
@@ -28,6 +34,7 @@ namespace GaldaVio.RemoteMaintenance
         {
             this.deviceKey = deviceKey;
             this.uuid = uuid;
+            log.Info("Remote maintenance activated for the device " + deviceKey + " (" + uuid + ") at " + targetUrl + ":" + port);
         }
     }
 }

@@ -174,6 +174,18 @@ internal sealed class AlarmAccessManager
         return da.DeleteSheet(_alarmSite.SheetName);
     }
 
+    /// <summary>
+    /// saves the changed alarm and, if it has them, its site access
+    /// </summary>
+    internal void UpdateAlarm(AlarmSheetConfig _alarmSite)
+    {
+        da.UpdateSheet(_alarmSite);
+        if (_alarmSite.GetAlarmStates() != null)
+        {
+            SetSiteAccess(_alarmSite.GetRetryCount(), _alarmSite.GetAlarmStates());
+        }
+    }
+
     internal void ClearCurrentUser()
     {
         currentUser = null;
@@ -213,7 +225,7 @@ internal sealed class AlarmAccessManager
     internal void SavePendingName()
     {
         var _instanceField = ba.ajk(ConnectionFactory.dmj);
-        _instanceField.SetNote(currentSelectedDomId);
+        _instanceField.SetDisplayName(currentSelectedDomId);
         ba.ajs(_instanceField);
     }
 

@@ -44,11 +44,28 @@ internal sealed class AlarmStore
     {
         Execute("INSERT INTO SHEETS (NAME, STARTSHEET, WIDTH, HEIGHT, ISPERMANENT, SCALETYPE, DISPLAYALARMSHEETS, INACTIVITYTIMEOUT, SWITCHTOSUITABLESHEET) "
             + "VALUES (@name, @startSheet, @width, @height, @isPermanent, @scaleType, @displayAlarmSheets, @inactivityTimeout, @switchToSuitableSheet)",
+            Parameters(sheet));
+    }
+
+    /// <summary>
+    /// Saves the changed sheet (the one with its id).
+    /// </summary>
+    internal void UpdateSheet(AlarmSheetConfig sheet)
+    {
+        Execute("UPDATE SHEETS SET NAME = @name, STARTSHEET = @startSheet, WIDTH = @width, HEIGHT = @height, ISPERMANENT = @isPermanent, "
+            + "SCALETYPE = @scaleType, DISPLAYALARMSHEETS = @displayAlarmSheets, INACTIVITYTIMEOUT = @inactivityTimeout, "
+            + "SWITCHTOSUITABLESHEET = @switchToSuitableSheet WHERE ID = @id", Parameters(sheet));
+    }
+
+    private static SQLiteParameter[] Parameters(AlarmSheetConfig sheet)
+    {
+        return new SQLiteParameter[] {
+            new SQLiteParameter("@id", sheet.GetRetryCount()),
             new SQLiteParameter("@name", sheet.SheetName), new SQLiteParameter("@startSheet", sheet.StartSheet ?? string.Empty),
             new SQLiteParameter("@width", sheet.Width), new SQLiteParameter("@height", sheet.Height),
             new SQLiteParameter("@isPermanent", sheet.IsPermanent), new SQLiteParameter("@scaleType", sheet.ScaleType),
             new SQLiteParameter("@displayAlarmSheets", sheet.DisplayAlarmSheets), new SQLiteParameter("@inactivityTimeout", sheet.InactivityTimeoutInSeconds),
-            new SQLiteParameter("@switchToSuitableSheet", sheet.SwitchToSuitableSheet));
+            new SQLiteParameter("@switchToSuitableSheet", sheet.SwitchToSuitableSheet) };
     }
 
     internal bool DeleteSheet(string name)

@@ -1,13 +1,18 @@
 using System;
+using System.IO;
+using System.Web;
+using log4net;
 
 namespace GaldaVio.SimpleUserManagement.Pages
 {
     /// <summary>
-    /// The administrator's login to the administration pages and the values it keeps in the session
-    /// (the file storage path being verified).
+    /// The administrator's login to the administration pages and the values it keeps in the session: the file
+    /// storage (a folder holding a saved database of the server) that the administrator chose to restore.
     /// </summary>
     internal sealed class MyFennorioAdministratorLoginManager
     {
+        private static readonly ILog log = LogManager.GetLogger(typeof(MyFennorioAdministratorLoginManager));
+
         private static readonly MyFennorioAdministratorLoginManager instance = new MyFennorioAdministratorLoginManager();
 
         internal static MyFennorioAdministratorLoginManager GetInstance()
@@ -16,11 +21,27 @@ namespace GaldaVio.SimpleUserManagement.Pages
         }
 
         /// <summary>
-        /// Takes over the file storage path the administrator verified.
+        /// Restores the server's database (its users, sheets and accesses) from the chosen file storage, then
+        /// forgets the choice.
         /// </summary>
         internal void RestoreFileStorage()
         {
-            throw new NotImplementedException();
+            string storage = HttpContext.Current.Session[ResourceStringTable.GetString(-386505003)] as string;
+            if (!string.IsNullOrEmpty(storage))
+            {
+                string database = ResourceStringTable.GetString(-386500821);
+                string folder = Path.Combine(HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory, ResourceStringTable.GetString(-386575634));
+                try
+                {
+                    File.Copy(Path.Combine(storage, database), Path.Combine(folder, database), true);
+                    log.Info(ResourceStringTable.GetString(-386505004) + storage);
+                }
+                catch (Exception e)
+                {
+                    log.Error(e);
+                }
+            }
+            ClearSessionValues();
         }
 
         /// <summary>
@@ -28,7 +49,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
         /// </summary>
         internal void ClearSessionValues()
         {
-            throw new NotImplementedException();
+            HttpContext.Current.Session.Remove(ResourceStringTable.GetString(-386505003));
         }
     }
 }

@@ -97,8 +97,8 @@ namespace GaldaVio.SimpleUserManagement.Pages
                 ISessionContext sessionContext = Application[GaldaVio.Constants.ApplicationWebSyncHandler] as ISessionContext;
 
                 ProcessConfiguration processConfiguration = new ProcessConfiguration(
-                                                                            Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.VIS_SERVER_IP],
-                                                                            Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.VIS_SERVER_PORT]
+                                                                            conf.GetSettingValue(ResourceStringTable.GetString(-386505005)),
+                                                                            conf.GetSettingValue(ResourceStringTable.GetString(-386593552))
                                                                            );
                 if (sessionContext != null)
                     sessionContext.GetConfiguration()?.Configure(processConfiguration);
@@ -123,7 +123,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
             IDictionary<GuidPairKey, bool> dicAccesses = Session[GaldaVio.SimpleUserManagement.Constants.EditedProjectAccesses] as Dictionary<GuidPairKey, bool>;
             Session[GaldaVio.SimpleUserManagement.Constants.EditedProjectAccesses] = null;
 
-            if (sheetConfig != null && sheetConfig != null)
+            if (sheetConfig != null)
             {
                 sheetConfig.SheetName = Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.PROJECT_NAME];
                 sheetConfig.StartSheet = Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.DESCRIPTION];
@@ -138,10 +138,10 @@ namespace GaldaVio.SimpleUserManagement.Pages
                 sheetConfig.SwitchToSuitableSheet = (Request.QueryString[ResourceStringTable.GetString(-386588440)] == GaldaVio.SimpleUserManagement.GlobalConstants.TRUE_STRING ? 1 : 0) != 0;
 
                 sheetConfig.SetAlarmStates(dicAccesses);
+                AlarmAccessManager.GetInstance().UpdateAlarm(sheetConfig);
             }
 
 
-            AlarmAccessManager.GetInstance().DeleteAlarm(sheetConfig);
         }
 
         protected void SubmitButton_Click(object sender, EventArgs e)

@@ -74,7 +74,7 @@ namespace GaldaVio.SimpleUserManagement
 
                     using (SQLiteCommand command = conn.CreateCommand())
                     {
-                        command.CommandText = "SELECT ID, NAME, PASSWORD, DEVICEKEY, UUID, ACTIVE, DEVICENAME, TARGETURL, PORT, VOICEENABLED FROM REMOTEACCESS WHERE ID = 1";
+                        command.CommandText = "SELECT ID, NAME, PASSWORD, UUID, DEVICEKEY, ACTIVE, DEVICENAME, TARGETURL, PORT, VOICEENABLED FROM REMOTEACCESS WHERE ID = 1";
                         command.CommandType = CommandType.Text;
                         SQLiteDataReader dr = command.ExecuteReader();
                         dt = new DataTable();
@@ -112,8 +112,8 @@ namespace GaldaVio.SimpleUserManagement
                     using (SQLiteCommand command = conn.CreateCommand())
                     {
                         command.CommandText = string.Format(
-                            @"INSERT INTO REMOTEACCESS 
-                                  (ID, NAME, PASSWORD, DEVICEKEY, UUID, ACTIVE, DEVICENAME, TARGETURL, PORT, VOICEENABLED)
+                            @"INSERT OR REPLACE INTO REMOTEACCESS 
+                                  (ID, NAME, PASSWORD, UUID, DEVICEKEY, ACTIVE, DEVICENAME, TARGETURL, PORT, VOICEENABLED)
                               VALUES 
                                   (
                                    1,

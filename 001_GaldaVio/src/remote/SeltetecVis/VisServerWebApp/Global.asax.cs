@@ -31,7 +31,7 @@ namespace GaldaVio.App
                 RemoteAccessUser user = dao.LoadUser();
                 if (user != null)
                 {
-                    if (user.TargetUrl != null && user.Port != null)
+                    if (!string.IsNullOrEmpty(user.TargetUrl) && !string.IsNullOrEmpty(user.Port))
                     {
                         Uri serverUri = new Uri(ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386573290)]);
                         remoteMaintenance = new VisRemoteMaintenance(user.TargetUrl, user.Port, serverUri.ToString());
