@@ -57,4 +57,24 @@ public class DomDocumentTests
         Assert.Empty(page.TakeWrites());
         Assert.Null(page.Document.FindElement("s1"));
     }
+    [Fact]
+    public void SheetItemsAsTheWebServiceDeliversThemReachTheSheet()
+    {
+        DomPage page = new DomPage();
+        ViewBase sheet = (ViewBase)page.Create("sheetSelection", "q1");
+        RequestContext request = null;
+        sheet.AddDataRequestHandler((sender, e) => request = e as RequestContext);
+        page.Register(sheet);
+        page.Show();
+        System.Collections.ArrayList list = new System.Collections.ArrayList
+        {
+            new Dictionary<string, object> { { "Id", "1" }, { "DomId", Domain.ToString() }, { "ItemId", Point.ToString() }, { "Name", " Light " }, { "FriendlyDescription", "hall" } },
+        };
+
+        page.Send("sheetItems", "q1", "list", list);
+
+        IDictionary<string, object> entry = ((IList<IDictionary<string, object>>)request.GetValues()["SceneItems"]).Single();
+        Assert.Equal("Light", entry["displayName"]);
+        Assert.Equal(Point.ToString(), entry["Item"]);
+    }
 }

@@ -570,9 +570,9 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             handled = true;
             object value = null;
             parameters.TryGetValue(ResourceStringTable.GetString(-386567599), out value);
-            if (value is object[])
+            if (value is System.Collections.ICollection)
             {
-                object[] entries = value as object[];
+                object[] entries = new System.Collections.ArrayList(value as System.Collections.ICollection).ToArray();
                 IDictionary<string, object> items = new Dictionary<string, object>();
                 for (int i = 0; i < entries.Length; i++)
                 {
