@@ -123,7 +123,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
             IDictionary<GuidPairKey, bool> dicAccesses = Session[GaldaVio.SimpleUserManagement.Constants.EditedProjectAccesses] as Dictionary<GuidPairKey, bool>;
             Session[GaldaVio.SimpleUserManagement.Constants.EditedProjectAccesses] = null;
 
-            if (sheetConfig != null)
+            if (sheetConfig != null && sheetConfig != null)
             {
                 sheetConfig.SheetName = Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.PROJECT_NAME];
                 sheetConfig.StartSheet = Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.DESCRIPTION];
