@@ -190,11 +190,6 @@ internal abstract class ViewBase : ElementNode
         dataRequest += handler;
     }
 
-    internal void RemoveDataRequestHandler(EventHandler handler)
-    {
-        dataRequest -= handler;
-    }
-
     internal void AddDataChangedHandler(EventHandler handler)
     {
         dataChanged += handler;

@@ -24,9 +24,4 @@ internal sealed class RowSetController : ContextEventArgs
     {
         return rows;
     }
-
-    internal void SetRows(IList<IDictionary<string, object>> value)
-    {
-        rows = value;
-    }
 }

@@ -14,7 +14,6 @@ internal sealed class ClientSession
     /// </summary>
     internal interface ITickable
     {
-        void Tick();
     }
 
     internal static readonly IDynamicResponder ClosedState = new global::ClosedState();
@@ -101,11 +100,6 @@ internal sealed class ClientSession
         revision = value;
     }
 
-    internal uint GetServerRevision()
-    {
-        return serverRevision;
-    }
-
     internal void SetServerRevision(uint value)
     {
         serverRevision = value;
@@ -174,11 +168,6 @@ internal sealed class ClientSession
     internal void SetRetryCount(int value)
     {
         retryCount = value;
-    }
-
-    internal bool IsDirty()
-    {
-        return isDirty;
     }
 
     internal void SetIsDirty(bool value)
