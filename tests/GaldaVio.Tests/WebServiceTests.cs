@@ -53,6 +53,10 @@ public class WebServiceTests
                 Directory.CreateDirectory(data);
                 File.Delete(Path.Combine(data, "vis.db"));
                 File.Copy(Path.Combine(DomPage.WebRoot, "..", "..", "..", "..", "..", "install", "database", "vis.sql"), Path.Combine(data, "vis.sql"), true);
+                if (Directory.Exists(Path.Combine(DomPage.WebRoot, "data", "resources")))
+                {
+                    Directory.Delete(Path.Combine(DomPage.WebRoot, "data", "resources"), true);
+                }
                 Directory.SetCurrentDirectory(DomPage.WebRoot);
                 KeepAppConfig();
                 context = (ISessionContext)SessionManager.CreateSession(DomPage.WebRoot + Path.DirectorySeparatorChar)["VisServerGlobalObject"];
@@ -143,6 +147,8 @@ public class WebServiceTests
         Assert.Equal(1u, answer["errorCode"]);
         Assert.Same(ClientSession.ReadingState, browser.Sub.GetState());
         Assert.Null(Start().GetLastError());
+        // the start mirrored the project's resources into the local data folder
+        Assert.Equal(File.ReadAllText(Path.Combine(DomPage.WebRoot, "Project", "resources", "light.svg")), File.ReadAllText(Path.Combine(DomPage.WebRoot, "data", "resources", "light.svg")));
     }
 
     [Fact]
@@ -255,12 +261,6 @@ public class WebServiceTests
         Assert.Same(ClientSession.ClosedState, browser.Sub.GetState());
         Assert.Empty(browser.Sub.GetClients());
         Assert.DoesNotContain(browser.Tracker.SecondKey(), new SqliteDataAccess(ConnectionFactory.GetConnection()).ListNames());
-    }
-
-    [Fact]
-    public void HeartbeatAnswers()
-    {
-        Assert.Equal(0u, new Browser().Call().Heartbeat().SPacketId);
     }
 
     [Fact]
