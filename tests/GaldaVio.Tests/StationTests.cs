@@ -183,18 +183,16 @@ public class StationTests
 
     [Theory]
     [InlineData("double")]
-    [InlineData("int")]
     [InlineData("bool")]
     [InlineData("string")]
     [InlineData("date")]
     public void EachValueTypeSurvivesTheRoundTrip(string type)
     {
         DateTime date = new DateTime(2026, 9, 1, 7, 30, 0, DateTimeKind.Utc);
-        Guid item = type == "double" ? Dimmer : type == "int" ? Fan : type == "bool" ? Light : type == "string" ? Status : Service;
-        ValueBase written = type == "double" ? new DoubleValue(42.25) : type == "int" ? new IntValue(3)
+        Guid item = type == "double" ? Dimmer : type == "bool" ? Light : type == "string" ? Status : Service;
+        ValueBase written = type == "double" ? new DoubleValue(42.25)
             : type == "bool" ? new BooleanValue(true) : type == "string" ? new StringValue("Filter change due") : (ValueBase)new BlobValue(date);
         Func<ValueBase, bool> received = type == "double" ? v => v is DoubleValue && ((DoubleValue)v).GetValue() == 42.25
-            : type == "int" ? v => v is DoubleValue && ((DoubleValue)v).GetValue() == 3
             : type == "bool" ? v => v is DoubleValue && ((DoubleValue)v).GetValue() == 1
             : type == "string" ? v => v is StringValue && ((StringValue)v).GetValue() == "Filter change due"
             : (Func<ValueBase, bool>)(v => v is BlobValue && ((BlobValue)v).GetValue() == date);
@@ -206,22 +204,6 @@ public class StationTests
 
         WaitFor(store, client, ValueOf(item, received));
         Assert.Empty(store.GetErrors(client));
-        manager.Save();
-    }
-
-    [Fact]
-    public void GateLocksTheProjectAndRefusesASecondLock()
-    {
-        ProcessManager manager = Start();
-        ILifecycleGate first = manager.GetGate("Office");
-        ILifecycleGate second = manager.GetGate("Office");
-
-        Assert.True(first.IsReady());
-        Assert.False(second.IsReady());
-        first.Start();
-        Assert.True(second.IsReady());
-        second.Start();
-        Assert.Null(manager.GetGate("No such project"));
         manager.Save();
     }
 

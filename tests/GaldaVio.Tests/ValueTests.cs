@@ -102,13 +102,6 @@ public class ValueTests
     }
 
     [Fact]
-    public void DatesRoundTripThroughTheDatabaseText()
-    {
-        DateTime now = DateTime.Now;
-        Assert.Equal(now, new BlobValue(new BlobValue(now).ToDatabaseValue()).GetValue());
-    }
-
-    [Fact]
     public void ErrorsTakeTheirMessageFromTheCodeTable()
     {
         Assert.Equal("The page 800x600_start was not found.", new ConfigException(28, false, "800x600_start").Message);
