@@ -11,6 +11,7 @@ using System.Web;
 using System.Web.SessionState;
 using GaldaVio.App;
 using GaldaVio.Dom.Dynamic;
+using Microsoft.Win32;
 using Xunit;
 
 // The web service as the browser calls it: the application context SessionManager.CreateSession makes at the
@@ -58,6 +59,13 @@ public class WebServiceTests
                     Directory.Delete(Path.Combine(DomPage.WebRoot, "data", "resources"), true);
                 }
                 Directory.SetCurrentDirectory(DomPage.WebRoot);
+                // the installation folder, as the program reads it: the registry value InstallDir, here in a machine
+                // registry of the test run (Mono reads MONO_REGISTRY_PATH at the first registry access)
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registry"));
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Welletra\FacilityPilot\VisServer"))
+                {
+                    key.SetValue("InstallDir", Path.GetFullPath(Path.Combine(DomPage.WebRoot, "..", "..", "..", "..", "..", "install")));
+                }
                 KeepAppConfig();
                 context = (ISessionContext)SessionManager.CreateSession(DomPage.WebRoot + Path.DirectorySeparatorChar)["VisServerGlobalObject"];
                 KeepAppConfig();
