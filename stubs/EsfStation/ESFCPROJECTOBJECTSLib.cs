@@ -1,7 +1,11 @@
 // Stands in for the station's COM interop libraries: ESFCPROJECTOBJECTSLib (project packets, archive requests,
-// the object store of a project).
+// the object store of a project). The library shows no interface for the archive properties of a data point and the
+// global properties of a project; here they are one plain property object of the object store (EsfCPropertyObject):
+// the named values the caller gives it, kept as the stream it persists to, so that the store holds its own copy.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 
 namespace ESFCPROJECTOBJECTSLib
 {
@@ -13,7 +17,8 @@ namespace ESFCPROJECTOBJECTSLib
 
     public enum OBJ_STORE_INFO : uint
     {
-        _OBJ_STORE_INFO_DIALOGRAM = 1
+        _OBJ_STORE_INFO_DIALOGRAM = 1,
+        _OBJ_STORE_INFO_PROPERTIES = 4
     }
 
     public interface IEsfAPacket
@@ -92,5 +97,33 @@ namespace ESFCPROJECTOBJECTSLib
         public int EsfGetValueCount() { return values.Count; }
 
         public object EsfGetValueAt(int index, ref Guid iid) { return ESFCCOMMONLib.Com.Query(values[index], iid); }
+    }
+
+    public interface IEsfAPropertyObject
+    {
+        IDictionary<string, object> EsfGetProperties();
+        void EsfSetProperties(IDictionary<string, object> properties);
+    }
+
+    public class EsfCPropertyObject : IEsfAPropertyObject, IPersistStreamInit
+    {
+        private byte[] stream;
+
+        internal EsfCPropertyObject Copy()
+        {
+            return new EsfCPropertyObject { stream = stream };
+        }
+
+        public IDictionary<string, object> EsfGetProperties()
+        {
+            return (IDictionary<string, object>)new BinaryFormatter().Deserialize(new MemoryStream(stream));
+        }
+
+        public void EsfSetProperties(IDictionary<string, object> properties)
+        {
+            MemoryStream target = new MemoryStream();
+            new BinaryFormatter().Serialize(target, properties);
+            stream = target.ToArray();
+        }
     }
 }

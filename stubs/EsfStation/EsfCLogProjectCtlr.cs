@@ -1,6 +1,6 @@
 // Stands in for the station's COM interop libraries: the controller of a vis-project domain (ESFCPROJECTOBJECTSLib):
 // its data points with their archive, the listeners it pushes process values to while the domain is activated,
-// its object store (scenes, time switches) and the lock of the vis project.
+// its object store (scenes, time switches, property objects) and the lock of the vis project.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -209,7 +209,8 @@ namespace ESFCPROJECTOBJECTSLib
         {
             ESFB_FP1SCENE scene = obj as ESFB_FP1SCENE;
             ESFB_FAPTSG timeSwitch = obj as ESFB_FAPTSG;
-            return scene != null ? scene.Copy() : timeSwitch != null ? timeSwitch.Copy() : obj;
+            EsfCPropertyObject properties = obj as EsfCPropertyObject;
+            return scene != null ? scene.Copy() : timeSwitch != null ? timeSwitch.Copy() : properties != null ? properties.Copy() : obj;
         }
 
         // Locks the vis project; waits up to wait seconds for another lock to end, else refuses.

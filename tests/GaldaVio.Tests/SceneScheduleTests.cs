@@ -10,11 +10,13 @@ using ESFCFP1TIMESWOBJLib;
 using ESFCPROJECTOBJECTSLib;
 using ESFCSTATIONLib;
 using GaldaVio.Dom.Dynamic;
+using GaldaVio.Model;
 using GaldaVio.SystemGlue.ComGlue;
 using Xunit;
 
 // The scene (5c..01) and the time switch (75..01) of the station stand-in's Demo House, as the page "linked" shows
-// them: the scene in its subscription view, the time switch in its dynamic panel; and the station project's lock.
+// them: the scene in its subscription view, the time switch in its dynamic panel; the archive properties of the
+// viewer's data point and the global properties (sheets) of the sheet selection; and the station project's lock.
 [Collection("WebService")]
 public class SceneScheduleTests
 {
@@ -131,6 +133,38 @@ public class SceneScheduleTests
                 browser.Event("command", "timeSwitch", "arguments", original);
             }
         });
+    }
+
+    [Fact]
+    public void TheViewersArchivePropertiesAreSavedAndLoadSortedByChannelInEverySession()
+    {
+        JobsBrowser browser = OpenLinkedPage();
+        browser.Event("action", "archive", "parameters", new Dictionary<string, object> { { "rows", new ArrayList {
+            new Dictionary<string, object> { { "Channel", 2 }, { "name", "night" } }, new Dictionary<string, object> { { "Channel", 1 }, { "name", "day" } } } } });
+
+        foreach (JobsBrowser session in new[] { browser, OpenLinkedPage() })
+        {
+            IDictionary<string, object> data = (IDictionary<string, object>)JobsBrowser.Data(session.Event("activate", "archive", "state", true), "DomInsert")["data"];
+            Assert.Equal(new[] { "day", "night" }, ((IEnumerable<IDictionary<string, object>>)data["rows"]).Select(row => row["name"]));
+        }
+    }
+
+    private static IDictionary<string, object> SheetItem(Guid item, string name)
+    {
+        return new Dictionary<string, object> { { "Id", name }, { "DomId", House.ToString() }, { "ItemId", item.ToString() }, { "Name", name }, { "FriendlyDescription", name } };
+    }
+
+    [Fact]
+    public void TheSheetSelectionsItemsAreSavedAndLoadedInEverySession()
+    {
+        JobsBrowser browser = OpenLinkedPage();
+        browser.Event("sheetItems", "sheets", "list", new ArrayList { SheetItem(Dimmer, "Dimmer"), SheetItem(new Guid("1e000000-0000-4000-8000-000000000001"), "Light") });
+
+        foreach (JobsBrowser session in new[] { browser, OpenLinkedPage() })
+        {
+            IDictionary<string, object> rows = JobsBrowser.Data(session.Event("activate", "sheets", "state", true), "DomRow");
+            Assert.Equal(new[] { "Dimmer", "Light" }, ((IEnumerable<AlexaSheetItemInformationModel>)rows["items"]).Select(item => item.Name));
+        }
     }
 
     [Fact]

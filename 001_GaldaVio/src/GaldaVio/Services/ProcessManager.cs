@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using GaldaVio.Model.JsonModel;
 
 /// <summary>
@@ -17,11 +18,17 @@ internal sealed class ProcessManager : IConfigurationStore
     private IJobStore current;
 
     /// <summary>
-    /// Connects to the station (at the start of the application).
+    /// Connects to the station (at the start of the application) and opens the job store of the station's vis project
+    /// the server belongs to (appSettings ProjectName): it is the current one until a session opens another.
     /// </summary>
     public void Load()
     {
         station.Start();
+        ProjectLock project = station.FindDomainByName(ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386504005)]);
+        if (project != null)
+        {
+            FindById(project.GetGuid());
+        }
     }
 
     /// <summary>
@@ -91,7 +98,7 @@ internal sealed class ProcessManager : IConfigurationStore
     }
 
     /// <summary>
-    /// The job store last opened or found, or null.
+    /// The job store last opened or found (from the start that of the vis project), or null.
     /// </summary>
     public IJobStore GetCurrent()
     {

@@ -61,6 +61,10 @@ internal sealed class ProjectLock : ILifecycleGate {
         LockVisApi(false);
     }
 
+    internal Guid GetGuid() {
+        return _siteGuid;
+    }
+
     private bool LockVisApi(bool doLock) {
         if (VisLogger.IsDebugEnabled) {
             VisLogger.Debug("Vis " + _visDom.GetUserGuid() + " : lockVisApi gidSite=" + _siteGuid);

@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
+using ESFCPROJECTOBJECTSLib;
 using GaldaVio.Model;
 
 /// <summary>
 /// Converts the items of an alarm sheet into the values the document reads (the entries list with the
 /// domain id, item id, name and description of each item), and keeps the global properties of a station
-/// project in its object store.
+/// project in its object store: they have no id of their own, the project keeps them under one fixed id.
 /// </summary>
 internal static class SheetConverter
 {
+    private static readonly Guid GlobalPropertiesId = Guid.Empty;
+
     internal static IDictionary<string, object> ToDictionary(IList<AlexaSheetItemInformationModel> items)
     {
         IList<IDictionary<string, object>> entries = new List<IDictionary<string, object>>();
@@ -28,11 +31,14 @@ internal static class SheetConverter
 
     internal static IDictionary<string, object> loadSceneObjectProperties(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController)
     {
-        throw new NotImplementedException();
+        IEsfAPropertyObject stored = (IEsfAPropertyObject)((ISeltetecALogProjectObjStore)projectController).SeltetecObjStoreLoad((uint)OBJ_STORE_INFO._OBJ_STORE_INFO_PROPERTIES, GlobalPropertiesId, 0);
+        return stored == null ? null : stored.EsfGetProperties();
     }
 
     internal static void storeSceneObjectProperties(object owner, ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, IDictionary<string, object> properties)
     {
-        throw new NotImplementedException();
+        IEsfAPropertyObject stored = new EsfCPropertyObject();
+        stored.EsfSetProperties(properties);
+        ((ISeltetecALogProjectObjStore)projectController).SeltetecObjStoreSave((uint)OBJ_STORE_INFO._OBJ_STORE_INFO_PROPERTIES, GlobalPropertiesId, 0, (IPersistStreamInit)stored);
     }
 }
