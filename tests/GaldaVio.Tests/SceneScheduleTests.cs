@@ -14,7 +14,8 @@ using GaldaVio.SystemGlue.ComGlue;
 using Xunit;
 
 // The scene (5c..01) and the time switch (75..01) of the station stand-in's Demo House, as the page "linked" shows
-// them: the scene in its subscription view, the time switch in its dynamic panel; and the station project's lock.
+// them: the scene in its subscription view, the time switch in its dynamic panel; the archived values of the dimmer
+// (1e..02) in the series of "heating"; and the station project's lock.
 [Collection("WebService")]
 public class SceneScheduleTests
 {
@@ -75,6 +76,34 @@ public class SceneScheduleTests
         {
             SaveSceneItem(browser, Dimmer, 30, true);
         }
+    }
+
+    // activate on the series control, then polls until the series comes (at most 5 s); its values
+    private static List<double> Series(JobsBrowser browser)
+    {
+        List<ClientDomOperation> answers = browser.Event("activate", "heating", "state", true).DomOps.ToList();
+        for (int wait = 0; wait < 250 && !answers.Any(op => op.Name == "DomShow"); wait++)
+        {
+            Thread.Sleep(20);
+            answers.AddRange(browser.Poll().DomOps);
+        }
+        Assert.DoesNotContain(answers, op => op.Name == "ServerCloseMessage");
+        return ((IEnumerable<IDictionary<string, object>>)answers.First(op => op.Name == "DomShow").Data[0]["items"]).Select(item => (double)item["intensity"]).ToList();
+    }
+
+    // the station answers the latest archived values (at most the server's limit), a write comes last
+    [Fact]
+    public void ASeriesControlShowsTheArchivedValuesOfItsDataPointAndALaterWrite()
+    {
+        JobsBrowser browser = OpenLinkedPage();
+        List<double> before = Series(browser);
+        JobsBrowser.Context().GetConfiguration().FindById(House).AddEntry(browser.Sub.GetClients()[House], new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(33.333)));
+
+        List<double> after = Series(browser);
+
+        Assert.Equal(33.33, after.Last());
+        Assert.Equal(before.Skip(before.Count + 1 - after.Count), after.Take(after.Count - 1));
+        Assert.DoesNotContain(browser.Poll().DomOps, op => op.Name == "ServerCloseMessage");
     }
 
     // ScheduleStore reads the building's place from the host's web configuration (ConfigurationMigrator). Outside a host

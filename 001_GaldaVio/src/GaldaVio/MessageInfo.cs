@@ -17,4 +17,9 @@ internal sealed class MessageInfo : TimedKey
     {
         samples.Add(new KeyValuePair<DateTime, ValueBase2>(time, value));
     }
+
+    internal IList<KeyValuePair<DateTime, ValueBase2>> GetSamples()
+    {
+        return samples;
+    }
 }

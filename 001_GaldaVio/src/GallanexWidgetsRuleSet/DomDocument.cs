@@ -783,7 +783,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         {
             IProjectController controller = pair.Value as IProjectController;
             ViewBase view = pair.Value as ViewBase;
-            if (controller != null && controller.IsSubscribedTo(args.GetEntry().GetKey()))
+            if (controller != null && controller.IsSubscribedTo(args.GetEntry().GetKey()) && (args.GetItemEntry() != null || view is SeriesExporter))
             {
                 if (view == null || view.IsLive())
                 {

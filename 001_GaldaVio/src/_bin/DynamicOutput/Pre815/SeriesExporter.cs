@@ -1,10 +1,11 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
 /// A control that publishes a series to the client: on the state message it asks the session for the
-/// series (a NodeContext when it publishes, a RowSetController with the rows otherwise) and hands it to the
-/// document, which sends it with the control's source, label, value and color settings. The client
-/// acknowledges with an action, which releases the session's lock.
+/// series (a NodeContext when it publishes, a RowSetController with the rows otherwise); the station's answer,
+/// the archived values of its data point, fills it, and the document sends it with the control's source, label,
+/// value and color settings. The client acknowledges with an action, which releases the session's lock.
 /// </summary>
 internal abstract class SeriesExporter : ControlBase
 {
@@ -17,6 +18,7 @@ internal abstract class SeriesExporter : ControlBase
     private TextStyle thirdElement;
     internal bool isPublished;
     internal int pendingCount;
+    private ContextEventArgs pendingRequest;
 
     protected SeriesExporter()
     {
@@ -79,8 +81,8 @@ internal abstract class SeriesExporter : ControlBase
     }
 
     /// <summary>
-    /// Asks the session for the series of the control's data point and hands it to the document; the
-    /// session stays locked until the client acknowledges.
+    /// Asks the session for the series of the control's data point; the session stays locked until the client
+    /// acknowledges.
     /// </summary>
     internal void PublishSeries(bool publish)
     {
@@ -100,8 +102,37 @@ internal abstract class SeriesExporter : ControlBase
             GetProxyContext().SetIsLocked(true);
             isPublished = true;
             pendingCount++;
-            RaiseContextChanged(this, request);
+            pendingRequest = request;
         }
+    }
+
+    /// <summary>
+    /// The archived values of the control's data point (time and value each) become the items or rows of the
+    /// pending series, which goes to the document; other entries are the control's values.
+    /// </summary>
+    public override void NotifyItemChanged(object sender, EntryEventArgs args)
+    {
+        MessageInfo series = args.GetMarkerEntry();
+        if (series == null)
+        {
+            base.NotifyItemChanged(sender, args);
+            return;
+        }
+        if (pendingRequest == null || !HasProject(series.GetKey().GetSecondId()))
+        {
+            return;
+        }
+        IList<IDictionary<string, object>> items = pendingRequest is RowSetController ? (pendingRequest as RowSetController).GetRows() : new List<IDictionary<string, object>>();
+        foreach (KeyValuePair<DateTime, ValueBase2> sample in series.GetSamples())
+        {
+            items.Add(new Dictionary<string, object> { { ResourceStringTable.GetString(-386576868), sample.Key }, { ResourceStringTable.GetString(-386568205), sample.Value.GetBoxedValue() } });
+        }
+        if (pendingRequest is NodeContext)
+        {
+            (pendingRequest as NodeContext).SetItems(items);
+        }
+        RaiseContextChanged(this, pendingRequest);
+        pendingRequest = null;
     }
 
     internal override void Initialize()

@@ -280,10 +280,6 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             {
                 store.MoveRecord(clientId, key, session.GetConnection().GetCacheLimit());
             }
-            if (request is NodeContext && (request as NodeContext).GetItems() == null)
-            {
-                (request as NodeContext).SetItems(new List<IDictionary<string, object>>());
-            }
         }
     }
 
