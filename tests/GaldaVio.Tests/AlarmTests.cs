@@ -16,18 +16,6 @@ public class AlarmTests
     private static readonly Guid LeakSensor = new Guid("1e000000-0000-4000-8000-000000000006");
     private static readonly Guid LeakAlarm = new Guid("a1000000-0000-4000-8000-000000000001");
 
-    // polls until an answer has a value the predicate matches (at most 5 s); the answers
-    private static List<ClientDomOperation> PollFor(JobsBrowser browser, Func<ClientDomOperation, IDictionary<string, object>, bool> match)
-    {
-        List<ClientDomOperation> answers = new List<ClientDomOperation>();
-        for (int wait = 0; wait < 250 && !answers.Any(op => op.Data.Any(data => match(op, data))); wait++)
-        {
-            Thread.Sleep(20);
-            answers.AddRange(browser.Poll().DomOps);
-        }
-        return answers;
-    }
-
     [Fact]
     public void AnAlarmOpensItsLinkedPageInAPollingSession()
     {
@@ -38,7 +26,7 @@ public class AlarmTests
         EsfCStation.GetLocal().SetAlarmState(House, LeakAlarm, true);
         try
         {
-            ClientDomOperation page = PollFor(browser, (op, data) => op.Name == "setDocument").Single(op => op.Name == "setDocument");
+            ClientDomOperation page = browser.PollFor((op, data) => op.Name == "setDocument").Single(op => op.Name == "setDocument");
             Assert.Equal("Technical room", ((IList<IDictionary<string, object>>)page.Data[0]["children"])[0]["caption"]);
             Assert.Equal("800x600_linked", browser.Sub.GetPages().GetCurrentEntry().GetRootValue());
         }
@@ -62,7 +50,7 @@ public class AlarmTests
         {
             store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, LeakSensor, new DoubleValue(1)));
 
-            Assert.Contains(PollFor(browser, (op, value) => (string)value["id"] == "alarms" && (string)value["name"] == "altitude_0" && (string)value["value"] == "1"),
+            Assert.Contains(browser.PollFor((op, value) => (string)value["id"] == "alarms" && (string)value["name"] == "altitude_0" && (string)value["value"] == "1"),
                 op => op.Name == "DomValue");
             for (int poll = 0; poll < 10; poll++)
             {
@@ -75,6 +63,28 @@ public class AlarmTests
         {
             store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, LeakSensor, new DoubleValue(0)));
             store.SetStatus(client);
+            AlarmAccessManager.GetInstance().SetSiteAccess(sheet, new Dictionary<GuidPairKey, bool>());
+        }
+    }
+
+    [Fact]
+    public void TheAlarmSheetSetsItsChannelByValueAndBySwitch()
+    {
+        ServerResponse page;
+        int sheet = AlarmAccessManager.GetInstance().GetAlarmByName("admin").GetRetryCount();
+        AlarmAccessManager.GetInstance().SetSiteAccess(sheet, new Dictionary<GuidPairKey, bool> { { new GuidPairKey(House, LeakAlarm), false } });
+        JobsBrowser browser = new JobsBrowser("admin", "secret", 800, 600, out page);
+        JobsBrowser watcher = new JobsBrowser("admin", "secret", 800, 600, out page);
+        try
+        {
+            browser.Event("SeriesSet", "alarms", "primary", 1, "series", 0);
+            watcher.AwaitValue("alarms", "altitude_0", value => value == "1");
+            browser.Event("SeriesSet", "alarms", "total", "off", "series", 0);
+            watcher.AwaitValue("alarms", "altitude_0", value => value == "0");
+        }
+        finally
+        {
+            browser.Event("SeriesSet", "alarms", "primary", 0, "series", 0);
             AlarmAccessManager.GetInstance().SetSiteAccess(sheet, new Dictionary<GuidPairKey, bool>());
         }
     }

@@ -83,6 +83,25 @@ internal sealed class JobsBrowser
         return Call().Poll("1", new Dictionary<string, string>());
     }
 
+    // polls until an answer has a value the predicate matches (at most 5 s); the answers
+    internal List<ClientDomOperation> PollFor(System.Func<ClientDomOperation, IDictionary<string, object>, bool> match)
+    {
+        List<ClientDomOperation> answers = new List<ClientDomOperation>();
+        for (int wait = 0; wait < 250 && !answers.Any(op => op.Data.Any(data => match(op, data))); wait++)
+        {
+            Thread.Sleep(20);
+            answers.AddRange(Poll().DomOps);
+        }
+        return answers;
+    }
+
+    // polls until a value of a part of the element matches (at most 5 s)
+    internal void AwaitValue(string id, string name, System.Func<string, bool> value)
+    {
+        System.Func<ClientDomOperation, IDictionary<string, object>, bool> shows = (op, data) => op.Name == "DomValue" && (string)data["id"] == id && (string)data["name"] == name && value((string)data["value"]);
+        Assert.Contains(PollFor(shows), op => op.Data.Any(data => shows(op, data)));
+    }
+
     // the data of the first operation of that name
     internal static IDictionary<string, object> Data(ServerResponse response, string operation)
     {

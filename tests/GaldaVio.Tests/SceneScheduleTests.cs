@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Web.Configuration;
@@ -14,7 +15,8 @@ using GaldaVio.SystemGlue.ComGlue;
 using Xunit;
 
 // The scene (5c..01) and the time switch (75..01) of the station stand-in's Demo House, as the page "linked" shows
-// them: the scene in its subscription view, the time switch in its dynamic panel; and the station project's lock.
+// them: the scene in its subscription view, the time switch in its dynamic panel; the page's inspector; and the
+// station project's lock.
 [Collection("WebService")]
 public class SceneScheduleTests
 {
@@ -184,6 +186,29 @@ public class SceneScheduleTests
         {
             scene.SeltetecSetCHRefTable((uint)original.Length, original);
             project.SeltetecObjStoreSave(3, Scene, 0, (IPersistStreamInit)scene);
+        }
+    }
+
+    [Fact]
+    public void TheInspectorFollowsTheControlTheUserLockedAndSetsItsValue()
+    {
+        JobsBrowser browser = OpenLinkedPage();
+        JobsBrowser watcher = OpenLinkedPage();
+        browser.Event("activate", "brightness", "state", true, "secondary", true);
+        IJobStore store = JobsBrowser.Context().GetConfiguration().FindById(House);
+        int client = store.GetStatus();
+        try
+        {
+            store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(20)));
+            browser.AwaitValue("inspector", "labelText", value => value == "brightness");
+
+            browser.Event("PairedChannelHost", "inspector", "primary", 30);
+            watcher.AwaitValue("rangeDimmer", "value", value => Math.Round(double.Parse(value, CultureInfo.InvariantCulture) * 255) == 30);
+        }
+        finally
+        {
+            store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(40)));
+            store.SetStatus(client);
         }
     }
 

@@ -32,7 +32,7 @@ internal sealed class ConfigResolver : LifecycleNode
     }
 
     /// <summary>
-    /// 1 while the session edits (the inspector follows the controls), else 0.
+    /// 1 while the session is logged in (the inspector follows the controls the user has locked), else 0.
     /// </summary>
     internal int GetMode()
     {

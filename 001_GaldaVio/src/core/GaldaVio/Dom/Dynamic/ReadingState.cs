@@ -14,12 +14,14 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     private static readonly ILog log = LogManager.GetLogger(typeof(ReadingState));
 
     /// <summary>
-    /// The session has logged in: it takes a seat in the session table, its failed logins are forgotten.
+    /// The session has logged in: it takes a seat in the session table, its failed logins are forgotten, its
+    /// pages run in mode 1 (a control the user has locked reports its changes to the page's inspector).
     /// </summary>
     public override void Subscribe(ClientSession session)
     {
         ProxyContext proxy = session.GetConnection();
         proxy.SetRetries(proxy.GetNavigator().GetRetryAttempts());
+        proxy.SetEnabled(true);
         new SqliteDataAccess(ConnectionFactory.GetConnection()).InsertEntry((int)session.GetBaseRevision(), session.GetTracker().SecondKey());
     }
 

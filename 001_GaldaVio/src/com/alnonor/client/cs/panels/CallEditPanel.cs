@@ -279,7 +279,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
 
     public void HandleStatus(ViewBase view)
     {
-        if ((object)CurrentSource == (object)view)
+        if ((object)CurrentSource == (object)view || (object)view == (object)this)
         {
             return;
         }
