@@ -85,10 +85,9 @@ public class SceneScheduleTests
     private static List<double> Series(JobsBrowser browser)
     {
         List<ClientDomOperation> answers = browser.Event("activate", "heating", "state", true).DomOps.ToList();
-        for (int wait = 0; wait < 250 && !answers.Any(op => op.Name == "DomShow"); wait++)
+        if (!answers.Any(op => op.Name == "DomShow"))
         {
-            Thread.Sleep(20);
-            answers.AddRange(browser.Poll().DomOps);
+            answers.AddRange(browser.PollFor((op, data) => op.Name == "DomShow"));
         }
         Assert.DoesNotContain(answers, op => op.Name == "ServerCloseMessage");
         return ((IEnumerable<IDictionary<string, object>>)answers.First(op => op.Name == "DomShow").Data[0]["items"]).Select(item => (double)item["intensity"]).ToList();
