@@ -52,10 +52,18 @@ public class DomDocumentTests
         page.Send("activate", "s1", "state", true);
         Assert.Single(page.TakeWrites());
 
-        group.IsValidIndex(0);
+        Assert.True(group.IsValidIndex(0));
         page.Send("activate", "s1", "state", true);
         Assert.Empty(page.TakeWrites());
         Assert.Null(page.Document.FindElement("s1"));
+
+        // a slot the page file left empty goes with the rest
+        group.AttachChild(light, "left");
+        group.AddPlaceholder("right");
+        Assert.True(System.Threading.Tasks.Task.Run(() => group.Clear()).Wait(5000));
+        Assert.Equal(0, group.GetCurrentIndex());
+        Assert.True(page.Document.IsValidIndex(0));
+        Assert.Null(page.Document.FindElement("g1"));
     }
     [Fact]
     public void SheetItemsAsTheWebServiceDeliversThemReachTheSheet()

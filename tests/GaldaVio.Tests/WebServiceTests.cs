@@ -247,8 +247,14 @@ public class WebServiceTests
     {
         Browser browser = new Browser();
         browser.Open(800, 600);
+        DomDocument before = browser.Sub.GetPages().GetCurrentEntry();
+        int writes = 0;
+        browser.Sub.GetPages().AddConnected((sender, e) => writes++);
         ServerResponse page = browser.Call().Reload("1", new Dictionary<string, object>());
         Assert.Equal("switchLevel", Element(page, "light")["type"]);
+        // the page the reload dropped writes no more through the session
+        before.DispatchClientMessage("activate", new Dictionary<string, object> { { "id", "light" }, { "state", true } });
+        Assert.Equal(0, writes);
 
         ServerResponse reload = browser.Call().Reload("1", new Dictionary<string, object> { { "reload", true } });
         Assert.Equal("UpdateControls", Assert.Single(reload.DomOps).Name);

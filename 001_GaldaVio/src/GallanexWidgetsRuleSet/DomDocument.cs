@@ -310,6 +310,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             element.SetParent(null);
             ItemEventArgs args = new ItemEventArgs(element);
             UnregisterElement(this, args);
+            result = true;
         }
         return result;
     }

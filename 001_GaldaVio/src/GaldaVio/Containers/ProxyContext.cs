@@ -255,7 +255,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     public int GetRetryCount()
     {
-        return _retryCount;
+        return _retries;
     }
 
     void IProjectSettings.SetRetries(int value)

@@ -247,9 +247,10 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		if (entry != null)
 		{
 			ElementNode child = entry.GetOwner4();
+			GetChildren().RemoveItemAt(index);
+			result = true;
 			if (child != null)
 			{
-				GetChildren().RemoveItemAt(index);
 				child.SetParent(null);
 				ItemEventArgs args = new ItemEventArgs(child);
 				RaiseChildRemoved(this, args);

@@ -23,7 +23,7 @@ namespace GaldaVio.SimpleUserManagement
 
         private bool NullOrEmpty(string str)
         {
-            return str != null && str.Length > 0;
+            return str == null || str.Length == 0;
         } // NullOrEmpty
 
         public bool HasUserData()

@@ -502,8 +502,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         {
             CollectUnlistedItems(Details, values, detailsKeys);
             values[ResourceStringTable.GetString(-386591536)] = (object)CurrentSource.GetAltitude().ToString();
-            values[ResourceStringTable.GetString(-386593574)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566264)).GetDisplayLabel();
-            values[ResourceStringTable.GetString(-386593552)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566217)).GetDisplayLabel();
+            values[ResourceStringTable.GetString(-386593574)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566264))?.GetDisplayLabel();
+            values[ResourceStringTable.GetString(-386593552)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566217))?.GetDisplayLabel();
             values[ResourceStringTable.GetString(-386593562)] = (object)CurrentSource.GetCaption();
             values[ResourceStringTable.GetString(-386593764)] = (object)CurrentSource.GetDescriptionText();
             values[ResourceStringTable.GetString(-386593744)] = (object)CurrentSource.GetPriority();

@@ -395,6 +395,10 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                         }
                     }
                     request.SetItems(keys);
+                    if (!entries.Contains(document))
+                    {
+                        document.Dispose();
+                    }
                 }
             }
         }
@@ -463,6 +467,16 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
 
     internal DomDocument ResetCurrentEntry()
     {
+        foreach (DomDocument document in entries)
+        {
+            document.RemoveChangeListener(RaiseChanged);
+            document.RemoveStateChanged(RaiseLoaded);
+            document.RemoveLayoutChanged(RaiseUpdated);
+            document.RemoveScriptRequested(ApplyTileData);
+            document.RemoveAlertRaised(HandleNameChanged);
+            document.Remove();
+            document.Dispose();
+        }
         entries.Clear();
         string key = currentEntry.GetRootValue();
         int mode = currentEntry.versionCounter;
