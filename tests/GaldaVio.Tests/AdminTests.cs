@@ -120,7 +120,7 @@ public class AdminTests : IDisposable
     [Fact]
     public void VerifySettingsStoresThePendingDomainAndKeepsTheAdminPassword()
     {
-        AlarmAccessManager.GetInstance().SetPendingName("0d000000-0000-4000-8000-000000000001");
+        AlarmAccessManager.GetInstance().SetPendingDomId("0d000000-0000-4000-8000-000000000001");
         ConfirmPage page = new ConfirmPage("mode=4");
 
         Assert.EndsWith("ManageSettings.aspx", page.Submit());
@@ -128,7 +128,7 @@ public class AdminTests : IDisposable
         ConnectionSettings2 admin = AlarmAccessManager.GetInstance().FindDefaultUser();
         Assert.Equal("0d000000-0000-4000-8000-000000000001", admin.GetDisplayName());
         Assert.Equal("admin", admin.GetNote());
-        AlarmAccessManager.GetInstance().ClearPendingName();
+        AlarmAccessManager.GetInstance().ClearPendingDomId();
     }
 
     [Fact]
@@ -153,13 +153,13 @@ public class AdminTests : IDisposable
         ConnectionSettings2 added = new ConnectionSettings2();
         added.set_Title("added-" + Guid.NewGuid());
         added.SetNote("secret");
-        users.ajr(added);
-        Assert.NotNull(users.ajk(added.GetTitle()));
+        users.AddUser(added);
+        Assert.NotNull(users.GetUser(added.GetTitle()));
         ConfirmPage page = new ConfirmPage("mode=6", new Dictionary<string, object> { { "FileStoragePath", storage } });
 
         Assert.EndsWith("ManageUsers.aspx", page.Submit());
 
-        Assert.Null(users.ajk(added.GetTitle()));
+        Assert.Null(users.GetUser(added.GetTitle()));
         Assert.Null(page.SessionValue("FileStoragePath"));
         Directory.Delete(storage, true);
     }

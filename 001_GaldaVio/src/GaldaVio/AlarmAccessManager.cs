@@ -9,17 +9,17 @@ internal sealed class AlarmAccessManager
 {
 
     private ConnectionSettings2 currentUser;
-	private AlarmStore da;
-	private UserStore ba;
-    private SqliteDataAccess sia;
-    private AlarmSitesDAO asDao;
+	private AlarmStore alarmStore;
+	private UserStore userStore;
+    private SqliteDataAccess dataAccess;
+    private AlarmSitesDAO alarmSitesDao;
 
     private AlarmAccessManager()
 	{
-		da = new AlarmStore(ConnectionFactory.GetConnection());
-		ba = new UserStore(ConnectionFactory.GetConnection());
-        sia = new SqliteDataAccess(ConnectionFactory.GetConnection());
-        asDao = new AlarmSitesDAO(ConnectionFactory.GetConnection());
+		alarmStore = new AlarmStore(ConnectionFactory.GetConnection());
+		userStore = new UserStore(ConnectionFactory.GetConnection());
+        dataAccess = new SqliteDataAccess(ConnectionFactory.GetConnection());
+        alarmSitesDao = new AlarmSitesDAO(ConnectionFactory.GetConnection());
 	}
 
 
@@ -39,7 +39,7 @@ internal sealed class AlarmAccessManager
 				instanceField = new AlarmAccessManager();
 			}
 		}
-        if (!instanceField.HasSite())
+        if (!instanceField.HasDefaultUser())
         {
             instanceField.InsertDefaultAdmin();
         }
@@ -49,14 +49,14 @@ internal sealed class AlarmAccessManager
     private void InsertDefaultAdmin()
     {
         ConnectionSettings2 user = new ConnectionSettings2();
-        user.set_Title(ConnectionFactory.dmj);
-        user.SetNote(ConnectionFactory.ala);
-        ba.ajr(user);
+        user.set_Title(ConnectionFactory.DefaultAdminName);
+        user.SetNote(ConnectionFactory.DefaultAdminPassword);
+        userStore.AddUser(user);
     }
 
     internal ConnectionSettings2 FindDefaultUser()
     {
-        return ba.ajk(ConnectionFactory.dmj);
+        return userStore.GetUser(ConnectionFactory.DefaultAdminName);
     }
 
     private String HashPassword(String _password)
@@ -64,7 +64,7 @@ internal sealed class AlarmAccessManager
         return HashHelper.ComputeMd5Hash(_password);
     }
 
-    private Boolean HasSite()
+    private Boolean HasDefaultUser()
     {
        return (FindDefaultUser() != null);
     }
@@ -74,7 +74,7 @@ internal sealed class AlarmAccessManager
     {
         var _returnValue = false;
        
-        var _user = ba.ajk(_userName);
+        var _user = userStore.GetUser(_userName);
         if (_user != null)
         {
             var _pw = HashPassword(_user.GetNote());
@@ -103,38 +103,38 @@ internal sealed class AlarmAccessManager
 
     internal List<ConnectionSettings2> GetUsers()
     {
-       return ba.ajo();
+       return userStore.GetAllUsers();
     }
 
-    internal IDictionary<String, Int32> GetCounters()
+    internal IDictionary<String, Int32> GetSessions()
     {
-        return sia.GetNameIndexMap();
+        return dataAccess.GetNameIndexMap();
     }
 
     internal List<AlarmSheetConfig> GetAlarms()
     {
-        return da.GetAllSheets();
+        return alarmStore.GetAllSheets();
     }
 
     internal List<AlarmSheetConfig> GetAlarmsWithSites()
     {
-        List<AlarmSheetConfig> items = da.GetAllSheets();
+        List<AlarmSheetConfig> items = alarmStore.GetAllSheets();
         if (items!=null)
         {
             foreach (AlarmSheetConfig asi in items)
             {
-                asi.SetAlarmStates(asDao.fdu(asi.GetRetryCount()));
+                asi.SetAlarmStates(alarmSitesDao.GetSites(asi.GetRetryCount()));
             }
         }
         return items;
     }
 
-    internal AlarmSheetConfig GetAlarmById(Int32 _siteRefId)
+    internal AlarmSheetConfig GetAlarmById(Int32 _sheetId)
     {
-        AlarmSheetConfig _returnValue = da.ase(_siteRefId);
+        AlarmSheetConfig _returnValue = alarmStore.GetSheetById(_sheetId);
         if (_returnValue != null)
         {
-            _returnValue.SetAlarmStates(asDao.fdu(_returnValue.GetRetryCount()));
+            _returnValue.SetAlarmStates(alarmSitesDao.GetSites(_returnValue.GetRetryCount()));
         }
         return _returnValue;
 
@@ -142,24 +142,23 @@ internal sealed class AlarmAccessManager
 
     internal AlarmSheetConfig GetAlarmByName(String _name)
     {
-        AlarmSheetConfig _returnValue = da.GetSheet(_name);
+        AlarmSheetConfig _returnValue = alarmStore.GetSheet(_name);
         if (_returnValue != null)
         {
-            _returnValue.SetAlarmStates(asDao.fdu(_returnValue.GetRetryCount()));
+            _returnValue.SetAlarmStates(alarmSitesDao.GetSites(_returnValue.GetRetryCount()));
         }
         return _returnValue;
     }
 
-    internal IDictionary<GuidPairKey, bool> GetSiteAccess(Int32 domId)
+    internal IDictionary<GuidPairKey, bool> GetSiteAccess(Int32 sheetId)
     {
-        var returnValue = asDao.fdu(domId);
-        return returnValue;
+        return alarmSitesDao.GetSites(sheetId);
     }
 
-    internal void SetSiteAccess(Int32 domId, IDictionary<GuidPairKey, bool> eftMap)
+    internal void SetSiteAccess(Int32 sheetId, IDictionary<GuidPairKey, bool> access)
     {
-        asDao.DeleteSite(domId);
-        asDao.fdx(domId, eftMap);
+        alarmSitesDao.DeleteSite(sheetId);
+        alarmSitesDao.InsertSites(sheetId, access);
     }
 
 
@@ -170,8 +169,8 @@ internal sealed class AlarmAccessManager
     /// <returns></returns>
     internal bool DeleteAlarm(AlarmSheetConfig _alarmSite)
     {
-        asDao.DeleteSite(_alarmSite.GetRetryCount());
-        return da.DeleteSheet(_alarmSite.SheetName);
+        alarmSitesDao.DeleteSite(_alarmSite.GetRetryCount());
+        return alarmStore.DeleteSheet(_alarmSite.SheetName);
     }
 
     /// <summary>
@@ -179,7 +178,7 @@ internal sealed class AlarmAccessManager
     /// </summary>
     internal void UpdateAlarm(AlarmSheetConfig _alarmSite)
     {
-        da.UpdateSheet(_alarmSite);
+        alarmStore.UpdateSheet(_alarmSite);
         if (_alarmSite.GetAlarmStates() != null)
         {
             SetSiteAccess(_alarmSite.GetRetryCount(), _alarmSite.GetAlarmStates());
@@ -193,17 +192,17 @@ internal sealed class AlarmAccessManager
 
     internal Boolean HasAnyCounter()
     {
-        return sia.ClearAll();
+        return dataAccess.ClearAll();
     }
 
     internal void ResetAlarms()
     {
-        da.asn();
+        alarmStore.DeleteAllSheets();
     }
     internal Boolean IsDefaultUser(String _password)
     {
         var _returnValue = false;
-        var _user = ba.ajk(ConnectionFactory.dmj);
+        var _user = userStore.GetUser(ConnectionFactory.DefaultAdminName);
         if (_user != null)
         {
             var _passwordBack = HashPassword(_user.GetNote());
@@ -217,19 +216,19 @@ internal sealed class AlarmAccessManager
 
 
 
-    internal void SetPendingName(String _selectedDomId)
+    internal void SetPendingDomId(String _selectedDomId)
     {
         currentSelectedDomId = _selectedDomId;
     }
 
-    internal void SavePendingName()
+    internal void SavePendingDomId()
     {
-        var _instanceField = ba.ajk(ConnectionFactory.dmj);
-        _instanceField.SetDisplayName(currentSelectedDomId);
-        ba.ajs(_instanceField);
+        var _user = userStore.GetUser(ConnectionFactory.DefaultAdminName);
+        _user.SetDisplayName(currentSelectedDomId);
+        userStore.UpdateUser(_user);
     }
 
-    internal void ClearPendingName()
+    internal void ClearPendingDomId()
     {
         currentSelectedDomId = String.Empty;
     }

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 /// </summary>
 internal sealed class AlarmSheetConfig : IDisplayOptions
 {
-    private int retryCount;
+    private int id;
 
     private int timeoutSeconds;
 
@@ -18,25 +18,25 @@ internal sealed class AlarmSheetConfig : IDisplayOptions
     #region public	methods	(7)
 
     /// <summary>
-    ///    Gets the retry count.
+    ///    Gets the id.
     /// </summary>
     /// <returns>
-    ///    The retry count.
+    ///    The id.
     /// </returns>
     public int GetRetryCount()
     {
-        return this.retryCount;
+        return this.id;
     }
 
     /// <summary>
-    ///    Sets the retry count.
+    ///    Sets the id.
     /// </summary>
     /// <param name='value'>
-    ///    The retry count to set.
+    ///    The id to set.
     /// </param>
     public void SetRetryCount(int value)
     {
-        this.retryCount = value;
+        this.id = value;
     }
 
     /// <summary>

@@ -2,8 +2,6 @@ using GaldaVio.SimpleUserManagement;
 using System;
 using System.Collections.Generic;
 
-#region classic class declaration
-
 internal sealed class AlarmSiteSynchronizer
 {
     private AlarmStore alarmStore ;
@@ -34,14 +32,11 @@ internal sealed class AlarmSiteSynchronizer
     {
         bool synchronized = false ;
 
-        List < AlarmSheetConfig > sheets ;
-        sheets = this.alarmStore . GetAllSheets ( ) ;
+        List < AlarmSheetConfig > sheets = this.alarmStore . GetAllSheets ( ) ;
 
-        IList < String > sheetNames ;
-        sheetNames = CollectSheetNames ( sheets ) ;
+        IList < String > sheetNames = CollectSheetNames ( sheets ) ;
 
-        IList < String > siteNames ;
-        siteNames = session . GetConfiguration ( ) . ListKeys ( ) ;
+        IList < String > siteNames = session . GetConfiguration ( ) . ListKeys ( ) ;
 
         if ( siteNames != null && siteNames . Count > 0 )
         {
@@ -76,7 +71,7 @@ internal sealed class AlarmSiteSynchronizer
         {
             if ( !sheetNames . Contains ( siteName ) )
             {
-                AlarmSheetConfig config ;config = new AlarmSheetConfig ( ) ;
+                AlarmSheetConfig config = new AlarmSheetConfig ( ) ;
 
                 config . SheetName = siteName ;
 
@@ -105,7 +100,7 @@ internal sealed class AlarmSiteSynchronizer
         {
             if ( !siteNames.Contains ( sheetName ) )
             {
-                int sheetId ;sheetId = this.alarmStore.GetSheet ( sheetName ).GetRetryCount ( ) ;
+                int sheetId = this.alarmStore.GetSheet ( sheetName ).GetRetryCount ( ) ;
 
                 this . alarmSitesDao . DeleteSite ( sheetId ) ;
 
@@ -114,4 +109,3 @@ internal sealed class AlarmSiteSynchronizer
         }
     }
 }
-#endregion

@@ -20,7 +20,7 @@ internal sealed class AlarmSitesDAO
     /// <summary>
     /// The access of the sheet with the id: data point → allowed.
     /// </summary>
-    internal IDictionary<GuidPairKey, bool> fdu(int sheetId)
+    internal IDictionary<GuidPairKey, bool> GetSites(int sheetId)
     {
         IDictionary<GuidPairKey, bool> access = new Dictionary<GuidPairKey, bool>();
         try
@@ -60,7 +60,7 @@ internal sealed class AlarmSitesDAO
     /// <summary>
     /// Stores the access of the sheet with the id.
     /// </summary>
-    internal void fdx(int sheetId, IDictionary<GuidPairKey, bool> access)
+    internal void InsertSites(int sheetId, IDictionary<GuidPairKey, bool> access)
     {
         Store(sheetId, access, null);
     }

@@ -34,7 +34,7 @@ internal sealed class AlarmStore
     /// <summary>
     /// The sheet with the id (AlarmSheetConfig.GetRetryCount()), or null.
     /// </summary>
-    internal AlarmSheetConfig ase(int id)
+    internal AlarmSheetConfig GetSheetById(int id)
     {
         List<AlarmSheetConfig> sheets = Read(Columns + " WHERE ID = @id", new SQLiteParameter("@id", id));
         return sheets.Count > 0 ? sheets[0] : null;
@@ -76,7 +76,7 @@ internal sealed class AlarmStore
     /// <summary>
     /// Deletes all sheets (a new database file was chosen).
     /// </summary>
-    internal void asn()
+    internal void DeleteAllSheets()
     {
         Execute("DELETE FROM SHEETSITES; DELETE FROM SHEETS");
     }

@@ -15,9 +15,9 @@ internal sealed class ConnectionFactory
 {
     private static readonly ILog log = LogManager.GetLogger(typeof(ConnectionFactory));
 
-    internal static readonly string dmj = ResourceStringTable.GetString(-386500818);
+    internal static readonly string DefaultAdminName = ResourceStringTable.GetString(-386500818);
 
-    internal static readonly string ala = ResourceStringTable.GetString(-386500819);
+    internal static readonly string DefaultAdminPassword = ResourceStringTable.GetString(-386500819);
 
     private static readonly HashSet<string> prepared = new HashSet<string>();
 

@@ -6,7 +6,7 @@ using log4net;
 
 internal sealed class SqliteDataAccess
 {
-    private static readonly ILog L = LogManager.GetLogger(typeof(SqliteDataAccess));
+    private static readonly ILog log = LogManager.GetLogger(typeof(SqliteDataAccess));
     private static readonly ILog AuditLog = LogManager.GetLogger(ResourceStringTable.GetString(-386584066));
 
     private ConnectionFactory connectionFactory;
@@ -50,8 +50,8 @@ internal sealed class SqliteDataAccess
         }
         catch (Exception e)
         {
-            L.Info(ResourceStringTable.GetString(-386584223) + id);
-            L.Info(e);
+            log.Info(ResourceStringTable.GetString(-386584223) + id);
+            log.Info(e);
             throw new ConfigException(24, false, e, new string[0]);
         }
 
@@ -93,8 +93,8 @@ internal sealed class SqliteDataAccess
         }
         catch (Exception e)
         {
-            L.Info(ResourceStringTable.GetString(-386583831) + name);
-            L.Info(e);
+            log.Info(ResourceStringTable.GetString(-386583831) + name);
+            log.Info(e);
         }
 
         if (rv)
@@ -139,8 +139,8 @@ internal sealed class SqliteDataAccess
         }
         catch (Exception e)
         {
-            L.Info(ResourceStringTable.GetString(-386583658) + id);
-            L.Info(e);
+            log.Info(ResourceStringTable.GetString(-386583658) + id);
+            log.Info(e);
         }
 
         if (rv)
@@ -151,7 +151,7 @@ internal sealed class SqliteDataAccess
         return rv;
     }
 
-    internal bool RemoveVersion(int id)
+    internal bool RemoveEntry(int id)
     {
         bool rv = false;
         try
@@ -185,13 +185,13 @@ internal sealed class SqliteDataAccess
         }
         catch (Exception e)
         {
-            L.Info(ResourceStringTable.GetString(-386583784) + id);
-            L.Info(e);
+            log.Info(ResourceStringTable.GetString(-386583784) + id);
+            log.Info(e);
         }
 
         if (rv)
         {
-            L.Info(ResourceStringTable.GetString(-386583722) + id);
+            log.Info(ResourceStringTable.GetString(-386583722) + id);
         }
 
         return rv;
@@ -215,7 +215,7 @@ internal sealed class SqliteDataAccess
         }
         catch (Exception e)
         {
-            L.Info(e);
+            log.Info(e);
         }
 
         return rv;
@@ -249,7 +249,7 @@ internal sealed class SqliteDataAccess
         }
         catch (Exception e)
         {
-            L.Info(e);
+            log.Info(e);
         }
 
         return table;
@@ -270,7 +270,7 @@ internal sealed class SqliteDataAccess
             }
             catch (Exception e)
             {
-                L.Info(e);
+                log.Info(e);
             }
         }
 
@@ -298,20 +298,20 @@ internal sealed class SqliteDataAccess
             }
             catch (Exception e)
             {
-                L.Info(e);
+                log.Info(e);
             }
         }
 
         return rv;
     }
 
-    internal int FindLatestVersion()
+    internal int FindOldestEntry()
     {
         DataTable table = LoadTable(ResourceStringTable.GetString(-386585362));
-        return FindLatestIndex(table);
+        return FindOldestIndex(table);
     }
 
-    private int FindLatestIndex(DataTable table)
+    private int FindOldestIndex(DataTable table)
     {
         List<IndexedItem> items = ToIndexedItems(table);
         int rv = -1;
@@ -342,9 +342,9 @@ internal sealed class SqliteDataAccess
                 rv = new List<IndexedItem>();
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
-                    if (L.IsDebugEnabled)
+                    if (log.IsDebugEnabled)
                     {
-                        L.Debug(ResourceStringTable.GetString(-386585188) + table.Rows[i][1].ToString());
+                        log.Debug(ResourceStringTable.GetString(-386585188) + table.Rows[i][1].ToString());
                     }
 
                     rv.Add(new IndexedItem(new BlobValue(table.Rows[i][1].ToString()), Convert.ToInt32(table.Rows[i][0])));
@@ -352,16 +352,16 @@ internal sealed class SqliteDataAccess
             }
             catch (Exception e)
             {
-                L.Info(e);
+                log.Info(e);
             }
         }
 
         return rv;
     }
 
-    public bool RemoveLatest()
+    public bool RemoveOldestEntry()
     {
-        return RemoveVersion(FindLatestVersion());
+        return RemoveEntry(FindOldestEntry());
     }
 
     internal bool ClearAll()
@@ -394,8 +394,8 @@ internal sealed class SqliteDataAccess
         }
         catch (Exception e)
         {
-            L.Info(ResourceStringTable.GetString(-386585146));
-            L.Info(e);
+            log.Info(ResourceStringTable.GetString(-386585146));
+            log.Info(e);
         }
 
         if (rv)

@@ -21,7 +21,7 @@ internal sealed class UserStore
     /// <summary>
     /// The user with the name, or null.
     /// </summary>
-    internal ConnectionSettings2 ajk(string name)
+    internal ConnectionSettings2 GetUser(string name)
     {
         List<ConnectionSettings2> users = Read("SELECT ID, NAME, PASSWORD, TIMEOUT, DISPLAYNAME FROM USERS WHERE NAME = @name", name);
         return users.Count > 0 ? users[0] : null;
@@ -30,7 +30,7 @@ internal sealed class UserStore
     /// <summary>
     /// All users.
     /// </summary>
-    internal List<ConnectionSettings2> ajo()
+    internal List<ConnectionSettings2> GetAllUsers()
     {
         return Read("SELECT ID, NAME, PASSWORD, TIMEOUT, DISPLAYNAME FROM USERS", null);
     }
@@ -38,7 +38,7 @@ internal sealed class UserStore
     /// <summary>
     /// Adds a user.
     /// </summary>
-    internal void ajr(ConnectionSettings2 user)
+    internal void AddUser(ConnectionSettings2 user)
     {
         Write("INSERT INTO USERS (NAME, PASSWORD, TIMEOUT, DISPLAYNAME) VALUES (@name, @password, @timeout, @displayName)", user);
     }
@@ -46,7 +46,7 @@ internal sealed class UserStore
     /// <summary>
     /// Saves a changed user.
     /// </summary>
-    internal void ajs(ConnectionSettings2 user)
+    internal void UpdateUser(ConnectionSettings2 user)
     {
         Write("UPDATE USERS SET NAME = @name, PASSWORD = @password, TIMEOUT = @timeout, DISPLAYNAME = @displayName WHERE ID = @id", user);
     }

@@ -10,6 +10,6 @@ namespace GaldaVio
         /// <summary>
         /// The application key of the server's global context.
         /// </summary>
-        internal static readonly string ApplicationWebSyncHandler = ResourceStringTable.GetString(-386573049);
+        internal static readonly string GlobalObjectKey = ResourceStringTable.GetString(-386573049);
     }
 }

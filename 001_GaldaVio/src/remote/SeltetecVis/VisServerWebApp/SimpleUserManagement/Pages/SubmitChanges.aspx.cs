@@ -94,7 +94,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
 
             if (queryParams.Contains(GaldaVio.SimpleUserManagement.GlobalConstants.VIS_SERVER_IP) && queryParams.Contains(GaldaVio.SimpleUserManagement.GlobalConstants.VIS_SERVER_PORT))
             {
-                ISessionContext sessionContext = Application[GaldaVio.Constants.ApplicationWebSyncHandler] as ISessionContext;
+                ISessionContext sessionContext = Application[GaldaVio.Constants.GlobalObjectKey] as ISessionContext;
 
                 ProcessConfiguration processConfiguration = new ProcessConfiguration(
                                                                             conf.GetSettingValue(ResourceStringTable.GetString(-386505005)),
@@ -123,7 +123,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
             IDictionary<GuidPairKey, bool> dicAccesses = Session[GaldaVio.SimpleUserManagement.Constants.EditedProjectAccesses] as Dictionary<GuidPairKey, bool>;
             Session[GaldaVio.SimpleUserManagement.Constants.EditedProjectAccesses] = null;
 
-            if (sheetConfig != null && sheetConfig != null)
+            if (sheetConfig != null)
             {
                 sheetConfig.SheetName = Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.PROJECT_NAME];
                 sheetConfig.StartSheet = Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.DESCRIPTION];
@@ -131,11 +131,11 @@ namespace GaldaVio.SimpleUserManagement.Pages
 
                 sheetConfig.Height = Convert.ToInt32(Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.PROJECT_TYPE_ID] == string.Empty ? ResourceStringTable.GetString(-386572365) : Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.PROJECT_TYPE_ID]);
                 sheetConfig.InactivityTimeoutInSeconds = Convert.ToInt32(Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.LIBRARY_ID] == string.Empty ? ResourceStringTable.GetString(-386572365) : Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.LIBRARY_ID]);
-                sheetConfig.IsPermanent = (Request.QueryString[GaldaVio.SimpleUserManagement.Constants.CanAccessBackgroundMap] == GaldaVio.SimpleUserManagement.GlobalConstants.TRUE_STRING ? 1 : 0) != 0;
+                sheetConfig.IsPermanent = Request.QueryString[GaldaVio.SimpleUserManagement.Constants.CanAccessBackgroundMap] == GaldaVio.SimpleUserManagement.GlobalConstants.TRUE_STRING;
 
                 sheetConfig.ScaleType = Convert.ToInt32(Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.KIOSKMODE_ID] == string.Empty ? ResourceStringTable.GetString(-386572365) : Request.QueryString[GaldaVio.SimpleUserManagement.GlobalConstants.KIOSKMODE_ID]);
-                sheetConfig.DisplayAlarmSheets = (Request.QueryString[GaldaVio.SimpleUserManagement.Constants.IsFeaturedProject] == GaldaVio.SimpleUserManagement.GlobalConstants.TRUE_STRING ? 1 : 0) != 0;
-                sheetConfig.SwitchToSuitableSheet = (Request.QueryString[ResourceStringTable.GetString(-386588440)] == GaldaVio.SimpleUserManagement.GlobalConstants.TRUE_STRING ? 1 : 0) != 0;
+                sheetConfig.DisplayAlarmSheets = Request.QueryString[GaldaVio.SimpleUserManagement.Constants.IsFeaturedProject] == GaldaVio.SimpleUserManagement.GlobalConstants.TRUE_STRING;
+                sheetConfig.SwitchToSuitableSheet = Request.QueryString[ResourceStringTable.GetString(-386588440)] == GaldaVio.SimpleUserManagement.GlobalConstants.TRUE_STRING;
 
                 sheetConfig.SetAlarmStates(dicAccesses);
                 AlarmAccessManager.GetInstance().UpdateAlarm(sheetConfig);
@@ -186,7 +186,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
 
         private void VerifyConfig()
         {
-            AlarmAccessManager.GetInstance().SavePendingName();
+            AlarmAccessManager.GetInstance().SavePendingDomId();
 
             Response.Redirect(GaldaVio.SimpleUserManagement.Constants.MANAGE_SETTINGS);
         }
@@ -213,7 +213,7 @@ namespace GaldaVio.SimpleUserManagement.Pages
             switch (Convert.ToInt32(Request.QueryString[GaldaVio.SimpleUserManagement.Constants.AdministratorPageMode]))
             {
                 case VERIFY_SETTINGS:
-                    AlarmAccessManager.GetInstance().ClearPendingName();
+                    AlarmAccessManager.GetInstance().ClearPendingDomId();
                     break;
 
                 case VERIFY_FILESTORAGEPATH:
