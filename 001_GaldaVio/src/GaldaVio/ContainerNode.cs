@@ -22,19 +22,16 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		AddItem(GetChildren());
 	}
 
-	[System.Runtime.CompilerServices.SpecialName]
 	public TextStyle ResolveStorage()
 	{
 		return GetListGroup();
 	}
 
-	[System.Runtime.CompilerServices.SpecialName]
 	public ThemeOptions ResolveNetwork()
 	{
 		return GetLayerGroup();
 	}
 
-	[System.Runtime.CompilerServices.SpecialName]
 	public ReportSettings ResolveLogger()
 	{
 		return GetSlotGroup();
@@ -50,7 +47,6 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		children = collection;
 	}
 
-	[System.Runtime.CompilerServices.SpecialName]
 	public void AddValueChanged(EventHandler handler)
 	{
 		EventHandler current = childAdded;
@@ -64,7 +60,6 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		while (current != previous);
 	}
 
-	[System.Runtime.CompilerServices.SpecialName]
 	public void RemoveValueChanged(EventHandler handler)
 	{
 		EventHandler current = childAdded;
@@ -78,7 +73,6 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		while (current != previous);
 	}
 
-	[System.Runtime.CompilerServices.SpecialName]
 	public void AddItemRemoved(EventHandler handler)
 	{
 		EventHandler current = childRemoved;
@@ -92,7 +86,6 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		while (current != previous);
 	}
 
-	[System.Runtime.CompilerServices.SpecialName]
 	public void RemoveItemRemoved(EventHandler handler)
 	{
 		EventHandler current = childRemoved;
@@ -214,8 +207,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		entry.SetName(name);
 		GetChildren().AddItem(entry);
 		child.SetParent(this);
-		ItemEventArgs args = new ItemEventArgs(child);
-		RaiseChildAdded(this, args);
+		RaiseChildAdded(this, new ItemEventArgs(child));
 	}
 
 	internal void InsertChild(ElementNode child, string name, int index)
@@ -224,8 +216,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		entry.SetName(name);
 		GetChildren().InsertItem(index, entry);
 		child.SetParent(this);
-		ItemEventArgs args = new ItemEventArgs(child);
-		RaiseChildAdded(this, args);
+		RaiseChildAdded(this, new ItemEventArgs(child));
 	}
 
 	internal void AddPlaceholder(string name)
@@ -252,8 +243,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 			if (child != null)
 			{
 				child.SetParent(null);
-				ItemEventArgs args = new ItemEventArgs(child);
-				RaiseChildRemoved(this, args);
+				RaiseChildRemoved(this, new ItemEventArgs(child));
 			}
 		}
 		return result;
@@ -287,7 +277,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		return result;
 	}
 
-	internal override bool Accepts(object value, ValueChangeArgs args)
+	internal override bool Accepts(object sender, ValueChangeArgs args)
 	{
 		return false;
 	}

@@ -14,7 +14,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     private static readonly ILog log = LogManager.GetLogger(typeof(DomDocument));
 
     #region Privates
-    private DataField rootNode;
+    private DataField pageKeyField;
     private TextStyle textStyle;
     private ThemeOptions themeOptions;
     private ItemCollection children;
@@ -23,13 +23,13 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     private NodeTracker tracker = new NodeTracker();
     private EventBroadcaster broadcaster = new EventBroadcaster();
 
-    private event EventHandler valueChanged = delegate { };
-    private event EventHandler itemRemoved = delegate { };
+    private event EventHandler childAdded = delegate { };
+    private event EventHandler childRemoved = delegate { };
     private event EventHandler changed = delegate { };
     private event EventHandler stateChanged = delegate { };
     private event EventHandler layoutChanged = delegate { };
-    private event EventHandler alertRaised = delegate { };
-    private event EventHandler progressChanged = delegate { };
+    private event EventHandler navigateRequested = delegate { };
+    private event EventHandler backRequested = delegate { };
     private event EventHandler timeoutElapsed = delegate { };
     private event EventHandler scriptRequested = delegate { };
     #endregion
@@ -65,12 +65,12 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     #region Properties
     internal DataField GetRootNode()
     {
-        return rootNode;
+        return pageKeyField;
     }
 
     internal void SetRootNode(DataField node)
     {
-        rootNode = node;
+        pageKeyField = node;
     }
 
     public TextStyle ResolveStorage()
@@ -127,22 +127,22 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     #region Events
     public void AddValueChanged(EventHandler handler)
     {
-        valueChanged += handler;
+        childAdded += handler;
     }
 
     public void RemoveValueChanged(EventHandler handler)
     {
-        valueChanged -= handler;
+        childAdded -= handler;
     }
 
     public void AddItemRemoved(EventHandler handler)
     {
-        itemRemoved += handler;
+        childRemoved += handler;
     }
 
     public void RemoveItemRemoved(EventHandler handler)
     {
-        itemRemoved -= handler;
+        childRemoved -= handler;
     }
 
     public void AddChangeListener(EventHandler handler)
@@ -177,22 +177,22 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
 
     internal void AddAlertRaised(EventHandler handler)
     {
-        alertRaised += handler;
+        navigateRequested += handler;
     }
 
     internal void RemoveAlertRaised(EventHandler handler)
     {
-        alertRaised -= handler;
+        navigateRequested -= handler;
     }
 
     internal void AddProgressChanged(EventHandler handler)
     {
-        progressChanged += handler;
+        backRequested += handler;
     }
 
     internal void RemoveProgressChanged(EventHandler handler)
     {
-        progressChanged -= handler;
+        backRequested -= handler;
     }
 
     internal void AddTimeoutElapsed(EventHandler handler)
@@ -296,8 +296,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         element.SetParent(this);
         element.SetNumericValue13(4);
         element.SetNumericValue14(4);
-        ItemEventArgs args = new ItemEventArgs(element);
-        RegisterElement(this, args);
+        RegisterElement(this, new ItemEventArgs(element));
     }
 
     public bool IsValidIndex(int index)
@@ -308,8 +307,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         {
             GetChildren().RemoveItemAt(index);
             element.SetParent(null);
-            ItemEventArgs args = new ItemEventArgs(element);
-            UnregisterElement(this, args);
+            UnregisterElement(this, new ItemEventArgs(element));
             result = true;
         }
         return result;
@@ -361,7 +359,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         if (sender == this)
         {
             element.Add2();
-            valueChanged(this, args);
+            childAdded(this, args);
         }
         recorder.OnSessionEnded(args);
     }
@@ -420,7 +418,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         }
         if (sender == this)
         {
-            itemRemoved(this, args);
+            childRemoved(this, args);
             element.Remove();
         }
     }
@@ -914,9 +912,9 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         switch (choice.GetSelectedIndex())
         {
             case 1:
-                ItemCollection alertItems = new ItemCollection(false);
-                alertItems.AddItem(choice);
-                alertRaised(this, new ContextEventArgs(alertItems));
+                ItemCollection navigateItems = new ItemCollection(false);
+                navigateItems.AddItem(choice);
+                navigateRequested(this, new ContextEventArgs(navigateItems));
                 return;
             case 0:
                 ApplyChoiceLabel(choice);
@@ -928,9 +926,9 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
                 tracker.Activate(choice.FindItem(ResourceStringTable.GetString(-386567307)).GetStringValue());
                 return;
             case 4:
-                ItemCollection progressItems = new ItemCollection(false);
-                progressItems.AddItem(choice);
-                progressChanged(this, new ContextEventArgs(progressItems));
+                ItemCollection backItems = new ItemCollection(false);
+                backItems.AddItem(choice);
+                backRequested(this, new ContextEventArgs(backItems));
                 return;
             case 8:
                 string label = choice.FindItem(ResourceStringTable.GetString(-386567320)).GetStringValue();

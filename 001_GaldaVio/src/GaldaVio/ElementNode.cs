@@ -16,9 +16,9 @@ internal abstract class ElementNode : LifecycleNode
 
     private IEventSource parent;
     private DataField[] numericSlots = new DataField[14];
-    private TextStyle listGroup;
-    private ThemeOptions layerGroup;
-    private ReportSettings slotGroup;
+    private TextStyle styleGroup;
+    private ThemeOptions themeGroup;
+    private ReportSettings reportGroup;
     private ConfigResolver dataStore;
     private EventHandler refreshed = delegate { };
     private ItemChangedHandler dispatch = delegate { };
@@ -34,8 +34,8 @@ internal abstract class ElementNode : LifecycleNode
         AddItem(GetListGroup());
         SetLayerGroup(new ThemeOptions(ResourceStringTable.GetString(-386579761)));
         AddItem(GetLayerGroup());
-        slotGroup = new ReportSettings(ResourceStringTable.GetString(-386579932));
-        AddItem(slotGroup);
+        reportGroup = new ReportSettings(ResourceStringTable.GetString(-386579932));
+        AddItem(reportGroup);
         dataStore = new ConfigResolver();
         dataStore.SetName(ResourceStringTable.GetString(-386580298));
         AddItem(dataStore);
@@ -53,27 +53,27 @@ internal abstract class ElementNode : LifecycleNode
 
     internal TextStyle GetListGroup()
     {
-        return listGroup;
+        return styleGroup;
     }
 
     internal void SetListGroup(TextStyle value)
     {
-        listGroup = value;
+        styleGroup = value;
     }
 
     internal ThemeOptions GetLayerGroup()
     {
-        return layerGroup;
+        return themeGroup;
     }
 
     internal void SetLayerGroup(ThemeOptions value)
     {
-        layerGroup = value;
+        themeGroup = value;
     }
 
     internal ReportSettings GetSlotGroup()
     {
-        return slotGroup;
+        return reportGroup;
     }
 
     internal ConfigResolver GetDataStore()

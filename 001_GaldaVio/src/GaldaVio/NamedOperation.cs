@@ -4,8 +4,8 @@ internal sealed class NamedOperation : LifecycleNode
     {
     }
 
-    public NamedOperation(string e)
+    public NamedOperation(string name)
     {
-        SetName(e);
+        SetName(name);
     }
 }

@@ -21,11 +21,11 @@ internal abstract class ViewBase : ElementNode
     internal double position;
     internal double minPosition;
     internal double maxPosition;
-    private ItemCollection childItems;
+    private ItemCollection choices;
     private DataField descriptionField;
     private DataField priorityField;
     private DataField enabledField;
-    private DataField levelField;
+    private DataField layerField;
     private DataField visibleField;
     private DataField indexField;
     private EventHandler request = delegate { };
@@ -36,17 +36,17 @@ internal abstract class ViewBase : ElementNode
 
     protected ViewBase()
     {
-        childItems = new ItemCollection(false);
-        childItems.SetName(ResourceStringTable.GetString(-386580196));
-        AddItem(childItems);
+        choices = new ItemCollection(false);
+        choices.SetName(ResourceStringTable.GetString(-386580196));
+        AddItem(choices);
         descriptionField = new DataField(ResourceStringTable.GetString(-386593764), new StringValue());
         AddItem(descriptionField);
         priorityField = new DataField(ResourceStringTable.GetString(-386593744), new IntValue(0));
         AddItem(priorityField);
         enabledField = new DataField(ResourceStringTable.GetString(-386593751), new BooleanValue(true));
         AddItem(enabledField);
-        levelField = new DataField(ResourceStringTable.GetString(-386593720), new IntValue(0));
-        AddItem(levelField);
+        layerField = new DataField(ResourceStringTable.GetString(-386593720), new IntValue(0));
+        AddItem(layerField);
         visibleField = new DataField(ResourceStringTable.GetString(-386593685), new BooleanValue(true));
         AddItem(visibleField);
         indexField = new DataField(ResourceStringTable.GetString(-386593356), new IntValue(0));
@@ -92,7 +92,7 @@ internal abstract class ViewBase : ElementNode
     /// </summary>
     internal ItemCollection GetChildItems()
     {
-        return childItems;
+        return choices;
     }
     #endregion
 
@@ -119,12 +119,12 @@ internal abstract class ViewBase : ElementNode
 
     internal int GetLevel()
     {
-        return levelField.GetIntValue();
+        return layerField.GetIntValue();
     }
 
     internal void SetLayer(int value)
     {
-        levelField.SetIntValue(value);
+        layerField.SetIntValue(value);
     }
 
     internal bool IsVisible()

@@ -7,33 +7,33 @@ using System.Collections.Generic;
 /// </summary>
 internal sealed class ViewSettings : ContainerNode
 {
-    private DataField primaryText;
-    private DataField secondaryFlag;
+    private DataField roleField;
+    private DataField belowHeaderField;
 
     public ViewSettings()
     {
-        primaryText = new DataField(ResourceStringTable.GetString(-386500731), new StringValue());
-        AddItem(primaryText);
-        secondaryFlag = new DataField(ResourceStringTable.GetString(-386500732), new BooleanValue(false));
-        AddItem(secondaryFlag);
+        roleField = new DataField(ResourceStringTable.GetString(-386500731), new StringValue());
+        AddItem(roleField);
+        belowHeaderField = new DataField(ResourceStringTable.GetString(-386500732), new BooleanValue(false));
+        AddItem(belowHeaderField);
     }
 
     internal string GetPrimaryText()
     {
-        return primaryText.GetStringValue();
+        return roleField.GetStringValue();
     }
 
     internal bool GetSecondaryFlag()
     {
-        return secondaryFlag.GetBoolValue();
+        return belowHeaderField.GetBoolValue();
     }
 
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
         IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
         dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386567975));
-        dictionary.Add(primaryText.GetName(), GetPrimaryText());
-        dictionary.Add(secondaryFlag.GetName(), GetSecondaryFlag());
+        dictionary.Add(roleField.GetName(), GetPrimaryText());
+        dictionary.Add(belowHeaderField.GetName(), GetSecondaryFlag());
         return dictionary;
     }
 }

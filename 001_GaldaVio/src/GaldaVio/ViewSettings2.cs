@@ -9,9 +9,9 @@ internal class ViewSettings2 : DomOperationDefaults
     private DataField titleField;
 
     /// <summary>
-    /// The subtitle field.
+    /// The resource field.
     /// </summary>
-    private DataField subtitleField;
+    private DataField resourceField;
 
     /// <summary>
     /// The page size field.
@@ -19,24 +19,24 @@ internal class ViewSettings2 : DomOperationDefaults
     private DataField pageSizeField;
 
     /// <summary>
-    /// The sort field.
+    /// The caption field.
     /// </summary>
-    private DataField sortField;
+    private DataField captionField;
 
     /// <summary>
-    /// The rows field.
+    /// The alpha field.
     /// </summary>
-    private DataField rowsField;
+    private DataField alphaField;
 
     /// <summary>
-    /// The filter field.
+    /// The format field.
     /// </summary>
-    private DataField filterField;
+    private DataField formatField;
 
     /// <summary>
-    /// The tag field.
+    /// The alignment field.
     /// </summary>
-    private DataField tagField;
+    private DataField alignmentField;
 
     /// <summary>
     /// Default constructor.
@@ -55,17 +55,17 @@ internal class ViewSettings2 : DomOperationDefaults
         SetName(name);
         SetTitleField(new DataField(ResourceStringTable.GetString(-386578909), new StringValue()));
         AddItem(GetTitleField());
-        SetSubtitleField(new DataField(ResourceStringTable.GetString(-386566792), new StringValue()));
+        SetResourceField(new DataField(ResourceStringTable.GetString(-386566792), new StringValue()));
         AddItem(GetSubtitleField());
         SetPageSizeField(new DataField(ResourceStringTable.GetString(-386566813), new IntValue(24)));
         AddItem(GetPageSizeField());
-        SetSortField(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(ResourceStringTable.GetString(-386566802))));
+        SetCaptionField(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(ResourceStringTable.GetString(-386566802))));
         AddItem(GetSortField());
-        SetRowsField(new DataField(ResourceStringTable.GetString(-386567100), new IntValue(255)));
+        SetAlphaField(new DataField(ResourceStringTable.GetString(-386567100), new IntValue(255)));
         AddItem(GetRowsField());
-        SetFilterField(new DataField(ResourceStringTable.GetString(-386567124), new StringValue(ResourceStringTable.GetString(-386578055))));
+        SetFormatField(new DataField(ResourceStringTable.GetString(-386567124), new StringValue(ResourceStringTable.GetString(-386578055))));
         AddItem(GetFilterField());
-        SetTagField(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386566500), DefaultSettings.GetDefault()));
+        SetAlignmentField(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386566500), DefaultSettings.GetDefault()));
         AddItem(GetTagField());
     }
 
@@ -81,12 +81,12 @@ internal class ViewSettings2 : DomOperationDefaults
 
     internal DataField GetSubtitleField()
     {
-        return subtitleField;
+        return resourceField;
     }
 
-    private void SetSubtitleField(DataField value)
+    private void SetResourceField(DataField value)
     {
-        subtitleField = value;
+        resourceField = value;
     }
 
     internal DataField GetPageSizeField()
@@ -101,42 +101,42 @@ internal class ViewSettings2 : DomOperationDefaults
 
     internal DataField GetSortField()
     {
-        return sortField;
+        return captionField;
     }
 
-    private void SetSortField(DataField value)
+    private void SetCaptionField(DataField value)
     {
-        sortField = value;
+        captionField = value;
     }
 
     internal DataField GetRowsField()
     {
-        return rowsField;
+        return alphaField;
     }
 
-    private void SetRowsField(DataField value)
+    private void SetAlphaField(DataField value)
     {
-        rowsField = value;
+        alphaField = value;
     }
 
     internal DataField GetFilterField()
     {
-        return filterField;
+        return formatField;
     }
 
-    private void SetFilterField(DataField value)
+    private void SetFormatField(DataField value)
     {
-        filterField = value;
+        formatField = value;
     }
 
     internal DataField GetTagField()
     {
-        return tagField;
+        return alignmentField;
     }
 
-    private void SetTagField(DataField value)
+    private void SetAlignmentField(DataField value)
     {
-        tagField = value;
+        alignmentField = value;
     }
 
     internal string TitleText()
