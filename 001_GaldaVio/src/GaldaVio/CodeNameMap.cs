@@ -49,8 +49,7 @@ internal class CodeNameMap
             }
             throw new KeyNotFoundException(ResourceStringTable.GetString(-386576421) + name + ResourceStringTable.GetString(-386576401));
         }
-        result = code;
-        return result;
+        return code;
     }
 
     internal int GetCodeStrict(string name)
@@ -61,7 +60,6 @@ internal class CodeNameMap
     internal string GetName(int code)
     {
         string name;
-        string result;
         if (!namesByCode.TryGetValue(code, out name))
         {
             int ? fallback = selectedCode;
@@ -71,8 +69,7 @@ internal class CodeNameMap
             }
             throw new KeyNotFoundException(ResourceStringTable.GetString(-386576421) + code + ResourceStringTable.GetString(-386576401));
         }
-        result = name;
-        return result;
+        return name;
     }
 
     internal string GetNameStrict(int code)

@@ -41,7 +41,7 @@ internal class DataField : ValueBase
     /// <summary>
     /// ラベル変更時のイベント処理
     /// </summary>
-    private EventHandler _nameChanged = delegate { };
+    private EventHandler _labelChanged = delegate { };
 
     #endregion
 
@@ -176,7 +176,7 @@ internal class DataField : ValueBase
             {
                 this.SetIntValue(this.GetDefinition().GetCode(label));
             }
-            this._nameChanged(this, args);
+            this._labelChanged(this, args);
         }
     }
 
@@ -219,13 +219,13 @@ internal class DataField : ValueBase
     /// </summary>
     internal void AddNameChangedHandler(EventHandler handler)
     {
-        EventHandler current = this._nameChanged;
+        EventHandler current = this._labelChanged;
         EventHandler expected;
         do
         {
             expected = current;
             EventHandler combined = (EventHandler)Delegate.Combine(expected, handler);
-            current = Interlocked.CompareExchange<EventHandler>(ref this._nameChanged, combined, expected);
+            current = Interlocked.CompareExchange<EventHandler>(ref this._labelChanged, combined, expected);
         } while ((object)current != (object)expected);
     }
 
@@ -234,13 +234,13 @@ internal class DataField : ValueBase
     /// </summary>
     internal void RemoveNameChangedHandler(EventHandler handler)
     {
-        EventHandler current = this._nameChanged;
+        EventHandler current = this._labelChanged;
         EventHandler expected;
         do
         {
             expected = current;
             EventHandler removed = (EventHandler)Delegate.Remove(expected, handler);
-            current = Interlocked.CompareExchange<EventHandler>(ref this._nameChanged, removed, expected);
+            current = Interlocked.CompareExchange<EventHandler>(ref this._labelChanged, removed, expected);
         } while ((object)current != (object)expected);
     }
 

@@ -6,11 +6,11 @@ using GaldaVio.Dom.Dynamic;
 internal sealed class FieldChangedEventArgs : EventArgs
 {
     private DataField changedField;
-    private String newValue;
-    internal FieldChangedEventArgs ( DataField field , String value )
+    private String oldLabel;
+    internal FieldChangedEventArgs ( DataField field , String oldLabel )
     {
         this.changedField = field ;
-        this.newValue = value ;
+        this.oldLabel = oldLabel ;
     }
 
     internal DataField GetChangedField ( )
@@ -20,7 +20,7 @@ internal sealed class FieldChangedEventArgs : EventArgs
 
     internal String GetNewValue ( )
     {
-        return this.newValue ;
+        return this.oldLabel ;
     }
 }
 

@@ -11,19 +11,19 @@ internal sealed class FieldChangedEventArgs2 : EventArgs
     private DataField changedField;
 
     /// <summary>
-    /// The value that caused the change.
+    /// The value the field held before the change.
     /// </summary>
-    private ValueBase changeSource;
+    private ValueBase oldValue;
 
     /// <summary>
-    /// Constructor with field and source.
+    /// Constructor with field and old value.
     /// </summary>
     /// <param name="field">The field that changed.</param>
-    /// <param name="source">The value that caused the change.</param>
-    internal FieldChangedEventArgs2(DataField field, ValueBase source)
+    /// <param name="oldValue">The value the field held before the change.</param>
+    internal FieldChangedEventArgs2(DataField field, ValueBase oldValue)
     {
         changedField = field;
-        changeSource = source;
+        this.oldValue = oldValue;
     }
 
     internal DataField GetChangedField()
@@ -33,6 +33,6 @@ internal sealed class FieldChangedEventArgs2 : EventArgs
 
     internal ValueBase GetChangeSource()
     {
-        return changeSource;
+        return oldValue;
     }
 }

@@ -5,66 +5,66 @@ using NGettext;
 
 internal sealed class GettextTranslator : ISessionContext
 {
-    private AppConfiguration _systemData;
+    private AppConfiguration _appConfiguration;
 
-    private PairLookup _authManager;
+    private PairLookup _pairLookup;
 
-    private IDictionary<String, IRecordProperties> _serversDic;
+    private IDictionary<String, IRecordProperties> _recordSets;
 
-    private IConfigurationStore _serverMain;
+    private IConfigurationStore _configuration;
 
     private String _contentRootPath;
 
     private Exception _exception;
 
-    private RouteTable dataManage;
+    private RouteTable _router;
 
-    private FileSyncJob _iaView;
+    private FileSyncJob _syncJob;
 
-    private String _projName;
+    private String _catalogDirectory;
 
-    private HashSet<String> _projectsLibCheck;
+    private HashSet<String> _supportedLanguages;
 
-    private IDictionary<String, Catalog> _localizerCatalogDic = new Dictionary<String, Catalog>();
+    private IDictionary<String, Catalog> _catalogs = new Dictionary<String, Catalog>();
 
     public AppConfiguration GetNavigator()
     {
-        return this._systemData;
+        return this._appConfiguration;
     }
 
     public void SetNavigator(AppConfiguration value)
     {
-        this._systemData = value;
+        this._appConfiguration = value;
     }
 
     public PairLookup GetRenderer()
     {
-        return this._authManager;
+        return this._pairLookup;
     }
 
     public void SetRenderer(PairLookup value)
     {
-        this._authManager = value;
+        this._pairLookup = value;
     }
 
     public IDictionary<String, IRecordProperties> GetRecordSets()
     {
-        return this._serversDic;
+        return this._recordSets;
     }
 
     public void SetRecordSets(IDictionary<String, IRecordProperties> value)
     {
-        this._serversDic = value;
+        this._recordSets = value;
     }
 
     public IConfigurationStore GetConfiguration()
     {
-        return this._serverMain;
+        return this._configuration;
     }
 
     public void SetConfiguration(IConfigurationStore value)
     {
-        this._serverMain = value;
+        this._configuration = value;
     }
 
     public String GetLocale()
@@ -89,51 +89,51 @@ internal sealed class GettextTranslator : ISessionContext
 
     public RouteTable GetRouter()
     {
-        return this.dataManage;
+        return this._router;
     }
 
     public void SetRouter(RouteTable value)
     {
-        this.dataManage = value;
+        this._router = value;
     }
 
     public FileSyncJob GetTemplates()
     {
-        return this._iaView;
+        return this._syncJob;
     }
 
     public void SetTemplates(FileSyncJob value)
     {
-        this._iaView = value;
+        this._syncJob = value;
     }
 
     public String GetTheme()
     {
-        return this._projName;
+        return this._catalogDirectory;
     }
 
     public void SetTheme(String value)
     {
-        this._projName = value;
+        this._catalogDirectory = value;
     }
 
     public HashSet<String> GetPermissions()
     {
-        return this._projectsLibCheck;
+        return this._supportedLanguages;
     }
 
     public void SetPermissions(HashSet<String> value)
     {
-        this._projectsLibCheck = value;
+        this._supportedLanguages = value;
     }
 
     public IDictionary<String, Catalog> GetCatalogs()
     {
-        return this._localizerCatalogDic;
+        return this._catalogs;
     }
 
     public void SetCatalogs(IDictionary<String, Catalog> value)
     {
-        this._localizerCatalogDic = value;
+        this._catalogs = value;
     }
 }

@@ -136,19 +136,19 @@ internal sealed class GuidValue : ValueBase2
     /// <summary>
     /// 拷貝。
     /// </summary>
-    /// <param name="pi">拷貝對象。</param>
-    internal override void CopyFrom(ValueBase2 pi)
+    /// <param name="other">拷貝對象。</param>
+    internal override void CopyFrom(ValueBase2 other)
     {
-        if (pi.GetType() == typeof(GuidValue))
+        if (other.GetType() == typeof(GuidValue))
         {
             //复制
-            this.guidValue = ((GuidValue)pi).guidValue;
+            this.guidValue = ((GuidValue)other).guidValue;
         }
         else
         {
             throw new ArgumentException("o "
                                         + this.guidValue.GetType() + ","
-                                        + "or" + pi.GetType());
+                                        + "or" + other.GetType());
         }
     }
 

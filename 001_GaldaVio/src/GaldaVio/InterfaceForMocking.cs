@@ -33,7 +33,7 @@ interface IConfigurationStore
     void Configure(GaldaVio.Model.JsonModel.ProcessConfiguration configuration);
     ILifecycleGate GetGate(string name);
     System.Collections.Generic.IList<string> ListKeys();
-    string Translate(string text);
+    string Translate(string userName);
 }
 
 interface IItemCursor<T0> : IValueHolder,IResettable
@@ -93,25 +93,25 @@ interface IIterableCollection<T0> : IIterable
 interface ISessionContext
 {
     AppConfiguration GetNavigator();
-    void SetNavigator(AppConfiguration navigator);
+    void SetNavigator(AppConfiguration appConfiguration);
     PairLookup GetRenderer();
-    void SetRenderer(PairLookup renderer);
+    void SetRenderer(PairLookup pairLookup);
     System.Collections.Generic.IDictionary<string,IRecordProperties> GetRecordSets();
     void SetRecordSets(System.Collections.Generic.IDictionary<string,IRecordProperties> recordSets);
     IConfigurationStore GetConfiguration();
     void SetConfiguration(IConfigurationStore configuration);
     string GetLocale();
-    void SetLocale(string locale);
+    void SetLocale(string rootPath);
     System.Exception GetLastError();
     void SetLastError(System.Exception error);
     RouteTable GetRouter();
     void SetRouter(RouteTable router);
     FileSyncJob GetTemplates();
-    void SetTemplates(FileSyncJob templates);
+    void SetTemplates(FileSyncJob syncJob);
     string GetTheme();
-    void SetTheme(string theme);
+    void SetTheme(string catalogDirectory);
     System.Collections.Generic.HashSet<string> GetPermissions();
-    void SetPermissions(System.Collections.Generic.HashSet<string> permissions);
+    void SetPermissions(System.Collections.Generic.HashSet<string> supportedLanguages);
     System.Collections.Generic.IDictionary<string,NGettext.Catalog> GetCatalogs();
     void SetCatalogs(System.Collections.Generic.IDictionary<string,NGettext.Catalog> catalogs);
 }
@@ -119,7 +119,7 @@ interface ISessionContext
 interface IDisplayOptions
 {
     int GetRetryCount();
-    void SetRetryCount(int retryCount);
+    void SetRetryCount(int id);
     int GetTimeoutSeconds();
     void SetTimeoutSeconds(int timeoutSeconds);
     string GetDisplayName();
@@ -134,7 +134,7 @@ interface IEventSource
     void RemoveItemRemoved(System.EventHandler handler);
     int GetCurrentIndex();
     ElementNode GetItemAt(int index);
-    void SetItemAt(ElementNode item);
+    void SetItemAt(ElementNode child);
     bool IsValidIndex(int index);
 }
 
@@ -170,19 +170,19 @@ interface IJobStore
     bool IsClosed();
     void Close();
     int GetStatus();
-    void SetStatus(int status);
-    void SetKeys(int index,System.Collections.Generic.HashSet<GuidPairKey> keys);
-    void MoveRecord(int fromIndex,GuidPairKey key,int toIndex);
-    void AddEntry(int index,TimedValueItem entry);
+    void SetStatus(int clientId);
+    void SetKeys(int clientId,System.Collections.Generic.HashSet<GuidPairKey> keys);
+    void MoveRecord(int clientId,GuidPairKey key,int maxValues);
+    void AddEntry(int clientId,TimedValueItem item);
     void AddEntries(System.Collections.Generic.IList<TimedValueItem> entries);
     System.Collections.Generic.IDictionary<string,object> GetMetadata(System.Guid id);
-    void SetMetadata(System.Guid id,System.Collections.Generic.IDictionary<string,object> metadata);
+    void SetMetadata(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
     System.Collections.Generic.IDictionary<string,object> GetAttributes(System.Guid id);
-    void SetAttributes(System.Guid id,System.Collections.Generic.IDictionary<string,object> attributes);
+    void SetAttributes(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
     System.Collections.Generic.IDictionary<string,object> GetObjectMetadata();
-    void SetObjectMetadata(object owner,System.Collections.Generic.IDictionary<string,object> metadata);
+    void SetObjectMetadata(object target,System.Collections.Generic.IDictionary<string,object> properties);
     System.Collections.Generic.IDictionary<string,object> GetProperties(System.Guid id);
     void SetProperties(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
-    System.Collections.Generic.IList<EntryEventArgs> GetMessages(int index);
-    System.Collections.Generic.IList<System.Exception> GetErrors(int index);
+    System.Collections.Generic.IList<EntryEventArgs> GetMessages(int clientId);
+    System.Collections.Generic.IList<System.Exception> GetErrors(int clientId);
 }

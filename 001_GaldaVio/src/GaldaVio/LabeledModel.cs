@@ -8,17 +8,17 @@ internal sealed class LabeledModel : ClientScriptCall
     /// <summary>
     /// 屬性名稱。
     /// </summary>
-    private string label;
+    private string command;
 
     /// <summary>
     /// 初始化類的新實例。
     /// </summary>
     /// <param name="values">版本。</param>
-    /// <param name="name">屬性名稱。</param>
-    public LabeledModel(IDictionary<string, object> values, string name)
+    /// <param name="command">屬性名稱。</param>
+    public LabeledModel(IDictionary<string, object> values, string command)
         : base(string.Empty, values)
     {
-        SetLabel(name);
+        SetCommand(command);
     }
 
     /// <summary>
@@ -27,15 +27,15 @@ internal sealed class LabeledModel : ClientScriptCall
     /// <returns>屬性名稱字符串。</returns>
     internal string GetLabel()
     {
-        return label;
+        return command;
     }
 
     /// <summary>
     /// 設置屬性名稱。
     /// </summary>
     /// <param name="value">屬性名稱字符串。</param>
-    private void SetLabel(string value)
+    private void SetCommand(string value)
     {
-        label = value;
+        command = value;
     }
 }

@@ -6,12 +6,12 @@ internal sealed class NumericTextField : ViewSettings2
     /// <summary>
     ///     描述縮放的精度。
     /// </summary>
-    private DataField numberValue;
+    private DataField precisionField;
 
     /// <summary>
     ///     描述百分比的附加字符。
     /// </summary>
-    private DataField textValue;
+    private DataField styleField;
 
     /// <summary>
     ///     初始化類的新實例。
@@ -28,12 +28,12 @@ internal sealed class NumericTextField : ViewSettings2
     public NumericTextField(string name)
         : base(name)
     {
-        this.SetNumberValue(new DataField("Scaling", new IntValue(0)));
+        this.SetPrecisionField(new DataField("Scaling", new IntValue(0)));
         this.AddItem(this.GetNumberValue());
 
         this.GetNumberValue().SetDirty(false);
 
-        this.SetTextValue(new DataField("ScalingStyle", new StringValue()));
+        this.SetStyleField(new DataField("ScalingStyle", new StringValue()));
         this.AddItem(this.GetTextValue());
 
         this.GetTextValue().SetDirty(false);
@@ -45,16 +45,16 @@ internal sealed class NumericTextField : ViewSettings2
     /// <returns>描述縮放的精度。</returns>
     internal DataField GetNumberValue()
     {
-        return this.numberValue;
+        return this.precisionField;
     }
 
     /// <summary>
     ///     設置描述縮放的精度。
     /// </summary>
     /// <param name="value">描述縮放的精度。</param>
-    private void SetNumberValue(DataField value)
+    private void SetPrecisionField(DataField value)
     {
-        numberValue = value;
+        precisionField = value;
     }
 
     /// <summary>
@@ -63,16 +63,16 @@ internal sealed class NumericTextField : ViewSettings2
     /// <returns>描述百分比的附加字符。</returns>
     internal DataField GetTextValue()
     {
-        return this.textValue;
+        return this.styleField;
     }
 
     /// <summary>
     ///     設置描述百分比的附加字符。
     /// </summary>
     /// <param name="value">描述百分比的附加字符。</param>
-    private void SetTextValue(DataField value)
+    private void SetStyleField(DataField value)
     {
-        textValue = value;
+        styleField = value;
     }
 
     /// <summary>

@@ -9,14 +9,14 @@ internal sealed class ResourceResolver : IFilterRule
         this._resolver = resolver;
     }
 
-    public bool Matches(DataField pa)
+    public bool Matches(DataField field)
     {
-        if (pa.GetValue() is StringValue && pa.GetLabel() != null && !pa.GetLabel().Equals(string.Empty))
+        if (field.GetValue() is StringValue && field.GetLabel() != null && !field.GetLabel().Equals(string.Empty))
         {
-            string copyTarget = this._resolver.Resolve(pa.GetLabel());
-            if (copyTarget != null)
+            string text = this._resolver.Resolve(field.GetLabel());
+            if (text != null)
             {
-                pa.SetStringValue(copyTarget);
+                field.SetStringValue(text);
                 return true;
             }
         }

@@ -4,12 +4,12 @@ internal class ValueChangeArgs : System.EventArgs
 {
     private ItemCollection _FieldDictionary;
 
-    private DataField _ProjectDataProp;
+    private DataField _idField;
 
     public ValueChangeArgs()
     {
         InitializeFieldDictionary(new ItemCollection(false));
-        InitializeProjectDataProp(new DataField(ResourceStringTable.GetString(-386575970), new StringValue()));
+        InitializeIdField(new DataField(ResourceStringTable.GetString(-386575970), new StringValue()));
         GetGroup().AddItem(GetValueField());
     }
 
@@ -25,12 +25,12 @@ internal class ValueChangeArgs : System.EventArgs
 
     internal DataField GetValueField()
     {
-        return this._ProjectDataProp;
+        return this._idField;
     }
 
-    private void InitializeProjectDataProp(DataField value)
+    private void InitializeIdField(DataField value)
     {
-        _ProjectDataProp = value;
+        _idField = value;
     }
 
     internal String GetValueText()
