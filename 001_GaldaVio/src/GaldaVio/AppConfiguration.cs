@@ -11,19 +11,19 @@ internal sealed class AppConfiguration
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(AppConfiguration));
 
     #region attributes
-    private IDictionary<string, IList<object>> _languageOptionDico = new Dictionary<string, IList<object>>();
-    private string _primaryName;
-    private string _secondaryName;
-    private string _tertiaryName;
-    private string _primaryDirectory;
-    private string _secondaryDirectory;
-    private int _maxItems;
-    private uint _threshold;
+    private IDictionary<string, IList<object>> _accountOptions = new Dictionary<string, IList<object>>();
+    private string _projectDirectory;
+    private string _startPage;
+    private string _localDataFolder;
+    private string _templateDirectory;
+    private string _resourceDirectory;
+    private int _pageCacheSize;
+    private uint _startupDelay;
     private int _retryAttempts;
     private int _expiryMinutes;
     private string _serviceUrl;
     private string _accountName;
-    private int _bufferSize;
+    private int _maxSessions;
     #endregion
 
     #region constructor
@@ -34,72 +34,72 @@ internal sealed class AppConfiguration
 
     internal string GetPrimaryName()
     {
-        return _primaryName;
+        return _projectDirectory;
     }
 
     internal void SetPrimaryName(string value)
     {
-        _primaryName = value;
+        _projectDirectory = value;
     }
 
     internal string GetSecondaryName()
     {
-        return _secondaryName;
+        return _startPage;
     }
 
     internal void SetSecondaryName(string value)
     {
-        _secondaryName = value;
+        _startPage = value;
     }
 
     internal string GetTertiaryName()
     {
-        return _tertiaryName;
+        return _localDataFolder;
     }
 
     internal void SetTertiaryName(string value)
     {
-        _tertiaryName = value;
+        _localDataFolder = value;
     }
 
     internal string GetPrimaryDirectory()
     {
-        return _primaryDirectory;
+        return _templateDirectory;
     }
 
     internal void SetPrimaryDirectory(string value)
     {
-        _primaryDirectory = value;
+        _templateDirectory = value;
     }
 
     internal string GetSecondaryDirectory()
     {
-        return _secondaryDirectory;
+        return _resourceDirectory;
     }
 
     internal void SetSecondaryDirectory(string value)
     {
-        _secondaryDirectory = value;
+        _resourceDirectory = value;
     }
 
     internal int GetMaxItems()
     {
-        return _maxItems;
+        return _pageCacheSize;
     }
 
     internal void SetMaxItems(int value)
     {
-        _maxItems = value;
+        _pageCacheSize = value;
     }
 
     internal uint GetThreshold()
     {
-        return _threshold;
+        return _startupDelay;
     }
 
     internal void SetThreshold(uint value)
     {
-        _threshold = value;
+        _startupDelay = value;
     }
 
     internal int GetRetryAttempts()
@@ -144,12 +144,12 @@ internal sealed class AppConfiguration
 
     internal int GetBufferSize()
     {
-        return _bufferSize;
+        return _maxSessions;
     }
 
     internal void SetBufferSize(int value)
     {
-        _bufferSize = value;
+        _maxSessions = value;
     }
 
     internal void Load(string baseDirectory)
@@ -209,7 +209,7 @@ internal sealed class AppConfiguration
         }
         SetServiceUrl(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572528)));
         SetAccountName(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572540)));
-        LoadLanguageOptions();
+        LoadAccountOptions();
 
         if (log.IsInfoEnabled)
         {
@@ -234,76 +234,76 @@ internal sealed class AppConfiguration
         return path;
     }
 
-    internal string GetFifthValue(string language)
+    internal string GetFifthValue(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574155);
-        if (_languageOptionDico.TryGetValue(language.ToLowerInvariant(), out options))
+        if (_accountOptions.TryGetValue(account.ToLowerInvariant(), out options))
         {
             value = options[4] as string;
         }
         return value;
     }
 
-    internal string GetFirstValue(string language)
+    internal string GetFirstValue(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574143);
-        if (_languageOptionDico.TryGetValue(language.ToLowerInvariant(), out options))
+        if (_accountOptions.TryGetValue(account.ToLowerInvariant(), out options))
         {
             value = options[0] as string;
         }
         return value;
     }
 
-    internal string GetSecondValue(string language)
+    internal string GetSecondValue(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574129);
-        if (_languageOptionDico.TryGetValue(language.ToLowerInvariant(), out options))
+        if (_accountOptions.TryGetValue(account.ToLowerInvariant(), out options))
         {
             value = options[1] as string;
         }
         return value;
     }
 
-    internal string GetThirdValue(string language)
+    internal string GetThirdValue(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574088);
-        if (_languageOptionDico.TryGetValue(language.ToLowerInvariant(), out options))
+        if (_accountOptions.TryGetValue(account.ToLowerInvariant(), out options))
         {
             value = options[2] as string;
         }
         return value;
     }
 
-    internal string GetFourthValue(string language)
+    internal string GetFourthValue(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574106);
-        if (_languageOptionDico.TryGetValue(language.ToLowerInvariant(), out options))
+        if (_accountOptions.TryGetValue(account.ToLowerInvariant(), out options))
         {
             value = options[3] as string;
         }
         return value;
     }
 
-    private void LoadLanguageOptions()
+    private void LoadAccountOptions()
     {
-        AddLanguageOptions(ResourceStringTable.GetString(-386574320));
-        AddLanguageOptions(ResourceStringTable.GetString(-386574307));
+        AddAccountOptions(ResourceStringTable.GetString(-386574320));
+        AddAccountOptions(ResourceStringTable.GetString(-386574307));
     }
 
-    private void AddLanguageOptions(string language)
+    private void AddAccountOptions(string account)
     {
         List<object> options = new List<object>();
-        _languageOptionDico.Add(language, options);
-        options.Add(GetRequiredAppSettingValue(language + ResourceStringTable.GetString(-386574288)));
-        options.Add(GetRequiredAppSettingValue(language + ResourceStringTable.GetString(-386574293)));
-        options.Add(GetRequiredAppSettingValue(language + ResourceStringTable.GetString(-386574261)));
-        options.Add(GetRequiredAppSettingValue(language + ResourceStringTable.GetString(-386574235)));
-        options.Add(GetRequiredAppSettingValue(language + ResourceStringTable.GetString(-386573948)));
+        _accountOptions.Add(account, options);
+        options.Add(GetRequiredAppSettingValue(account + ResourceStringTable.GetString(-386574288)));
+        options.Add(GetRequiredAppSettingValue(account + ResourceStringTable.GetString(-386574293)));
+        options.Add(GetRequiredAppSettingValue(account + ResourceStringTable.GetString(-386574261)));
+        options.Add(GetRequiredAppSettingValue(account + ResourceStringTable.GetString(-386574235)));
+        options.Add(GetRequiredAppSettingValue(account + ResourceStringTable.GetString(-386573948)));
     }
 
     private string GetRequiredAppSettingValue(string key)
@@ -319,8 +319,6 @@ internal sealed class AppConfiguration
     private string GetAppSettingValue(string key, string defaultValue)
     {
         var raw = System.Configuration.ConfigurationManager.AppSettings[key];
-        var value = raw == null ? defaultValue : raw;
-
-        return value;
+        return raw == null ? defaultValue : raw;
     }
 }

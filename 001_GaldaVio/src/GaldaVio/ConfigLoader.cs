@@ -75,8 +75,8 @@ internal sealed class ConfigLoader : ICatalogLoader
             string name = GetAttribute(element, ResourceStringTable.GetString(-386572628));
             string firstId = GetAttribute(element, ResourceStringTable.GetString(-386579205));
             string secondId = GetAttribute(element, ResourceStringTable.GetString(-386579225));
-            string extra = GetAttribute(element, ResourceStringTable.GetString(-386575993));
-            items.Add(new SessionDescriptor(new Guid(firstId), new Guid(secondId), name, extra));
+            string page = GetAttribute(element, ResourceStringTable.GetString(-386575993));
+            items.Add(new SessionDescriptor(new Guid(firstId), new Guid(secondId), name, page));
         }
         return items;
     }

@@ -13,7 +13,7 @@ internal sealed class ConnectionSettings
 
   private string _Name;
 
-  private RenderOptions _ExtraSettings;
+  private RenderOptions _Screen;
 
   /// <summary>
   /// コンストラクター
@@ -69,12 +69,12 @@ internal sealed class ConnectionSettings
 
   internal RenderOptions ExtraSettings()
   {
-    return _ExtraSettings;
+    return _Screen;
   }
 
   internal void SetExtraSettings(RenderOptions value)
   {
-    _ExtraSettings = value;
+    _Screen = value;
   }
 
   /// <summary>

@@ -1,68 +1,60 @@
 internal sealed class ConnectionSettings2 : IDisplayOptions
 {
-    private int retryCount;
+    private int id;
     private int timeoutSeconds;
-    private string title;
-    private string note;
+    private string name;
+    private string password;
     private string displayName;
 
     public ConnectionSettings2()
     {
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public int GetRetryCount()
     {
-        return retryCount;
+        return id;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void SetRetryCount(int value)
     {
-        retryCount = value;
+        id = value;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public int GetTimeoutSeconds()
     {
         return timeoutSeconds;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void SetTimeoutSeconds(int value)
     {
         timeoutSeconds = value;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public string GetTitle()
     {
-        return title;
+        return name;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void set_Title(string value)
     {
-        title = value;
+        name = value;
     }
 
     public string GetNote()
     {
-        return note;
+        return password;
     }
 
     public void SetNote(string value)
     {
-        note = value;
+        password = value;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public string GetDisplayName()
     {
         return displayName;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void SetDisplayName(string value)
     {
         displayName = value;

@@ -4,10 +4,10 @@ internal sealed class LayoutSettings : LifecycleNode
 {
     #region children pimitives
     private DataField _modeField;
-    private BlankRecord _sourceField;
-    private ItemCollection _settingsField;
-    private DataField _ratioField;
-    private DataField _marginField;
+    private BlankRecord _blankField;
+    private ItemCollection _recordsField;
+    private DataField _minimumField;
+    private DataField _maximumField;
     #endregion children pimitives
 
     public LayoutSettings() : this(String.Empty)
@@ -21,14 +21,14 @@ internal sealed class LayoutSettings : LifecycleNode
         #region children pimitives
         SetModeField(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386565165), LayoutModes.GetInstance()));
         AddItem(GetModeField());
-        SetSourceField(new BlankRecord(ResourceStringTable.GetString(-386580093)));
+        SetBlankField(new BlankRecord(ResourceStringTable.GetString(-386580093)));
         AddItem(GetSourceField());
-        SetSettingsField(new ItemCollection(false));
+        SetRecordsField(new ItemCollection(false));
         GetSettingsField().SetName(ResourceStringTable.GetString(-386580040));
         AddItem(GetSettingsField());
-        SetRatioField(new DataField(ResourceStringTable.GetString(-386566264), new DoubleValue(double.NaN)));
+        SetMinimumField(new DataField(ResourceStringTable.GetString(-386566264), new DoubleValue(double.NaN)));
         AddItem(GetRatioField());
-        SetMarginField(new DataField(ResourceStringTable.GetString(-386566217), new DoubleValue(double.NaN)));
+        SetMaximumField(new DataField(ResourceStringTable.GetString(-386566217), new DoubleValue(double.NaN)));
         AddItem(GetMarginField());
         #endregion children pimitives
     }
@@ -45,38 +45,38 @@ internal sealed class LayoutSettings : LifecycleNode
 
     internal BlankRecord GetSourceField()
     {
-        return _sourceField;
+        return _blankField;
     }
-    private void SetSourceField(BlankRecord value)
+    private void SetBlankField(BlankRecord value)
     {
-        _sourceField = value;
+        _blankField = value;
     }
 
     internal ItemCollection GetSettingsField()
     {
-        return _settingsField;
+        return _recordsField;
     }
-    private void SetSettingsField(ItemCollection value)
+    private void SetRecordsField(ItemCollection value)
     {
-        _settingsField = value;
+        _recordsField = value;
     }
 
     internal DataField GetRatioField()
     {
-        return _ratioField;
+        return _minimumField;
     }
-    private void SetRatioField(DataField value)
+    private void SetMinimumField(DataField value)
     {
-        _ratioField = value;
+        _minimumField = value;
     }
 
     internal DataField GetMarginField()
     {
-        return _marginField;
+        return _maximumField;
     }
-    private void SetMarginField(DataField value)
+    private void SetMaximumField(DataField value)
     {
-        _marginField = value;
+        _maximumField = value;
     }
 
     internal int GetMode()

@@ -11,42 +11,42 @@ internal sealed class PairLookup
 {
     private static readonly ILog logger = LogManager.GetLogger(typeof(PairLookup));
 
-    internal static KeyValuePair<int, int> FindNearestPair(string sceneArrayStringSizeValue, int deviceHS, int deviceVS)
+    internal static KeyValuePair<int, int> FindNearestPair(string pageName, int width, int height)
     {
         try
         {
-            List<KeyValuePair<int, int>> portraitListOrSquareOfDictionaryItemsInSceneSizeArray;
-            List<KeyValuePair<int, int>> landScapeListOfDictionaryItemsInSceneSizeArray;
+            List<KeyValuePair<int, int>> landscapeSizes;
+            List<KeyValuePair<int, int>> portraitSizes;
 
-            SplitByDiagonal(LoadPairIndex()[sceneArrayStringSizeValue], out portraitListOrSquareOfDictionaryItemsInSceneSizeArray, out landScapeListOfDictionaryItemsInSceneSizeArray);
-            KeyValuePair<int, int> bestSceneSizeAspectRatioFit = new KeyValuePair<int, int>(0, 0);
-            if (deviceHS >= deviceVS)
+            SplitByDiagonal(LoadPairIndex()[pageName], out landscapeSizes, out portraitSizes);
+            KeyValuePair<int, int> nearest = new KeyValuePair<int, int>(0, 0);
+            if (width >= height)
             {
                 //If width is greater than or equal to height
 
-                bestSceneSizeAspectRatioFit = FindNearestPoint(deviceHS, deviceVS, portraitListOrSquareOfDictionaryItemsInSceneSizeArray);
+                nearest = FindNearestPoint(width, height, landscapeSizes);
                 
-                if (bestSceneSizeAspectRatioFit.Key == 0 && bestSceneSizeAspectRatioFit.Value == 0)
+                if (nearest.Key == 0 && nearest.Value == 0)
                 {
-                    bestSceneSizeAspectRatioFit = FindNearestPoint(deviceVS, deviceHS, landScapeListOfDictionaryItemsInSceneSizeArray);
+                    nearest = FindNearestPoint(height, width, portraitSizes);
                 }
             }
             else
             {
                 //If width is less than height
 
-                bestSceneSizeAspectRatioFit = FindNearestPoint(deviceHS, deviceVS, landScapeListOfDictionaryItemsInSceneSizeArray);
+                nearest = FindNearestPoint(width, height, portraitSizes);
                 
-                if (bestSceneSizeAspectRatioFit.Key == 0 && bestSceneSizeAspectRatioFit.Value == 0)
+                if (nearest.Key == 0 && nearest.Value == 0)
                 {
-                    bestSceneSizeAspectRatioFit = FindNearestPoint(deviceVS, deviceHS, portraitListOrSquareOfDictionaryItemsInSceneSizeArray);
+                    nearest = FindNearestPoint(height, width, landscapeSizes);
                 }
             }
-            if (bestSceneSizeAspectRatioFit.Key == 0 && bestSceneSizeAspectRatioFit.Value == 0)
+            if (nearest.Key == 0 && nearest.Value == 0)
             {
                 throw new Exception();
             }
-            return bestSceneSizeAspectRatioFit;
+            return nearest;
         }
         catch (Exception exce)
         {
@@ -54,36 +54,36 @@ internal sealed class PairLookup
         }
     }
 
-    internal static KeyValuePair<int, int> FindNearestPoint(int keyValue, int subKeyValue, List<KeyValuePair<int, int>> deswp)
+    internal static KeyValuePair<int, int> FindNearestPoint(int width, int height, List<KeyValuePair<int, int>> sizes)
     {
-        KeyValuePair<int, int> localKeyValuePair = new KeyValuePair<int, int>(0, 0);
-        if (deswp.Count > 0)
+        KeyValuePair<int, int> nearest = new KeyValuePair<int, int>(0, 0);
+        if (sizes.Count > 0)
         {
-            localKeyValuePair = deswp[0];
-            for (int ll = 0; ll < deswp.Count; ll++)
+            nearest = sizes[0];
+            for (int index = 0; index < sizes.Count; index++)
             {
-                if ((Math.Abs(deswp[ll].Key - keyValue) + Math.Abs(deswp[ll].Value - subKeyValue)) < (Math.Abs(localKeyValuePair.Key - keyValue) + Math.Abs(localKeyValuePair.Value - subKeyValue)))
+                if ((Math.Abs(sizes[index].Key - width) + Math.Abs(sizes[index].Value - height)) < (Math.Abs(nearest.Key - width) + Math.Abs(nearest.Value - height)))
                 {
-                    localKeyValuePair = deswp[ll];
+                    nearest = sizes[index];
                 }
             }
         }
-        return localKeyValuePair;
+        return nearest;
     }
 
-    internal static void SplitByDiagonal(List<KeyValuePair<int, int>> vd, out List<KeyValuePair<int, int>> ds, out List<KeyValuePair<int, int>> dls)
+    internal static void SplitByDiagonal(List<KeyValuePair<int, int>> sizes, out List<KeyValuePair<int, int>> landscapeSizes, out List<KeyValuePair<int, int>> portraitSizes)
     {
-        ds = new List<KeyValuePair<int, int>>();
-        dls  = new List<KeyValuePair<int, int>>();
-        foreach (KeyValuePair<int, int> rslt in vd)
+        landscapeSizes = new List<KeyValuePair<int, int>>();
+        portraitSizes  = new List<KeyValuePair<int, int>>();
+        foreach (KeyValuePair<int, int> size in sizes)
         {
-            if (rslt.Key >= rslt.Value)
+            if (size.Key >= size.Value)
             {
-                ds.Add(rslt);
+                landscapeSizes.Add(size);
             }
             else
             {
-                dls.Add(rslt);
+                portraitSizes.Add(size);
             }
         }
     }
@@ -93,61 +93,61 @@ internal sealed class PairLookup
         return BuildPairIndex(ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386572554)]);
     }
 
-    internal static Dictionary<string, List<KeyValuePair<int, int>>> BuildPairIndex(string ds)
+    internal static Dictionary<string, List<KeyValuePair<int, int>>> BuildPairIndex(string projectDirectory)
     {
-        String keyValue;
-        System.IO.DirectoryInfo dynamicSceneProjectPathForDevices = new System.IO.DirectoryInfo(Path.Combine(ds, ResourceStringTable.GetString(-386567907)));
-        DirectoryInfo[] dynamicSceneProjectPathFileArray = null;
+        String name;
+        System.IO.DirectoryInfo pagesFolder = new System.IO.DirectoryInfo(Path.Combine(projectDirectory, ResourceStringTable.GetString(-386567907)));
+        DirectoryInfo[] folders = null;
         try
         {
             // return children directories
-            dynamicSceneProjectPathFileArray = dynamicSceneProjectPathForDevices.GetDirectories();
+            folders = pagesFolder.GetDirectories();
         }
         catch (Exception exp)
         {
             logger.Info(exp.Message);
         }
-        Dictionary<string, List<KeyValuePair<int, int>>> localDictionaryTypeDecodeDictionary = new Dictionary<string, List<KeyValuePair<int, int>>>();
-        if (dynamicSceneProjectPathFileArray != null)
+        Dictionary<string, List<KeyValuePair<int, int>>> sizesByPage = new Dictionary<string, List<KeyValuePair<int, int>>>();
+        if (folders != null)
         {
-            for (int ll = 0; ll < dynamicSceneProjectPathFileArray.Length; ll++)
+            for (int index = 0; index < folders.Length; index++)
             {
-                keyValue = dynamicSceneProjectPathFileArray[ll].Name;
+                name = folders[index].Name;
                 
                 try
                 {
-                    if (!System.Text.RegularExpressions.Regex.IsMatch(keyValue, ResourceStringTable.GetString(-386580860)))
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(name, ResourceStringTable.GetString(-386580860)))
                     {
-                        int subKeyIndexValueIndexValue = keyValue.IndexOf(ResourceStringTable.GetString(-386573846));
-                        String subKeyValue = string.Empty;
-                        if (subKeyIndexValueIndexValue > 0)
+                        int separator = name.IndexOf(ResourceStringTable.GetString(-386573846));
+                        String size = string.Empty;
+                        if (separator > 0)
                         {
-                            subKeyValue = keyValue.Substring(0, subKeyIndexValueIndexValue);
+                            size = name.Substring(0, separator);
                         }
-                        if (System.Text.RegularExpressions.Regex.IsMatch(subKeyValue, ResourceStringTable.GetString(-386580808)) && keyValue.Length > subKeyIndexValueIndexValue + 1)
+                        if (System.Text.RegularExpressions.Regex.IsMatch(size, ResourceStringTable.GetString(-386580808)) && name.Length > separator + 1)
                         {
-                            keyValue = keyValue.Substring(subKeyIndexValueIndexValue + 1);
-                            if (!localDictionaryTypeDecodeDictionary.ContainsKey(keyValue))
+                            name = name.Substring(separator + 1);
+                            if (!sizesByPage.ContainsKey(name))
                             {
-                                localDictionaryTypeDecodeDictionary.Add(keyValue, new List<KeyValuePair<int, int>>());
+                                sizesByPage.Add(name, new List<KeyValuePair<int, int>>());
                             }
-                            localDictionaryTypeDecodeDictionary[keyValue].Add(convertFolderNameStringValueToBestMatchSceneSizeValue(subKeyValue));
+                            sizesByPage[name].Add(ParseSize(size));
                         }
                     }
                 }
                 catch (Exception)
                 {
-                    logger.Error(ResourceStringTable.GetString(-386580784) + keyValue);
+                    logger.Error(ResourceStringTable.GetString(-386580784) + name);
                 }
             }
         }
-        return localDictionaryTypeDecodeDictionary;
+        return sizesByPage;
     }
 
-    private static KeyValuePair<int, int> convertFolderNameStringValueToBestMatchSceneSizeValue(string ds)
+    private static KeyValuePair<int, int> ParseSize(string text)
     {
-        int deviceHSInt = Convert.ToInt32(ds.Substring(0, ds.IndexOf(ResourceStringTable.GetString(-386567926))));
-        int screenVS = Convert.ToInt32(ds.Substring(ds.IndexOf(ResourceStringTable.GetString(-386567926)) + 1));
-        return new KeyValuePair<int, int>(deviceHSInt, screenVS);
+        int width = Convert.ToInt32(text.Substring(0, text.IndexOf(ResourceStringTable.GetString(-386567926))));
+        int height = Convert.ToInt32(text.Substring(text.IndexOf(ResourceStringTable.GetString(-386567926)) + 1));
+        return new KeyValuePair<int, int>(width, height);
     }
 }

@@ -10,68 +10,68 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
 
     private String _copyPattern = String.Empty;
 
-    private DomDocument _analysisupFile;
+    private DomDocument _document;
 
-    internal PrefixRewriter(DomDocument aniFile)
+    internal PrefixRewriter(DomDocument document)
     {
         this._nameQueue = new List<PrefixMapping>();
-        this._analysisupFile = aniFile;
+        this._document = document;
     }
 
-    public void Visit(DomDocument aniFile, Boolean objes, int stage)
+    public void Visit(DomDocument document, Boolean enter, int stage)
     {
-        if (objes)
+        if (enter)
         {
             // 名称の差しかえ(ループする事により再帰的に名称の修正を行う)
-            this.GameObjectRename(aniFile, stage);
+            this.GameObjectRename(document, stage);
             // 次のステージで再度実行
             if (stage + 1 < 2)
             {
-                this.Visit(aniFile, true, stage + 1);
+                this.Visit(document, true, stage + 1);
                 return;
             }
             this._nameQueue.Clear();
         }
     }
 
-    public void VisitElement(ElementNode aniElem, Boolean ireide, int setLv)
+    public void VisitElement(ElementNode element, Boolean enter, int stage)
     {
-        this.DispatchElement(aniElem, setLv);
+        this.DispatchElement(element, stage);
     }
 
-    private void GameObjectRename(DomDocument aniFile, int stage)
+    private void GameObjectRename(DomDocument document, int stage)
     {
-        aniFile.VisitChildren(this, stage);
+        document.VisitChildren(this, stage);
     }
 
-    private void DispatchElement(ElementNode aniElem, int setLv)
+    private void DispatchElement(ElementNode element, int stage)
     {
-        switch (setLv)
+        switch (stage)
         {
             case 0:
             {
-                if (aniElem is ContainerNode)
+                if (element is ContainerNode)
                 {
                     // ゲームオブジェクトの場合演算子の登録を実行
-                    this.RegisterOperators((ContainerNode)aniElem);
+                    this.RegisterOperators((ContainerNode)element);
                 }
                 break;
             }
             case 1:
             {
                 // プロパティの場合リネームを実行
-                if (aniElem is ViewBase)
+                if (element is ViewBase)
                 {
-                    this.RenameKeys((ViewBase)aniElem);
+                    this.RenameKeys((ViewBase)element);
                 }
                 break;
             }
             case 10:
             {
                 // アニメーションプロパティの場合登録を実行
-                if (aniElem is ViewBase)
+                if (element is ViewBase)
                 {
-                    this.AddCopyKeys((ViewBase)aniElem);
+                    this.AddCopyKeys((ViewBase)element);
                 }
                 break;
             }
@@ -81,17 +81,17 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// <summary>
     /// 演算子登録リネーム
     /// </summary>
-    /// <param name="editObj">
+    /// <param name="container">
     /// 編集済みゲームオブジェクト
     /// </param>
-    private void RegisterOperators(ContainerNode editObj)
+    private void RegisterOperators(ContainerNode container)
     {
         List<ElementNode> keyList = new List<ElementNode>();
 
         // ゲームオブジェクト配下の要素をリストに格納
-        for (int i = 0; i < editObj.GetCurrentIndex(); i++)
+        for (int i = 0; i < container.GetCurrentIndex(); i++)
         {
-            keyList.Add(editObj.GetItemAt(i));
+            keyList.Add(container.GetItemAt(i));
         }
 
         for (int i = 0; i < keyList.Count; i++)
@@ -102,7 +102,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
                 if (((ViewSettings)keyList[i]).GetPrimaryText().Equals(ResourceStringTable.GetString(-386566079)))
                 {
                     // 演算子処理実施
-                    this.RegisterOperator((ViewSettings)keyList[i], i, editObj);
+                    this.RegisterOperator((ViewSettings)keyList[i], i, container);
                 }
             }
         }
@@ -113,48 +113,48 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// <summary>
     /// 演算子登録
     /// </summary>
-    /// <param name="opeObj">
+    /// <param name="operatorView">
     /// 演算子情報
     /// </param>
-    /// <param name="opeNum">
+    /// <param name="index">
     /// 演算子位置番号
     /// </param>
-    /// <param name="gameObj">
+    /// <param name="container">
     /// ゲームオブジェクト情報
     /// </param>
-    private void RegisterOperator(ViewSettings opeObj, int opeNum, ContainerNode gameObj)
+    private void RegisterOperator(ViewSettings operatorView, int index, ContainerNode container)
     {
         List<ElementNode> keyList = new List<ElementNode>();
-        this._copyPattern = gameObj.GetCaption();
+        this._copyPattern = container.GetCaption();
         // set the vars to store strings in to derive parent and children objects
-        this._nameQueue.Add(new PrefixMapping(opeObj.GetCaption(), gameObj.GetCaption()));
+        this._nameQueue.Add(new PrefixMapping(operatorView.GetCaption(), container.GetCaption()));
         // 演算子直下の情報を取得
         int count;
-        for (count = 0; count < opeObj.GetCurrentIndex(); count++)
+        for (count = 0; count < operatorView.GetCurrentIndex(); count++)
         {
-            keyList.Add(opeObj.GetItemAt(count));
+            keyList.Add(operatorView.GetItemAt(count));
         }
 
         // ゲームオブジェクト、プロパティ移動
-        gameObj.IsValidIndex(opeNum);
-        opeObj.Clear();
+        container.IsValidIndex(index);
+        operatorView.Clear();
 
         this.AniDataRename(keyList);
 
         for (count = keyList.Count; count > 0; count--)
         {
             // まず同じ名前のパスは無いかチェック
-            string anifilePath = this._copyPattern + ResourceStringTable.GetString(-386566098) + keyList[count - 1].GetCaption();
+            string path = this._copyPattern + ResourceStringTable.GetString(-386566098) + keyList[count - 1].GetCaption();
             // 同じ名前のパスがあれば一意な値であろうパス名になるまでサフィックスを付けて探す
             string suffix = String.Empty;
-            while (this._analysisupFile.FindElement(anifilePath + suffix) != null)
+            while (this._document.FindElement(path + suffix) != null)
             {
                 suffix += ResourceStringTable.GetString(-386566030);
             }
             ElementNode element = keyList[count - 1];
             element.SetName(element.GetName() + suffix);
 
-            gameObj.InsertChild(keyList[count - 1], keyList[count - 1].GetName(), opeNum);
+            container.InsertChild(keyList[count - 1], keyList[count - 1].GetName(), index);
         }
 
         keyList.Clear();
@@ -163,39 +163,39 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// <summary>
     /// 要素のリネーム
     /// </summary>
-    /// <param name="dataQueue">
+    /// <param name="elements">
     /// 要素のリスト
     /// </param>
-    private void AniDataRename(List<ElementNode> dataQueue)
+    private void AniDataRename(List<ElementNode> elements)
     {
-        foreach (ElementNode aniElement in dataQueue)
+        foreach (ElementNode element in elements)
         {
-            aniElement.AcceptVisitor(this, 10);
+            element.AcceptVisitor(this, 10);
         }
     }
 
     /// <summary>
     /// アニメーションプロパティ登録
     /// </summary>
-    /// <param name="animObj">
+    /// <param name="view">
     /// プロパティ情報
     /// </param>
-    private void AddCopyKeys(ViewBase animObj)
+    private void AddCopyKeys(ViewBase view)
     {
-        for (int count = 0; count < animObj.GetChildItems().GetCount(); count++)
+        for (int count = 0; count < view.GetChildItems().GetCount(); count++)
         {
-            ChoiceSetting keyData = animObj.GetChildItems()[count] as ChoiceSetting;
+            ChoiceSetting keyData = view.GetChildItems()[count] as ChoiceSetting;
 
             if (keyData.GetSelectedIndex() == 0
                 && keyData.FindItem(ResourceStringTable.GetString(-386566022)).GetStringValue() == ResourceStringTable.GetString(-386566039)
                 && keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue().StartsWith(this._copyPattern))
             {
                 ChoiceSetting copyKey = new ChoiceSetting();
-                copyKey.SetSettings(animObj.GetOwner2());
+                copyKey.SetSettings(view.GetOwner2());
                 copyKey.SetSelectedIndex(2);
                 copyKey.SetItem(ResourceStringTable.GetString(-386565754),
                     new DataField(ResourceStringTable.GetString(-386565735), new StringValue(this._copyPattern)));
-                (animObj.FindItem(ResourceStringTable.GetString(-386580196)) as ItemCollection).AddItem(copyKey);
+                (view.FindItem(ResourceStringTable.GetString(-386580196)) as ItemCollection).AddItem(copyKey);
             }
         }
     }
@@ -203,20 +203,20 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// <summary>
     /// プロパティ登録リネーム
     /// </summary>
-    /// <param name="prpObj">
+    /// <param name="view">
     /// プロパティ情報
     /// </param>
-    private void RenameKeys(ViewBase prpObj)
+    private void RenameKeys(ViewBase view)
     {
-        for (int count = 0; count < prpObj.GetChildItems().GetCount(); count++)
+        for (int count = 0; count < view.GetChildItems().GetCount(); count++)
         {
-            ChoiceSetting keyData = prpObj.GetChildItems()[count] as ChoiceSetting;
+            ChoiceSetting keyData = view.GetChildItems()[count] as ChoiceSetting;
             if (keyData.GetSelectedIndex() == 0)
             {
-                string fieldStr = keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();
+                string target = keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();
 
-                string fieldChepa = this.ConvertName(fieldStr);
-                keyData.FindItem(ResourceStringTable.GetString(-386565735)).SetStringValue(fieldChepa);
+                string renamed = this.ConvertName(target);
+                keyData.FindItem(ResourceStringTable.GetString(-386565735)).SetStringValue(renamed);
             }
         }
     }
@@ -278,16 +278,16 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="parName">
+        /// <param name="oldPrefix">
         /// 親となるObject名
         /// </param>
-        /// <param name="chilName">
+        /// <param name="newPrefix">
         /// 変換後のObject名
         /// </param>
-        internal PrefixMapping(string parName, string chilName)
+        internal PrefixMapping(string oldPrefix, string newPrefix)
         {
-            this.OldPrefix = parName;
-            this.NewPrefix = chilName;
+            this.OldPrefix = oldPrefix;
+            this.NewPrefix = newPrefix;
         }
     }
 }

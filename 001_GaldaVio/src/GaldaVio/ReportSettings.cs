@@ -3,8 +3,8 @@ internal sealed class ReportSettings : DomOperationDefaults
     private DataField _primaryCount;
     private DataField _secondaryCount;
     private DataField _tertiaryCount;
-    private DataField _primaryLabel;
-    private DataField _secondaryLabel;
+    private DataField _caption;
+    private DataField _format;
 
     public ReportSettings() : this(string.Empty)
     {
@@ -19,9 +19,9 @@ internal sealed class ReportSettings : DomOperationDefaults
         AddItem(GetTertiaryCountSetting());
         SetPrimaryCountSetting(new DataField(ResourceStringTable.GetString(-386567136), new IntValue(0)));
         AddItem(GetPrimaryCountSetting());
-        SetPrimaryLabelSetting(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(ResourceStringTable.GetString(-386574088))));
+        SetCaptionSetting(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(ResourceStringTable.GetString(-386574088))));
         AddItem(GetPrimaryLabelSetting());
-        SetSecondaryLabelSetting(new DataField(ResourceStringTable.GetString(-386567124), new StringValue(ResourceStringTable.GetString(-386567080))));
+        SetFormatSetting(new DataField(ResourceStringTable.GetString(-386567124), new StringValue(ResourceStringTable.GetString(-386567080))));
         AddItem(GetSecondaryLabelSetting());
     }
 
@@ -57,22 +57,22 @@ internal sealed class ReportSettings : DomOperationDefaults
 
     internal DataField GetPrimaryLabelSetting()
     {
-        return _primaryLabel;
+        return _caption;
     }
 
-    private void SetPrimaryLabelSetting(DataField value)
+    private void SetCaptionSetting(DataField value)
     {
-        _primaryLabel = value;
+        _caption = value;
     }
 
     internal DataField GetSecondaryLabelSetting()
     {
-        return _secondaryLabel;
+        return _format;
     }
 
-    private void SetSecondaryLabelSetting(DataField value)
+    private void SetFormatSetting(DataField value)
     {
-        _secondaryLabel = value;
+        _format = value;
     }
 
     internal int GetPrimaryCount()

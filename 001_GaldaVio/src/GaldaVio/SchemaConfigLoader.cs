@@ -64,36 +64,36 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// <summary>
   /// ファイルの内容部分を復元する
   /// </summary>
-  /// <param name="isContent">復元するファイルの内容</param>
-  public DomDocument LoadFromDocument(XDocument isContent)
+  /// <param name="document">復元するファイルの内容</param>
+  public DomDocument LoadFromDocument(XDocument document)
   {
-    XAttribute sv = isContent.Root.Attribute(ResourceStringTable.GetString(-386579016));
-    if (sv != null)
+    XAttribute versionAttribute = document.Root.Attribute(ResourceStringTable.GetString(-386579016));
+    if (versionAttribute != null)
     {
-      schemaId = sv.Value;
+      schemaId = versionAttribute.Value;
     }
 
     // schemaを取得する
-    string ss = GetSchema(isContent.Root);
-    if (ss != null)
+    string schemaNamespace = GetSchema(document.Root);
+    if (schemaNamespace != null)
     {
-      string schemaPath = SchemaRegistry.SchemaNameSpace[ss];
-      _Version = ss;
+      string schemaPath = SchemaRegistry.SchemaNameSpace[schemaNamespace];
+      _Version = schemaNamespace;
 
       // XSDのパスを指定してXmlSchemaSetに登録する
       XmlSchemaSet xSchemas = new XmlSchemaSet();
-      xSchemas.Add(ss, _Settings.GetLabel() + schemaPath);
-      isContent.Validate(xSchemas, null);
+      xSchemas.Add(schemaNamespace, _Settings.GetLabel() + schemaPath);
+      document.Validate(xSchemas, null);
 
-      DomDocument visESF = new DomDocument();
-      visESF.SetSettings(_Settings);
-      visESF.Initialize();
-      if (isContent != null)
+      DomDocument domDocument = new DomDocument();
+      domDocument.SetSettings(_Settings);
+      domDocument.Initialize();
+      if (document != null)
       {
-        RestoreXmlMain(visESF, isContent);
+        RestoreXmlMain(domDocument, document);
       }
 
-      return visESF;
+      return domDocument;
     }
     else
     {
@@ -104,11 +104,11 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// <summary>
   /// schemaを取得する
   /// </summary>
-  /// <param name="isLoad">XMLファイル</param>
-  private string GetSchema(XElement isLoad)
+  /// <param name="root">XMLファイル</param>
+  private string GetSchema(XElement root)
   {
     String url = null;
-    foreach (XAttribute attribute in isLoad.Attributes())
+    foreach (XAttribute attribute in root.Attributes())
     {
       if (attribute.Name.NamespaceName == ResourceStringTable.GetString(-386579034) && SchemaRegistry.SchemaNameSpace.ContainsKey(attribute.Value))
       {
@@ -153,38 +153,38 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// <summary>
   /// ルートの設定と子要素を復元する
   /// </summary>
-  /// <param name="esr">設定先のオブジェクト</param>
-  /// <param name="esrE">ファイルの内容</param>
-  private void RestoreXmlMain(DomDocument esr, XDocument esrE)
+  /// <param name="domDocument">設定先のオブジェクト</param>
+  /// <param name="document">ファイルの内容</param>
+  private void RestoreXmlMain(DomDocument domDocument, XDocument document)
   {
-    esr.LoadAttributes();
+    domDocument.LoadAttributes();
 
-    RestoreNetwork(esr, esrE.Root);
-    RestoreStorage(esr, esrE.Root);
+    RestoreNetwork(domDocument, document.Root);
+    RestoreStorage(domDocument, document.Root);
 
-    IEnumerable<XElement> ch = esrE.Element(XName.Get(ResourceStringTable.GetString(-386575993), _Version)).Element(XName.Get(ResourceStringTable.GetString(-386578998), _Version)).Elements();
-    RestoreCommands(esr, esr, ch);
+    IEnumerable<XElement> controls = document.Element(XName.Get(ResourceStringTable.GetString(-386575993), _Version)).Element(XName.Get(ResourceStringTable.GetString(-386578998), _Version)).Elements();
+    RestoreControls(domDocument, domDocument, controls);
   }
 
   /// <summary>
   /// 子の要素を作成し、親に登録する
   /// </summary>
-  /// <param name="esr">登録先</param>
-  /// <param name="parentES">親の要素</param>
-  /// <param name="isElements">子の要素情報</param>
-  private void RestoreCommands(DomDocument esr, IEventSource parentES, IEnumerable<XElement> isElements)
+  /// <param name="domDocument">登録先</param>
+  /// <param name="parent">親の要素</param>
+  /// <param name="elements">子の要素情報</param>
+  private void RestoreControls(DomDocument domDocument, IEventSource parent, IEnumerable<XElement> elements)
   {
-    IList<XElement> children = GetChildList(isElements);
+    IList<XElement> children = GetChildList(elements);
 
-    foreach (XElement cje in children)
+    foreach (XElement element in children)
     {
-      ElementNode es = RestoreCommand(cje);
+      ElementNode es = RestoreControl(element);
       if (es != null)
       {
         // 属性を読み込み
         es.LoadAttributes();
         // 親に登録する
-        esr.SetItemAt(es);
+        domDocument.SetItemAt(es);
       }
     }
   }
@@ -192,24 +192,24 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// <summary>
   /// 複数の要素をまとめた要素は下層の子を取得する
   /// </summary>
-  /// <param name="isElements"></param>
-  private IList<XElement> GetChildList(IEnumerable<XElement> isElements)
+  /// <param name="elements"></param>
+  private IList<XElement> GetChildList(IEnumerable<XElement> elements)
   {
     IList<XElement> children = new List<XElement>();
-    foreach (XElement je in isElements)
+    foreach (XElement element in elements)
     {
-      if (je.Name.LocalName == ResourceStringTable.GetString(-386578949))
+      if (element.Name.LocalName == ResourceStringTable.GetString(-386578949))
       {
-        if (je.HasElements)
+        if (element.HasElements)
         {
-          foreach (XElement je2 in je.Elements())
+          foreach (XElement child in element.Elements())
           {
-            children.Add(je2);
+            children.Add(child);
           }
         }
         continue;
       }
-      children.Add(je);
+      children.Add(element);
     }
     return children;
   }
@@ -219,7 +219,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// </summary>
   /// <param name="ce">XML内の要素情報</param>
   /// <returns>要素に対応したオブジェクト</returns>
-  private ElementNode RestoreCommand(XElement ce)
+  private ElementNode RestoreControl(XElement ce)
   {
     if (ce.Name.LocalName == ResourceStringTable.GetString(-386578949))
     {
@@ -227,17 +227,17 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       else return null;
     }
 
-    ElementNode parentES = _Settings.GetSchedule().CreateEs(ce.Name.LocalName);
+    ElementNode es = _Settings.GetSchedule().CreateEs(ce.Name.LocalName);
 
-    if (parentES != null)
+    if (es != null)
     {
-      parentES.SetSettings(_Settings);
-      parentES.Initialize();
+      es.SetSettings(_Settings);
+      es.Initialize();
 
-      RestoreEsValues(parentES, ce);
+      RestoreEsValues(es, ce);
     }
 
-    return parentES;
+    return es;
   }
 
   /// <summary>
@@ -312,13 +312,13 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// </summary>
   /// <param name="es">要素</param>
   /// <param name="ce">属性値</param>
-  /// <param name="target">属性値の前に付ける文字列</param>
-  /// <param name="post">属性値の後に付ける文字列</param>
-  private void RestoreAttribute(LifecycleNode es, XElement ce, string target, string post)
+  /// <param name="prefix">属性値の前に付ける文字列</param>
+  /// <param name="suffix">属性値の後に付ける文字列</param>
+  private void RestoreAttribute(LifecycleNode es, XElement ce, string prefix, string suffix)
   {
     foreach (XAttribute xAtr in ce.Attributes())
     {
-      RestoreUnitAttribute(xAtr, es, target, post);
+      RestoreUnitAttribute(xAtr, es, prefix, suffix);
     }
   }
 
@@ -327,93 +327,93 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// </summary>
   /// <param name="attr">属性値</param>
   /// <param name="es">要素</param>
-  /// <param name="target">属性値の前に付ける文字列</param>
-  /// <param name="post">属性値の後に付ける文字列</param>
-  private void RestoreUnitAttribute(XAttribute attr, ItemCollection es, string target, string post)
+  /// <param name="prefix">属性値の前に付ける文字列</param>
+  /// <param name="suffix">属性値の後に付ける文字列</param>
+  private void RestoreUnitAttribute(XAttribute attr, ItemCollection es, string prefix, string suffix)
   {
     string att = attr.Name.LocalName;
     string val = attr.Value;
 
     if (att == null) return;
-    DataField esV = es.FindItem(target + att + post);
+    DataField field = es.FindItem(prefix + att + suffix);
 
-    if (esV == null)
+    if (field == null)
     {
       if (mLog.IsWarnEnabled)
       {
-        RestoreUnitAttrWarn(target, post, att);
+        RestoreUnitAttrWarn(prefix, suffix, att);
       }
       return;
     }
     if (mLog.IsDebugEnabled && mIsDebug)
     {
-      RestoreUnitAttrDebug(target, att, post, val);
+      RestoreUnitAttrDebug(prefix, att, suffix, val);
     }
-    RestoreUnitAttrValue(esV, val);
+    RestoreUnitAttrValue(field, val);
   }
 
   /// <summary>
   /// 項目にvalを設定する
   /// </summary>
-  /// <param name="esV">登録箇所</param>
+  /// <param name="field">登録箇所</param>
   /// <param name="val">値</param>
-  private void RestoreUnitAttrValue(DataField esV, string val)
+  private void RestoreUnitAttrValue(DataField field, string val)
   {
     try
     {
-      if (esV.GetDefinition() != null || _Settings.GetFilter().DsCheckValue(esV, val))
+      if (field.GetDefinition() != null || _Settings.GetFilter().DsCheckValue(field, val))
       {
-        esV.SetLabel(val);
+        field.SetLabel(val);
       }
       else
       {
-        esV.SetDisplayLabel(val);
+        field.SetDisplayLabel(val);
       }
     }
     catch (Exception e)
     {
-      throw new ConfigException(ExceptionId.Other, false, e, esV.GetName(), val);
+      throw new ConfigException(ExceptionId.Other, false, e, field.GetName(), val);
     }
   }
 
   /// <summary>
   /// ログ出力
   /// </summary>
-  /// <param name="target"></param>
+  /// <param name="prefix"></param>
   /// <param name="att"></param>
-  /// <param name="post"></param>
+  /// <param name="suffix"></param>
   /// <param name="val"></param>
-  private void RestoreUnitAttrDebug(string target, string att, string post, string val)
+  private void RestoreUnitAttrDebug(string prefix, string att, string suffix, string val)
   {
-    string syaSt = string.Empty;
-    if (target != string.Empty || post != string.Empty)
+    string fieldNote = string.Empty;
+    if (prefix != string.Empty || suffix != string.Empty)
     {
-      syaSt = ResourceStringTable.GetString(-386579164) + target + att + post + ResourceStringTable.GetString(-386579120);
+      fieldNote = ResourceStringTable.GetString(-386579164) + prefix + att + suffix + ResourceStringTable.GetString(-386579120);
     }
     if (mLog.IsDebugEnabled && mIsDebug)
     {
-      mLog.Debug(ResourceStringTable.GetString(-386579112) + att + syaSt + ResourceStringTable.GetString(-386579095) + val + ResourceStringTable.GetString(-386578790));
+      mLog.Debug(ResourceStringTable.GetString(-386579112) + att + fieldNote + ResourceStringTable.GetString(-386579095) + val + ResourceStringTable.GetString(-386578790));
     }
   }
 
   /// <summary>
   /// ログ出力
   /// </summary>
-  /// <param name="target"></param>
-  /// <param name="post"></param>
+  /// <param name="prefix"></param>
+  /// <param name="suffix"></param>
   /// <param name="att"></param>
-  private void RestoreUnitAttrWarn(string target, string post, string att)
+  private void RestoreUnitAttrWarn(string prefix, string suffix, string att)
   {
     if (att == ResourceStringTable.GetString(-386578970))
     {
       return;
     }
-    string sya = string.Empty;
-    if (target != string.Empty || post != string.Empty)
+    string fieldNote = string.Empty;
+    if (prefix != string.Empty || suffix != string.Empty)
     {
-      sya = ResourceStringTable.GetString(-386579183) + target + att + post;
+      fieldNote = ResourceStringTable.GetString(-386579183) + prefix + att + suffix;
     }
-    mLog.Warn(ResourceStringTable.GetString(-386579198) + att + sya);
+    mLog.Warn(ResourceStringTable.GetString(-386579198) + att + fieldNote);
   }
 
   #endregion
@@ -636,7 +636,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XElement eleResolver = ce.Element(XName.Get(ResourceStringTable.GetString(-386580298), _Version));
     if (eleResolver != null)
     {
-      ConfigResolver resolver = GetRawDataByXmlAttr<ConfigResolver>(es, ResourceStringTable.GetString(-386580298));
+      ConfigResolver resolver = GetOrAddItem<ConfigResolver>(es, ResourceStringTable.GetString(-386580298));
       RestoreResolverEntries(es, resolver, eleResolver);
     }
   }
@@ -660,7 +660,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   private void RestoreNameSetting(ElementNode es, ConfigResolver resolver, XElement ce)
   {
     string name = ce.Attribute(ResourceStringTable.GetString(-386572628)).Value;
-    NameSetting setting = GetRawDataByXmlAttr<NameSetting>(resolver, name);
+    NameSetting setting = GetOrAddItem<NameSetting>(resolver, name);
     RestoreAttribute(setting, ce);
     RestoreDualText(es, setting, ce);
   }
@@ -670,7 +670,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XElement eleText = ce.Element(XName.Get(ResourceStringTable.GetString(-386580252), _Version));
     if (eleText != null)
     {
-      DualTextField field = GetRawDataByXmlAttr<DualTextField>(setting, ResourceStringTable.GetString(-386580252));
+      DualTextField field = GetOrAddItem<DualTextField>(setting, ResourceStringTable.GetString(-386580252));
       RestoreAttribute(field, eleText);
       RestoreOperations(es, field, eleText);
     }
@@ -695,7 +695,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   private void RestoreOperation(ElementNode es, DualTextField field, XElement ce)
   {
     string name = ce.Attribute(ResourceStringTable.GetString(-386572628)).Value;
-    NamedOperation operation = GetRawDataByXmlAttr<NamedOperation>(field, name);
+    NamedOperation operation = GetOrAddItem<NamedOperation>(field, name);
     RestoreAttribute(operation, ce);
     RestoreOperationBody(operation, ce);
   }
@@ -717,7 +717,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
 
   private void RestoreLayout(NamedOperation operation, XElement ce)
   {
-    LayoutSettings layout = GetRawDataByXmlAttr<LayoutSettings>(operation, ResourceStringTable.GetString(-386580392));
+    LayoutSettings layout = GetOrAddItem<LayoutSettings>(operation, ResourceStringTable.GetString(-386580392));
     RestoreAttribute(layout, ce);
     RestoreLayoutAttributes(layout, ce);
     RestoreLayoutChildren(layout, ce);
@@ -743,7 +743,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XElement eleBlank = ce.Element(XName.Get(ResourceStringTable.GetString(-386580093), _Version));
     if (eleBlank != null && eleBlank.HasElements)
     {
-      BlankRecord record = GetRawDataByXmlAttr<BlankRecord>(layout, ResourceStringTable.GetString(-386580093));
+      BlankRecord record = GetOrAddItem<BlankRecord>(layout, ResourceStringTable.GetString(-386580093));
       RestoreComponent(record, eleBlank);
     }
   }
@@ -841,8 +841,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   {
     if (view.TitleText() == string.Empty)
     {
-      string title = ce.Value;
-      view.SetTitleText(title);
+      view.SetTitleText(ce.Value);
     }
   }
 
@@ -976,7 +975,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XElement elePanel = ce.Element(XName.Get(ResourceStringTable.GetString(-386579755), _Version));
     if (elePanel != null)
     {
-      ConfigurationPanel panel = GetRawDataByXmlAttr<ConfigurationPanel>(es, ResourceStringTable.GetString(-386579755));
+      ConfigurationPanel panel = GetOrAddItem<ConfigurationPanel>(es, ResourceStringTable.GetString(-386579755));
       RestoreAttribute(panel, elePanel);
     }
   }
@@ -1060,7 +1059,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       XElement eleFirst = ce.Elements().First();
       if (eleFirst != null)
       {
-        ElementNode child = RestoreCommand(eleFirst);
+        ElementNode child = RestoreControl(eleFirst);
         if (child != null)
         {
           container.AttachChild(child, name);
@@ -1096,34 +1095,34 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// </summary>
   /// <typeparam name="T"></typeparam>
   /// <param name="es"></param>
-  /// <param name="attribute"></param>
+  /// <param name="name"></param>
   /// <returns></returns>
-  private T GetRawDataByXmlAttr<T>(LifecycleNode es, string attribute) where T : LifecycleNode, new()
+  private T GetOrAddItem<T>(LifecycleNode es, string name) where T : LifecycleNode, new()
   {
     if (mLog.IsDebugEnabled && mIsDebug)
     {
-      mLog.Debug(ResourceStringTable.GetString(-386579896) + attribute + ResourceStringTable.GetString(-386579862) + typeof(T).ToString() + ResourceStringTable.GetString(-386579555) + es.GetName() + ResourceStringTable.GetString(-386578790));
+      mLog.Debug(ResourceStringTable.GetString(-386579896) + name + ResourceStringTable.GetString(-386579862) + typeof(T).ToString() + ResourceStringTable.GetString(-386579555) + es.GetName() + ResourceStringTable.GetString(-386578790));
     }
-    T esRet;
-    esRet = default(T);
+    T item;
+    item = default(T);
 
-    DataField esV = es.FindItem(attribute);
-    if (esV == null)
+    DataField found = es.FindItem(name);
+    if (found == null)
     {
-      esRet = new T();
-      esRet.SetName(attribute);
-      esRet.SetSettings(_Settings);
-      es.AddItem(esRet);
+      item = new T();
+      item.SetName(name);
+      item.SetSettings(_Settings);
+      es.AddItem(item);
     }
     else
     {
-      esRet = esV as T;
-      if (esRet.GetOwner2() == null)
+      item = found as T;
+      if (item.GetOwner2() == null)
       {
-        mLog.Error(ResourceStringTable.GetString(-386579575) + esRet.GetName() + ResourceStringTable.GetString(-386579525));
+        mLog.Error(ResourceStringTable.GetString(-386579575) + item.GetName() + ResourceStringTable.GetString(-386579525));
       }
     }
-    return esRet;
+    return item;
   }
 
 }

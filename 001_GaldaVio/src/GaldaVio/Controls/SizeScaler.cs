@@ -5,21 +5,21 @@ using log4net;
 
 internal sealed class SizeScaler : IDeviceCommandSink
 {
-    private int firstDimension;
-    private int secondDimension;
-    private int thirdDimension;
+    private int mode;
+    private int pageWidth;
+    private int pageHeight;
     private double unitFactorX;
     private double unitFactorY;
     private double scaleX;
     private double scaleY;
-    private RenderOptions host;
+    private RenderOptions screen;
 
-    internal SizeScaler(RenderOptions host, int firstDimension, int secondDimension, int thirdDimension)
+    internal SizeScaler(RenderOptions screen, int mode, int pageWidth, int pageHeight)
     {
-        SetHost(host);
-        this.firstDimension = firstDimension;
-        this.secondDimension = secondDimension;
-        this.thirdDimension = thirdDimension;
+        SetHost(screen);
+        this.mode = mode;
+        this.pageWidth = pageWidth;
+        this.pageHeight = pageHeight;
         InitializeUnitFactors();
         InitializeScales();
     }
@@ -28,12 +28,12 @@ internal sealed class SizeScaler : IDeviceCommandSink
 
     internal RenderOptions GetHost()
     {
-        return host;
+        return screen;
     }
 
     internal void SetHost(RenderOptions value)
     {
-        host = value;
+        screen = value;
     }
 
     internal double GetXScale()
@@ -56,18 +56,18 @@ internal sealed class SizeScaler : IDeviceCommandSink
     {
         scaleX = 1d;
         scaleY = 1d;
-        // the page's size (second, third) to the client's screen; in mode 1/2 the page may be turned against the screen
-        int width = host.GetWidth();
-        int height = host.GetHeight();
-        if (firstDimension != 0 && (width > height) != (secondDimension > thirdDimension))
+        // the page's size to the client's screen; in mode 1/2 the page may be turned against the screen
+        int width = screen.GetWidth();
+        int height = screen.GetHeight();
+        if (mode != 0 && (width > height) != (pageWidth > pageHeight))
         {
-            width = host.GetHeight();
-            height = host.GetWidth();
+            width = screen.GetHeight();
+            height = screen.GetWidth();
         }
-        if (width > 0 && height > 0 && secondDimension > 0 && thirdDimension > 0)
+        if (width > 0 && height > 0 && pageWidth > 0 && pageHeight > 0)
         {
-            scaleX = (double)width / secondDimension;
-            scaleY = (double)height / thirdDimension;
+            scaleX = (double)width / pageWidth;
+            scaleY = (double)height / pageHeight;
         }
     }
 

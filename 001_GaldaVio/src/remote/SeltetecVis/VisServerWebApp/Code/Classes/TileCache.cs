@@ -20,7 +20,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
 
     private static object cacheLock = new object();
 
-    private RenderOptions source;
+    private RenderOptions screen;
     private ILifecycleGate gate;
     private DomDocument currentEntry;
     private DomDocument baseEntry;
@@ -35,10 +35,10 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
     private string basePath = string.Empty;
     private StringHistory history = new StringHistory();
 
-    internal TileCache(string basePath, RenderOptions options, ILifecycleGate lifecycleGate)
+    internal TileCache(string basePath, RenderOptions screen, ILifecycleGate lifecycleGate)
     {
         this.basePath = basePath;
-        SetSource(options);
+        SetSource(screen);
         gate = lifecycleGate;
     }
 
@@ -54,12 +54,12 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
 
     internal RenderOptions GetSource()
     {
-        return source;
+        return screen;
     }
 
-    internal void SetSource(RenderOptions options)
+    internal void SetSource(RenderOptions screen)
     {
-        source = options;
+        this.screen = screen;
     }
 
     internal ProxyContext GetDocument()
@@ -238,9 +238,9 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
     }
 
-    internal int ShowRange(string name, int mode, int first, int last)
+    internal int ShowRange(string name, int mode, int width, int height)
     {
-        int result = CreateRangeEntry(name, mode, first, last);
+        int result = CreateRangeEntry(name, mode, width, height);
         if (GetCurrentEntry() != null)
         {
             baseEntry = GetCurrentEntry();
@@ -248,24 +248,24 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         return result;
     }
 
-    internal int CreateRangeEntry(string name, int mode, int first, int last)
+    internal int CreateRangeEntry(string name, int mode, int width, int height)
     {
         string key;
         int lower, upper;
-        int from = first;
-        int to = last;
+        int from = width;
+        int to = height;
         if (mode == 2)
         {
-            if (first < last)
+            if (width < height)
             {
-                from = last;
-                to = first;
+                from = height;
+                to = width;
             }
         }
-        else if (mode == 1 && last < first)
+        else if (mode == 1 && height < width)
         {
-            from = last;
-            to = first;
+            from = height;
+            to = width;
         }
         bool ascending;
         string requestedKey;
