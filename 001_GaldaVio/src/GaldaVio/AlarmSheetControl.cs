@@ -12,365 +12,365 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// </summary>
     private const int SlotCount = 2;
 
-    private DataField[] fdSet01;
-    private DataField[] fdSet02;
-    private DataField[] fdSet03;
-    private DataField[] fdSet04;
-    private DataField[] fdSet05;
-    private DataField[] fdSet06;
-    private DataField[] fdSet07;
-    private DataField[] fdSet08;
-    private DataField[] fdSet09;
-    private DataField[] fdSet10;
-    private DataField[] fdSet11;
-    private DataField[] fdSet12;
-    private DataField[] fdSet13;
-    private DataField[] fdSet14;
-    private DataField[] fdSet15;
-    private DataField[] fdSet16;
-    private DataField[] fdSet17;
-    private DataField[] fdSet18;
-    private DataField[] fdSet19;
-    private TextStyle[] textSet01;
-    private TextStyle[] textSet02;
-    private TextStyle[] textSet03;
-    private ViewSettings2[] labelSet01;
-    private ViewSettings2[] labelSet02;
-    private NumericTextField[] enumSet01;
-    private TextStyle[] textSet04;
-    private DataField[] fdSet20;
+    private DataField[] unitFields;
+    private DataField[] invertedFields;
+    private DataField[] labelWidthFields;
+    private DataField[] labelHeightFields;
+    private DataField[] showValueFields;
+    private DataField[] valueWidthFields;
+    private DataField[] valueFormatFields;
+    private DataField[] prefixFields;
+    private DataField[] widthFields;
+    private DataField[] heightFields;
+    private DataField[] minimumFields;
+    private DataField[] maximumFields;
+    private DataField[] chartWidthFields;
+    private DataField[] chartHeightFields;
+    private DataField[] showGridFields;
+    private DataField[] showLegendFields;
+    private DataField[] showAxisFields;
+    private DataField[] refreshDelayFields;
+    private DataField[] refreshPeriodFields;
+    private TextStyle[] upperTexts;
+    private TextStyle[] lowerTexts;
+    private TextStyle[] centerTexts;
+    private ViewSettings2[] minimumLabels;
+    private ViewSettings2[] maximumLabels;
+    private NumericTextField[] valueTexts;
+    private TextStyle[] noteTexts;
+    private DataField[] altitudeFields;
 
     /// <summary>
     ///    Initializes a new instance of the <see cref="AlarmSheetControl"/> class.
     /// </summary>
     public AlarmSheetControl()
     {
-        this.SetFdSet11(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566264), new IntValue(0)));
+        this.SetMinimumFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566264), new IntValue(0)));
         this.GetFdSet11().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet12(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566217), new IntValue(100)));
+        this.SetMaximumFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566217), new IntValue(100)));
         this.GetFdSet12().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet01(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590167), new StringValue(ResourceStringTable.GetString(-386590117))));
+        this.SetUnitFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590167), new StringValue(ResourceStringTable.GetString(-386590117))));
         this.GetFdSet01().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet02(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386573798), new BooleanValue(false)));
+        this.SetInvertedFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386573798), new BooleanValue(false)));
         this.GetFdSet02().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet03(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590135), new IntValue(79)));
+        this.SetLabelWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590135), new IntValue(79)));
         this.GetFdSet03().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet04(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590085), new IntValue(53)));
+        this.SetLabelHeightFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590085), new IntValue(53)));
         this.GetFdSet04().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet05(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589805), new BooleanValue(true)));
+        this.SetShowValueFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589805), new BooleanValue(true)));
         this.GetFdSet05().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet06(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589820), new IntValue(132)));
+        this.SetValueWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589820), new IntValue(132)));
         this.GetFdSet06().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet07(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589766), new StringValue(ResourceStringTable.GetString(-386567080))));
+        this.SetValueFormatFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589766), new StringValue(ResourceStringTable.GetString(-386567080))));
         this.GetFdSet07().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet08(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589742), new StringValue(ResourceStringTable.GetString(-386574088))));
+        this.SetPrefixFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589742), new StringValue(ResourceStringTable.GetString(-386574088))));
         this.GetFdSet08().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet09(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589750), new IntValue(1693)));
+        this.SetWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589750), new IntValue(1693)));
         this.GetFdSet09().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet10(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589702), new IntValue(794)));
+        this.SetHeightFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589702), new IntValue(794)));
         this.GetFdSet10().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet13(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589717), new IntValue(1191)));
+        this.SetChartWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589717), new IntValue(1191)));
         this.GetFdSet13().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet14(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589948), new IntValue(794)));
+        this.SetChartHeightFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589948), new IntValue(794)));
         this.GetFdSet14().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet15(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589916), new BooleanValue(true)));
+        this.SetShowGridFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589916), new BooleanValue(true)));
         this.GetFdSet15().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet16(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589867), new BooleanValue(true)));
+        this.SetShowLegendFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589867), new BooleanValue(true)));
         this.GetFdSet16().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet17(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589882), new BooleanValue(true)));
+        this.SetShowAxisFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589882), new BooleanValue(true)));
         this.GetFdSet17().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet18(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589833), new IntValue(500)));
+        this.SetRefreshDelayFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589833), new IntValue(500)));
         this.GetFdSet18().ToList().ForEach(field => this.AddItem(field));
-        this.SetFdSet19(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591600), new IntValue(5000)));
+        this.SetRefreshPeriodFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591600), new IntValue(5000)));
         this.GetFdSet19().ToList().ForEach(field => this.AddItem(field));
 
-        this.SetTextSet01(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574003)));
+        this.SetUpperTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574003)));
         this.GetTextSet01().ToList().ForEach(text => this.AddItem(text));
-        this.SetTextSet02(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386573641)));
+        this.SetLowerTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386573641)));
         this.GetTextSet02().ToList().ForEach(text => this.AddItem(text));
-        this.SetTextSet03(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574079)));
+        this.SetCenterTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574079)));
         this.GetTextSet03().ToList().ForEach(text => this.AddItem(text));
-        this.SetLabelSet01(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591611)));
+        this.SetMinimumLabels(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591611)));
         this.GetLabelSet01().ToList().ForEach(label => this.AddItem(label));
-        this.SetLabelSet02(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591564)));
+        this.SetMaximumLabels(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591564)));
         this.GetLabelSet02().ToList().ForEach(label => this.AddItem(label));
-        this.SetEnumSet01(CreateEnumSlots(SlotCount, ResourceStringTable.GetString(-386576855)));
+        this.SetValueTexts(CreateEnumSlots(SlotCount, ResourceStringTable.GetString(-386576855)));
         this.GetEnumSet01().ToList().ForEach(field => this.AddItem(field));
-        this.SetTextSet04(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386591581)));
+        this.SetNoteTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386591581)));
         this.GetTextSet04().ToList().ForEach(text => this.AddItem(text));
 
-        this.SetFdSet20(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591536), new DoubleValue(double.NaN)));
+        this.SetAltitudeFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591536), new DoubleValue(double.NaN)));
         this.SetKind(ResourceStringTable.GetString(-386591547));
     }
 
     internal DataField[] GetFdSet01()
     {
-        return this.fdSet01;
+        return this.unitFields;
     }
 
-    private void SetFdSet01(DataField[] value)
+    private void SetUnitFields(DataField[] value)
     {
-        this.fdSet01 = value;
+        this.unitFields = value;
     }
 
     internal DataField[] GetFdSet02()
     {
-        return this.fdSet02;
+        return this.invertedFields;
     }
 
-    private void SetFdSet02(DataField[] value)
+    private void SetInvertedFields(DataField[] value)
     {
-        this.fdSet02 = value;
+        this.invertedFields = value;
     }
 
     internal DataField[] GetFdSet03()
     {
-        return this.fdSet03;
+        return this.labelWidthFields;
     }
 
-    private void SetFdSet03(DataField[] value)
+    private void SetLabelWidthFields(DataField[] value)
     {
-        this.fdSet03 = value;
+        this.labelWidthFields = value;
     }
 
     internal DataField[] GetFdSet04()
     {
-        return this.fdSet04;
+        return this.labelHeightFields;
     }
 
-    private void SetFdSet04(DataField[] value)
+    private void SetLabelHeightFields(DataField[] value)
     {
-        this.fdSet04 = value;
+        this.labelHeightFields = value;
     }
 
     internal DataField[] GetFdSet05()
     {
-        return this.fdSet05;
+        return this.showValueFields;
     }
 
-    private void SetFdSet05(DataField[] value)
+    private void SetShowValueFields(DataField[] value)
     {
-        this.fdSet05 = value;
+        this.showValueFields = value;
     }
 
     internal DataField[] GetFdSet06()
     {
-        return this.fdSet06;
+        return this.valueWidthFields;
     }
 
-    private void SetFdSet06(DataField[] value)
+    private void SetValueWidthFields(DataField[] value)
     {
-        this.fdSet06 = value;
+        this.valueWidthFields = value;
     }
 
     internal DataField[] GetFdSet07()
     {
-        return this.fdSet07;
+        return this.valueFormatFields;
     }
 
-    private void SetFdSet07(DataField[] value)
+    private void SetValueFormatFields(DataField[] value)
     {
-        this.fdSet07 = value;
+        this.valueFormatFields = value;
     }
 
     internal DataField[] GetFdSet08()
     {
-        return this.fdSet08;
+        return this.prefixFields;
     }
 
-    private void SetFdSet08(DataField[] value)
+    private void SetPrefixFields(DataField[] value)
     {
-        this.fdSet08 = value;
+        this.prefixFields = value;
     }
 
     internal DataField[] GetFdSet09()
     {
-        return this.fdSet09;
+        return this.widthFields;
     }
 
-    private void SetFdSet09(DataField[] value)
+    private void SetWidthFields(DataField[] value)
     {
-        this.fdSet09 = value;
+        this.widthFields = value;
     }
 
     internal DataField[] GetFdSet10()
     {
-        return this.fdSet10;
+        return this.heightFields;
     }
 
-    private void SetFdSet10(DataField[] value)
+    private void SetHeightFields(DataField[] value)
     {
-        this.fdSet10 = value;
+        this.heightFields = value;
     }
 
     internal DataField[] GetFdSet11()
     {
-        return this.fdSet11;
+        return this.minimumFields;
     }
 
-    private void SetFdSet11(DataField[] value)
+    private void SetMinimumFields(DataField[] value)
     {
-        this.fdSet11 = value;
+        this.minimumFields = value;
     }
 
     internal DataField[] GetFdSet12()
     {
-        return this.fdSet12;
+        return this.maximumFields;
     }
 
-    private void SetFdSet12(DataField[] value)
+    private void SetMaximumFields(DataField[] value)
     {
-        this.fdSet12 = value;
+        this.maximumFields = value;
     }
 
     internal DataField[] GetFdSet13()
     {
-        return this.fdSet13;
+        return this.chartWidthFields;
     }
 
-    private void SetFdSet13(DataField[] value)
+    private void SetChartWidthFields(DataField[] value)
     {
-        this.fdSet13 = value;
+        this.chartWidthFields = value;
     }
 
     internal DataField[] GetFdSet14()
     {
-        return this.fdSet14;
+        return this.chartHeightFields;
     }
 
-    private void SetFdSet14(DataField[] value)
+    private void SetChartHeightFields(DataField[] value)
     {
-        this.fdSet14 = value;
+        this.chartHeightFields = value;
     }
 
     internal DataField[] GetFdSet15()
     {
-        return this.fdSet15;
+        return this.showGridFields;
     }
 
-    private void SetFdSet15(DataField[] value)
+    private void SetShowGridFields(DataField[] value)
     {
-        this.fdSet15 = value;
+        this.showGridFields = value;
     }
 
     internal DataField[] GetFdSet16()
     {
-        return this.fdSet16;
+        return this.showLegendFields;
     }
 
-    private void SetFdSet16(DataField[] value)
+    private void SetShowLegendFields(DataField[] value)
     {
-        this.fdSet16 = value;
+        this.showLegendFields = value;
     }
 
     internal DataField[] GetFdSet17()
     {
-        return this.fdSet17;
+        return this.showAxisFields;
     }
 
-    private void SetFdSet17(DataField[] value)
+    private void SetShowAxisFields(DataField[] value)
     {
-        this.fdSet17 = value;
+        this.showAxisFields = value;
     }
 
     internal DataField[] GetFdSet18()
     {
-        return this.fdSet18;
+        return this.refreshDelayFields;
     }
 
-    private void SetFdSet18(DataField[] value)
+    private void SetRefreshDelayFields(DataField[] value)
     {
-        this.fdSet18 = value;
+        this.refreshDelayFields = value;
     }
 
     internal DataField[] GetFdSet19()
     {
-        return this.fdSet19;
+        return this.refreshPeriodFields;
     }
 
-    private void SetFdSet19(DataField[] value)
+    private void SetRefreshPeriodFields(DataField[] value)
     {
-        this.fdSet19 = value;
+        this.refreshPeriodFields = value;
     }
 
     internal TextStyle[] GetTextSet01()
     {
-        return this.textSet01;
+        return this.upperTexts;
     }
 
-    private void SetTextSet01(TextStyle[] value)
+    private void SetUpperTexts(TextStyle[] value)
     {
-        this.textSet01 = value;
+        this.upperTexts = value;
     }
 
     internal TextStyle[] GetTextSet02()
     {
-        return this.textSet02;
+        return this.lowerTexts;
     }
 
-    private void SetTextSet02(TextStyle[] value)
+    private void SetLowerTexts(TextStyle[] value)
     {
-        this.textSet02 = value;
+        this.lowerTexts = value;
     }
 
     internal TextStyle[] GetTextSet03()
     {
-        return this.textSet03;
+        return this.centerTexts;
     }
 
-    private void SetTextSet03(TextStyle[] value)
+    private void SetCenterTexts(TextStyle[] value)
     {
-        this.textSet03 = value;
+        this.centerTexts = value;
     }
 
     internal ViewSettings2[] GetLabelSet01()
     {
-        return this.labelSet01;
+        return this.minimumLabels;
     }
 
-    private void SetLabelSet01(ViewSettings2[] value)
+    private void SetMinimumLabels(ViewSettings2[] value)
     {
-        this.labelSet01 = value;
+        this.minimumLabels = value;
     }
 
     internal ViewSettings2[] GetLabelSet02()
     {
-        return this.labelSet02;
+        return this.maximumLabels;
     }
 
-    private void SetLabelSet02(ViewSettings2[] value)
+    private void SetMaximumLabels(ViewSettings2[] value)
     {
-        this.labelSet02 = value;
+        this.maximumLabels = value;
     }
 
     internal NumericTextField[] GetEnumSet01()
     {
-        return this.enumSet01;
+        return this.valueTexts;
     }
 
-    private void SetEnumSet01(NumericTextField[] value)
+    private void SetValueTexts(NumericTextField[] value)
     {
-        this.enumSet01 = value;
+        this.valueTexts = value;
     }
 
     internal TextStyle[] GetTextSet04()
     {
-        return this.textSet04;
+        return this.noteTexts;
     }
 
-    private void SetTextSet04(TextStyle[] value)
+    private void SetNoteTexts(TextStyle[] value)
     {
-        this.textSet04 = value;
+        this.noteTexts = value;
     }
 
     internal DataField[] GetFdSet20()
     {
-        return this.fdSet20;
+        return this.altitudeFields;
     }
 
-    private void SetFdSet20(DataField[] value)
+    private void SetAltitudeFields(DataField[] value)
     {
-        this.fdSet20 = value;
+        this.altitudeFields = value;
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
 {
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(ClockControl));
 
-    private DateTimeInput _ownerKey;
+    private DateTimeInput _dateTimeInput;
     private DataField _lastUpdated;
     internal SubscriptionManager store = new SubscriptionManager();
 
@@ -23,7 +23,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
 
     public ClockControl()
     {
-        SetOwnerKey(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
+        SetDateTimeInput(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
         AddItem(GetOwnerKey());
         SetLastUpdated(new DataField(ResourceStringTable.GetString(-386590072), new BlobValue()));
         AddItem(GetLastUpdated());
@@ -32,12 +32,12 @@ internal sealed class ClockControl : ElementNode, IProjectController
 
     internal DateTimeInput GetOwnerKey()
     {
-        return _ownerKey;
+        return _dateTimeInput;
     }
 
-    private void SetOwnerKey(DateTimeInput value)
+    private void SetDateTimeInput(DateTimeInput value)
     {
-        _ownerKey = value;
+        _dateTimeInput = value;
     }
 
     internal DataField GetLastUpdated()

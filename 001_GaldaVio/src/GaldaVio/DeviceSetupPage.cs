@@ -144,12 +144,12 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
 
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> dom = base.BuildClientDictionary(operation);
-        dom.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590755));
-        dom.Add(GetBrightnessValue().GetName(), GetBrightnessValue().GetDisplayLabel());
-        dom.Add(GetEnabledValue().GetName(), GetEnabledValue().GetBoolValue());
-        dom.Add(GetLabelValue().GetName(), GetLabelValue().GetDisplayLabel());
-        IDictionary<string, object> status = (dom[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>)
+        IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
+        dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590755));
+        dictionary.Add(GetBrightnessValue().GetName(), GetBrightnessValue().GetDisplayLabel());
+        dictionary.Add(GetEnabledValue().GetName(), GetEnabledValue().GetBoolValue());
+        dictionary.Add(GetLabelValue().GetName(), GetLabelValue().GetDisplayLabel());
+        IDictionary<string, object> status = (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>)
             .FirstOrDefault(entry => entry[ResourceStringTable.GetString(-386575970)] as string == ResourceStringTable.GetString(-386573988));
         if (status != null && _defaults != null)
         {
@@ -157,7 +157,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
             status.Add(ResourceStringTable.GetString(-386590749), _defaults.FindItem(ResourceStringTable.GetString(-386566835)).GetDisplayLabel());
             status.Add(ResourceStringTable.GetString(-386590953), _defaults.FindItem(ResourceStringTable.GetString(-386567100)).GetDisplayLabel());
         }
-        return dom;
+        return dictionary;
     }
 
     internal override bool Accepts(object sender, ValueChangeArgs args)

@@ -7,35 +7,35 @@ internal sealed class DynamicPanel : SwitchLevelControl
     private static readonly ILog _log = LogManager.GetLogger(typeof(ViewerPanel));
 
     #region Children primitives
-    private DataField _enabledField;
-    private DataField _limitField;
-    private DataField _offsetField;
-    private DataField _sizeField;
-    private DataField _nameField;
-    private ThemeOptions _primaryOptions;
-    private ThemeOptions _secondaryOptions;
-    private ThemeOptions _tertiaryOptions;
-    private ThemeOptions _extraOptions;
+    private DataField _autoRefreshSetting;
+    private DataField _pageIndexSetting;
+    private DataField _pageCountSetting;
+    private DataField _zoomSetting;
+    private DataField _modeSetting;
+    private ThemeOptions _headerLabel;
+    private ThemeOptions _footerLabel;
+    private ThemeOptions _statusLabel;
+    private ThemeOptions _helpLabel;
     #endregion Children primitives
 
     public DynamicPanel()
     {
-        SetEnabledField(new DataField(ResourceStringTable.GetString(-386594712), new BooleanValue(false)));
+        SetAutoRefreshSetting(new DataField(ResourceStringTable.GetString(-386594712), new BooleanValue(false)));
         AddItem(GetEnabledField());
-        SetLimitField(new DataField(ResourceStringTable.GetString(-386594432), new IntValue(0)));
+        SetPageIndexSetting(new DataField(ResourceStringTable.GetString(-386594432), new IntValue(0)));
         AddItem(GetLimitField());
-        SetOffsetField(new DataField(ResourceStringTable.GetString(-386594381), new IntValue(0)));
+        SetPageCountSetting(new DataField(ResourceStringTable.GetString(-386594381), new IntValue(0)));
         AddItem(GetOffsetField());
-        SetSizeField(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
+        SetZoomSetting(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
         AddItem(GetSizeField());
         SetKind(ResourceStringTable.GetString(-386594114));
-        SetPrimaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
+        SetHeaderLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
         AddItem(GetPrimaryOptions());
-        SetSecondaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
+        SetFooterLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
         AddItem(GetSecondaryOptions());
-        SetTertiaryOptions(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
+        SetStatusLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
         AddItem(GetTertiaryOptions());
-        SetExtraOptions(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
+        SetHelpLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
         AddItem(GetExtraOptions());
         SetNameField(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
         AddItem(GetNameField());
@@ -49,47 +49,47 @@ internal sealed class DynamicPanel : SwitchLevelControl
     #region Child nodes Accessors / Fluent
     internal DataField GetEnabledField()
     {
-        return _enabledField;
+        return _autoRefreshSetting;
     }
-    private void SetEnabledField(DataField value)
+    private void SetAutoRefreshSetting(DataField value)
     {
-        _enabledField = value;
+        _autoRefreshSetting = value;
     }
 
     internal DataField GetLimitField()
     {
-        return _limitField;
+        return _pageIndexSetting;
     }
-    private void SetLimitField(DataField value)
+    private void SetPageIndexSetting(DataField value)
     {
-        _limitField = value;
+        _pageIndexSetting = value;
     }
 
     internal DataField GetOffsetField()
     {
-        return _offsetField;
+        return _pageCountSetting;
     }
-    private void SetOffsetField(DataField value)
+    private void SetPageCountSetting(DataField value)
     {
-        _offsetField = value;
+        _pageCountSetting = value;
     }
 
     internal DataField GetSizeField()
     {
-        return _sizeField;
+        return _zoomSetting;
     }
-    private void SetSizeField(DataField value)
+    private void SetZoomSetting(DataField value)
     {
-        _sizeField = value;
+        _zoomSetting = value;
     }
 
     internal DataField GetNameField()
     {
-        return _nameField;
+        return _modeSetting;
     }
     internal void SetNameField(DataField value)
     {
-        _nameField = value;
+        _modeSetting = value;
     }
 
     internal bool GetEnabled()
@@ -139,38 +139,38 @@ internal sealed class DynamicPanel : SwitchLevelControl
 
     internal ThemeOptions GetPrimaryOptions()
     {
-        return _primaryOptions;
+        return _headerLabel;
     }
-    private void SetPrimaryOptions(ThemeOptions value)
+    private void SetHeaderLabel(ThemeOptions value)
     {
-        _primaryOptions = value;
+        _headerLabel = value;
     }
 
     internal ThemeOptions GetSecondaryOptions()
     {
-        return _secondaryOptions;
+        return _footerLabel;
     }
-    private void SetSecondaryOptions(ThemeOptions value)
+    private void SetFooterLabel(ThemeOptions value)
     {
-        _secondaryOptions = value;
+        _footerLabel = value;
     }
 
     internal ThemeOptions GetTertiaryOptions()
     {
-        return _tertiaryOptions;
+        return _statusLabel;
     }
-    private void SetTertiaryOptions(ThemeOptions value)
+    private void SetStatusLabel(ThemeOptions value)
     {
-        _tertiaryOptions = value;
+        _statusLabel = value;
     }
 
     internal ThemeOptions GetExtraOptions()
     {
-        return _extraOptions;
+        return _helpLabel;
     }
-    private void SetExtraOptions(ThemeOptions value)
+    private void SetHelpLabel(ThemeOptions value)
     {
-        _extraOptions = value;
+        _helpLabel = value;
     }
     #endregion Child nodes Accessors / Fluent
 

@@ -23,7 +23,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// <summary>
     /// The field holding the current text.
     /// </summary>
-    private DataField dataField;
+    private DataField valueField;
 
     /// <summary>
     /// Raised when a project was loaded.
@@ -52,7 +52,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     {
         SetViewSettings(new ViewSettings2(ResourceStringTable.GetString(-386576855)));
         AddItem(GetViewSettings());
-        SetDataField(new DataField(ResourceStringTable.GetString(-386590072), new StringValue()));
+        SetValueField(new DataField(ResourceStringTable.GetString(-386590072), new StringValue()));
         AddItem(GetDataField());
         SetCompact(true);
         core.AddProjectLoaded(RaiseChanged);
@@ -82,16 +82,16 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// <returns>The data field.</returns>
     internal DataField GetDataField()
     {
-        return dataField;
+        return valueField;
     }
 
     /// <summary>
     /// Setter for the data field.
     /// </summary>
     /// <param name="value">The new data field.</param>
-    private void SetDataField(DataField value)
+    private void SetValueField(DataField value)
     {
-        dataField = value;
+        valueField = value;
     }
 
     /// <summary>
@@ -122,12 +122,12 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         Reset();
     }
 
-    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation option)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> clientOperation = base.BuildClientDictionary(option);
-        clientOperation.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594441));
-        (clientOperation[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetViewSettings()));
-        return clientOperation;
+        IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
+        dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594441));
+        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetViewSettings()));
+        return dictionary;
     }
 
     internal override bool ResolveFlag(bool value)
@@ -164,7 +164,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         {
             return true;
         }
-        string text = ((object)args as LabelHost).LabelText();
+        string text = (args as LabelHost).LabelText();
         if (IsValidValue(text))
         {
             SetProperty(ResourceStringTable.GetString(-386589559), text);

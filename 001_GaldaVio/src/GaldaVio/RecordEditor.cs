@@ -14,20 +14,20 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
     private TextStyle tagField;
     private TextStyle versionField;
     internal ViewBase CurrentSource;
-    private int switchLevel = -1;
+    private int switchMode = -1;
     private string profileVersion = ResourceStringTable.GetString(-386579360);
     internal ChannelGroup Details = new ChannelGroup(ResourceStringTable.GetString(-386593604));
-    internal DataField Altitude = new DataField(ResourceStringTable.GetString(-386591536), (ValueBase)new DoubleValue(double.NaN));
-    internal DataField Latitude = new DataField(ResourceStringTable.GetString(-386593574), (ValueBase)new DoubleValue(double.NaN));
-    internal DataField Longitude = new DataField(ResourceStringTable.GetString(-386593552), (ValueBase)new DoubleValue(double.NaN));
-    internal DataField Label = new DataField(ResourceStringTable.GetString(-386593562), (ValueBase)new StringValue(string.Empty));
-    internal DataField Description = new DataField(ResourceStringTable.GetString(-386593764), (ValueBase)new StringValue(string.Empty));
-    internal DataField Priority = new DataField(ResourceStringTable.GetString(-386593744), (ValueBase)new IntValue(-1));
-    internal DataField Enabled = new DataField(ResourceStringTable.GetString(-386593751), (ValueBase)new BooleanValue(false));
-    internal DataField Level = new DataField(ResourceStringTable.GetString(-386593720), (ValueBase)new IntValue(-1));
-    internal DataField Visible = new DataField(ResourceStringTable.GetString(-386593685), (ValueBase)new BooleanValue(false));
-    internal DataField Index = new DataField(ResourceStringTable.GetString(-386593356), (ValueBase)new IntValue(-1));
-    internal DataField Slot = new DataField(ResourceStringTable.GetString(-386593343), (ValueBase)new IntValue(-1));
+    internal DataField Altitude = new DataField(ResourceStringTable.GetString(-386591536), new DoubleValue(double.NaN));
+    internal DataField Latitude = new DataField(ResourceStringTable.GetString(-386593574), new DoubleValue(double.NaN));
+    internal DataField Longitude = new DataField(ResourceStringTable.GetString(-386593552), new DoubleValue(double.NaN));
+    internal DataField Label = new DataField(ResourceStringTable.GetString(-386593562), new StringValue(string.Empty));
+    internal DataField Description = new DataField(ResourceStringTable.GetString(-386593764), new StringValue(string.Empty));
+    internal DataField Priority = new DataField(ResourceStringTable.GetString(-386593744), new IntValue(-1));
+    internal DataField Enabled = new DataField(ResourceStringTable.GetString(-386593751), new BooleanValue(false));
+    internal DataField Level = new DataField(ResourceStringTable.GetString(-386593720), new IntValue(-1));
+    internal DataField Visible = new DataField(ResourceStringTable.GetString(-386593685), new BooleanValue(false));
+    internal DataField Index = new DataField(ResourceStringTable.GetString(-386593356), new IntValue(-1));
+    internal DataField Slot = new DataField(ResourceStringTable.GetString(-386593343), new IntValue(-1));
     private readonly System.Collections.Generic.HashSet<string> modelKeys = new System.Collections.Generic.HashSet<string>() { ResourceStringTable.GetString(-386572628), ResourceStringTable.GetString(-386578089), ResourceStringTable.GetString(-386574068), ResourceStringTable.GetString(-386574045), ResourceStringTable.GetString(-386593311) };
     private readonly System.Collections.Generic.HashSet<string> detailsKeys = new System.Collections.Generic.HashSet<string>() { ResourceStringTable.GetString(-386572628), ResourceStringTable.GetString(-386578089) };
 
@@ -35,8 +35,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
     {
         SetModel(new ConfigurationPanel(ResourceStringTable.GetString(-386579755)));
         AddItem(GetModel());
-        SetShowDetails(new DataField(ResourceStringTable.GetString(-386593518), (ValueBase)new BooleanValue(false)));
-        SetAutoRefresh(new DataField(ResourceStringTable.GetString(-386593522), (ValueBase)new BooleanValue(false)));
+        SetShowDetails(new DataField(ResourceStringTable.GetString(-386593518), new BooleanValue(false)));
+        SetAutoRefresh(new DataField(ResourceStringTable.GetString(-386593522), new BooleanValue(false)));
         AddItem(GetShowDetails());
         AddItem(GetAutoRefresh());
         SetNameField(new TextStyle(ResourceStringTable.GetString(-386593503)));
@@ -269,9 +269,9 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         {
             return true;
         }
-        if ((object)args is PairedChannelHost)
+        if (args is PairedChannelHost)
         {
-            PairedChannelHost pairedHost = (object)args as PairedChannelHost;
+            PairedChannelHost pairedHost = args as PairedChannelHost;
             CurrentSource.SetPairedValue(pairedHost.PrimaryValue());
         }
         return true;
@@ -279,11 +279,11 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
 
     public void HandleStatus(ViewBase view)
     {
-        if ((object)CurrentSource == (object)view || (object)view == (object)this)
+        if (CurrentSource == view || view == this)
         {
             return;
         }
-        ConfigurationPanel panel = (object)view.FindItem(ResourceStringTable.GetString(-386579755)) as ConfigurationPanel;
+        ConfigurationPanel panel = view.FindItem(ResourceStringTable.GetString(-386579755)) as ConfigurationPanel;
         if (panel != null)
         {
             if (CurrentSource != null)
@@ -295,7 +295,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             ApplySource(panel, view);
             return;
         }
-        Log.Error((object)(ResourceStringTable.GetString(-386593202) + view.GetCaption() + ResourceStringTable.GetString(-386592868)));
+        Log.Error(ResourceStringTable.GetString(-386593202) + view.GetCaption() + ResourceStringTable.GetString(-386592868));
     }
 
     public void Refresh()
@@ -330,23 +330,23 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             GetModel().SetMaxLengthNumber(255);
         }
         Altitude.SetDoubleValue(CurrentSource.GetAltitude());
-        DataField latitudeField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264));
-        if (latitudeField != null)
+        DataField minimumField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264));
+        if (minimumField != null)
         {
-            Latitude.SetDoubleValue(latitudeField.GetDoubleValue());
+            Latitude.SetDoubleValue(minimumField.GetDoubleValue());
         }
         else if (Log.IsWarnEnabled)
         {
-            Log.Warn((object)(ResourceStringTable.GetString(-386592856) + CurrentSource.GetCaption()));
+            Log.Warn(ResourceStringTable.GetString(-386592856) + CurrentSource.GetCaption());
         }
-        DataField longitudeField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217));
-        if (longitudeField != null)
+        DataField maximumField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217));
+        if (maximumField != null)
         {
-            Longitude.SetDoubleValue(longitudeField.GetDoubleValue());
+            Longitude.SetDoubleValue(maximumField.GetDoubleValue());
         }
         else if (Log.IsWarnEnabled)
         {
-            Log.Warn((object)(ResourceStringTable.GetString(-386592831) + CurrentSource.GetCaption()));
+            Log.Warn(ResourceStringTable.GetString(-386592831) + CurrentSource.GetCaption());
         }
         Label.SetStringValue(CurrentSource.GetCaption());
         Description.SetStringValue(CurrentSource.GetDescriptionText());
@@ -355,10 +355,10 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         Level.SetIntValue(CurrentSource.GetLevel());
         Visible.SetBoolValue(CurrentSource.IsVisible());
         Index.SetIntValue(CurrentSource.GetIndex());
-        DataField slotField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
-        if (slotField != null)
+        DataField stepField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
+        if (stepField != null)
         {
-            Slot.SetIntValue(slotField.GetIntValue());
+            Slot.SetIntValue(stepField.GetIntValue());
         }
     }
 
@@ -374,7 +374,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             int currentPart;
             if (int.TryParse(part, out currentPart))
             {
-                if (System.Linq.Enumerable.Count<string>((System.Collections.Generic.IEnumerable<string>)requiredParts) > index)
+                if (System.Linq.Enumerable.Count<string>(requiredParts) > index)
                 {
                     int requiredPart;
                     if (int.TryParse(requiredParts[index], out requiredPart))
@@ -439,7 +439,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             case 0:
                 break;
             default:
-                Log.Warn((object)ResourceStringTable.GetString(-386592909));
+                Log.Warn(ResourceStringTable.GetString(-386592909));
                 break;
         }
         if (suffix == null)
@@ -488,7 +488,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
     internal override System.Collections.Generic.IDictionary<string, object> BuildClientDictionary(GaldaVio.Dom.Dynamic.ClientDomOperation operation)
     {
         System.Collections.Generic.IDictionary<string, object> values = base.BuildClientDictionary(operation);
-        values.Add(ResourceStringTable.GetString(-386565165), (object)ResourceStringTable.GetString(-386594668));
+        values.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594668));
         if (IsVersionAtLeast(profileVersion, ResourceStringTable.GetString(-386564391)))
         {
             CopyFieldsToModel();
@@ -501,24 +501,24 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         if (CurrentSource != null)
         {
             CollectUnlistedItems(Details, values, detailsKeys);
-            values[ResourceStringTable.GetString(-386591536)] = (object)CurrentSource.GetAltitude().ToString();
-            values[ResourceStringTable.GetString(-386593574)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566264))?.GetDisplayLabel();
-            values[ResourceStringTable.GetString(-386593552)] = (object)CurrentSource.FindItem(ResourceStringTable.GetString(-386566217))?.GetDisplayLabel();
-            values[ResourceStringTable.GetString(-386593562)] = (object)CurrentSource.GetCaption();
-            values[ResourceStringTable.GetString(-386593764)] = (object)CurrentSource.GetDescriptionText();
-            values[ResourceStringTable.GetString(-386593744)] = (object)CurrentSource.GetPriority();
-            values[ResourceStringTable.GetString(-386593751)] = (object)CurrentSource.IsEnabled();
-            values[ResourceStringTable.GetString(-386593720)] = (object)CurrentSource.GetLevel();
-            values[ResourceStringTable.GetString(-386593685)] = (object)CurrentSource.IsVisible();
-            values[ResourceStringTable.GetString(-386593356)] = (object)CurrentSource.GetIndex();
-            DataField slotField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
-            if (slotField != null)
+            values[ResourceStringTable.GetString(-386591536)] = CurrentSource.GetAltitude().ToString();
+            values[ResourceStringTable.GetString(-386593574)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264))?.GetDisplayLabel();
+            values[ResourceStringTable.GetString(-386593552)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217))?.GetDisplayLabel();
+            values[ResourceStringTable.GetString(-386593562)] = CurrentSource.GetCaption();
+            values[ResourceStringTable.GetString(-386593764)] = CurrentSource.GetDescriptionText();
+            values[ResourceStringTable.GetString(-386593744)] = CurrentSource.GetPriority();
+            values[ResourceStringTable.GetString(-386593751)] = CurrentSource.IsEnabled();
+            values[ResourceStringTable.GetString(-386593720)] = CurrentSource.GetLevel();
+            values[ResourceStringTable.GetString(-386593685)] = CurrentSource.IsVisible();
+            values[ResourceStringTable.GetString(-386593356)] = CurrentSource.GetIndex();
+            DataField stepField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
+            if (stepField != null)
             {
-                values[ResourceStringTable.GetString(-386593343)] = (object)slotField.GetDisplayLabel();
+                values[ResourceStringTable.GetString(-386593343)] = stepField.GetDisplayLabel();
             }
         }
-        values[ResourceStringTable.GetString(-386593518)] = (object)IsShowDetailsOn();
-        values[ResourceStringTable.GetString(-386593522)] = (object)IsAutoRefreshOn();
+        values[ResourceStringTable.GetString(-386593518)] = IsShowDetailsOn();
+        values[ResourceStringTable.GetString(-386593522)] = IsAutoRefreshOn();
         System.Collections.Generic.IList<System.Collections.Generic.IDictionary<string, object>> nodes = values[ResourceStringTable.GetString(-386566281)] as System.Collections.Generic.IList<System.Collections.Generic.IDictionary<string, object>>;
         nodes.Add(ElementNode.CreateNodeDictionary(GetListGroup()));
         nodes.Add(ElementNode.CreateNodeDictionary(GetLayerGroup()));
@@ -544,7 +544,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         GetModel().SetNotesText(GetLayerGroup().GetTooltipValue());
         GetModel().SetMinItemsNumber(GetLayerGroup().GetOpacityValue());
         GetModel().SetAliasText(GetPathField().GetDescription());
-        switch (switchLevel)
+        switch (switchMode)
         {
             case 0:
                 GetModel().SetOwnerText(string.Empty);
@@ -616,10 +616,10 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         string[] userOnlyKinds = new string[] { ResourceStringTable.GetString(-386590334), ResourceStringTable.GetString(-386590420) };
         string[] switchKinds = new string[] { ResourceStringTable.GetString(-386592269), ResourceStringTable.GetString(-386594683), ResourceStringTable.GetString(-386592395), ResourceStringTable.GetString(-386592758), ResourceStringTable.GetString(-386592695) };
         string[] pathFieldKinds = pathKinds;
-        string[] addressKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)primaryKinds, (System.Collections.Generic.IEnumerable<string>)taggedKinds), (System.Collections.Generic.IEnumerable<string>)pathKinds), (System.Collections.Generic.IEnumerable<string>)switchKinds));
-        string[] modeKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)primaryKinds, (System.Collections.Generic.IEnumerable<string>)pathKinds));
-        string[] userKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)userOnlyKinds, (System.Collections.Generic.IEnumerable<string>)taggedKinds), (System.Collections.Generic.IEnumerable<string>)primaryKinds));
-        string[] titledKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>((System.Collections.Generic.IEnumerable<string>)taggedKinds, (System.Collections.Generic.IEnumerable<string>)primaryKinds));
+        string[] addressKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>(primaryKinds, taggedKinds), pathKinds), switchKinds));
+        string[] modeKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(primaryKinds, pathKinds));
+        string[] userKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>(userOnlyKinds, taggedKinds), primaryKinds));
+        string[] titledKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(taggedKinds, primaryKinds));
         GetListGroup().SetDescription(string.Empty);
         GetLayerGroup().SetCaptionValue(string.Empty);
         GetLayerGroup().SetTooltipValue(string.Empty);
@@ -639,13 +639,13 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         ApplyStringValue(GetLayerGroup(), kind, string.Empty);
         if (kind == ResourceStringTable.GetString(-386594683))
         {
-            switchLevel = ((SwitchLevelControl)(object)CurrentSource).GetLevelValue().GetIntValue();
+            switchMode = ((SwitchLevelControl)CurrentSource).GetLevelValue().GetIntValue();
         }
         else
         {
-            switchLevel = -1;
+            switchMode = -1;
         }
-        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)addressKinds, kind))
+        if (System.Linq.Enumerable.Contains<string>(addressKinds, kind))
         {
             ApplyStringValue(GetHostField(), kind, string.Empty);
             ApplyStringValue(GetPortField(), kind, string.Empty);
@@ -659,7 +659,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             ResolveNodeReference(GetHostField());
             ResolveNodeReference(GetPortField());
         }
-        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)pathFieldKinds, kind))
+        if (System.Linq.Enumerable.Contains<string>(pathFieldKinds, kind))
         {
             ApplyStringValue(GetPathField(), kind, string.Empty);
         }
@@ -667,7 +667,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         {
             ResolveNodeReference(GetPathField());
         }
-        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)modeKinds, kind))
+        if (System.Linq.Enumerable.Contains<string>(modeKinds, kind))
         {
             ApplyStringValue(GetModeField(), kind, string.Empty);
         }
@@ -675,7 +675,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         {
             ResolveNodeReference(GetModeField());
         }
-        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)taggedKinds, kind))
+        if (System.Linq.Enumerable.Contains<string>(taggedKinds, kind))
         {
             ApplyStringValue(GetVersionField(), kind, string.Empty);
             ApplyStringValue(GetTagField(), kind, string.Empty);
@@ -685,9 +685,9 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             ResolveNodeReference(GetVersionField());
             ResolveNodeReference(GetTagField());
         }
-        if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)userKinds, kind))
+        if (System.Linq.Enumerable.Contains<string>(userKinds, kind))
         {
-            if (System.Linq.Enumerable.Contains<string>((System.Collections.Generic.IEnumerable<string>)titledKinds, kind))
+            if (System.Linq.Enumerable.Contains<string>(titledKinds, kind))
             {
                 GetTimeoutField().SetTitleText(ResourceStringTable.GetString(-386576651));
             }

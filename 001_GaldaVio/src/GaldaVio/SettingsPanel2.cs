@@ -5,12 +5,12 @@ internal sealed class SettingsPanel2 : SeriesExporter
     private static readonly ILog _log = LogManager.GetLogger(typeof(SettingsPanel2));
 
     #region Children primitives
-    private DataField _toggleField;
+    private DataField _shownField;
     #endregion Children primitives
 
     public SettingsPanel2()
     {
-        SetToggleField(new DataField(ResourceStringTable.GetString(-386590994), new BooleanValue(true)));
+        SetShownField(new DataField(ResourceStringTable.GetString(-386590994), new BooleanValue(true)));
         AddItem(GetToggleField());
 
         SetKind(ResourceStringTable.GetString(-386591201));
@@ -19,12 +19,12 @@ internal sealed class SettingsPanel2 : SeriesExporter
     #region Child nodes Accessors / Fluent
     internal DataField GetToggleField()
     {
-        return _toggleField;
+        return _shownField;
     }
 
-    private void SetToggleField(DataField value)
+    private void SetShownField(DataField value)
     {
-        _toggleField = value;
+        _shownField = value;
     }
 
     internal bool GetToggle()

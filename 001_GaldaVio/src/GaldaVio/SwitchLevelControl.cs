@@ -9,7 +9,7 @@ using log4net;
 /// </summary>
 internal class SwitchLevelControl : ControlBase
 {
-    private DataField _levelValue;
+    private DataField _levelModeSetting;
     internal bool isOn;
 
     public SwitchLevelControl()
@@ -17,7 +17,7 @@ internal class SwitchLevelControl : ControlBase
         BindingRegistry.SetMinimum(0d);
         BindingRegistry.SetMaximum(1d);
         isOn = false;
-        SetLevelValue(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386589516), LegendEntries.GetDefault()));
+        SetLevelModeSetting(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386589516), LegendEntries.GetDefault()));
         AddItem(GetLevelValue());
         SetKind(ResourceStringTable.GetString(-386594683));
     }
@@ -26,12 +26,12 @@ internal class SwitchLevelControl : ControlBase
 
     internal DataField GetLevelValue()
     {
-        return _levelValue;
+        return _levelModeSetting;
     }
 
-    private void SetLevelValue(DataField field)
+    private void SetLevelModeSetting(DataField field)
     {
-        _levelValue = field;
+        _levelModeSetting = field;
     }
 
     internal int GetLevelIndex()

@@ -13,7 +13,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
     private DataField pageIndexSetting;
     private DataField pageCountSetting;
     private DataField zoomSetting;
-    private DataField titleSetting;
+    private DataField modeSetting;
     private ThemeOptions headerLabel;
     private ThemeOptions footerLabel;
     private ThemeOptions statusLabel;
@@ -37,7 +37,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
         AddItem(GetPageCountSetting());
         SetZoomSetting(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
         AddItem(GetZoomSetting());
-        SetTitleSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
+        SetModeSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
         AddItem(GetTitleSetting());
         SetKind(ResourceStringTable.GetString(-386594454));
     }
@@ -91,12 +91,12 @@ internal sealed class ViewerPanel : SwitchLevelControl
 
     internal DataField GetTitleSetting()
     {
-        return titleSetting;
+        return modeSetting;
     }
 
-    private void SetTitleSetting(DataField value)
+    private void SetModeSetting(DataField value)
     {
-        titleSetting = value;
+        modeSetting = value;
     }
 
     internal bool IsAutoRefresh()
@@ -194,24 +194,24 @@ internal sealed class ViewerPanel : SwitchLevelControl
         return null;
     }
 
-    internal override bool Accepts(Object sender, ValueChangeArgs eup)
+    internal override bool Accepts(Object sender, ValueChangeArgs args)
     {
-        ClientScriptCall entry = eup as ClientScriptCall;
-        if (entry != null)
+        ClientScriptCall call = args as ClientScriptCall;
+        if (call != null)
         {
-            if (entry.GetScriptName() == ResourceStringTable.GetString(-386567572))
+            if (call.GetScriptName() == ResourceStringTable.GetString(-386567572))
             {
-                IList<TimedKey> dynamicScreenContainers = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594171));
-                if (dynamicScreenContainers != null && dynamicScreenContainers.Count != 0)
+                IList<TimedKey> registrations = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594171));
+                if (registrations != null && registrations.Count != 0)
                 {
-                    ItemCollection project = new ItemCollection(false);
-                    ScopedDataRequest screen = new ScopedDataRequest(dynamicScreenContainers[0].GetKey(), project, owner);
-                    screen.SetArguments(entry.GetScriptArguments());
+                    ItemCollection items = new ItemCollection(false);
+                    ScopedDataRequest request = new ScopedDataRequest(registrations[0].GetKey(), items, owner);
+                    request.SetArguments(call.GetScriptArguments());
 
-                    RaiseDataRequest(this, screen);
+                    RaiseDataRequest(this, request);
                 }
             }
-            else if (entry.GetScriptName() == ResourceStringTable.GetString(-386567247))
+            else if (call.GetScriptName() == ResourceStringTable.GetString(-386567247))
             {
                 GetProxyContext().SetIsLocked(false);
             }
@@ -219,71 +219,71 @@ internal sealed class ViewerPanel : SwitchLevelControl
         return true;
     }
 
-    internal override bool ResolveFlag(bool prevChildMarkedForDelete)
+    internal override bool ResolveFlag(bool state)
     {
-        esVDP_VisUpdated_Touches_ChangeInterface(prevChildMarkedForDelete);
+        RequestData(state);
         return true;
     }
 
-    private void esVDP_VisUpdated_Touches_ChangeInterface(bool existingTouchesTimeout)
+    private void RequestData(bool state)
     {
-        IList<TimedKey> dynamicScreenContainers = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594171));
-        if (dynamicScreenContainers != null && dynamicScreenContainers.Count != 0)
+        IList<TimedKey> registrations = BindingRegistry.GetRegistrations(ResourceStringTable.GetString(-386594171));
+        if (registrations != null && registrations.Count != 0)
         {
             GetProxyContext().SetIsLocked(true);
 
-            ItemCollection project = new ItemCollection(false);
-            ScopedDataRequest screen = new ScopedDataRequest(dynamicScreenContainers[0].GetKey(), project, owner);
+            ItemCollection items = new ItemCollection(false);
+            ScopedDataRequest request = new ScopedDataRequest(registrations[0].GetKey(), items, owner);
 
-            RaiseDataRequest(this, screen);
+            RaiseDataRequest(this, request);
 
-            RaiseContextChanged(this, screen);
+            RaiseContextChanged(this, request);
         }
     }
 
-    public override void NotifyItemChanged(Object sender, EntryEventArgs ee)
+    public override void NotifyItemChanged(Object sender, EntryEventArgs args)
     {
-        if (ShouldNotify(ee, ResourceStringTable.GetString(-386594171)))
+        if (ShouldNotify(args, ResourceStringTable.GetString(-386594171)))
         {
-            bool tmp = false;
-            double holderValue = ((ee.GetItemEntry().GetValue() as DoubleValue).GetValue());
-            if (holderValue == 1d)
+            bool on = false;
+            double level = ((args.GetItemEntry().GetValue() as DoubleValue).GetValue());
+            if (level == 1d)
             {
-                tmp = true;
+                on = true;
             }
 
-            if (IsUnknown() || tmp != isOn)
+            if (IsUnknown() || on != isOn)
             {
                 SetUnknown(false);
-                GetValueField().SetDoubleValue(holderValue);
-                isOn = tmp;
+                GetValueField().SetDoubleValue(level);
+                isOn = on;
                 Reset();
             }
         }
     }
 
-    internal override IDictionary<string, object> BuildClientDictionary(GaldaVio.Dom.Dynamic.ClientDomOperation clientDomOperation)
+    internal override IDictionary<string, object> BuildClientDictionary(GaldaVio.Dom.Dynamic.ClientDomOperation operation)
     {
-        IDictionary<string, object> synchronizationOptions = base.BuildClientDictionary(clientDomOperation);
-        if (!synchronizationOptions.ContainsKey(ResourceStringTable.GetString(-386578453)))
+        IDictionary<string, object> state = base.BuildClientDictionary(operation);
+        if (!state.ContainsKey(ResourceStringTable.GetString(-386578453)))
         {
-            synchronizationOptions.Add(ResourceStringTable.GetString(-386578453), GetTitleSetting().GetStringValue());
+            state.Add(ResourceStringTable.GetString(-386578453), GetTitleSetting().GetStringValue());
         }
 
-        if (synchronizationOptions[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))
+        if (state[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))
         {
             GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386574088));
             GetFooterLabel().SetCaptionValue(GetHeaderLabel().GetCaptionValue());
             GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
             GetHelpLabel().SetCaptionValue(GetStatusLabel().GetCaptionValue());
         }
-        else if (synchronizationOptions[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
+        else if (state[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
         {
             GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386594309));
             GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386589164));
             GetFooterLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
             GetHelpLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
         }
-        return synchronizationOptions;
+        return state;
     }
 }
