@@ -12,7 +12,7 @@ internal sealed class ControlPanel : SeriesExporter
 {
     private DataField[] primaryChannels ;
     private DataField[] secondaryChannels ;
-    private DataField[] tertiaryChannels ;
+    private DataField[] currentValues ;
     private NumericTextField[] sensors ;
     private ViewSettings2[] outputs ;
     private ViewSettings2 enabled ;
@@ -35,7 +35,7 @@ new StringValue ( ResourceStringTable.GetString ( -386594604 ) ) ) ) ;
         SetSecondaryChannels ( CreateChannels ( 2,
  ResourceStringTable.GetString ( -386576855 ),
 new StringValue ( ResourceStringTable.GetString ( -386576855 ) ) ) ) ;
-        SetTertiaryChannels ( CreateChannels ( 2,
+        SetCurrentValues ( CreateChannels ( 2,
  ResourceStringTable.GetString ( -386590072 ),
 new DoubleValue ( 0.000000d ) ) ) ;
         SetSensors ( CreateSensors ( 2, ResourceStringTable.GetString ( -386576855 ) ) ) ;
@@ -73,12 +73,12 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
     internal DataField[] GetTertiaryChannels ( )
     {
-        return tertiaryChannels ;
+        return currentValues ;
     }
 
-    private void SetTertiaryChannels ( DataField[] channels )
+    private void SetCurrentValues ( DataField[] channels )
     {
-        tertiaryChannels = channels ;
+        currentValues = channels ;
     }
 
     internal NumericTextField[] GetSensors ( )
@@ -364,43 +364,32 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
     private static ValueBase CloneValue ( ValueBase value )
     {
-            ValueBase result=null;
-
         if ( value is DoubleValue )
         {
-            result = new DoubleValue ( ( value as DoubleValue ).GetValue ( ) ) ;
-
-            return result;
+            return new DoubleValue ( ( value as DoubleValue ).GetValue ( ) ) ;
         }
 
         if ( value is StringValue )
         {
-            result = new StringValue ( ( value as StringValue ).GetValue ( ) ) ;
-
-            return result;
+            return new StringValue ( ( value as StringValue ).GetValue ( ) ) ;
         }
 
         if ( value is IntValue )
         {
-            result = new IntValue ( ( value as IntValue ).GetValue ( ) ) ;
-
-            return result;
+            return new IntValue ( ( value as IntValue ).GetValue ( ) ) ;
         }
 
         if ( value is BooleanValue )
         {
-            result = new BooleanValue ( ( value as BooleanValue ).GetValue ( ) ) ;
-
-            return result;
+            return new BooleanValue ( ( value as BooleanValue ).GetValue ( ) ) ;
         }
 
-            return result;
+            return null;
         }
 
     internal override ConfigurationPanel CreateConfigurationPanel ( )
         {
-            var panel = new ConfigurationPanel (  );
-            return panel;
+            return new ConfigurationPanel (  );
         }
 
     internal override bool ResolveFlag ( bool publish )

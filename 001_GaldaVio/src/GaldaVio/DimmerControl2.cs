@@ -16,8 +16,8 @@ internal sealed class DimmerControl2 : ModeControl
 
     private static readonly ILog log = LogManager. GetLogger ( typeof ( DimmerControl2 ) ) ;
 
-    private DataField intensity ;
-    private DataField brightness ;
+    private DataField offset ;
+    private DataField maxLevel ;
     private DataField mode ;
     private bool useAlternateLevelKey ;
     private bool useAlternateRatioKey ;
@@ -31,9 +31,9 @@ internal sealed class DimmerControl2 : ModeControl
 
         ratioField . AddValueChangedHandler ( HandleItemChanged ) ;
 
-        SetIntensity ( new DataField ( ResourceStringTable.GetString ( -386588699 ) , new DoubleValue ( 0.000000d ) ) ) ;
+        SetOffset ( new DataField ( ResourceStringTable.GetString ( -386588699 ) , new DoubleValue ( 0.000000d ) ) ) ;
         AddItem ( GetIntensity ( ) ) ;
-        SetBrightness ( new DataField ( ResourceStringTable.GetString ( -386588901 ) , new DoubleValue ( 255.000000d ) ) ) ;
+        SetMaxLevel ( new DataField ( ResourceStringTable.GetString ( -386588901 ) , new DoubleValue ( 255.000000d ) ) ) ;
         AddItem ( GetBrightness ( ) ) ;
         SetMode ( new DataField ( ResourceStringTable.GetString ( -386588879 ) , new IntValue ( 0 ) ) ) ;
         AddItem ( GetMode ( ) ) ;
@@ -44,22 +44,22 @@ internal sealed class DimmerControl2 : ModeControl
 
     internal DataField GetIntensity ( )
     {
-        return intensity ;
+        return offset ;
     }
 
-    private void SetIntensity ( DataField field )
+    private void SetOffset ( DataField field )
     {
-        intensity = field ;
+        offset = field ;
     }
 
     internal DataField GetBrightness ( )
     {
-        return brightness ;
+        return maxLevel ;
     }
 
-    private void SetBrightness ( DataField field )
+    private void SetMaxLevel ( DataField field )
     {
-        brightness = field ;
+        maxLevel = field ;
     }
 
     internal DataField GetMode ( )
@@ -194,7 +194,7 @@ internal sealed class DimmerControl2 : ModeControl
                 }
                 else
                 {
-                    scaled = ( double )Math.Floor ( ( clamped - BindingRegistry.GetMinimum ( ) ) / range * GetBrightnessValue() );
+                    scaled = Math.Floor ( ( clamped - BindingRegistry.GetMinimum ( ) ) / range * GetBrightnessValue() );
                 }
 
                 SendValue ( ResourceStringTable.GetString ( -386592430 ) , scaled ) ;
@@ -216,11 +216,11 @@ internal sealed class DimmerControl2 : ModeControl
 
             if ( GetBrightnessValue ( ) == 255.000000d || GetBrightnessValue ( ) == 100.000000d )
             {
-                scaled = ( double )Math.Floor ( clamped * GetBrightnessValue() );
+                scaled = Math.Floor ( clamped * GetBrightnessValue() );
             }
             else
             {
-                scaled = ( double )Math.Floor ( clamped * 100.000000d );
+                scaled = Math.Floor ( clamped * 100.000000d );
             }
 
             SendValue ( ResourceStringTable.GetString ( -386592106 ) , scaled ) ;
@@ -260,7 +260,7 @@ internal sealed class DimmerControl2 : ModeControl
                     {
                         double range ;range = BindingRegistry.GetMaximum ( ) - BindingRegistry.GetMinimum ( ) ;
 
-                        levelField.SetDoubleValue(( double )Math.Floor(BindingRegistry.GetMinimum() + value.Clamp(0.000000d, GetBrightnessValue()) / GetBrightnessValue() * range));
+                        levelField.SetDoubleValue(Math.Floor(BindingRegistry.GetMinimum() + value.Clamp(0.000000d, GetBrightnessValue()) / GetBrightnessValue() * range));
                     }
                 }
                 else

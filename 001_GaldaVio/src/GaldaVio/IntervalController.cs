@@ -5,11 +5,11 @@ internal sealed class IntervalController : ControlBase
 {
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(IntervalController));
 
-    private DataField _firstOption;
-    private DataField _secondOption;
-    private DataField _thirdOption;
-    private DataField _fourthOption;
-    private DataField _fifthOption;
+    private DataField _bitmaskOption;
+    private DataField _mode1Option;
+    private DataField _mode2Option;
+    private DataField _mode3Option;
+    private DataField _mode4Option;
     private DataField _intervalSetting;
     private int _currentMode;
     private bool _hasEnabledModes;
@@ -27,67 +27,67 @@ internal sealed class IntervalController : ControlBase
         BindingRegistry.SetMaximum(4d);
         SetIntervalSetting(new DataField(ResourceStringTable.GetString(-386590269), new IntValue(5)));
         AddItem(GetIntervalSetting());
-        SetFirstOption(new DataField(ResourceStringTable.GetString(-386590611), new BooleanValue(false)));
+        SetBitmaskOption(new DataField(ResourceStringTable.GetString(-386590611), new BooleanValue(false)));
         AddItem(GetFirstOption());
-        SetSecondOption(new DataField(ResourceStringTable.GetString(-386590221), new BooleanValue(true)));
+        SetMode1Option(new DataField(ResourceStringTable.GetString(-386590221), new BooleanValue(true)));
         AddItem(GetSecondOption());
-        SetThirdOption(new DataField(ResourceStringTable.GetString(-386590231), new BooleanValue(true)));
+        SetMode2Option(new DataField(ResourceStringTable.GetString(-386590231), new BooleanValue(true)));
         AddItem(GetThirdOption());
-        SetFourthOption(new DataField(ResourceStringTable.GetString(-386590433), new BooleanValue(true)));
+        SetMode3Option(new DataField(ResourceStringTable.GetString(-386590433), new BooleanValue(true)));
         AddItem(GetFourthOption());
-        SetFifthOption(new DataField(ResourceStringTable.GetString(-386590413), new BooleanValue(true)));
+        SetMode4Option(new DataField(ResourceStringTable.GetString(-386590413), new BooleanValue(true)));
         AddItem(GetFifthOption());
         SetKind(ResourceStringTable.GetString(-386590420));
     }
 
     internal DataField GetFirstOption()
     {
-        return _firstOption;
+        return _bitmaskOption;
     }
 
-    private void SetFirstOption(DataField value)
+    private void SetBitmaskOption(DataField value)
     {
-        _firstOption = value;
+        _bitmaskOption = value;
     }
 
     internal DataField GetSecondOption()
     {
-        return _secondOption;
+        return _mode1Option;
     }
 
-    private void SetSecondOption(DataField value)
+    private void SetMode1Option(DataField value)
     {
-        _secondOption = value;
+        _mode1Option = value;
     }
 
     internal DataField GetThirdOption()
     {
-        return _thirdOption;
+        return _mode2Option;
     }
 
-    private void SetThirdOption(DataField value)
+    private void SetMode2Option(DataField value)
     {
-        _thirdOption = value;
+        _mode2Option = value;
     }
 
     internal DataField GetFourthOption()
     {
-        return _fourthOption;
+        return _mode3Option;
     }
 
-    private void SetFourthOption(DataField value)
+    private void SetMode3Option(DataField value)
     {
-        _fourthOption = value;
+        _mode3Option = value;
     }
 
     internal DataField GetFifthOption()
     {
-        return _fifthOption;
+        return _mode4Option;
     }
 
-    private void SetFifthOption(DataField value)
+    private void SetMode4Option(DataField value)
     {
-        _fifthOption = value;
+        _mode4Option = value;
     }
 
     internal DataField GetIntervalSetting()

@@ -6,11 +6,11 @@ using GaldaVio.Dom.Dynamic;
 
 internal class DeviceSettings : ControlPanelModel, IProjectController
 {
-    private DataField nameField;
-    private ViewSettings2 firstItem;
-    private ViewSettings2 secondItem;
-    private TextStyle thirdItem;
-    private ThemeOptions lastItem;
+    private DataField titleField;
+    private ViewSettings2 detailsGroup;
+    private ViewSettings2 valueGroup;
+    private TextStyle notesItem;
+    private ThemeOptions footerItem;
     internal string title;
     internal bool isCompact;
     private DataField descriptionField;
@@ -19,18 +19,18 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
     {
         title = ResourceStringTable.GetString(-386594635);
         isCompact = false;
-        SetNameField(new DataField(ResourceStringTable.GetString(-386578814), new StringValue(ResourceStringTable.GetString(-386594653))));
+        SetTitleField(new DataField(ResourceStringTable.GetString(-386578814), new StringValue(ResourceStringTable.GetString(-386594653))));
         AddItem(GetName());
-        SetFirstItem(new ViewSettings2(ResourceStringTable.GetString(-386594604)));
+        SetDetailsGroup(new ViewSettings2(ResourceStringTable.GetString(-386594604)));
         AddItem(GetFirstItem());
         if (!isCompact)
         {
-            SetSecondItem(new NumericTextField(ResourceStringTable.GetString(-386576855)));
+            SetValueGroup(new NumericTextField(ResourceStringTable.GetString(-386576855)));
             AddItem(GetSecondItem());
-            SetThirdItem(new TextStyle(ResourceStringTable.GetString(-386591581)));
+            SetNotesItem(new TextStyle(ResourceStringTable.GetString(-386591581)));
             AddItem(GetThirdItem());
         }
-        SetLastItem(new ThemeOptions(ResourceStringTable.GetString(-386594624)));
+        SetFooterItem(new ThemeOptions(ResourceStringTable.GetString(-386594624)));
         AddItem(GetLastItem());
         SetKind(ResourceStringTable.GetString(-386594610));
         SetDescriptionField(new DataField(ResourceStringTable.GetString(-386594583), new StringValue(string.Empty)));
@@ -41,52 +41,52 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
 
     internal DataField GetName()
     {
-        return nameField;
+        return titleField;
     }
 
-    private void SetNameField(DataField field)
+    private void SetTitleField(DataField field)
     {
-        nameField = field;
+        titleField = field;
     }
 
     internal ViewSettings2 GetFirstItem()
     {
-        return firstItem;
+        return detailsGroup;
     }
 
-    private void SetFirstItem(ViewSettings2 item)
+    private void SetDetailsGroup(ViewSettings2 item)
     {
-        firstItem = item;
+        detailsGroup = item;
     }
 
     internal ViewSettings2 GetSecondItem()
     {
-        return secondItem;
+        return valueGroup;
     }
 
-    private void SetSecondItem(ViewSettings2 item)
+    private void SetValueGroup(ViewSettings2 item)
     {
-        secondItem = item;
+        valueGroup = item;
     }
 
     internal TextStyle GetThirdItem()
     {
-        return thirdItem;
+        return notesItem;
     }
 
-    private void SetThirdItem(TextStyle item)
+    private void SetNotesItem(TextStyle item)
     {
-        thirdItem = item;
+        notesItem = item;
     }
 
     internal ThemeOptions GetLastItem()
     {
-        return lastItem;
+        return footerItem;
     }
 
-    private void SetLastItem(ThemeOptions item)
+    private void SetFooterItem(ThemeOptions item)
     {
-        lastItem = item;
+        footerItem = item;
     }
 
     internal string GetNameValue()
@@ -206,12 +206,12 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         {
             parameters[ResourceStringTable.GetString(-386565165)] = ResourceStringTable.GetString(-386594753);
         }
-        string category = GetDataStore().GetLanguage();
+        string language = GetDataStore().GetLanguage();
         if (!parameters.ContainsKey(ResourceStringTable.GetString(-386566569)))
         {
-            if (!string.IsNullOrEmpty(category))
+            if (!string.IsNullOrEmpty(language))
             {
-                parameters.Add(ResourceStringTable.GetString(-386566569), category);
+                parameters.Add(ResourceStringTable.GetString(-386566569), language);
             }
             else
             {
