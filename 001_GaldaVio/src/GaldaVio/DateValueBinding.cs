@@ -154,9 +154,9 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         return registry.IsSubscribedTo(key);
     }
 
-    public void PostDiagnostic(string message, TimedKey key)
+    public void PostDiagnostic(string name, TimedKey key)
     {
-        registry.PostDiagnostic(message, key);
+        registry.PostDiagnostic(name, key);
     }
 
     public IList<TimedKey> GetKeys(string name)

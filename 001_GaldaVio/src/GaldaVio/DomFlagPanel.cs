@@ -8,28 +8,28 @@ using log4net;
 
 internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
 {
-    private DataField primaryFlag;
-    private DataField secondaryFlag;
-    private DataField thirdFlag;
-    private DataField fourthFlag;
-    private DataField fifthFlag;
-    private DataField sixthFlag;
-    private EventHandler changedHandler = (sender, args) => { };
-    private EventHandler notifiedHandler = (sender, args) => { };
+    private DataField verticalFlag;
+    private DataField showLeftFlag;
+    private DataField showRightFlag;
+    private DataField showTopFlag;
+    private DataField showBottomFlag;
+    private DataField collapsedFlag;
+    private EventHandler startedHandler = (sender, args) => { };
+    private EventHandler stoppedHandler = (sender, args) => { };
 
     public DomFlagPanel()
     {
-        SetPrimaryFlag(new DataField(ResourceStringTable.GetString(-386566234), new BooleanValue()));
+        SetVerticalFlag(new DataField(ResourceStringTable.GetString(-386566234), new BooleanValue()));
         AddItem(GetPrimaryFlag());
-        SetSecondaryFlag(new DataField(ResourceStringTable.GetString(-386566181), new BooleanValue()));
+        SetShowLeftFlag(new DataField(ResourceStringTable.GetString(-386566181), new BooleanValue()));
         AddItem(GetSecondaryFlag());
-        SetThirdFlag(new DataField(ResourceStringTable.GetString(-386566198), new BooleanValue()));
+        SetShowRightFlag(new DataField(ResourceStringTable.GetString(-386566198), new BooleanValue()));
         AddItem(GetThirdFlag());
-        SetFourthFlag(new DataField(ResourceStringTable.GetString(-386566150), new BooleanValue()));
+        SetShowTopFlag(new DataField(ResourceStringTable.GetString(-386566150), new BooleanValue()));
         AddItem(GetFourthFlag());
-        SetFifthFlag(new DataField(ResourceStringTable.GetString(-386566165), new BooleanValue()));
+        SetShowBottomFlag(new DataField(ResourceStringTable.GetString(-386566165), new BooleanValue()));
         AddItem(GetFifthFlag());
-        SetSixthFlag(new DataField(ResourceStringTable.GetString(-386566375), new BooleanValue()));
+        SetCollapsedFlag(new DataField(ResourceStringTable.GetString(-386566375), new BooleanValue()));
         AddItem(GetSixthFlag());
     }
 
@@ -37,62 +37,62 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
 
     internal DataField GetPrimaryFlag()
     {
-        return primaryFlag;
+        return verticalFlag;
     }
 
-    private void SetPrimaryFlag(DataField value)
+    private void SetVerticalFlag(DataField value)
     {
-        primaryFlag = value;
+        verticalFlag = value;
     }
 
     internal DataField GetSecondaryFlag()
     {
-        return secondaryFlag;
+        return showLeftFlag;
     }
 
-    private void SetSecondaryFlag(DataField value)
+    private void SetShowLeftFlag(DataField value)
     {
-        secondaryFlag = value;
+        showLeftFlag = value;
     }
 
     internal DataField GetThirdFlag()
     {
-        return thirdFlag;
+        return showRightFlag;
     }
 
-    private void SetThirdFlag(DataField value)
+    private void SetShowRightFlag(DataField value)
     {
-        thirdFlag = value;
+        showRightFlag = value;
     }
 
     internal DataField GetFourthFlag()
     {
-        return fourthFlag;
+        return showTopFlag;
     }
 
-    private void SetFourthFlag(DataField value)
+    private void SetShowTopFlag(DataField value)
     {
-        fourthFlag = value;
+        showTopFlag = value;
     }
 
     internal DataField GetFifthFlag()
     {
-        return fifthFlag;
+        return showBottomFlag;
     }
 
-    private void SetFifthFlag(DataField value)
+    private void SetShowBottomFlag(DataField value)
     {
-        fifthFlag = value;
+        showBottomFlag = value;
     }
 
     internal DataField GetSixthFlag()
     {
-        return sixthFlag;
+        return collapsedFlag;
     }
 
-    private void SetSixthFlag(DataField value)
+    private void SetCollapsedFlag(DataField value)
     {
-        sixthFlag = value;
+        collapsedFlag = value;
     }
 
     internal bool IsPrimaryFlagSet()
@@ -155,75 +155,71 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         GetSixthFlag().SetBoolValue(value);
     }
 
-    [SpecialName]
     public void AddStarted(EventHandler handler)
     {
-        EventHandler current = changedHandler;
+        EventHandler current = startedHandler;
         EventHandler previous;
         do
         {
             previous = current;
             EventHandler combined = (EventHandler)Delegate.Combine(previous, handler);
-            current = Interlocked.CompareExchange(ref changedHandler, combined, previous);
+            current = Interlocked.CompareExchange(ref startedHandler, combined, previous);
         }
         while (current != previous);
     }
 
-    [SpecialName]
     public void RemoveStarted(EventHandler handler)
     {
-        EventHandler current = changedHandler;
+        EventHandler current = startedHandler;
         EventHandler previous;
         do
         {
             previous = current;
             EventHandler combined = (EventHandler)Delegate.Remove(previous, handler);
-            current = Interlocked.CompareExchange(ref changedHandler, combined, previous);
+            current = Interlocked.CompareExchange(ref startedHandler, combined, previous);
         }
         while (current != previous);
     }
 
-    [SpecialName]
     public void AddStopped(EventHandler handler)
     {
-        EventHandler current = notifiedHandler;
+        EventHandler current = stoppedHandler;
         EventHandler previous;
         do
         {
             previous = current;
             EventHandler combined = (EventHandler)Delegate.Combine(previous, handler);
-            current = Interlocked.CompareExchange(ref notifiedHandler, combined, previous);
+            current = Interlocked.CompareExchange(ref stoppedHandler, combined, previous);
         }
         while (current != previous);
     }
 
-    [SpecialName]
     public void RemoveStopped(EventHandler handler)
     {
-        EventHandler current = notifiedHandler;
+        EventHandler current = stoppedHandler;
         EventHandler previous;
         do
         {
             previous = current;
             EventHandler combined = (EventHandler)Delegate.Remove(previous, handler);
-            current = Interlocked.CompareExchange(ref notifiedHandler, combined, previous);
+            current = Interlocked.CompareExchange(ref stoppedHandler, combined, previous);
         }
         while (current != previous);
     }
 
     internal void RaiseChanged(MessageEventArgs2 args)
     {
-        changedHandler(this, args);
+        startedHandler(this, args);
     }
 
     internal void RaiseNotified(MessageEventArgs2 args)
     {
-        notifiedHandler(this, args);
+        stoppedHandler(this, args);
     }
 
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        SyncPrimaryFlagFromChildren();
+        SyncVerticalFlagFromChildren();
         RemoveDisabledChildren();
         IDictionary<string, object> result = base.BuildClientDictionary(operation);
         result.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386566390));
@@ -259,7 +255,7 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         }
     }
 
-    private void SyncPrimaryFlagFromChildren()
+    private void SyncVerticalFlagFromChildren()
     {
         foreach (DictionaryEntry entry in GetChildren())
         {

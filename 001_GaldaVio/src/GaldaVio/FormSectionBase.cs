@@ -10,7 +10,7 @@ internal abstract class FormSectionBase : ViewBase
 {
     private DataField titleItem;
     private ViewSettings2 detailsGroup;
-    private ViewSettings2 optionsGroup;
+    private ViewSettings2 valueGroup;
     private TextStyle notesItem;
     private ThemeOptions footerItem;
     internal string itemType;
@@ -31,7 +31,7 @@ internal abstract class FormSectionBase : ViewBase
         AddItem(GetDetailsGroup());
         if (!isCompact)
         {
-            SetOptionsGroup(new NumericTextField(ResourceStringTable.GetString(-386576855)));
+            SetValueGroup(new NumericTextField(ResourceStringTable.GetString(-386576855)));
             AddItem(GetOptionsGroup());
             SetNotesItem(new TextStyle(ResourceStringTable.GetString(-386591581)));
             AddItem(GetNotesItem());
@@ -62,12 +62,12 @@ internal abstract class FormSectionBase : ViewBase
     }
     internal ViewSettings2 GetOptionsGroup()
     {
-        return optionsGroup;
+        return valueGroup;
     }
 
-    private void SetOptionsGroup(ViewSettings2 value)
+    private void SetValueGroup(ViewSettings2 value)
     {
-        optionsGroup = value;
+        valueGroup = value;
     }
     internal TextStyle GetNotesItem()
     {
@@ -124,10 +124,10 @@ internal abstract class FormSectionBase : ViewBase
     {
         IDictionary<string, object> result = base.BuildClientDictionary(operation);
         result.Add(ResourceStringTable.GetString(-386565165), itemType);
-        string subtitle = GetDataStore().GetLanguage();
-        if (!string.IsNullOrEmpty(subtitle))
+        string language = GetDataStore().GetLanguage();
+        if (!string.IsNullOrEmpty(language))
         {
-            result.Add(ResourceStringTable.GetString(-386566569), subtitle);
+            result.Add(ResourceStringTable.GetString(-386566569), language);
         }
         else
         {

@@ -7,7 +7,7 @@ internal sealed class RangeSliderModel : ModeControl
 {
     private static readonly ILog L = LogManager.GetLogger(typeof(RangeSliderModel));
 
-    private DataField minimumSetting;
+    private DataField showMinimumSetting;
     private DataField maximumSetting;
     private DataField currentSetting;
     private bool hasInputBinding;
@@ -24,7 +24,7 @@ internal sealed class RangeSliderModel : ModeControl
 
         positionItem.AddValueChangedHandler(new EventHandler(HandleItemChanged));
 
-        SetMinimumSetting(new DataField(ResourceStringTable.GetString(-386592547), new BooleanValue(true)));
+        SetShowMinimumSetting(new DataField(ResourceStringTable.GetString(-386592547), new BooleanValue(true)));
         AddItem(GetMinimumSetting());
 
         SetMaximumSetting(new DataField(ResourceStringTable.GetString(-386592522), new StringValue(ResourceStringTable.GetString(-386574088))));
@@ -38,12 +38,12 @@ internal sealed class RangeSliderModel : ModeControl
 
     internal DataField GetMinimumSetting()
     {
-        return minimumSetting;
+        return showMinimumSetting;
     }
 
-    private void SetMinimumSetting(DataField value)
+    private void SetShowMinimumSetting(DataField value)
     {
-        minimumSetting = value;
+        showMinimumSetting = value;
     }
 
     internal DataField GetMaximumSetting()

@@ -121,12 +121,12 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         Reset();
     }
 
-    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation option)
+    internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
-        IDictionary<string, object> clientOperation = base.BuildClientDictionary(option);
-        clientOperation.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594489));
-        (clientOperation[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetViewSettings()));
-        return clientOperation;
+        IDictionary<string, object> result = base.BuildClientDictionary(operation);
+        result.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386594489));
+        (result[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetViewSettings()));
+        return result;
     }
 
     internal override bool ResolveFlag(bool value)
@@ -202,9 +202,9 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         return core.IsSubscribedTo(key);
     }
 
-    public void PostDiagnostic(string message, TimedKey key)
+    public void PostDiagnostic(string name, TimedKey key)
     {
-        core.PostDiagnostic(message, key);
+        core.PostDiagnostic(name, key);
     }
 
     public IList<TimedKey> GetDiagnostics(string name)

@@ -6,18 +6,18 @@ using System;
 /// </summary>
 internal sealed class SessionDescriptor
 {
-    private GuidPairKey identity;
+    private GuidPairKey key;
     private string page;
 
-    internal SessionDescriptor(Guid firstId, Guid secondId, string name, string page)
+    internal SessionDescriptor(Guid domainId, Guid itemId, string name, string page)
     {
-        identity = new GuidPairKey(firstId, secondId);
+        key = new GuidPairKey(domainId, itemId);
         this.page = page;
     }
 
     internal GuidPairKey Identity()
     {
-        return identity;
+        return key;
     }
 
     internal string Description()

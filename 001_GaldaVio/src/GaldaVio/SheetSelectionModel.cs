@@ -9,26 +9,26 @@ internal sealed class SheetSelectionModel : ControlBase
 {
     private static readonly ILog L = LogManager.GetLogger(typeof(SheetSelectionModel));
 
-    private DataField valueSetting;
-    private ThemeOptions firstLabel;
-    private ThemeOptions secondLabel;
-    private ThemeOptions thirdLabel;
-    private ThemeOptions fourthLabel;
+    private DataField modeSetting;
+    private ThemeOptions headerLabel;
+    private ThemeOptions statusLabel;
+    private ThemeOptions footerLabel;
+    private ThemeOptions helpLabel;
 
     public SheetSelectionModel()
     {
         SetKind(ResourceStringTable.GetString(-386589361));
 
-        SetFirstLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
+        SetHeaderLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
         AddItem(GetFirstLabel());
 
-        SetSecondLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
+        SetStatusLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
         AddItem(GetSecondLabel());
 
-        SetThirdLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
+        SetFooterLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
         AddItem(GetThirdLabel());
 
-        SetFourthLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
+        SetHelpLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
         AddItem(GetFourthLabel());
 
         SetValueSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
@@ -37,12 +37,12 @@ internal sealed class SheetSelectionModel : ControlBase
 
     internal DataField GetValueSetting()
     {
-        return valueSetting;
+        return modeSetting;
     }
 
     internal void SetValueSetting(DataField value)
     {
-        valueSetting = value;
+        modeSetting = value;
     }
 
     internal string GetValueText()
@@ -57,42 +57,42 @@ internal sealed class SheetSelectionModel : ControlBase
 
     internal ThemeOptions GetFirstLabel()
     {
-        return firstLabel;
+        return headerLabel;
     }
 
-    private void SetFirstLabel(ThemeOptions value)
+    private void SetHeaderLabel(ThemeOptions value)
     {
-        firstLabel = value;
+        headerLabel = value;
     }
 
     internal ThemeOptions GetSecondLabel()
     {
-        return secondLabel;
+        return statusLabel;
     }
 
-    private void SetSecondLabel(ThemeOptions value)
+    private void SetStatusLabel(ThemeOptions value)
     {
-        secondLabel = value;
+        statusLabel = value;
     }
 
     internal ThemeOptions GetThirdLabel()
     {
-        return thirdLabel;
+        return footerLabel;
     }
 
-    private void SetThirdLabel(ThemeOptions value)
+    private void SetFooterLabel(ThemeOptions value)
     {
-        thirdLabel = value;
+        footerLabel = value;
     }
 
     internal ThemeOptions GetFourthLabel()
     {
-        return fourthLabel;
+        return helpLabel;
     }
 
-    private void SetFourthLabel(ThemeOptions value)
+    private void SetHelpLabel(ThemeOptions value)
     {
-        fourthLabel = value;
+        helpLabel = value;
     }
 
     internal override void LoadAttributes()
@@ -246,7 +246,7 @@ internal sealed class SheetSelectionModel : ControlBase
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
         IDictionary<string, object> rv = base.BuildClientDictionary(operation);
-        AddSelectionState(rv);
+        AddMessageState(rv);
         AddSheetState(rv);
         AddFlagState(rv);
 
@@ -273,7 +273,7 @@ internal sealed class SheetSelectionModel : ControlBase
         return rv;
     }
 
-    private void AddSelectionState(IDictionary<string, object> state)
+    private void AddMessageState(IDictionary<string, object> state)
     {
         if (GetChildItems().GetCount() > 0)
         {
@@ -300,25 +300,25 @@ internal sealed class SheetSelectionModel : ControlBase
             ChoiceSetting choice = (ChoiceSetting)GetChildItems()[0];
             if (choice.GetSelectedIndex() == 9 || choice.GetSelectedIndex() == 10 || choice.GetSelectedIndex() == 11)
             {
-                bool withSecondValue = choice.GetSelectedIndex() == 10;
-                string secondValue = null;
-                string firstValue = choice.FindItem(ResourceStringTable.GetString(-386567320)).GetStringValue();
+                bool hasTarget = choice.GetSelectedIndex() == 10;
+                string target = null;
+                string content = choice.FindItem(ResourceStringTable.GetString(-386567320)).GetStringValue();
 
-                if (withSecondValue)
+                if (hasTarget)
                 {
-                    secondValue = choice.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();
-                    if (string.IsNullOrEmpty(secondValue))
+                    target = choice.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();
+                    if (string.IsNullOrEmpty(target))
                     {
-                        secondValue = ResourceStringTable.GetString(-386589182);
+                        target = ResourceStringTable.GetString(-386589182);
                     }
                 }
 
-                if (firstValue != null)
+                if (content != null)
                 {
-                    state.Add(ResourceStringTable.GetString(-386567320), firstValue);
-                    if (withSecondValue)
+                    state.Add(ResourceStringTable.GetString(-386567320), content);
+                    if (hasTarget)
                     {
-                        state.Add(ResourceStringTable.GetString(-386565735), secondValue);
+                        state.Add(ResourceStringTable.GetString(-386565735), target);
                     }
                 }
 
