@@ -5,19 +5,19 @@ using System.Runtime.InteropServices;
 
 sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 {
-	private StationEventListener _projectController;
+	private StationEventListener _station;
 	private ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr _esfProjectCtlr;
 	private uint _esfProjCtlrEventListenerId;
-	private Guid _sessionGuid;
-	private bool _connectionOn;
-	private bool _isValid;
+	private Guid _domainGuid;
+	private bool _isAttached;
+	private bool _isListening;
 
-	internal delegate void PacketHandler(PacketListener pb, ValueEventArgs<ESFCPROJECTOBJECTSLib.IEsfAPacket> evt);
-	private event PacketHandler _innerEvtDelegate = (pb, evt) => { };
+	internal delegate void PacketHandler(PacketListener sender, ValueEventArgs<ESFCPROJECTOBJECTSLib.IEsfAPacket> e);
+	private event PacketHandler _packetHandlers = (sender, e) => { };
 
-	internal PacketListener(StationEventListener aProjectController, Guid aGuid, ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr anEsfLogProjectCtlr)
+	internal PacketListener(StationEventListener aStation, Guid aGuid, ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr anEsfLogProjectCtlr)
 	{
-		_projectController = aProjectController;
+		_station = aStation;
 		SetListening(false);
 		SetGuid(aGuid);
 		_esfProjectCtlr = anEsfLogProjectCtlr;
@@ -27,42 +27,42 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 
 	internal Guid GetGuid()
 	{
-		return _sessionGuid;
+		return _domainGuid;
 	}
 
 	internal void SetGuid(Guid aGuid)
 	{
-		_sessionGuid = aGuid;
+		_domainGuid = aGuid;
 	}
 
 	internal Boolean IsAttached()
 	{
-		return _connectionOn;
+		return _isAttached;
 	}
 
-	internal void SetAttached(Boolean areWeConnected)
+	internal void SetAttached(Boolean attached)
 	{
-		_connectionOn = areWeConnected;
+		_isAttached = attached;
 	}
 
 	internal Boolean IsListening()
 	{
-		return _isValid;
+		return _isListening;
 	}
 
-	internal void SetListening(Boolean explicitSet)
+	internal void SetListening(Boolean listening)
 	{
-		_isValid = explicitSet;
+		_isListening = listening;
 	}
 
-	internal void AddPacketHandler(PacketHandler pb)
+	internal void AddPacketHandler(PacketHandler handler)
 	{
-		_innerEvtDelegate += pb;
+		_packetHandlers += handler;
 	}
 
-	internal void RemovePacketHandler(PacketHandler pb)
+	internal void RemovePacketHandler(PacketHandler handler)
 	{
-		_innerEvtDelegate -= pb;
+		_packetHandlers -= handler;
 	}
 
 	internal void Attach()
@@ -73,7 +73,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 			{
 				EsfAddEventListener();
 				SetAttached(true);
-				_projectController.ActivateDomain(this);
+				_station.ActivateDomain(this);
 				SetListening(true);
 
 				if (_logger.IsInfoEnabled)
@@ -99,7 +99,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 		{
 			if (IsAttached())
 			{
-				_projectController.DeactivateDomain(this);
+				_station.DeactivateDomain(this);
 				SetListening(false);
 
 				EsfDelEventListener();
@@ -124,7 +124,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 
 	public void EsfOnPacket(ESFCPROJECTOBJECTSLib.IEsfAPacket evt)
 	{
-		_innerEvtDelegate(this, new ValueEventArgs<ESFCPROJECTOBJECTSLib.IEsfAPacket>(evt));
+		_packetHandlers(this, new ValueEventArgs<ESFCPROJECTOBJECTSLib.IEsfAPacket>(evt));
 	}
 
 	internal void ReleaseProject()
@@ -177,11 +177,11 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 			ESFCPROJECTOBJECTSLib.IEsfALogProjectArchiveRequest anArchiveRequest = new ESFCPROJECTOBJECTSLib.EsfCLogProjectArchiveRequest() as ESFCPROJECTOBJECTSLib.IEsfALogProjectArchiveRequest;
 			if (anArchiveRequest != null)
 			{
-				ESFCPROJECTOBJECTSLib._FILETIME aCurFileTime = GetCurrentTime2();
-				long aCurLong = new DateTime(1980, 01, 01, 0, 0, 0).ToFileTimeUtc();
+				ESFCPROJECTOBJECTSLib._FILETIME aCurFileTime = GetCurrentProjectTime();
+				long aMinLong = new DateTime(1980, 01, 01, 0, 0, 0).ToFileTimeUtc();
 				ESFCPROJECTOBJECTSLib._FILETIME minFileTime;
-				minFileTime.dwHighDateTime = (UInt32)(aCurLong >> 32);
-				minFileTime.dwLowDateTime = (UInt32)(aCurLong & 0xffffffff);
+				minFileTime.dwHighDateTime = (UInt32)(aMinLong >> 32);
+				minFileTime.dwLowDateTime = (UInt32)(aMinLong & 0xffffffff);
 
 				anArchiveRequest.EsfSetArchiveGUID(aGuid);
 				anArchiveRequest.EsfSetTimeFrom(minFileTime);
@@ -322,11 +322,11 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 			throw new ConfigException(33, false, e, Array.Empty<string>());
 		}
 	}
-	internal void SetGlobalProperties(Object aio, System.Collections.Generic.IDictionary<String, Object> infos)
+	internal void SetGlobalProperties(Object owner, System.Collections.Generic.IDictionary<String, Object> infos)
 	{
 		try
 		{
-			SheetConverter.storeSceneObjectProperties(aio, _esfProjectCtlr, infos);
+			SheetConverter.storeSceneObjectProperties(owner, _esfProjectCtlr, infos);
 		}
 		catch (System.Exception e)
 		{
@@ -343,7 +343,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 		return aCurFileTime;
 	}
 
-	private ESFCPROJECTOBJECTSLib._FILETIME GetCurrentTime2()
+	private ESFCPROJECTOBJECTSLib._FILETIME GetCurrentProjectTime()
 	{
 		ESFCPROJECTOBJECTSLib._FILETIME aCurFileTime;
 		Int64 aCurLong = DateTime.UtcNow.ToFileTime();
@@ -352,12 +352,12 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 		return aCurFileTime;
 	}
 
-	private void EsfAppendEventTail(ESFCCOMMONLib.IEsfAEvent idEvent)
+	private void EsfAppendEventTail(ESFCCOMMONLib.IEsfAEvent anEvent)
 	{
 		ESFCCOMMONLib.IEsfAEventList anEventList = new ESFCCOMMONLib.EsfCStdEventList() as ESFCCOMMONLib.IEsfAEventList;
 		if (anEventList != null)
 		{
-			anEventList.EsfAddTail(idEvent);
+			anEventList.EsfAddTail(anEvent);
 
 			EsfAppendEventListTail(anEventList);
 		}

@@ -14,7 +14,7 @@ internal sealed class ProjectLock : ILifecycleGate {
     /// <summary>
     /// vis dom
     /// </summary>
-    private readonly StationEventListener _visDom;
+    private readonly StationEventListener _station;
 
     /// <summary>
     /// guid of the site
@@ -24,23 +24,23 @@ internal sealed class ProjectLock : ILifecycleGate {
     /// <summary>
     /// object created by a server com call
     /// </summary>
-    private readonly ESFCSTATIONOBJECTSLib.ISeltetecADomCtlr _objectFromServerComCall;
+    private readonly ESFCSTATIONOBJECTSLib.ISeltetecADomCtlr _domController;
 
     ///****************************************
     /// access locking of vis site 
     ///****************************************
     private ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess _visProjectAccess;
 
-    public ProjectLock(StationEventListener visDom, Guid siteGuid, ESFCSTATIONOBJECTSLib.ISeltetecADomCtlr objectFromServerComCall) {
-        _visDom = visDom;
+    public ProjectLock(StationEventListener station, Guid siteGuid, ESFCSTATIONOBJECTSLib.ISeltetecADomCtlr domController) {
+        _station = station;
         _siteGuid = siteGuid;
-        _objectFromServerComCall = objectFromServerComCall;
+        _domController = domController;
         _visProjectAccess = null;
 
         {
             try {
-                Guid coclass = typeof(ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess).GUID;
-                _visProjectAccess = _objectFromServerComCall.SeltetecQueryService(_visDom.GetUserGuid(), ref coclass) as ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess;
+                Guid serviceIid = typeof(ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess).GUID;
+                _visProjectAccess = _domController.SeltetecQueryService(_station.GetUserGuid(), ref serviceIid) as ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess;
             } catch (COMException comEx) {
                 VisLogger.Debug("unable to query service: ESFCVISOBJECTSLib.ISeltetecAVisProjectAccess", comEx);
             }
@@ -67,7 +67,7 @@ internal sealed class ProjectLock : ILifecycleGate {
 
     private bool LockVisApi(bool doLock) {
         if (VisLogger.IsDebugEnabled) {
-            VisLogger.Debug("Vis " + _visDom.GetUserGuid() + " : lockVisApi gidSite=" + _siteGuid);
+            VisLogger.Debug("Vis " + _station.GetUserGuid() + " : lockVisApi gidSite=" + _siteGuid);
         }
 
         if (_visProjectAccess == null) {

@@ -191,9 +191,9 @@ internal sealed class ScheduleStore {
     internal static IDictionary<string, object> LoadSchedule(ISeltetecALogProjectCtlr visProjectObjStore, Guid siteGuid) {
         IDictionary<string, object> returnValue = null;
 
-        var digram = (ISeltetecALogProjectObjStore)visProjectObjStore;
-        if (digram != null) {
-            var persistStreamInit = digram.SeltetecObjStoreLoad((uint)ESFCPROJECTOBJECTSLib.OBJ_STORE_INFO._OBJ_STORE_INFO_DIALOGRAM, siteGuid, 0);
+        var objStore = (ISeltetecALogProjectObjStore)visProjectObjStore;
+        if (objStore != null) {
+            var persistStreamInit = objStore.SeltetecObjStoreLoad((uint)ESFCPROJECTOBJECTSLib.OBJ_STORE_INFO._OBJ_STORE_INFO_DIALOGRAM, siteGuid, 0);
             if (persistStreamInit != null) {
                 var astroGateData = (IESFB_FAPTSG)persistStreamInit;
                 var datapointReferences = GetAstroDpRefs(astroGateData);
@@ -225,9 +225,9 @@ internal sealed class ScheduleStore {
     /// <param name="siteGuid">guid of site</param>
     /// <param name="astrogates">astrogate values</param>
     internal static void SaveSchedule(ISeltetecALogProjectCtlr visProjectObjStore, Guid siteGuid, IDictionary<string, Object> astrogates) {
-        var digram = (ISeltetecALogProjectObjStore)visProjectObjStore;
-        if (digram != null) {
-            var persistStreamInit = digram.SeltetecObjStoreLoad((uint)ESFCPROJECTOBJECTSLib.OBJ_STORE_INFO._OBJ_STORE_INFO_DIALOGRAM, siteGuid, 0);
+        var objStore = (ISeltetecALogProjectObjStore)visProjectObjStore;
+        if (objStore != null) {
+            var persistStreamInit = objStore.SeltetecObjStoreLoad((uint)ESFCPROJECTOBJECTSLib.OBJ_STORE_INFO._OBJ_STORE_INFO_DIALOGRAM, siteGuid, 0);
             if (persistStreamInit != null) {
 
 
@@ -245,8 +245,7 @@ internal sealed class ScheduleStore {
                 ///****************************************
                 /// transform and write daily commands
                 ///****************************************
-                var weekCmds = (ESFCFP1TIMESWOBJLib.ESFB_FAPTSG_WeekCmd[])null;
-                weekCmds = GetWeekCommands(astrogates);
+                var weekCmds = GetWeekCommands(astrogates);
 
                 var weekCmdsCount = (uint)weekCmds.Length;
 
@@ -255,7 +254,7 @@ internal sealed class ScheduleStore {
                 ///****************************************
                 /// put object
                 ///****************************************
-                digram.SeltetecObjStoreSave((uint)ESFCPROJECTOBJECTSLib.OBJ_STORE_INFO._OBJ_STORE_INFO_DIALOGRAM, siteGuid, 0, persistStreamInit);
+                objStore.SeltetecObjStoreSave((uint)ESFCPROJECTOBJECTSLib.OBJ_STORE_INFO._OBJ_STORE_INFO_DIALOGRAM, siteGuid, 0, persistStreamInit);
             }
         }
     }

@@ -181,11 +181,11 @@ internal sealed class StationEventListener : IEsfAPacketListener
                 }
             }
         }
-        catch (Exception eo)
+        catch (Exception e)
         {
             this.ReleaseObjects();
 
-            throw new ConfigException(8, false, eo);
+            throw new ConfigException(8, false, e);
         }
     }
 
@@ -216,12 +216,12 @@ internal sealed class StationEventListener : IEsfAPacketListener
         {
             try
             {
-                string s = JsonConvert.SerializeObject(configuration);
-                configHandler.EsfSetConfiguration(0, s);
+                string json = JsonConvert.SerializeObject(configuration);
+                configHandler.EsfSetConfiguration(0, json);
             }
-            catch (Exception tg)
+            catch (Exception ex)
             {
-                Log.Warn("更新設備場景商業檔失敗。", tg);
+                Log.Warn("更新設備場景商業檔失敗。", ex);
             }
         }
         else

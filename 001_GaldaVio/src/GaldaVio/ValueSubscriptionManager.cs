@@ -179,8 +179,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 					}
 					else
 					{
-						TimedKey placeholder = new TimedValueItem(new DateTime(0), GetSessionId(), key.GetSecondId(), null);
-						lastValues[key] = placeholder;
+						lastValues[key] = new TimedValueItem(new DateTime(0), GetSessionId(), key.GetSecondId(), null);
 						worker.Enqueue(() =>
 						{
 							try
@@ -413,11 +412,11 @@ internal sealed class ValueSubscriptionManager : IJobStore
 				stationReason == ESFCSTATIONOBJECTSLib.EsfAStaEvent.EsfAStaAlarmStateChanged)
 			{
 				Guid projectId = evt.EsfGetDomID();
-				Guid stationId = evt.EsfGetArgGUID();
+				Guid alarmId = evt.EsfGetArgGUID();
 
-				if (stationListener.IsAlarmOn(projectId, stationId))
+				if (stationListener.IsAlarmOn(projectId, alarmId))
 				{
-					Log.Debug("Alarm state changed: project=" + projectId + ", station=" + stationId);
+					Log.Debug("Alarm state changed: project=" + projectId + ", station=" + alarmId);
 
 
 					ESFCCOMMONLib._FILETIME 
@@ -425,7 +424,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 					DateTime
 						timestamp = FileTimeToDateTime(fileTime);
 
-					Broadcast(new TimedIdentifier(timestamp, projectId, stationId));
+					Broadcast(new TimedIdentifier(timestamp, projectId, alarmId));
 				}
 			}
 		}
@@ -503,8 +502,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 
 	private void	HandleNumericValue(Guid id, DateTime timestamp, object raw)
 	{
-		TimedValueItem	item	= CreateNumericItem(id, timestamp, raw);
-		UpdateAndPublish(item);
+		UpdateAndPublish(CreateNumericItem(id, timestamp, raw));
 	}
 
 	private void	UpdateAndPublish(TimedKey entry)
@@ -595,8 +593,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 	private void	HandleDateTimeValue(Guid id, DateTime timestamp, object raw)
 	{
 		ValueBase2	value	= ValueConverterFactory.Instance.CreateFromValue(raw);
-		TimedValueItem	item	= new TimedValueItem(timestamp, GetSessionId(), id, value);
-		UpdateAndPublish(item);
+		UpdateAndPublish(new TimedValueItem(timestamp, GetSessionId(), id, value));
 	}
 
 	private void	HandleStringValue(Guid id, DateTime timestamp, object raw)
@@ -608,8 +605,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		{
 			text.SetValue(text.GetValue().Remove(terminator));
 		}
-		TimedValueItem	item	= new TimedValueItem(timestamp, GetSessionId(), id, value);
-		UpdateAndPublish(item);
+		UpdateAndPublish(new TimedValueItem(timestamp, GetSessionId(), id, value));
 	}
 
 	private DateTime FileTimeToDateTime(ESFCCOMMONLib._FILETIME fileTime)

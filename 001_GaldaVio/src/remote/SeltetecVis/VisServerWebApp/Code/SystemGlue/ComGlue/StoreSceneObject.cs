@@ -9,11 +9,11 @@ namespace GaldaVio.SystemGlue.ComGlue
 {
     public class StoreSceneObject
     {
-        private const uint ObjStoreOptions = 3;
+        private const uint SceneObjStoreKind = 3;
 
         private static readonly ILog log = LogManager.GetLogger(typeof(StoreSceneObject));
 
-        internal static IDictionary<string, object> GetSceneData(ISeltetecALogProjectCtlr projCtlr, Guid sceneObjectClassId)
+        internal static IDictionary<string, object> GetSceneData(ISeltetecALogProjectCtlr projCtlr, Guid sceneObjectId)
         {
             IDictionary<string, object> sceneItems = null;
 
@@ -22,14 +22,14 @@ namespace GaldaVio.SystemGlue.ComGlue
             if (esfa_objStore != null)
             {
                 IPersistStreamInit pPersistTarg = null;
-                pPersistTarg = esfa_objStore.SeltetecObjStoreLoad(ObjStoreOptions, sceneObjectClassId, 0);
+                pPersistTarg = esfa_objStore.SeltetecObjStoreLoad(SceneObjStoreKind, sceneObjectId, 0);
                 if (pPersistTarg != null)
                 {
                     IESFB_FP1SCENE pFP1Scene = (IESFB_FP1SCENE)pPersistTarg;
 
                     ESFB_FP1SCENE_CHRef[] pChrefs = GetCrossReferences(pFP1Scene);
 
-                    sceneItems = GetProtocolDataUnit(pChrefs);
+                    sceneItems = GetSceneItems(pChrefs);
 
                     Guid gidDomSend, gidItemSend;
                     UInt32 wChannelSend = 0;
@@ -41,14 +41,14 @@ namespace GaldaVio.SystemGlue.ComGlue
             return sceneItems;
         }
 
-        internal static void SetSceneData(ESFCPROJECTOBJECTSLib.ISeltetecALogProjectCtlr projCtlr, Guid sceneObjectClassId, IDictionary<string, object> sceneItems)
+        internal static void SetSceneData(ESFCPROJECTOBJECTSLib.ISeltetecALogProjectCtlr projCtlr, Guid sceneObjectId, IDictionary<string, object> sceneItems)
         {
             // Get the scene object and update its CH ref table.
             ISeltetecALogProjectObjStore esfa_objStore = (ISeltetecALogProjectObjStore)projCtlr;
             if (esfa_objStore != null)
             {
                 IPersistStreamInit pPersistTarg = null;
-                pPersistTarg = esfa_objStore.SeltetecObjStoreLoad(ObjStoreOptions, sceneObjectClassId, 0);
+                pPersistTarg = esfa_objStore.SeltetecObjStoreLoad(SceneObjStoreKind, sceneObjectId, 0);
                 if (pPersistTarg != null)
                 {
                     IESFB_FP1SCENE pFP1Scene = (IESFB_FP1SCENE)pPersistTarg;
@@ -78,7 +78,7 @@ namespace GaldaVio.SystemGlue.ComGlue
                     }
 
                     pFP1Scene.SeltetecSetCHRefTable((uint)pChrefs.Length, pChrefs);
-                    esfa_objStore.SeltetecObjStoreSave(ObjStoreOptions, sceneObjectClassId, 0, pPersistTarg);
+                    esfa_objStore.SeltetecObjStoreSave(SceneObjStoreKind, sceneObjectId, 0, pPersistTarg);
                 }
             }
         }
@@ -135,79 +135,79 @@ namespace GaldaVio.SystemGlue.ComGlue
             }
         }
 
-        private static IDictionary<string, object> GetProtocolDataUnit(ESFB_FP1SCENE_CHRef[] pChrefs)
+        private static IDictionary<string, object> GetSceneItems(ESFB_FP1SCENE_CHRef[] pChrefs)
         {
             IDictionary<string, object> returnObject;
-            IList<IDictionary<string, object>> dataUnits = new List<IDictionary<string, object>>();
+            IList<IDictionary<string, object>> sceneItemList = new List<IDictionary<string, object>>();
 
             foreach (ESFB_FP1SCENE_CHRef chref in pChrefs)
             {
-                Dictionary<string, object> dataUnit = new Dictionary<string, object>();
+                Dictionary<string, object> sceneItem = new Dictionary<string, object>();
 
-                dataUnit.Add("Domain", chref.gidDom);
-                dataUnit.Add("Item", chref.gidItem);
-                dataUnit.Add("DomainRedundancy", chref.gidDomRM);
-                dataUnit.Add("ItemRedundancy", chref.gidItemRM);
-                dataUnit.Add("Channel", chref.wChannel);
+                sceneItem.Add("Domain", chref.gidDom);
+                sceneItem.Add("Item", chref.gidItem);
+                sceneItem.Add("DomainRedundancy", chref.gidDomRM);
+                sceneItem.Add("ItemRedundancy", chref.gidItemRM);
+                sceneItem.Add("Channel", chref.wChannel);
 
                 if (chref.bstrAltName == null || chref.bstrAltName == string.Empty)
                 {
-                    dataUnit.Add("Name", chref.bstrName);
+                    sceneItem.Add("Name", chref.bstrName);
                 }
                 else
                 {
-                    dataUnit.Add("Name", chref.bstrAltName);
+                    sceneItem.Add("Name", chref.bstrAltName);
                 }
 
                 bool discrete = (chref.wReserve2 & 0x00000001) == 1;
-                dataUnit.Add("Discrete", discrete);
-                dataUnit.Add("Description", chref.bstrDescr);
+                sceneItem.Add("Discrete", discrete);
+                sceneItem.Add("Description", chref.bstrDescr);
 
                 if (chref.wDpType == 1)
                 {
-                    dataUnit.Add("ValueType", "Enumerated");
-                    dataUnit.Add("Precision", 0);
-                    dataUnit.Add("StateZeroText", chref.bstrUnit0);
-                    dataUnit.Add("StateOneText", chref.bstrUnit1);
+                    sceneItem.Add("ValueType", "Enumerated");
+                    sceneItem.Add("Precision", 0);
+                    sceneItem.Add("StateZeroText", chref.bstrUnit0);
+                    sceneItem.Add("StateOneText", chref.bstrUnit1);
                 }
                 else
                 {
                     double dMinOut = 0.0;
                     double dMaxOut = 100.0;
-                    dataUnit.Add("ValueType", "Value");
+                    sceneItem.Add("ValueType", "Value");
                     if (!discrete)
                     {
                         // Set default max and minimum values depending on labels
                         CalcMinMax(Convert.ToDouble(chref.varMinValue), Convert.ToDouble(chref.varMaxValue), ref dMinOut, ref dMaxOut);
-                        dataUnit.Add("MinValue", dMinOut);
-                        dataUnit.Add("MaxValue", dMaxOut);
+                        sceneItem.Add("MinValue", dMinOut);
+                        sceneItem.Add("MaxValue", dMaxOut);
                     }
                     else
                     {
-                        dataUnit.Add("MinValue", 1);
-                        dataUnit.Add("MaxValue", 4);
+                        sceneItem.Add("MinValue", 1);
+                        sceneItem.Add("MaxValue", 4);
                     }
-                    dataUnit.Add("Precision", chref.wPrecision);
-                    dataUnit.Add("ValueUnit", chref.bstrUnit);
+                    sceneItem.Add("Precision", chref.wPrecision);
+                    sceneItem.Add("ValueUnit", chref.bstrUnit);
                 }
 
                 if (chref.wChEnable == 0)
                 {
-                    dataUnit.Add("Enable", false);
+                    sceneItem.Add("Enable", false);
                 }
                 else
                 {
-                    dataUnit.Add("Enable", true);
+                    sceneItem.Add("Enable", true);
                 }
 
 
-                dataUnit.Add("SceneValue", chref.varSceneValue);
+                sceneItem.Add("SceneValue", chref.varSceneValue);
 
-                dataUnits.Add(dataUnit);
+                sceneItemList.Add(sceneItem);
             }
 
             returnObject = new Dictionary<string, object>();
-            returnObject.Add("SceneItems", dataUnits);
+            returnObject.Add("SceneItems", sceneItemList);
 
             return returnObject;
         }
