@@ -6,38 +6,38 @@ internal sealed class ClientSubscriptionSession : ControlBase
 {
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(ClientSubscriptionSession));
 
-    private DataField enabledSetting;
-    private DataField limitSetting;
-    private DataField offsetSetting;
-    private DataField retrySetting;
-    private DataField nameSetting;
-    private ThemeOptions leftColumn;
-    private ThemeOptions rightColumn;
-    private ThemeOptions keyColumn;
-    private ThemeOptions sortColumn;
+    private DataField autoRefreshSetting;
+    private DataField pageIndexSetting;
+    private DataField pageCountSetting;
+    private DataField zoomSetting;
+    private DataField modeSetting;
+    private ThemeOptions headerLabel;
+    private ThemeOptions statusLabel;
+    private ThemeOptions footerLabel;
+    private ThemeOptions helpLabel;
     private bool isStreaming;
     internal GuidPairKey currentKey;
     private IDictionary<GuidPairKey, TimedKey> latestValues = new Dictionary<GuidPairKey, TimedKey>();
 
     public ClientSubscriptionSession()
     {
-        SetLeftColumn(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
+        SetHeaderLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
         AddItem(GetLeftColumn());
-        SetRightColumn(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
+        SetStatusLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
         AddItem(GetRightColumn());
-        SetKeyColumn(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
+        SetFooterLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
         AddItem(GetKeyColumn());
-        SetSortColumn(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
+        SetHelpLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
         AddItem(GetSortColumn());
-        SetEnabledSetting(new DataField(ResourceStringTable.GetString(-386594712), new BooleanValue(false)));
+        SetAutoRefreshSetting(new DataField(ResourceStringTable.GetString(-386594712), new BooleanValue(false)));
         AddItem(GetEnabledSetting());
-        SetLimitSetting(new DataField(ResourceStringTable.GetString(-386594432), new IntValue(0)));
+        SetPageIndexSetting(new DataField(ResourceStringTable.GetString(-386594432), new IntValue(0)));
         AddItem(GetLimitSetting());
-        SetOffsetSetting(new DataField(ResourceStringTable.GetString(-386594381), new IntValue(0)));
+        SetPageCountSetting(new DataField(ResourceStringTable.GetString(-386594381), new IntValue(0)));
         AddItem(GetOffsetSetting());
-        SetRetrySetting(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
+        SetZoomSetting(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
         AddItem(GetRetrySetting());
-        SetNameSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
+        SetModeSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
         AddItem(GetNameSetting());
         isStreaming = false;
         SetKind(ResourceStringTable.GetString(-386594368));
@@ -45,142 +45,142 @@ internal sealed class ClientSubscriptionSession : ControlBase
 
     internal DataField GetEnabledSetting()
     {
-        return enabledSetting;
+        return autoRefreshSetting;
     }
 
-    private void SetEnabledSetting(DataField e)
+    private void SetAutoRefreshSetting(DataField e)
     {
-        enabledSetting = e;
+        autoRefreshSetting = e;
     }
 
     internal DataField GetLimitSetting()
     {
-        return limitSetting;
+        return pageIndexSetting;
     }
 
-    private void SetLimitSetting(DataField e)
+    private void SetPageIndexSetting(DataField e)
     {
-        limitSetting = e;
+        pageIndexSetting = e;
     }
 
     internal DataField GetOffsetSetting()
     {
-        return offsetSetting;
+        return pageCountSetting;
     }
 
-    private void SetOffsetSetting(DataField e)
+    private void SetPageCountSetting(DataField e)
     {
-        offsetSetting = e;
+        pageCountSetting = e;
     }
 
     internal DataField GetRetrySetting()
     {
-        return retrySetting;
+        return zoomSetting;
     }
 
-    private void SetRetrySetting(DataField e)
+    private void SetZoomSetting(DataField e)
     {
-        retrySetting = e;
+        zoomSetting = e;
     }
 
     internal DataField GetNameSetting()
     {
-        return nameSetting;
+        return modeSetting;
     }
 
-    internal void SetNameSetting(DataField e)
+    internal void SetModeSetting(DataField e)
     {
-        nameSetting = e;
+        modeSetting = e;
     }
 
-    internal bool IsEnabled()
+    internal bool IsAutoRefresh()
     {
         return GetEnabledSetting().GetBoolValue();
     }
 
-    internal void SetEnabled(bool e)
+    internal void SetAutoRefresh(bool e)
     {
         GetEnabledSetting().SetBoolValue(e);
     }
 
-    internal int GetLimit()
+    internal int GetPageIndex()
     {
         return GetLimitSetting().GetIntValue();
     }
 
-    internal void SetLimit(int e)
+    internal void SetPageIndex(int e)
     {
         GetLimitSetting().SetIntValue(e);
     }
 
-    internal int GetOffset()
+    internal int GetPageCount()
     {
         return GetOffsetSetting().GetIntValue();
     }
 
-    internal void SetOffset(int e)
+    internal void SetPageCount(int e)
     {
         GetOffsetSetting().SetIntValue(e);
     }
 
-    internal int GetRetry()
+    internal int GetZoom()
     {
         return GetRetrySetting().GetIntValue();
     }
 
-    internal void SetRetry(int e)
+    internal void SetZoom(int e)
     {
         GetRetrySetting().SetIntValue(e);
     }
 
-    internal string GetName()
+    internal string GetMode()
     {
         return GetNameSetting().GetStringValue();
     }
 
-    internal void SetName(string e)
+    internal void SetMode(string e)
     {
         GetNameSetting().SetStringValue(e);
     }
 
     internal ThemeOptions GetLeftColumn()
     {
-        return leftColumn;
+        return headerLabel;
     }
 
-    private void SetLeftColumn(ThemeOptions e)
+    private void SetHeaderLabel(ThemeOptions e)
     {
-        leftColumn = e;
+        headerLabel = e;
     }
 
     internal ThemeOptions GetRightColumn()
     {
-        return rightColumn;
+        return statusLabel;
     }
 
-    private void SetRightColumn(ThemeOptions e)
+    private void SetStatusLabel(ThemeOptions e)
     {
-        rightColumn = e;
+        statusLabel = e;
     }
 
     internal ThemeOptions GetKeyColumn()
     {
-        return keyColumn;
+        return footerLabel;
     }
 
-    private void SetKeyColumn(ThemeOptions e)
+    private void SetFooterLabel(ThemeOptions e)
     {
-        keyColumn = e;
+        footerLabel = e;
     }
 
     internal ThemeOptions GetSortColumn()
     {
-        return sortColumn;
+        return helpLabel;
     }
 
-    private void SetSortColumn(ThemeOptions e)
+    private void SetHelpLabel(ThemeOptions e)
     {
-        sortColumn = e;
+        helpLabel = e;
     }
 
     internal override void LoadAttributes()
@@ -258,13 +258,13 @@ internal sealed class ClientSubscriptionSession : ControlBase
 
     private void PublishReceivedValue(LabeledModel e)
     {
-        IDictionary<string, object> p = e.GetScriptArguments();
-        object x, y, z;
-        if (p != null && p.TryGetValue(ResourceStringTable.GetString(-386568975), out x) && p.TryGetValue(ResourceStringTable.GetString(-386568963), out y) && p.TryGetValue(ResourceStringTable.GetString(-386570868), out z))
+        IDictionary<string, object> arguments = e.GetScriptArguments();
+        object domainValue, itemValue, numberValue;
+        if (arguments != null && arguments.TryGetValue(ResourceStringTable.GetString(-386568975), out domainValue) && arguments.TryGetValue(ResourceStringTable.GetString(-386568963), out itemValue) && arguments.TryGetValue(ResourceStringTable.GetString(-386570868), out numberValue))
         {
-            Guid firstId = new Guid(x as string);
-            Guid secondId = new Guid(y as string);
-            DoubleValue value = new DoubleValue(Convert.ToDouble(z));
+            Guid firstId = new Guid(domainValue as string);
+            Guid secondId = new Guid(itemValue as string);
+            DoubleValue value = new DoubleValue(Convert.ToDouble(numberValue));
             TimedValueItem item = new TimedValueItem(DateTime.Now, firstId, secondId, value);
             RaiseInvalidated(this, new EntryEventArgs(item));
         }
@@ -308,39 +308,39 @@ internal sealed class ClientSubscriptionSession : ControlBase
         node = null;
         if (keys != null && keys.Count != 0)
         {
-            Guid groupId;
+            Guid redundancyItemId;
             TimedKey latest;
-            DoubleValue value, groupValue;
+            DoubleValue value, redundancyValue;
             ItemCollection items = new ItemCollection(false);
             node = new NodeContext2(keys[0].GetKey(), items, owner);
             RaiseDataRequest(this, node);
             if (node.GetAttributes() != null)
             {
-                foreach (IDictionary<string, object> w in (IList<IDictionary<string, object>>)node.GetAttributes()[ResourceStringTable.GetString(-386569022)])
+                foreach (IDictionary<string, object> sceneItem in (IList<IDictionary<string, object>>)node.GetAttributes()[ResourceStringTable.GetString(-386569022)])
                 {
-                    Guid id = (Guid)w[ResourceStringTable.GetString(-386570821)];
-                    groupId = (Guid)w[ResourceStringTable.GetString(-386570839)];
-                    GuidPairKey group = new GuidPairKey(id, groupId);
+                    Guid redundancyDomainId = (Guid)sceneItem[ResourceStringTable.GetString(-386570821)];
+                    redundancyItemId = (Guid)sceneItem[ResourceStringTable.GetString(-386570839)];
+                    GuidPairKey redundancyKey = new GuidPairKey(redundancyDomainId, redundancyItemId);
                     latest = null;
-                    if (groupId == Guid.Empty)
+                    if (redundancyItemId == Guid.Empty)
                     {
-                        Guid startId = (Guid)w[ResourceStringTable.GetString(-386568975)];
-                        Guid stopId = (Guid)w[ResourceStringTable.GetString(-386568963)];
-                        if (latestValues.TryGetValue(new GuidPairKey(startId, stopId), out latest))
+                        Guid domainId = (Guid)sceneItem[ResourceStringTable.GetString(-386568975)];
+                        Guid itemId = (Guid)sceneItem[ResourceStringTable.GetString(-386568963)];
+                        if (latestValues.TryGetValue(new GuidPairKey(domainId, itemId), out latest))
                         {
                             value = ((TimedValueItem)latest).GetValue() as DoubleValue;
                             if (value != null)
                             {
-                                w.Add(ResourceStringTable.GetString(-386594497), value.GetValue());
+                                sceneItem.Add(ResourceStringTable.GetString(-386594497), value.GetValue());
                             }
                         }
                     }
-                    else if (latestValues.TryGetValue(group, out latest))
+                    else if (latestValues.TryGetValue(redundancyKey, out latest))
                     {
-                        groupValue = ((TimedValueItem)latest).GetValue() as DoubleValue;
-                        if (groupValue != null)
+                        redundancyValue = ((TimedValueItem)latest).GetValue() as DoubleValue;
+                        if (redundancyValue != null)
                         {
-                            w.Add(ResourceStringTable.GetString(-386594497), groupValue.GetValue());
+                            sceneItem.Add(ResourceStringTable.GetString(-386594497), redundancyValue.GetValue());
                         }
                     }
                 }
@@ -380,38 +380,38 @@ internal sealed class ClientSubscriptionSession : ControlBase
         base.SetProjectLinks(e);
     }
 
-    private void RegisterEntries(IDictionary<string, object> e, IDictionary<Guid, HashSet<GuidPairKey>> container)
+    private void RegisterEntries(IDictionary<string, object> attributes, IDictionary<Guid, HashSet<GuidPairKey>> subscriptions)
     {
-        foreach (IDictionary<string, object> w in (IList<IDictionary<string, object>>)e[ResourceStringTable.GetString(-386569022)])
+        foreach (IDictionary<string, object> sceneItem in (IList<IDictionary<string, object>>)attributes[ResourceStringTable.GetString(-386569022)])
         {
-            Guid startId = (Guid)w[ResourceStringTable.GetString(-386568975)];
-            Guid stopId = (Guid)w[ResourceStringTable.GetString(-386568963)];
-            Guid siteId = (Guid)w[ResourceStringTable.GetString(-386570821)];
-            Guid groupId = (Guid)w[ResourceStringTable.GetString(-386570839)];
+            Guid domainId = (Guid)sceneItem[ResourceStringTable.GetString(-386568975)];
+            Guid itemId = (Guid)sceneItem[ResourceStringTable.GetString(-386568963)];
+            Guid redundancyDomainId = (Guid)sceneItem[ResourceStringTable.GetString(-386570821)];
+            Guid redundancyItemId = (Guid)sceneItem[ResourceStringTable.GetString(-386570839)];
 
-            GuidPairKey last = new GuidPairKey(startId, stopId);
-            GuidPairKey existing = new GuidPairKey(siteId, groupId);
-            HashSet<GuidPairKey> s;
-            if (!container.TryGetValue(last.GetFirstId(), out s))
+            GuidPairKey key = new GuidPairKey(domainId, itemId);
+            GuidPairKey redundancyKey = new GuidPairKey(redundancyDomainId, redundancyItemId);
+            HashSet<GuidPairKey> keys;
+            if (!subscriptions.TryGetValue(key.GetFirstId(), out keys))
             {
-                s = new HashSet<GuidPairKey>();
-                container[last.GetFirstId()] = s;
+                keys = new HashSet<GuidPairKey>();
+                subscriptions[key.GetFirstId()] = keys;
             }
-            s.Add(last);
+            keys.Add(key);
 
-            if (!container.TryGetValue(existing.GetFirstId(), out s))
+            if (!subscriptions.TryGetValue(redundancyKey.GetFirstId(), out keys))
             {
-                s = new HashSet<GuidPairKey>();
-                container[existing.GetFirstId()] = s;
+                keys = new HashSet<GuidPairKey>();
+                subscriptions[redundancyKey.GetFirstId()] = keys;
             }
-            s.Add(existing);
-            if (existing.GetSecondId() == Guid.Empty)
+            keys.Add(redundancyKey);
+            if (redundancyKey.GetSecondId() == Guid.Empty)
             {
-                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, last.GetFirstId(), last.GetSecondId()));
+                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, key.GetFirstId(), key.GetSecondId()));
             }
             else
             {
-                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, existing.GetFirstId(), existing.GetSecondId()));
+                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, redundancyKey.GetFirstId(), redundancyKey.GetSecondId()));
             }
         }
     }

@@ -19,7 +19,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	public virtual void Unsubscribe(ClientSession requestContext)
 	{
 	}
-	public virtual ServerResponse InvokeCommand(RequestTracker tracker, ClientSession requestContext, string wtId, string eventMethod)
+	public virtual ServerResponse InvokeCommand(RequestTracker tracker, ClientSession requestContext, string user, string password)
 	{
 		return BeginResponse(requestContext);
 	}
@@ -45,18 +45,17 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal ServerResponse BeginResponse(ClientSession requestContext)
 	{
-		ServerResponse serverResponse = CreateResponse(requestContext);
-		return serverResponse;
+		return CreateResponse(requestContext);
 	}
-	internal IList<ClientDomOperation> BuildPrimaryOps(ClientSession requestContext, string sceneObjectGuid)
+	internal IList<ClientDomOperation> BuildPrimaryOps(ClientSession requestContext, string user)
 	{
-		return BuildOps(requestContext, sceneObjectGuid, true, 1);
+		return BuildCloseOps(requestContext, user, true, 1);
 	}
-	internal IList<ClientDomOperation> BuildSecondaryOps(ClientSession requestContext, string sceneObjectGuid)
+	internal IList<ClientDomOperation> BuildSecondaryOps(ClientSession requestContext, string user)
 	{
-		return BuildOps(requestContext, sceneObjectGuid, true, 2);
+		return BuildCloseOps(requestContext, user, true, 2);
 	}
-	internal IList<ClientDomOperation> BuildOps(ClientSession requestContext, string sceneObjectGuid, bool changeState, int loadType)
+	internal IList<ClientDomOperation> BuildCloseOps(ClientSession requestContext, string user, bool changeState, int reason)
 	{
 		CultureInfo culInfo = new CultureInfo("en-US");
 		try
@@ -77,7 +76,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		catch (Exception) { }
 		Thread.CurrentThread.CurrentUICulture = culInfo;
 		string msg;
-		switch (loadType)
+		switch (reason)
 		{
 			case 1:
 				msg = ErrorMessages.GetMessage09();
@@ -91,7 +90,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		}
 		if (_logger.IsInfoEnabled)
 		{
-			_logger.Info("Writing '" + sceneObjectGuid + "' delay message: " + msg);
+			_logger.Info("Writing '" + user + "' delay message: " + msg);
 		}
 		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
 		IDictionary<string, object> domData = domOperations[0].Data[0];
@@ -105,12 +104,12 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		requestContext.SetCurrentRevision(requestContext.GetCurrentRevision() + 1);
 		return domOperations;
 	}
-	internal IList<ClientDomOperation> BuildTimedOps(ClientSession requestContext, string sceneObjectGuid)
+	internal IList<ClientDomOperation> BuildTimedOps(ClientSession requestContext, string user)
 	{
-		IList<ClientDomOperation> domOperations = BuildOps(requestContext, sceneObjectGuid, false, 0);
+		IList<ClientDomOperation> domOperations = BuildCloseOps(requestContext, user, false, 0);
 		if (_logger.IsInfoEnabled)
 		{
-			_logger.Info("Sending cancel request to the external process for: '" + sceneObjectGuid + "', n.polls: " + requestContext.GetCurrentRevision() + ", session guid: " + requestContext.GetConnection().GetVersion());
+			_logger.Info("Sending cancel request to the external process for: '" + user + "', n.polls: " + requestContext.GetCurrentRevision() + ", session guid: " + requestContext.GetConnection().GetVersion());
 		}
 		IDictionary<string, object> domData = domOperations[0].Data[0];
 		domData["message"] = string.Format(ErrorMessages.GetMessage08(), requestContext.GetConnection().GetVersion());
@@ -118,7 +117,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		requestContext.ChangeState(ClientSession.ErrorState);
 		return domOperations;
 	}
-	internal IList<ClientDomOperation> BuildValueOps(ClientSession requestContext, long waitEventStep)
+	internal IList<ClientDomOperation> BuildValueOps(ClientSession requestContext, long waitSeconds)
 	{
 		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
 		if (_logger.IsInfoEnabled)
@@ -128,22 +127,22 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		IDictionary<String, Object> domData = domOperations[0].Data[0];
 		domData.Add("closeConnection", false);
 		domData.Add("title", PassThrough("Scene object load"));
-		domData.Add("message", string.Format(ErrorMessages.GetMessage08(), waitEventStep));
+		domData.Add("message", string.Format(ErrorMessages.GetMessage08(), waitSeconds));
 
 		return domOperations;
 	}
-	internal IList<ClientDomOperation> BuildExpiryOps(ClientSession requestContext, string sceneObjectGuid)
+	internal IList<ClientDomOperation> BuildExpiryOps(ClientSession requestContext, string user)
 	{
 		if (_logger.IsInfoEnabled)
 		{
-			_logger.Info("Retrieving error from the client request of the external process for: '" + sceneObjectGuid + "'");
+			_logger.Info("Retrieving error from the client request of the external process for: '" + user + "'");
 		}
-		requestContext.SetRetryCount(requestContext.GetConnection().GetRouter().GetRetryCount(sceneObjectGuid));
-		requestContext.GetConnection().SetUserName(sceneObjectGuid);
-		int waitInseconds = requestContext.GetConnection().GetRouter().GetClientWaitDuration(sceneObjectGuid);
+		requestContext.SetRetryCount(requestContext.GetConnection().GetRouter().GetRetryCount(user));
+		requestContext.GetConnection().SetUserName(user);
+		int timeoutSeconds = requestContext.GetConnection().GetRouter().GetClientWaitDuration(user);
 		ProxyContext connection = requestContext.GetConnection();
 		System.DateTime t = new DateTime(0);
-		t = t.AddSeconds(waitInseconds);
+		t = t.AddSeconds(timeoutSeconds);
 		connection.SetStartTicks(t.Ticks);
 		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
 		IDictionary<string, object> domData = domOperations[0].Data[0];
@@ -153,7 +152,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		requestContext.ChangeState(ClientSession.ReadingState);
 		return domOperations;
 	}
-	internal int StoreRequestResult(RequestTracker tracker, ClientSession requestContext, string elementGuid, string propertyValue)
+	internal int StoreRequestResult(RequestTracker tracker, ClientSession requestContext, string user, string password)
 	{
 		int ret = 0;
 		lock (_syncRoot)
@@ -164,7 +163,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 			}
 			SessionManager.EnforceLimit(tracker);
 			AlarmSiteSynchronizer.GetInstance().SynchronizeSites(requestContext.GetConnection());
-			ret = requestContext.GetConnection().GetRouter().GoElementModify(elementGuid, propertyValue, requestContext.GetConnection());
+			ret = requestContext.GetConnection().GetRouter().GoElementModify(user, password, requestContext.GetConnection());
 			if (_logger.IsDebugEnabled)
 			{
 				_logger.Debug("End modification of the element");
@@ -172,16 +171,16 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		}
 		return ret;
 	}
-	internal bool HasSession(ClientSession requestContext)
+	internal bool IsSessionActive(ClientSession requestContext)
 	{
 		return requestContext.GetConnection().GetRouter().IsRefreshStep(HttpContext.Current.Session.SessionID);
 	}
 	internal ServerResponse ResetState(ClientSession requestContext)
 	{
-		return ExecuteSafely(requestContext, (rqC) =>
+		return ExecuteSafely(requestContext, (current) =>
 		{
-			rqC.SetRevision(0);
-			rqC.SetServerRevision(0);
+			current.SetRevision(0);
+			current.SetServerRevision(0);
 			return BuildInfoOps(ErrorMessages.GetMessage06());
 		}
 		);
@@ -206,8 +205,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		if (CheckReset(requestContext, requestParameters))
 		{
 			serverResponse = CreateResponse(requestContext);
-			IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData(ClientOps.UpdateControls);
-			serverResponse.DomOps = domOperations;
+			serverResponse.DomOps = ClientDomOperation.CreateWithEmptyData(ClientOps.UpdateControls);
 			if (requestContext.GetActivePanel() != null)
 			{
 				requestContext.GetActivePanel().Complete();
@@ -233,8 +231,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	internal ServerResponse BuildResetResponse(ClientSession requestContext, IDictionary<string, object> requestParameters)
 	{
 		ServerResponse serverResponse = CreateResponse(requestContext);
-		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData(ClientOps.UpdateControls);
-		serverResponse.DomOps = domOperations;
+		serverResponse.DomOps = ClientDomOperation.CreateWithEmptyData(ClientOps.UpdateControls);
 		return serverResponse;
 	}
 	internal ServerResponse ExecuteSafely(ClientSession requestContext, Func<ClientSession, IList<ClientDomOperation>> func)
@@ -314,17 +311,17 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal IList<ClientDomOperation> BuildInfoOps(string message)
 	{
-		return CreateDomOperationsFor_SessionDataRequest(message, ClientOps.SessionDataRequest);
+		return BuildServerMessageOps(message, ClientOps.SessionDataRequest);
 	}
 	internal IList<ClientDomOperation> BuildWarningOps(string message)
 	{
-		return CreateDomOperationsFor_SessionDataRequest(message, ClientOps.ServiceSessionDataRequest);
+		return BuildServerMessageOps(message, ClientOps.ServiceSessionDataRequest);
 	}
 	internal IList<ClientDomOperation> BuildMessageOps(string message)
 	{
-		return CreateDomOperationsFor_SessionDataRequest(message, ClientOps.WebServiceSessionDataRequest);
+		return BuildServerMessageOps(message, ClientOps.WebServiceSessionDataRequest);
 	}
-	private IList<ClientDomOperation> CreateDomOperationsFor_SessionDataRequest(string message, string op)
+	private IList<ClientDomOperation> BuildServerMessageOps(string message, string op)
 	{
 		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData(op);
 		IDictionary<String, Object> domData = domOperations[0].Data[0];
@@ -395,29 +392,29 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 
 		return domOperation;
 	}
-	internal ServerResponse HandleWithContext(RequestTracker tracker, ClientSession requestContext, string target, string action)
+	internal ServerResponse HandleWithContext(RequestTracker tracker, ClientSession requestContext, string user, string password)
 	{
 		return ExecuteSafely(requestContext, (session) =>
 		{
 			IList<ClientDomOperation> domOperations = null;
-			switch (StoreRequestResult(tracker, session, target, action))
+			switch (StoreRequestResult(tracker, session, user, password))
 			{
 				case 0:
-					LoadSettings(session, target);
-					domOperations = BuildExpiryOps(session, target);
+					LoadSettings(session, user);
+					domOperations = BuildExpiryOps(session, user);
 					break;
 				case 1:
 					if (session.GetConnection().GetRetries() == 1)
 					{
-						domOperations = BuildTimedOps(session, target);
+						domOperations = BuildTimedOps(session, user);
 					}
 					else
 					{
-						domOperations = BuildPrimaryOps(session, target);
+						domOperations = BuildPrimaryOps(session, user);
 					}
 					break;
 				case 2:
-					domOperations = BuildSecondaryOps(session, target);
+					domOperations = BuildSecondaryOps(session, user);
 					break;
 			}
 			return domOperations;
@@ -429,12 +426,12 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		requestContext.SetRevision(requestContext.GetRevision() + 1);
 		return new ServerResponse(requestContext.GetRevision());
 	}
-	internal void LoadSettings(ClientSession requestContext, String sceneObjectGuid)
+	internal void LoadSettings(ClientSession requestContext, String user)
 	{
-		requestContext.SetCurrentFile(requestContext.GetConnection().GetRouter().GetFileName(sceneObjectGuid));
-		requestContext.SetStartLine(requestContext.GetConnection().GetRouter().GetStartLine(sceneObjectGuid));
-		requestContext.SetEndLine(requestContext.GetConnection().GetRouter().GetEndLine(sceneObjectGuid));
-		requestContext.SetIsReady(requestContext.GetConnection().GetRouter().IsReady(sceneObjectGuid));
+		requestContext.SetCurrentFile(requestContext.GetConnection().GetRouter().GetFileName(user));
+		requestContext.SetStartLine(requestContext.GetConnection().GetRouter().GetStartLine(user));
+		requestContext.SetEndLine(requestContext.GetConnection().GetRouter().GetEndLine(user));
+		requestContext.SetIsReady(requestContext.GetConnection().GetRouter().IsReady(user));
 		if (requestContext.GetStartLine() == 0)
 		{
 			requestContext.SetStartLine(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshTemplateServerSide"]));

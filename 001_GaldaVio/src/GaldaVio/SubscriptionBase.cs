@@ -6,21 +6,21 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 {
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(SubscriptionBase));
 
-    private DataField defaultSetting;
+    private DataField valueField;
 
-    private System.EventHandler itemChanged;
+    private System.EventHandler layoutChanged;
 
     internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
     internal IDictionary<GuidPairKey, EntryEventArgs> pendingEntries = new Dictionary<GuidPairKey, EntryEventArgs>();
 
-    private System.EventHandler projectLoaded = new System.EventHandler((e, @as) => { });
+    private System.EventHandler valueWritten = new System.EventHandler((e, @as) => { });
 
-    private System.EventHandler projectSaved = new System.EventHandler((e, @as) => { });
+    private System.EventHandler stateChanged = new System.EventHandler((e, @as) => { });
 
     public SubscriptionBase()
     {
-        SetDefaultSetting(new DataField(ResourceStringTable.GetString(-386590072), new DoubleValue(0d), false));
+        SetValueField(new DataField(ResourceStringTable.GetString(-386590072), new DoubleValue(0d), false));
         AddItem(GetValueField());
         SetUnknown(true);
         subscriptionManager.AttachTo(this);
@@ -30,73 +30,69 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     internal DataField GetValueField()
     {
-        return defaultSetting;
+        return valueField;
     }
 
-    private void SetDefaultSetting(DataField e)
+    private void SetValueField(DataField e)
     {
-        defaultSetting = e;
+        valueField = e;
     }
 
-    internal double GetSettingValue() => GetValueField().GetDoubleValue();
+    internal double GetCurrentValue() => GetValueField().GetDoubleValue();
 
-    internal void SetSettingValue(double e) => GetValueField().SetDoubleValue(e);
+    internal void SetCurrentValue(double e) => GetValueField().SetDoubleValue(e);
 
     internal bool IsUnknown() => subscriptionManager.IsDirty();
 
     internal void SetUnknown(bool e) => subscriptionManager.SetDirty(e);
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void AddProjectLoaded(System.EventHandler e)
     {
-        var d = projectLoaded;
+        var d = valueWritten;
         while (true)
         {
             var a = d;
             var combined = (System.EventHandler)Delegate.Combine(a, e);
-            d = System.Threading.Interlocked.CompareExchange(ref projectLoaded, combined, a);
+            d = System.Threading.Interlocked.CompareExchange(ref valueWritten, combined, a);
             if ((object)d == a)
                 break;
         }
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void RemoveProjectLoaded(System.EventHandler e)
     {
-        var d = projectLoaded;
+        var d = valueWritten;
         while (true)
         {
             var a = d;
             var removed = (System.EventHandler)Delegate.Remove(a, e);
-            d = System.Threading.Interlocked.CompareExchange(ref projectLoaded, removed, a);
+            d = System.Threading.Interlocked.CompareExchange(ref valueWritten, removed, a);
             if ((object)d == a)
                 break;
         }
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void AddProjectSaved(System.EventHandler e)
     {
-        var d = projectSaved;
+        var d = stateChanged;
         while (true)
         {
             var a = d;
             var combined = (System.EventHandler)Delegate.Combine(a, e);
-            d = System.Threading.Interlocked.CompareExchange(ref projectSaved, combined, a);
+            d = System.Threading.Interlocked.CompareExchange(ref stateChanged, combined, a);
             if ((object)d == a)
                 break;
         }
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void RemoveProjectSaved(System.EventHandler e)
     {
-        var d = projectSaved;
+        var d = stateChanged;
         while (true)
         {
             var a = d;
             var removed = (System.EventHandler)Delegate.Remove(a, e);
-            d = System.Threading.Interlocked.CompareExchange(ref projectSaved, removed, a);
+            d = System.Threading.Interlocked.CompareExchange(ref stateChanged, removed, a);
             if ((object)d == a)
                 break;
         }
@@ -133,12 +129,12 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     internal virtual void RaiseInvalidated(object e, System.EventArgs args)
     {
-        projectLoaded(this, args);
+        valueWritten(this, args);
     }
 
-    internal virtual void RaiseRefreshed(object e, System.EventArgs args)
+    internal virtual void RaiseStateChanged(object e, System.EventArgs args)
     {
-        projectSaved(e, args);
+        stateChanged(e, args);
     }
 
     public virtual void SaveAll() => subscriptionManager.SaveAll();
@@ -175,29 +171,27 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         return false;
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void AddItemChanged(System.EventHandler e)
     {
-        var d = itemChanged;
+        var d = layoutChanged;
         while (true)
         {
             var a = d;
             var combined = (System.EventHandler)Delegate.Combine(a, e);
-            d = System.Threading.Interlocked.CompareExchange(ref itemChanged, combined, a);
+            d = System.Threading.Interlocked.CompareExchange(ref layoutChanged, combined, a);
             if ((object)d == a)
                 break;
         }
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public void RemoveItemChanged(System.EventHandler e)
     {
-        var d = itemChanged;
+        var d = layoutChanged;
         while (true)
         {
             var a = d;
             var removed = (System.EventHandler)Delegate.Remove(a, e);
-            d = System.Threading.Interlocked.CompareExchange(ref itemChanged, removed, a);
+            d = System.Threading.Interlocked.CompareExchange(ref layoutChanged, removed, a);
             if ((object)d == a)
                 break;
         }

@@ -5,12 +5,12 @@ internal sealed class SubscriptionManager : IProjectController
 {
     #region children pimitives
     private ConfigurationPanel _rootModel;
-    private DataField _widthField;
-    private DataField _heightField;
+    private DataField _minimumField;
+    private DataField _maximumField;
     #endregion children pimitives
 
     #region instance variables
-    private bool _dirty;
+    private bool _unknown;
 
     internal Dictionary<string, IList<TimedKey>> RegistrationsByName = new Dictionary<string, IList<TimedKey>>();
 
@@ -18,17 +18,17 @@ internal sealed class SubscriptionManager : IProjectController
     #endregion instance variables
 
     #region events
-    private event EventHandler ProjectLoaded = delegate { };
-    private event EventHandler ProjectSaved = delegate { };
-    private event EventHandler ItemChanged = delegate { };
+    private event EventHandler ValueWritten = delegate { };
+    private event EventHandler StateChanged = delegate { };
+    private event EventHandler LayoutChanged = delegate { };
     #endregion events
 
     #region Constructors
     internal SubscriptionManager()
     {
         SetRootModel(new ConfigurationPanel(ResourceStringTable.GetString(-386579755)));
-        SetWidthField(new DataField(ResourceStringTable.GetString(-386566264), new DoubleValue()));
-        SetHeightField(new DataField(ResourceStringTable.GetString(-386566217), new DoubleValue()));
+        SetMinimumField(new DataField(ResourceStringTable.GetString(-386566264), new DoubleValue()));
+        SetMaximumField(new DataField(ResourceStringTable.GetString(-386566217), new DoubleValue()));
     }
     #endregion Constructors
 
@@ -42,81 +42,81 @@ internal sealed class SubscriptionManager : IProjectController
         _rootModel = value;
     }
 
-    internal DataField GetWidthField()
+    internal DataField GetMinimumField()
     {
-        return _widthField;
+        return _minimumField;
     }
-    private void SetWidthField(DataField value)
+    private void SetMinimumField(DataField value)
     {
-        _widthField = value;
+        _minimumField = value;
     }
 
-    internal DataField GetHeightField()
+    internal DataField GetMaximumField()
     {
-        return _heightField;
+        return _maximumField;
     }
-    private void SetHeightField(DataField value)
+    private void SetMaximumField(DataField value)
     {
-        _heightField = value;
+        _maximumField = value;
     }
 
     internal bool IsDirty()
     {
-        return _dirty;
+        return _unknown;
     }
     internal void SetDirty(bool value)
     {
-        _dirty = value;
+        _unknown = value;
     }
 
     internal double GetMinimum()
     {
-        return GetWidthField().GetDoubleValue();
+        return GetMinimumField().GetDoubleValue();
     }
     internal void SetMinimum(double value)
     {
-        GetWidthField().SetDoubleValue(value);
+        GetMinimumField().SetDoubleValue(value);
     }
 
     internal double GetMaximum()
     {
-        return GetHeightField().GetDoubleValue();
+        return GetMaximumField().GetDoubleValue();
     }
     internal void SetMaximum(double value)
     {
-        GetHeightField().SetDoubleValue(value);
+        GetMaximumField().SetDoubleValue(value);
     }
     #endregion Child nodes Accessors / Fluent
 
     #region Event subscription
     public void AddProjectLoaded(EventHandler handler)
     {
-        ProjectLoaded += handler;
+        ValueWritten += handler;
     }
 
     public void RemoveProjectLoaded(EventHandler handler)
     {
-        ProjectLoaded -= handler;
+        ValueWritten -= handler;
     }
 
     public void AddProjectSaved(EventHandler handler)
     {
-        ProjectSaved += handler;
+        StateChanged += handler;
     }
 
     public void RemoveProjectSaved(EventHandler handler)
     {
-        ProjectSaved -= handler;
+        StateChanged -= handler;
     }
 
     public void AddItemChanged(EventHandler handler)
     {
-        ItemChanged += handler;
+        LayoutChanged += handler;
     }
 
     public void RemoveItemChanged(EventHandler handler)
     {
-        ItemChanged -= handler;
+        LayoutChanged -= handler;
     }
     #endregion Event subscription
 
@@ -128,8 +128,8 @@ internal sealed class SubscriptionManager : IProjectController
     internal void AttachTo(LifecycleNode node)
     {
         node.AddItem(GetRootModel());
-        node.AddItem(GetWidthField());
-        node.AddItem(GetHeightField());
+        node.AddItem(GetMinimumField());
+        node.AddItem(GetMaximumField());
     }
 
     public bool IsSubscribedTo(GuidPairKey key)
@@ -357,19 +357,19 @@ internal sealed class SubscriptionManager : IProjectController
     {
     }
 
-    internal void RaiseLoading(object sender, EventArgs args)
+    internal void RaiseValueWritten(object sender, EventArgs args)
     {
-        ProjectLoaded(sender, args);
+        ValueWritten(sender, args);
     }
 
-    internal void RaiseLoaded(object sender, EventArgs args)
+    internal void RaiseStateChanged(object sender, EventArgs args)
     {
-        ProjectSaved(sender, args);
+        StateChanged(sender, args);
     }
 
-    internal void RaiseUpdated(object sender, EventArgs args)
+    internal void RaiseLayoutChanged(object sender, EventArgs args)
     {
-        ItemChanged(sender, args);
+        LayoutChanged(sender, args);
     }
 
     internal void SetScale(double scale)
@@ -384,7 +384,7 @@ internal sealed class SubscriptionManager : IProjectController
             foreach (TimedKey registration in registrations)
             {
                 TimedValueItem item = new TimedValueItem(DateTime.Now, registration.GetKey().GetFirstId(), registration.GetKey().GetSecondId(), (ValueBase)ValueConverterFactory.Instance.CreateFromValue(value));
-                RaiseLoading(this, new EntryEventArgs(item));
+                RaiseValueWritten(this, new EntryEventArgs(item));
             }
         }
     }

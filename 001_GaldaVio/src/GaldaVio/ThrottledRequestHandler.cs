@@ -10,39 +10,38 @@ internal sealed class ThrottledRequestHandler : DynamicRequestHandlerBase
     {
     }
 
-    public override void Subscribe(ClientSession e)
+    public override void Subscribe(ClientSession session)
     {
-        e.SetLastSaveTicks(DateTime.UtcNow.Ticks);
+        session.SetLastSaveTicks(DateTime.UtcNow.Ticks);
     }
 
-    public override ServerResponse InvokeCommand(RequestTracker e, ClientSession t, string operationKey, string viewKey)
+    public override ServerResponse InvokeCommand(RequestTracker tracker, ClientSession session, string user, string password)
     {
-        return ExecuteSafely(t, current =>
+        return ExecuteSafely(session, current =>
         {
             IList<ClientDomOperation> response = null;
             long remainingWaitSeconds;
-            if (IsThrottleElapsed(t, out remainingWaitSeconds))
+            if (IsThrottleElapsed(session, out remainingWaitSeconds))
             {
-                int status = StoreRequestResult(e, current, operationKey, viewKey);
-                switch (status)
+                switch (StoreRequestResult(tracker, current, user, password))
                 {
                     case 0:
-                        LoadSettings(current, operationKey);
-                        response = BuildExpiryOps(current, operationKey);
+                        LoadSettings(current, user);
+                        response = BuildExpiryOps(current, user);
                         break;
                     case 1:
                         if (current.GetConnection().GetRetries() == 1)
                         {
                             Subscribe(current);
-                            response = BuildTimedOps(current, operationKey);
+                            response = BuildTimedOps(current, user);
                         }
                         else
                         {
-                            response = BuildPrimaryOps(current, operationKey);
+                            response = BuildPrimaryOps(current, user);
                         }
                         break;
                     case 2:
-                        response = BuildSecondaryOps(current, operationKey);
+                        response = BuildSecondaryOps(current, user);
                         break;
                 }
             }
@@ -54,19 +53,19 @@ internal sealed class ThrottledRequestHandler : DynamicRequestHandlerBase
         });
     }
 
-    private bool IsThrottleElapsed(ClientSession t, out long e)
+    private bool IsThrottleElapsed(ClientSession session, out long remainingSeconds)
     {
-        long i = DateTime.UtcNow.Ticks - t.GetLastSaveTicks();
+        long elapsedTicks = DateTime.UtcNow.Ticks - session.GetLastSaveTicks();
         long ticksPerSecond = TimeSpan.TicksPerSecond;
-        if (i >= t.GetConnection().GetVersion() * ticksPerSecond)
+        if (elapsedTicks >= session.GetConnection().GetVersion() * ticksPerSecond)
         {
-            e = 0;
+            remainingSeconds = 0;
             return true;
         }
 
-        e = (t.GetConnection().GetVersion() * ticksPerSecond - i) / ticksPerSecond;
+        remainingSeconds = (session.GetConnection().GetVersion() * ticksPerSecond - elapsedTicks) / ticksPerSecond;
         return false;
     }
 
-    public override ServerResponse HandleDelete(ClientSession e, IDictionary<string, object> data) => ProcessPendingReset(e, data);
+    public override ServerResponse HandleDelete(ClientSession session, IDictionary<string, object> parameters) => ProcessPendingReset(session, parameters);
 }

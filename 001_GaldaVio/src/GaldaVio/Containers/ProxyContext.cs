@@ -6,21 +6,21 @@ using NGettext;
 
 internal sealed class ProxyContext : ISessionContext, IProjectSettings
 {
-    internal IRecordProperties Application;
+    internal IRecordProperties Policy;
     private ISessionContext _target;
-    private IDocumentLoader _profile;
-    private ICatalogLoader _catalog;
-    private ControlFactory _schedule;
+    private IDocumentLoader _documentLoader;
+    private ICatalogLoader _descriptorReader;
+    private ControlFactory _controlFactory;
     private IStringResolver _resolver;
-    private string[] _tags;
+    private string[] _userLanguages;
     private IFilterSet _filter;
     private bool _enabled;
     private int _retryCount;
     private int _retries;
-    private int _version;
+    private int _throttleSeconds;
     private string _userName;
-    private long _startTicks;
-    private long _expiryTicks;
+    private long _inactivityTimeoutTicks;
+    private long _lastActivityTicks;
     private bool _isLocked;
     private ResourceProvider _resources = new ResourceProvider();
 
@@ -75,12 +75,12 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     public IRecordProperties GetPolicy()
     {
-        return Application;
+        return Policy;
     }
 
     public void SetPolicy(IRecordProperties value)
     {
-        Application = value;
+        Policy = value;
     }
 
     public IConfigurationStore GetConfiguration()
@@ -175,22 +175,22 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     public IDocumentLoader GetProfile()
     {
-        return _profile;
+        return _documentLoader;
     }
 
     public void SetProfile(IDocumentLoader value)
     {
-        _profile = value;
+        _documentLoader = value;
     }
 
     public ICatalogLoader GetDescriptorReader()
     {
-        return _catalog;
+        return _descriptorReader;
     }
 
     public void SetCatalog(ICatalogLoader value)
     {
-        _catalog = value;
+        _descriptorReader = value;
     }
 
     public ResourceProvider GetResourceProvider()
@@ -205,12 +205,12 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     public ControlFactory GetSchedule()
     {
-        return _schedule;
+        return _controlFactory;
     }
 
     public void SetSchedule(ControlFactory value)
     {
-        _schedule = value;
+        _controlFactory = value;
     }
 
     public IStringResolver GetResolver()
@@ -225,12 +225,12 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     public string[] GetTags()
     {
-        return _tags;
+        return _userLanguages;
     }
 
     public void SetTags(string[] value)
     {
-        _tags = value;
+        _userLanguages = value;
     }
 
     public IFilterSet GetFilter()
@@ -275,12 +275,12 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     internal int GetVersion()
     {
-        return _version;
+        return _throttleSeconds;
     }
 
     internal void SetVersion(int value)
     {
-        _version = value;
+        _throttleSeconds = value;
     }
 
     internal bool IsAuthorized()
@@ -300,22 +300,22 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     internal long GetStartTicks()
     {
-        return _startTicks;
+        return _inactivityTimeoutTicks;
     }
 
     internal void SetStartTicks(long value)
     {
-        _startTicks = value;
+        _inactivityTimeoutTicks = value;
     }
 
     internal long GetExpiryTicks()
     {
-        return _expiryTicks;
+        return _lastActivityTicks;
     }
 
     internal void SetExpiryTicks(long value)
     {
-        _expiryTicks = value;
+        _lastActivityTicks = value;
     }
 
     internal bool GetIsLocked()
@@ -384,7 +384,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     internal Catalog GetCatalog()
     {
-        string language = ResolveLanguage(ResourceStringTable.GetString(-386573164), GetPermissions(), getSupportedCatalogs(GetTags()));
+        string language = ResolveLanguage(ResourceStringTable.GetString(-386573164), GetPermissions(), GetCatalogLanguages(GetTags()));
         Catalog catalog = null;
 
         if (!GetCatalogs().TryGetValue(language, out catalog))
@@ -415,18 +415,18 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         return catalog;
     }
 
-    private string[] getSupportedCatalogs(string[] strings)
+    private string[] GetCatalogLanguages(string[] userLanguages)
     {
-        if (strings == null)
+        if (userLanguages == null)
         {
             return new string[0];
         }
-        string[] catalogs = new string[strings.Length];
+        string[] catalogs = new string[userLanguages.Length];
         int cIndex = 0;
-        foreach(string lang in strings)
+        foreach(string lang in userLanguages)
         {
-            string[] @as = lang.Split(new char[] { ';' });
-            catalogs[cIndex] = @as[0].ToLowerInvariant();
+            string[] parts = lang.Split(new char[] { ';' });
+            catalogs[cIndex] = parts[0].ToLowerInvariant();
             ++cIndex;
         }
         return catalogs;

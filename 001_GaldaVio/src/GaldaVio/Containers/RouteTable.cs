@@ -7,11 +7,11 @@ using System.Collections.Generic;
 /// </summary>
 internal sealed class RouteTable
 {
-    private int bufferSize;
+    private int maxSessions;
 
-    internal RouteTable(int bufferSize)
+    internal RouteTable(int maxSessions)
     {
-        this.bufferSize = bufferSize;
+        this.maxSessions = maxSessions;
     }
 
     private AlarmSheetConfig GetSheet(string user)
@@ -40,14 +40,14 @@ internal sealed class RouteTable
     /// Checks a login against the station's users (the client sends the MD5 hash of the password): 0 = the user
     /// may log in, 1 = unknown user or wrong password, 2 = every seat of the session table is taken.
     /// </summary>
-    internal int GoElementModify(string user, string password, ProxyContext session)
+    internal int GoElementModify(string user, string password, ProxyContext proxy)
     {
-        string stored = session.GetConfiguration().Translate(user);
+        string stored = proxy.GetConfiguration().Translate(user);
         if (stored == null || string.Compare(HashHelper.ComputeMd5Hash(stored), password, true) != 0)
         {
             return 1;
         }
-        if (new SqliteDataAccess(ConnectionFactory.GetConnection()).CountRecords() >= bufferSize)
+        if (new SqliteDataAccess(ConnectionFactory.GetConnection()).CountRecords() >= maxSessions)
         {
             return 2;
         }

@@ -28,16 +28,16 @@ internal sealed class ClientSession
     private uint serverRevision;
     private int currentRevision;
     private ICollection<ClientDomOperation> pendingUpdates = new List<ClientDomOperation>();
-    private string currentFile;
-    private int startLine;
-    private int endLine;
-    private bool isReady;
-    private int retryCount;
+    private string startPage;
+    private int pageWidth;
+    private int pageHeight;
+    private bool switchToSuitableSheet;
+    private int sheetId;
     private bool isDirty;
-    private long lastSaveTicks;
+    private long throttleStartTicks;
     private long lastUpdateTicks;
-    private RequestTracker.IRequestCallback activePanel;
-    private ConnectionSettings displayOptions = new ConnectionSettings();
+    private RequestTracker.IRequestCallback completion;
+    private ConnectionSettings clientInfo = new ConnectionSettings();
     private TileCache pages;
     private IDictionary<Guid, int> clients = new Dictionary<Guid, int>();
 
@@ -122,52 +122,52 @@ internal sealed class ClientSession
 
     internal string GetCurrentFile()
     {
-        return currentFile;
+        return startPage;
     }
 
     internal void SetCurrentFile(string value)
     {
-        currentFile = value;
+        startPage = value;
     }
 
     internal int GetStartLine()
     {
-        return startLine;
+        return pageWidth;
     }
 
     internal void SetStartLine(int value)
     {
-        startLine = value;
+        pageWidth = value;
     }
 
     internal int GetEndLine()
     {
-        return endLine;
+        return pageHeight;
     }
 
     internal void SetEndLine(int value)
     {
-        endLine = value;
+        pageHeight = value;
     }
 
     internal bool IsReady()
     {
-        return isReady;
+        return switchToSuitableSheet;
     }
 
     internal void SetIsReady(bool value)
     {
-        isReady = value;
+        switchToSuitableSheet = value;
     }
 
     internal int GetRetryCount()
     {
-        return retryCount;
+        return sheetId;
     }
 
     internal void SetRetryCount(int value)
     {
-        retryCount = value;
+        sheetId = value;
     }
 
     internal void SetIsDirty(bool value)
@@ -177,12 +177,12 @@ internal sealed class ClientSession
 
     internal long GetLastSaveTicks()
     {
-        return lastSaveTicks;
+        return throttleStartTicks;
     }
 
     internal void SetLastSaveTicks(long value)
     {
-        lastSaveTicks = value;
+        throttleStartTicks = value;
     }
 
     internal long GetLastUpdateTicks()
@@ -192,12 +192,12 @@ internal sealed class ClientSession
 
     internal RequestTracker.IRequestCallback GetActivePanel()
     {
-        return activePanel;
+        return completion;
     }
 
     internal void SetActivePanel(RequestTracker.IRequestCallback value)
     {
-        activePanel = value;
+        completion = value;
     }
 
     /// <summary>
@@ -205,7 +205,7 @@ internal sealed class ClientSession
     /// </summary>
     internal ConnectionSettings GetDisplayOptions()
     {
-        return displayOptions;
+        return clientInfo;
     }
 
     /// <summary>

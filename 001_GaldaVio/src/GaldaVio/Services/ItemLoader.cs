@@ -8,7 +8,7 @@ internal sealed class ItemLoader : IRecordProperties
 {
     private string account;
     private string address;
-    private string locale;
+    private string rootPath;
     private IStringResolver translator;
     private string owner;
     private string createdBy;
@@ -16,11 +16,11 @@ internal sealed class ItemLoader : IRecordProperties
     private string notes;
     private string category;
 
-    internal ItemLoader(string account, string address, string locale, IStringResolver translator)
+    internal ItemLoader(string account, string address, string rootPath, IStringResolver translator)
     {
         this.account = account;
         this.address = address;
-        this.locale = locale;
+        this.rootPath = rootPath;
         this.translator = translator;
     }
 

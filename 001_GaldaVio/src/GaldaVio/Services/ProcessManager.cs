@@ -177,8 +177,8 @@ internal sealed class ProcessManager : IConfigurationStore
     /// <summary>
     /// The password of the station's authorised user of that name, or null.
     /// </summary>
-    public string Translate(string text)
+    public string Translate(string user)
     {
-        return station.GetAuthUserPassword(text);
+        return station.GetAuthUserPassword(user);
     }
 }

@@ -18,7 +18,7 @@ internal sealed class RequestTracker
     private string remoteAddress;
     private string sessionId;
     private ISessionContext context;
-    private IDictionary<uint, ClientSession> requests = new Dictionary<uint, ClientSession>();
+    private IDictionary<uint, ClientSession> clientSessions = new Dictionary<uint, ClientSession>();
     private IRequestCallback completion;
 
     internal RequestTracker(string remoteAddress, string sessionId, ISessionContext context)
@@ -45,7 +45,7 @@ internal sealed class RequestTracker
 
     internal IDictionary<uint, ClientSession> Requests()
     {
-        return requests;
+        return clientSessions;
     }
 
     internal IRequestCallback Completion()
@@ -63,9 +63,9 @@ internal sealed class RequestTracker
     /// </summary>
     internal ClientSession Register(ProxyContext proxy)
     {
-        uint key = (uint)requests.Count + 1u;
+        uint key = (uint)clientSessions.Count + 1u;
         ClientSession session = new ClientSession(this, key, proxy);
-        requests.Add(key, session);
+        clientSessions.Add(key, session);
         return session;
     }
 
@@ -74,10 +74,10 @@ internal sealed class RequestTracker
     /// </summary>
     internal void CancelAll()
     {
-        foreach (ClientSession session in requests.Values)
+        foreach (ClientSession session in clientSessions.Values)
         {
             session.Close();
         }
-        requests.Clear();
+        clientSessions.Clear();
     }
 }

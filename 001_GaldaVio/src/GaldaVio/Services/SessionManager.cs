@@ -43,20 +43,19 @@ internal sealed class SessionManager
 
                 context.SetPermissions( GetSupportedLanguages( context.GetTheme() ) );
 
-                string @base = Registry.LocalMachine.OpenSubKey(ResourceStringTable.GetString(-386576060)).OpenSubKey(ResourceStringTable.GetString(-386576013)).OpenSubKey(ResourceStringTable.GetString(-386576025)).OpenSubKey(ResourceStringTable.GetString(-386575726)).GetValue(ResourceStringTable.GetString(-386575714)).ToString();
+                string installDir = Registry.LocalMachine.OpenSubKey(ResourceStringTable.GetString(-386576060)).OpenSubKey(ResourceStringTable.GetString(-386576013)).OpenSubKey(ResourceStringTable.GetString(-386576025)).OpenSubKey(ResourceStringTable.GetString(-386575726)).GetValue(ResourceStringTable.GetString(-386575714)).ToString();
 
-                Log.Info(ResourceStringTable.GetString(-386575736) + @base);
+                Log.Info(ResourceStringTable.GetString(-386575736) + installDir);
 
-                InitDbConfig(@base, currentPath);
+                InitDbConfig(installDir, currentPath);
 
                 AlarmAccessManager.GetInstance().HasAnyCounter();
 
-                InitJQueryMenuFilesConfig(@base, currentPath);
+                InitJQueryMenuFilesConfig(installDir, currentPath);
 
                 context.GetTemplates().RunSync();
 
-                ConfigurationMigrator migrator = new ConfigurationMigrator();
-                migrator.MigrateSettings();
+                new ConfigurationMigrator().MigrateSettings();
             }
             catch (Exception ex)
             {
@@ -119,18 +118,18 @@ internal sealed class SessionManager
         return supportedCatalogLanguages;
     }
 
-    private static void InitDbConfig(string sqlDir, string currentPath)
+    private static void InitDbConfig(string installDir, string currentPath)
     {
-        string visDbScript = Path.Combine(sqlDir, ResourceStringTable.GetString(-386575622));
+        string visDbScript = Path.Combine(installDir, ResourceStringTable.GetString(-386575622));
         string visDbPath = Path.Combine(currentPath, ResourceStringTable.GetString(-386575634));
         Log.Info(ResourceStringTable.GetString(-386575848) + visDbScript + ResourceStringTable.GetString(-386575289) + visDbPath);
 
         Copy(visDbScript, visDbPath, true);
     }
 
-    private static void InitJQueryMenuFilesConfig(string sqlDir, string currentPath )
+    private static void InitJQueryMenuFilesConfig(string installDir, string currentPath )
     {
-        string source = Path.Combine(sqlDir, ResourceStringTable.GetString(-386575859));
+        string source = Path.Combine(installDir, ResourceStringTable.GetString(-386575859));
         string destination = Path.Combine(currentPath, ResourceStringTable.GetString(-386575837));
         Log.Info(ResourceStringTable.GetString(-386575785) + source + ResourceStringTable.GetString(-386575289) + destination);
 
@@ -261,7 +260,7 @@ internal sealed class SessionManager
         record.SetUpdatedBy(context.GetNavigator().GetThirdValue(account));
         record.SetNotes(context.GetNavigator().GetFourthValue(account));
         record.SetCategory(context.GetNavigator().GetFifthValue(account));
-        ((IDictionary<string, IRecordProperties>)records).Add(record.GetTitle(), record);
+        records.Add(record.GetTitle(), record);
         return records;
     }
 
@@ -298,11 +297,11 @@ internal sealed class SessionManager
         }
     }
 
-    internal static Dictionary<string, object> BuildRequestContext(ISessionContext context, string culture)
+    internal static Dictionary<string, object> BuildRequestContext(ISessionContext context, string sessionId)
     {
         if (Log.IsInfoEnabled)
         {
-            Log.Info(ResourceStringTable.GetString(-386575572) + culture);
+            Log.Info(ResourceStringTable.GetString(-386575572) + sessionId);
         }
 
         Dictionary<string, object> result = new Dictionary<string, object>();
@@ -310,7 +309,7 @@ internal sealed class SessionManager
         {
             return result;
         }
-        result[ResourceStringTable.GetString(-386572997)] = CreateSessionEntry(context, GetClientAddress(), culture);
+        result[ResourceStringTable.GetString(-386572997)] = CreateSessionEntry(context, GetClientAddress(), sessionId);
         return result;
     }
 
@@ -339,16 +338,15 @@ internal sealed class SessionManager
         return current.Request.ServerVariables[ResourceStringTable.GetString(-386575492)];
     }
 
-    internal static RequestTracker CreateSessionEntry(ISessionContext context, string remoteAddr, string culture)
+    internal static RequestTracker CreateSessionEntry(ISessionContext context, string remoteAddr, string sessionId)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386575506));
         }
 
-        RequestTracker tracker = new RequestTracker(remoteAddr, culture, context);
-        ProxyContext proxy = _contextFactory.CreateView(context);
-        tracker.Register(proxy);
+        RequestTracker tracker = new RequestTracker(remoteAddr, sessionId, context);
+        tracker.Register(_contextFactory.CreateView(context));
         AddSession(tracker);
         return tracker;
     }
@@ -370,11 +368,11 @@ internal sealed class SessionManager
         }
     }
 
-    internal static void ReleaseSession(RequestTracker session, string reason)
+    internal static void ReleaseSession(RequestTracker session, string sessionId)
     {
         if (Log.IsInfoEnabled)
         {
-            Log.Info(ResourceStringTable.GetString(-386577157) + reason);
+            Log.Info(ResourceStringTable.GetString(-386577157) + sessionId);
         }
 
         if (session != null)
@@ -397,15 +395,15 @@ internal sealed class SessionManager
         }
     }
 
-    internal static ServerResponse DispatchRequest(RequestTracker session, string action, string language)
+    internal static ServerResponse DispatchRequest(RequestTracker session, string userName, string password)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386574921));
         }
-        ClientSession responder = GetCurrentResponder(session, 0u);
-        responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().InvokeCommand(session, responder, action, language);
+        ClientSession clientSession = GetClientSession(session, 0u);
+        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().InvokeCommand(session, clientSession, userName, password);
     }
 
     internal static bool IsSessionExpired(string key)
@@ -514,58 +512,58 @@ internal sealed class SessionManager
         return current;
     }
 
-    internal static ServerResponse InvokeStringArgs(RequestTracker session, string index, IDictionary<string, string> queryParams)
+    internal static ServerResponse InvokeStringArgs(RequestTracker session, string subSessionId, IDictionary<string, string> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386577104));
         }
-        ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
-        responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandleGet(responder, queryParams);
+        ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
+        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().HandleGet(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeObjectArgs(RequestTracker session, string index, IDictionary<string, object> queryParams)
+    internal static ServerResponse InvokeObjectArgs(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386577113));
         }
-        ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
-        responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandlePost(responder, queryParams);
+        ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
+        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().HandlePost(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeStringArgsQuiet(RequestTracker session, string index, IDictionary<string, string> queryParams)
+    internal static ServerResponse InvokeStringArgsQuiet(RequestTracker session, string subSessionId, IDictionary<string, string> queryParams)
     {
-        ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
-        responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandlePut(responder, queryParams);
+        ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
+        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().HandlePut(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeObjectArgsLogged(RequestTracker session, string index, IDictionary<string, object> queryParams)
+    internal static ServerResponse InvokeObjectArgsLogged(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386577063));
         }
-        ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
-        responder.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return responder.GetState().HandlePatch(responder, queryParams);
+        ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
+        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().HandlePatch(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeWithContext(RequestTracker session, string index, IDictionary<string, object> queryParams)
+    internal static ServerResponse InvokeWithContext(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386574790));
         }
-        ClientSession responder = GetCurrentResponder(session, Convert.ToUInt32(index));
-        responder.SetActivePanel(session.Completion());
-        return responder.GetState().HandleDelete(responder, queryParams);
+        ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
+        clientSession.SetActivePanel(session.Completion());
+        return clientSession.GetState().HandleDelete(clientSession, queryParams);
     }
 
-    internal static ClientSession GetCurrentResponder(RequestTracker session, uint index)
+    internal static ClientSession GetClientSession(RequestTracker session, uint subSessionId)
     {
         return session.Requests()[1u];
     }
