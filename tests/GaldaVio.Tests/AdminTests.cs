@@ -97,13 +97,13 @@ public class AdminTests : IDisposable
         GuidPairKey point = new GuidPairKey(Guid.NewGuid(), Guid.NewGuid());
         try
         {
-            ConfirmPage page = new ConfirmPage("mode=2&projectId=" + sheet.GetRetryCount() + "&projectName=" + name + "&description=800x600_start&categoryId=800"
+            ConfirmPage page = new ConfirmPage("mode=2&projectId=" + sheet.GetId() + "&projectName=" + name + "&description=800x600_start&categoryId=800"
                 + "&projectTypeId=600&libraryId=30&kioskModeId=2&SwitchToSuitableSheet=true",
                 new Dictionary<string, object> { { "EditedProjectAccesses", new Dictionary<GuidPairKey, bool> { { point, true } } } });
 
             Assert.EndsWith("ManageSettings.aspx", page.Submit());
 
-            AlarmSheetConfig saved = AlarmAccessManager.GetInstance().GetAlarmById(sheet.GetRetryCount());
+            AlarmSheetConfig saved = AlarmAccessManager.GetInstance().GetAlarmById(sheet.GetId());
             Assert.Equal("800x600_start", saved.StartSheet);
             Assert.Equal(800, saved.Width);
             Assert.Equal(30, saved.InactivityTimeoutInSeconds);

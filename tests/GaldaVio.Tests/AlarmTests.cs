@@ -41,14 +41,14 @@ public class AlarmTests
     {
         ServerResponse page;
         JobsBrowser browser = new JobsBrowser("admin", "secret", 800, 600, out page);
-        int sheet = AlarmAccessManager.GetInstance().GetAlarmByName("admin").GetRetryCount();
+        int sheet = AlarmAccessManager.GetInstance().GetAlarmByName("admin").GetId();
         AlarmAccessManager.GetInstance().SetSiteAccess(sheet, new Dictionary<GuidPairKey, bool> { { new GuidPairKey(House, LeakAlarm), false } });
         IJobStore store = JobsBrowser.Context().GetConfiguration().FindById(House);
-        int client = store.GetStatus();
+        int client = store.ConnectClient();
         EsfCStation.GetLocal().SetAlarmState(House, LeakAlarm, false);
         try
         {
-            store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, LeakSensor, new DoubleValue(1)));
+            store.SendValue(client, new TimedValueItem(DateTime.UtcNow, House, LeakSensor, new DoubleValue(1)));
 
             Assert.Contains(browser.PollFor((op, value) => (string)value["id"] == "alarms" && (string)value["name"] == "altitude_0" && (string)value["value"] == "1"),
                 op => op.Name == "DomValue");
@@ -61,8 +61,8 @@ public class AlarmTests
         }
         finally
         {
-            store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, LeakSensor, new DoubleValue(0)));
-            store.SetStatus(client);
+            store.SendValue(client, new TimedValueItem(DateTime.UtcNow, House, LeakSensor, new DoubleValue(0)));
+            store.DisconnectClient(client);
             AlarmAccessManager.GetInstance().SetSiteAccess(sheet, new Dictionary<GuidPairKey, bool>());
         }
     }
@@ -71,7 +71,7 @@ public class AlarmTests
     public void TheAlarmSheetSetsItsChannelByValueAndBySwitch()
     {
         ServerResponse page;
-        int sheet = AlarmAccessManager.GetInstance().GetAlarmByName("admin").GetRetryCount();
+        int sheet = AlarmAccessManager.GetInstance().GetAlarmByName("admin").GetId();
         AlarmAccessManager.GetInstance().SetSiteAccess(sheet, new Dictionary<GuidPairKey, bool> { { new GuidPairKey(House, LeakAlarm), false } });
         JobsBrowser browser = new JobsBrowser("admin", "secret", 800, 600, out page);
         JobsBrowser watcher = new JobsBrowser("admin", "secret", 800, 600, out page);
@@ -95,7 +95,7 @@ public class AlarmTests
         ISessionContext context = JobsBrowser.Context();
         AlarmStore sheets = new AlarmStore(ConnectionFactory.GetConnection());
         sheets.AddSheet(new AlarmSheetConfig { SheetName = "gone" });
-        int gone = sheets.GetSheet("gone").GetRetryCount();
+        int gone = sheets.GetSheet("gone").GetId();
         AlarmAccessManager.GetInstance().SetSiteAccess(gone, new Dictionary<GuidPairKey, bool> { { new GuidPairKey(House, LeakAlarm), true } });
 
         Assert.True(AlarmSiteSynchronizer.GetInstance().SynchronizeSites(context));

@@ -19,8 +19,8 @@ public class ComponentTests
         DomOperationDefaults component = ComponentFactory.Instance.CreateComponent(key);
 
         Assert.Equal(type, component.GetType().Name);
-        component.FindItem(attribute).SetDisplayLabel(text);
-        Assert.Equal(text, component.FindItem(attribute).GetDisplayLabel());
+        component.FindItem(attribute).SetDisplayText(text);
+        Assert.Equal(text, component.FindItem(attribute).GetDisplayText());
         Assert.Null(ComponentFactory.Instance.CreateComponent("switch"));
     }
 

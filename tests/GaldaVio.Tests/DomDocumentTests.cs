@@ -52,7 +52,7 @@ public class DomDocumentTests
         page.Send("activate", "s1", "state", true);
         Assert.Single(page.TakeWrites());
 
-        Assert.True(group.IsValidIndex(0));
+        Assert.True(group.RemoveChildAt(0));
         page.Send("activate", "s1", "state", true);
         Assert.Empty(page.TakeWrites());
         Assert.Null(page.Document.FindElement("s1"));
@@ -61,8 +61,8 @@ public class DomDocumentTests
         group.AttachChild(light, "left");
         group.AddPlaceholder("right");
         Assert.True(System.Threading.Tasks.Task.Run(() => group.Clear()).Wait(5000));
-        Assert.Equal(0, group.GetCurrentIndex());
-        Assert.True(page.Document.IsValidIndex(0));
+        Assert.Equal(0, group.GetChildCount());
+        Assert.True(page.Document.RemoveChildAt(0));
         Assert.Null(page.Document.FindElement("g1"));
     }
     [Fact]

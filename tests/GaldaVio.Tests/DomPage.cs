@@ -23,10 +23,10 @@ internal sealed class DomPage
         AppConfiguration configuration = new AppConfiguration();
         configuration.SetRetryAttempts(3);
         configuration.SetExpiryMinutes(60);
-        context.SetNavigator(configuration);
-        context.SetLocale(WebRoot + Path.DirectorySeparatorChar);
-        context.SetTheme(locale);
-        context.SetPermissions(new HashSet<string>(Directory.GetDirectories(locale).Select(Path.GetFileName)));
+        context.SetAppConfiguration(configuration);
+        context.SetRootPath(WebRoot + Path.DirectorySeparatorChar);
+        context.SetCatalogDirectory(locale);
+        context.SetSupportedLanguages(new HashSet<string>(Directory.GetDirectories(locale).Select(Path.GetFileName)));
         IStringResolver resolver = new ServiceStringResolver("http://localhost/strings/main", "strings");
         context.SetRecordSets(new Dictionary<string, IRecordProperties> { { "main", new ItemLoader("main", "http://localhost/strings/main", WebRoot, resolver) } });
         Proxy = new ContextFactory().CreateView(context);
@@ -52,10 +52,10 @@ internal sealed class DomPage
     /// </summary>
     internal ElementNode Create(string key, string id, params string[] attributes)
     {
-        ElementNode element = Proxy.GetSchedule().CreateEs(key);
+        ElementNode element = Proxy.GetControlFactory().CreateEs(key);
         element.SetSettings(Proxy);
         element.Initialize();
-        element.FindItem("id").SetDisplayLabel(id);
+        element.FindItem("id").SetDisplayText(id);
         for (int i = 0; i < attributes.Length; i += 2)
         {
             DataField field = element.FindItem(attributes[i]);
@@ -65,7 +65,7 @@ internal sealed class DomPage
             }
             else
             {
-                field.SetDisplayLabel(attributes[i + 1]);
+                field.SetDisplayText(attributes[i + 1]);
             }
         }
         return element;
@@ -73,7 +73,7 @@ internal sealed class DomPage
 
     internal static void Bind(ElementNode element, string role, Guid domain, Guid item)
     {
-        ((IProjectController)element).PostDiagnostic(role, new TimedValueItem(default(DateTime), domain, item, null));
+        ((IProjectController)element).AddRegistration(role, new TimedValueItem(default(DateTime), domain, item, null));
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ internal sealed class DomPage
         DomOperationDefaults settings = ComponentFactory.Instance.CreateComponent(component);
         settings.SetSettings(Proxy);
         settings.SetName("component");
-        settings.FindItem(attribute).SetDisplayLabel(value);
+        settings.FindItem(attribute).SetDisplayText(value);
         operation.AddItem(settings);
         ((ItemCollection)setting.FindItem("texts")).AddItem(operation);
         return operation;
@@ -122,7 +122,7 @@ internal sealed class DomPage
             BlankRecord record = new BlankRecord(layout.GetSettingsField().GetCount().ToString());
             DomOperationDefaults settings = ComponentFactory.Instance.CreateComponent(component);
             settings.SetName("component");
-            settings.FindItem(attribute).SetDisplayLabel(value);
+            settings.FindItem(attribute).SetDisplayText(value);
             record.AddItem(settings);
             layout.GetSettingsField().AddItem(record);
         }
@@ -149,7 +149,7 @@ internal sealed class DomPage
     internal void Register(ElementNode element)
     {
         element.LoadAttributes();
-        Document.SetItemAt(element);
+        Document.AddChild(element);
     }
 
     /// <summary>

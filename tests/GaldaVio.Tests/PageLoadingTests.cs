@@ -34,9 +34,9 @@ public class PageLoadingTests
     private static object OpenCache(string basePath, int width, int height)
     {
         ISessionContext context = SessionManager.CreateContext(WebRoot);
-        context.SetTheme(Path.Combine(WebRoot, "locale"));
-        context.SetPermissions(new HashSet<string>());
-        context.GetConfiguration().Load();
+        context.SetCatalogDirectory(Path.Combine(WebRoot, "locale"));
+        context.SetSupportedLanguages(new HashSet<string>());
+        context.GetConfiguration().Start();
         RenderOptions screen = new RenderOptions();
         screen.ApplyValues(new Dictionary<string, string> { { "width", width.ToString() }, { "height", height.ToString() } });
         TileCache cache = new TileCache(basePath, screen, context.GetConfiguration().GetGate("Demo House"));

@@ -99,7 +99,7 @@ public class SceneScheduleTests
     {
         JobsBrowser browser = OpenLinkedPage();
         List<double> before = Series(browser);
-        JobsBrowser.Context().GetConfiguration().FindById(House).AddEntry(browser.Sub.GetClients()[House], new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(33.333)));
+        JobsBrowser.Context().GetConfiguration().FindById(House).SendValue(browser.Sub.GetClients()[House], new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(33.333)));
 
         List<double> after = Series(browser);
 
@@ -257,10 +257,10 @@ public class SceneScheduleTests
         JobsBrowser watcher = OpenLinkedPage();
         browser.Event("activate", "brightness", "state", true, "secondary", true);
         IJobStore store = JobsBrowser.Context().GetConfiguration().FindById(House);
-        int client = store.GetStatus();
+        int client = store.ConnectClient();
         try
         {
-            store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(20)));
+            store.SendValue(client, new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(20)));
             browser.AwaitValue("inspector", "labelText", value => value == "brightness");
 
             browser.Event("PairedChannelHost", "inspector", "primary", 30);
@@ -268,8 +268,8 @@ public class SceneScheduleTests
         }
         finally
         {
-            store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(40)));
-            store.SetStatus(client);
+            store.SendValue(client, new TimedValueItem(DateTime.UtcNow, House, Dimmer, new DoubleValue(40)));
+            store.DisconnectClient(client);
         }
     }
 

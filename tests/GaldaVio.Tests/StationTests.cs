@@ -25,16 +25,16 @@ public class StationTests
     private static ProcessManager Start()
     {
         ProcessManager manager = new ProcessManager();
-        manager.Load();
+        manager.Start();
         return manager;
     }
 
     // opens the domain's job store as a session does and connects a client subscribed to the items
     private static int Connect(IJobStore store, Guid domain, params Guid[] items)
     {
-        store.IsClosed();
-        int client = store.GetStatus();
-        store.SetKeys(client, new HashSet<GuidPairKey>(items.Select(item => new GuidPairKey(domain, item))));
+        store.Start();
+        int client = store.ConnectClient();
+        store.Subscribe(client, new HashSet<GuidPairKey>(items.Select(item => new GuidPairKey(domain, item))));
         return client;
     }
 
@@ -63,7 +63,7 @@ public class StationTests
 
     private static void Write(IJobStore store, int client, Guid domain, Guid item, ValueBase value)
     {
-        store.AddEntry(client, new TimedValueItem(DateTime.UtcNow, domain, item, value));
+        store.SendValue(client, new TimedValueItem(DateTime.UtcNow, domain, item, value));
     }
 
     [Fact]
@@ -82,8 +82,8 @@ public class StationTests
         Write(otherStore, Connect(otherStore, Office), Office, temperature, new DoubleValue(22.5));
         WaitFor(store, client, Number(temperature, 22.5));
         Assert.Same(store, manager.GetCurrent());
-        other.Save();
-        manager.Save();
+        other.Stop();
+        manager.Stop();
     }
 
     [Fact]
@@ -101,8 +101,8 @@ public class StationTests
         ProcessManager other = Start();
         IJobStore otherStore = other.FindById(House);
         WaitFor(otherStore, Connect(otherStore, House, Dimmer), Number(Dimmer, 63.5));
-        other.Save();
-        manager.Save();
+        other.Stop();
+        manager.Stop();
     }
 
     [Fact]
@@ -116,7 +116,7 @@ public class StationTests
         EsfCStation.GetLocal().SetAlarmState(House, Leak, true);
         WaitFor(store, client, entry => entry is TimedIdentifier && entry.GetKey().IsSamePair(new GuidPairKey(House, Leak)));
         EsfCStation.GetLocal().SetAlarmState(House, Leak, false);
-        manager.Save();
+        manager.Stop();
     }
 
     [Fact]
@@ -132,11 +132,11 @@ public class StationTests
         Assert.Contains(station, Values(stationListeners));
         Assert.Contains(domain, Values(domainListeners));
 
-        manager.Save();
+        manager.Stop();
 
         Assert.DoesNotContain(station, Values(stationListeners));
         Assert.DoesNotContain(domain, Values(domainListeners));
-        Assert.False(store.IsLocked());
+        Assert.False(store.IsStarted());
         Assert.True(manager.IsEmpty());
     }
 
@@ -163,7 +163,7 @@ public class StationTests
 
         List<TimedKey> read = WaitFor(store, client, Number(Dimmer, -2));
         Assert.DoesNotContain(read, entry => Number(Dimmer, -1)(entry));
-        manager.Save();
+        manager.Stop();
     }
 
     [Fact]
@@ -178,7 +178,7 @@ public class StationTests
 
         List<TimedKey> read = WaitFor(store, client, Number(Dimmer, 12.5));
         Assert.DoesNotContain(read, entry => entry.GetKey().GetSecondId() == Fan);
-        manager.Save();
+        manager.Stop();
     }
 
     [Theory]
@@ -204,21 +204,21 @@ public class StationTests
 
         WaitFor(store, client, ValueOf(item, received));
         Assert.Empty(store.GetErrors(client));
-        manager.Save();
+        manager.Stop();
     }
 
     [Fact]
     public void ListsTheStationUsersAndSitesAndPushesTheConfiguration()
     {
         ProcessManager manager = new ProcessManager();
-        Assert.Empty(manager.GetNames());
-        manager.Load();
+        Assert.Empty(manager.GetProjectPaths());
+        manager.Start();
 
-        Assert.Equal(new[] { "admin", "operator" }, manager.ListKeys());
-        Assert.Equal(2, manager.GetNames().Count(path => path.EndsWith("VisProjects/DemoHouse") || path.EndsWith("VisProjects/Office")));
-        Assert.Equal("op123", manager.Translate("operator"));
+        Assert.Equal(new[] { "admin", "operator" }, manager.GetUserNames());
+        Assert.Equal(2, manager.GetProjectPaths().Count(path => path.EndsWith("VisProjects/DemoHouse") || path.EndsWith("VisProjects/Office")));
+        Assert.Equal("op123", manager.GetUserPassword("operator"));
         manager.Configure(new ProcessConfiguration("47.37", "8.54"));
         Assert.Contains("\"Latitude\":\"47.37\"", EsfCStation.GetLocal().GetConfiguration(0));
-        manager.Save();
+        manager.Stop();
     }
 }

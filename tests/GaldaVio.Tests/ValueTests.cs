@@ -23,10 +23,10 @@ public class ValueTests
         int changes = 0;
         field.AddValueChangedHandler((sender, e) => changes++);
 
-        field.SetDisplayLabel(text);
-        field.SetDisplayLabel(text);
+        field.SetDisplayText(text);
+        field.SetDisplayText(text);
 
-        Assert.Equal(text, field.GetDisplayLabel());
+        Assert.Equal(text, field.GetDisplayText());
         Assert.Equal(1, changes);
         Assert.NotSame(value, field.GetValue());
     }
@@ -51,11 +51,11 @@ public class ValueTests
     public void BadTextLeavesTheFieldUnchanged()
     {
         DataField field = new DataField("level", new IntValue(3));
-        Assert.Throws<FormatException>(() => field.SetDisplayLabel("three"));
+        Assert.Throws<FormatException>(() => field.SetDisplayText("three"));
         Assert.Equal(3, field.GetIntValue());
 
         DataField flag = new DataField("flag", new BooleanValue());
-        Assert.Throws<FormatException>(() => flag.SetDisplayLabel("yes"));
+        Assert.Throws<FormatException>(() => flag.SetDisplayText("yes"));
         Assert.False(flag.GetBoolValue());
     }
 
@@ -82,7 +82,7 @@ public class ValueTests
 
         field.SetIntValue(9);
         Assert.Equal(0, field.GetIntValue());
-        Assert.Equal(ResourceStringTable.GetString(-386576582), field.GetDisplayLabel());
+        Assert.Equal(ResourceStringTable.GetString(-386576582), field.GetDisplayText());
     }
 
     [Fact]
@@ -97,7 +97,7 @@ public class ValueTests
 
         Assert.Equal(2, target.GetDoubleValue());
         Assert.Equal("new", target.GetLabel());
-        Assert.Equal(1, ((DoubleValue)raised.GetChangeSource()).GetValue());
+        Assert.Equal(1, ((DoubleValue)raised.GetOldValue()).GetValue());
         Assert.Throws<ArgumentException>(() => target.MergeFrom(new DataField("x", new IntValue(1))));
     }
 

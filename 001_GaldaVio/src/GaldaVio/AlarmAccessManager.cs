@@ -123,7 +123,7 @@ internal sealed class AlarmAccessManager
         {
             foreach (AlarmSheetConfig asi in items)
             {
-                asi.SetAlarmStates(alarmSitesDao.GetSites(asi.GetRetryCount()));
+                asi.SetAlarmStates(alarmSitesDao.GetSites(asi.GetId()));
             }
         }
         return items;
@@ -134,7 +134,7 @@ internal sealed class AlarmAccessManager
         AlarmSheetConfig _returnValue = alarmStore.GetSheetById(_sheetId);
         if (_returnValue != null)
         {
-            _returnValue.SetAlarmStates(alarmSitesDao.GetSites(_returnValue.GetRetryCount()));
+            _returnValue.SetAlarmStates(alarmSitesDao.GetSites(_returnValue.GetId()));
         }
         return _returnValue;
 
@@ -145,7 +145,7 @@ internal sealed class AlarmAccessManager
         AlarmSheetConfig _returnValue = alarmStore.GetSheet(_name);
         if (_returnValue != null)
         {
-            _returnValue.SetAlarmStates(alarmSitesDao.GetSites(_returnValue.GetRetryCount()));
+            _returnValue.SetAlarmStates(alarmSitesDao.GetSites(_returnValue.GetId()));
         }
         return _returnValue;
     }
@@ -169,7 +169,7 @@ internal sealed class AlarmAccessManager
     /// <returns></returns>
     internal bool DeleteAlarm(AlarmSheetConfig _alarmSite)
     {
-        alarmSitesDao.DeleteSite(_alarmSite.GetRetryCount());
+        alarmSitesDao.DeleteSite(_alarmSite.GetId());
         return alarmStore.DeleteSheet(_alarmSite.SheetName);
     }
 
@@ -181,7 +181,7 @@ internal sealed class AlarmAccessManager
         alarmStore.UpdateSheet(_alarmSite);
         if (_alarmSite.GetAlarmStates() != null)
         {
-            SetSiteAccess(_alarmSite.GetRetryCount(), _alarmSite.GetAlarmStates());
+            SetSiteAccess(_alarmSite.GetId(), _alarmSite.GetAlarmStates());
         }
     }
 

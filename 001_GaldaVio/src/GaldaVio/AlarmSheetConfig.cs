@@ -23,7 +23,7 @@ internal sealed class AlarmSheetConfig : IDisplayOptions
     /// <returns>
     ///    The id.
     /// </returns>
-    public int GetRetryCount()
+    public int GetId()
     {
         return this.id;
     }
@@ -34,7 +34,7 @@ internal sealed class AlarmSheetConfig : IDisplayOptions
     /// <param name='value'>
     ///    The id to set.
     /// </param>
-    public void SetRetryCount(int value)
+    public void SetId(int value)
     {
         this.id = value;
     }

@@ -514,26 +514,26 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
 
         for (int slot = 0; slot < SlotCount; slot++)
         {
-            parameters[string.Concat(ResourceStringTable.GetString(-386591740), slot)] = this.GetFdSet13()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591682), slot)] = this.GetFdSet14()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591649), slot)] = this.GetFdSet15()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591631), slot)] = this.GetFdSet11()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591647), slot)] = this.GetFdSet12()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591343), slot)] = this.GetFdSet01()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591356), slot)] = this.GetFdSet02()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591306), slot)] = this.GetFdSet03()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591319), slot)] = this.GetFdSet04()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591294), slot)] = this.GetFdSet05()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591244), slot)] = this.GetFdSet06()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591253), slot)] = this.GetFdSet07()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591484), slot)] = this.GetFdSet08()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591427), slot)] = this.GetFdSet09()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591442), slot)] = this.GetFdSet10()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591424), slot)] = this.GetFdSet20()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591370), slot)] = this.GetFdSet16()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591384), slot)] = this.GetFdSet17()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591078), slot)] = this.GetFdSet18()[slot].GetDisplayLabel();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591052), slot)] = this.GetFdSet19()[slot].GetDisplayLabel();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591740), slot)] = this.GetFdSet13()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591682), slot)] = this.GetFdSet14()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591649), slot)] = this.GetFdSet15()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591631), slot)] = this.GetFdSet11()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591647), slot)] = this.GetFdSet12()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591343), slot)] = this.GetFdSet01()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591356), slot)] = this.GetFdSet02()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591306), slot)] = this.GetFdSet03()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591319), slot)] = this.GetFdSet04()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591294), slot)] = this.GetFdSet05()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591244), slot)] = this.GetFdSet06()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591253), slot)] = this.GetFdSet07()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591484), slot)] = this.GetFdSet08()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591427), slot)] = this.GetFdSet09()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591442), slot)] = this.GetFdSet10()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591424), slot)] = this.GetFdSet20()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591370), slot)] = this.GetFdSet16()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591384), slot)] = this.GetFdSet17()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591078), slot)] = this.GetFdSet18()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591052), slot)] = this.GetFdSet19()[slot].GetDisplayText();
         }
 
         var children = parameters[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>;

@@ -36,7 +36,7 @@ internal sealed class AlarmSiteSynchronizer
 
         IList < String > sheetNames = CollectSheetNames ( sheets ) ;
 
-        IList < String > siteNames = session . GetConfiguration ( ) . ListKeys ( ) ;
+        IList < String > siteNames = session . GetConfiguration ( ) . GetUserNames ( ) ;
 
         if ( siteNames != null && siteNames . Count > 0 )
         {
@@ -100,7 +100,7 @@ internal sealed class AlarmSiteSynchronizer
         {
             if ( !siteNames.Contains ( sheetName ) )
             {
-                int sheetId = this.alarmStore.GetSheet ( sheetName ).GetRetryCount ( ) ;
+                int sheetId = this.alarmStore.GetSheet ( sheetName ).GetId ( ) ;
 
                 this . alarmSitesDao . DeleteSite ( sheetId ) ;
 

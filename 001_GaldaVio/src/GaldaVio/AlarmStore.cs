@@ -60,7 +60,7 @@ internal sealed class AlarmStore
     private static SQLiteParameter[] Parameters(AlarmSheetConfig sheet)
     {
         return new SQLiteParameter[] {
-            new SQLiteParameter("@id", sheet.GetRetryCount()),
+            new SQLiteParameter("@id", sheet.GetId()),
             new SQLiteParameter("@name", sheet.SheetName), new SQLiteParameter("@startSheet", sheet.StartSheet ?? string.Empty),
             new SQLiteParameter("@width", sheet.Width), new SQLiteParameter("@height", sheet.Height),
             new SQLiteParameter("@isPermanent", sheet.IsPermanent), new SQLiteParameter("@scaleType", sheet.ScaleType),
@@ -111,7 +111,7 @@ internal sealed class AlarmStore
         foreach (DataRow row in table.Rows)
         {
             AlarmSheetConfig sheet = new AlarmSheetConfig();
-            sheet.SetRetryCount(Convert.ToInt32(row[0]));
+            sheet.SetId(Convert.ToInt32(row[0]));
             sheet.SheetName = row[1].ToString();
             sheet.StartSheet = row[2].ToString();
             sheet.Width = Convert.ToInt32(row[3]);

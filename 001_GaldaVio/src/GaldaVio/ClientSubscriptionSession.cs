@@ -228,7 +228,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         LabeledModel labeled = args as LabeledModel;
         if (labeled != null)
         {
-            string command = labeled.GetLabel();
+            string command = labeled.GetCommand();
             if (command == ResourceStringTable.GetString(-386594327))
                 StopStreaming();
             else if (command == ResourceStringTable.GetString(-386594539))
@@ -407,11 +407,11 @@ internal sealed class ClientSubscriptionSession : ControlBase
             keys.Add(redundancyKey);
             if (redundancyKey.GetSecondId() == Guid.Empty)
             {
-                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, key.GetFirstId(), key.GetSecondId()));
+                BindingRegistry.AddRegistration(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, key.GetFirstId(), key.GetSecondId()));
             }
             else
             {
-                BindingRegistry.PostDiagnostic(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, redundancyKey.GetFirstId(), redundancyKey.GetSecondId()));
+                BindingRegistry.AddRegistration(ResourceStringTable.GetString(-386594497), new TimedKey(DateTime.Now, redundancyKey.GetFirstId(), redundancyKey.GetSecondId()));
             }
         }
     }

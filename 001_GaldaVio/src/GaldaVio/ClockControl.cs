@@ -14,12 +14,12 @@ internal sealed class ClockControl : ElementNode, IProjectController
     public event EventHandler ProjectSaved;
     public event EventHandler ItemChanged;
 
-    public void AddProjectLoaded(EventHandler handler) { ProjectLoaded += handler; }
-    public void RemoveProjectLoaded(EventHandler handler) { ProjectLoaded -= handler; }
-    public void AddProjectSaved(EventHandler handler) { ProjectSaved += handler; }
-    public void RemoveProjectSaved(EventHandler handler) { ProjectSaved -= handler; }
-    public void AddItemChanged(EventHandler handler) { ItemChanged += handler; }
-    public void RemoveItemChanged(EventHandler handler) { ItemChanged -= handler; }
+    public void AddValueWritten(EventHandler handler) { ProjectLoaded += handler; }
+    public void RemoveValueWritten(EventHandler handler) { ProjectLoaded -= handler; }
+    public void AddStateChanged(EventHandler handler) { ProjectSaved += handler; }
+    public void RemoveStateChanged(EventHandler handler) { ProjectSaved -= handler; }
+    public void AddLayoutChanged(EventHandler handler) { ItemChanged += handler; }
+    public void RemoveLayoutChanged(EventHandler handler) { ItemChanged -= handler; }
 
     public ClockControl()
     {
@@ -143,9 +143,9 @@ internal sealed class ClockControl : ElementNode, IProjectController
         return store.IsSubscribedTo(key);
     }
 
-    public void PostDiagnostic(string name, TimedKey key)
+    public void AddRegistration(string name, TimedKey key)
     {
-        store.PostDiagnostic(name, key);
+        store.AddRegistration(name, key);
     }
 
     public IList<TimedKey> GetDiagnostics(string name)

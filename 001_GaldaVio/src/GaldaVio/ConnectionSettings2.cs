@@ -10,12 +10,12 @@ internal sealed class ConnectionSettings2 : IDisplayOptions
     {
     }
 
-    public int GetRetryCount()
+    public int GetId()
     {
         return id;
     }
 
-    public void SetRetryCount(int value)
+    public void SetId(int value)
     {
         id = value;
     }

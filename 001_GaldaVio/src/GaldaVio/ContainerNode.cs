@@ -22,17 +22,17 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		AddItem(GetChildren());
 	}
 
-	public TextStyle ResolveStorage()
+	public TextStyle GetTextStyle()
 	{
 		return GetListGroup();
 	}
 
-	public ThemeOptions ResolveNetwork()
+	public ThemeOptions GetThemeOptions()
 	{
 		return GetLayerGroup();
 	}
 
-	public ReportSettings ResolveLogger()
+	public ReportSettings GetReportSettings()
 	{
 		return GetSlotGroup();
 	}
@@ -47,7 +47,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		children = collection;
 	}
 
-	public void AddValueChanged(EventHandler handler)
+	public void AddChildAdded(EventHandler handler)
 	{
 		EventHandler current = childAdded;
 		EventHandler previous;
@@ -60,7 +60,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		while (current != previous);
 	}
 
-	public void RemoveValueChanged(EventHandler handler)
+	public void RemoveChildAdded(EventHandler handler)
 	{
 		EventHandler current = childAdded;
 		EventHandler previous;
@@ -118,7 +118,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 			NumericSlot6().SetIntValue(NumericSlot10().GetIntValue());
 			NumericSlot10().SetIntValue(0);
 		}
-		for (int k = 0; k < GetCurrentIndex(); k++)
+		for (int k = 0; k < GetChildCount(); k++)
 		{
 			ElementNode child = GetItemAt(k);
 			if (child != null)
@@ -131,7 +131,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	internal override void Add2()
 	{
 		base.Add2();
-		for (int i = 0; i < GetCurrentIndex(); i++)
+		for (int i = 0; i < GetChildCount(); i++)
 		{
 			ElementNode child = GetItemAt(i);
 			if (child != null)
@@ -144,7 +144,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	internal override void Remove()
 	{
 		base.Remove();
-		for (int i = 0; i < GetCurrentIndex(); i++)
+		for (int i = 0; i < GetChildCount(); i++)
 		{
 			ElementNode child = GetItemAt(i);
 			if (child != null)
@@ -157,7 +157,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	internal override void GoLive()
 	{
 		base.GoLive();
-		for (int i = 0; i < GetCurrentIndex(); i++)
+		for (int i = 0; i < GetChildCount(); i++)
 		{
 			ElementNode child = GetItemAt(i);
 			if (child != null)
@@ -170,7 +170,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	internal override void Dispose()
 	{
 		base.Dispose();
-		for (int i = 0; i < GetCurrentIndex(); i++)
+		for (int i = 0; i < GetChildCount(); i++)
 		{
 			ElementNode child = GetItemAt(i);
 			if (child != null)
@@ -180,7 +180,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		}
 	}
 
-	public int GetCurrentIndex()
+	public int GetChildCount()
 	{
 		return GetChildren().GetCount();
 	}
@@ -196,7 +196,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		return child;
 	}
 
-	public void SetItemAt(ElementNode child)
+	public void AddChild(ElementNode child)
 	{
 		AttachChild(child, child.GetName());
 	}
@@ -231,7 +231,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		childAdded(this, args);
 	}
 
-	public bool IsValidIndex(int index)
+	public bool RemoveChildAt(int index)
 	{
 		bool result = false;
 		OwnedNode entry = GetChildren()[index] as OwnedNode;
@@ -253,7 +253,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	{
 		while (GetChildren().GetCount() > 0)
 		{
-			IsValidIndex(GetChildren().GetCount() - 1);
+			RemoveChildAt(GetChildren().GetCount() - 1);
 		}
 	}
 
@@ -311,7 +311,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 
 	internal virtual void AddChildDescriptions(ClientDomOperation operation)
 	{
-		for (int index = 0; index < GetCurrentIndex(); index++)
+		for (int index = 0; index < GetChildCount(); index++)
 		{
 			ElementNode child = GetItemAt(index);
 			if (child != null)
@@ -329,7 +329,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	internal override void AcceptVisitor(IDeviceCommandSink sink, int depth)
 	{
 		base.AcceptVisitor(sink, depth);
-		for (int index = 0; index < GetCurrentIndex(); index++)
+		for (int index = 0; index < GetChildCount(); index++)
 		{
 			ElementNode child = GetItemAt(index);
 			if (child != null)

@@ -164,9 +164,9 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
             for ( int index = 0 ; index < 2 ; index ++ )
             {
-                result [ ResourceStringTable.GetString ( -386593887 ) + index ] = GetSecondaryChannels ( ) [ index ].GetDisplayLabel ( ) ;
+                result [ ResourceStringTable.GetString ( -386593887 ) + index ] = GetSecondaryChannels ( ) [ index ].GetDisplayText ( ) ;
 
-                result [ ResourceStringTable.GetString ( -386593874 ) + index ] = GetPrimaryChannels ( ) [ index ].GetDisplayLabel ( ) ;
+                result [ ResourceStringTable.GetString ( -386593874 ) + index ] = GetPrimaryChannels ( ) [ index ].GetDisplayText ( ) ;
             }
 
             IList < IDictionary < string , object > > items ;
@@ -344,7 +344,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
             {
                 created [ index ] = new NumericTextField ( prefix + ResourceStringTable.GetString ( -386573846 ) + index ) ;
 
-                created [ index ]. GetTextValue ( ) . SetDirty ( true ) ;
+                created [ index ]. GetStyleField ( ) . SetDirty ( true ) ;
             }
 
             return created ;

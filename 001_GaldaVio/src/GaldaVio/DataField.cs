@@ -217,7 +217,7 @@ internal class DataField : ValueBase
     /// <summary>
     /// ラベル変更時のイベント処理を登録します。
     /// </summary>
-    internal void AddNameChangedHandler(EventHandler handler)
+    internal void AddLabelChangedHandler(EventHandler handler)
     {
         EventHandler current = this._labelChanged;
         EventHandler expected;
@@ -232,7 +232,7 @@ internal class DataField : ValueBase
     /// <summary>
     /// ラベル変更時のイベント処理を解除します。
     /// </summary>
-    internal void RemoveNameChangedHandler(EventHandler handler)
+    internal void RemoveLabelChangedHandler(EventHandler handler)
     {
         EventHandler current = this._labelChanged;
         EventHandler expected;
@@ -471,7 +471,7 @@ internal class DataField : ValueBase
         return true;
     }
 
-    internal string GetDisplayLabel()
+    internal string GetDisplayText()
     {
         if (!this.IsContainer())
         {
@@ -484,7 +484,7 @@ internal class DataField : ValueBase
         throw new InvalidOperationException(ResourceStringTable.GetString(-386577925) + this.GetName() + ResourceStringTable.GetString(-386578159));
     }
 
-    internal void SetDisplayLabel(string text)
+    internal void SetDisplayText(string text)
     {
         if (!this.IsContainer())
         {

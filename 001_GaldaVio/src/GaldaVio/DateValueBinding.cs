@@ -15,12 +15,12 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
     public event EventHandler ProjectSaved;
     public event EventHandler ItemChanged;
 
-    public void AddProjectLoaded(EventHandler handler) { ProjectLoaded += handler; }
-    public void RemoveProjectLoaded(EventHandler handler) { ProjectLoaded -= handler; }
-    public void AddProjectSaved(EventHandler handler) { ProjectSaved += handler; }
-    public void RemoveProjectSaved(EventHandler handler) { ProjectSaved -= handler; }
-    public void AddItemChanged(EventHandler handler) { ItemChanged += handler; }
-    public void RemoveItemChanged(EventHandler handler) { ItemChanged -= handler; }
+    public void AddValueWritten(EventHandler handler) { ProjectLoaded += handler; }
+    public void RemoveValueWritten(EventHandler handler) { ProjectLoaded -= handler; }
+    public void AddStateChanged(EventHandler handler) { ProjectSaved += handler; }
+    public void RemoveStateChanged(EventHandler handler) { ProjectSaved -= handler; }
+    public void AddLayoutChanged(EventHandler handler) { ItemChanged += handler; }
+    public void RemoveLayoutChanged(EventHandler handler) { ItemChanged -= handler; }
 
     public DateValueBinding()
     {
@@ -154,9 +154,9 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         return registry.IsSubscribedTo(key);
     }
 
-    public void PostDiagnostic(string name, TimedKey key)
+    public void AddRegistration(string name, TimedKey key)
     {
-        registry.PostDiagnostic(name, key);
+        registry.AddRegistration(name, key);
     }
 
     public IList<TimedKey> GetKeys(string name)

@@ -41,12 +41,12 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
 
     private static readonly ILog log = LogManager.GetLogger(typeof(DeviceSetupPage));
 
-    public void AddProjectLoaded(EventHandler handler)
+    public void AddValueWritten(EventHandler handler)
     {
         _projectLoaded += handler;
     }
 
-    public void RemoveProjectLoaded(EventHandler handler)
+    public void RemoveValueWritten(EventHandler handler)
     {
         _projectLoaded -= handler;
     }
@@ -146,16 +146,16 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
     {
         IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
         dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590755));
-        dictionary.Add(GetBrightnessValue().GetName(), GetBrightnessValue().GetDisplayLabel());
+        dictionary.Add(GetBrightnessValue().GetName(), GetBrightnessValue().GetDisplayText());
         dictionary.Add(GetEnabledValue().GetName(), GetEnabledValue().GetBoolValue());
-        dictionary.Add(GetLabelValue().GetName(), GetLabelValue().GetDisplayLabel());
+        dictionary.Add(GetLabelValue().GetName(), GetLabelValue().GetDisplayText());
         IDictionary<string, object> status = (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>)
             .FirstOrDefault(entry => entry[ResourceStringTable.GetString(-386575970)] as string == ResourceStringTable.GetString(-386573988));
         if (status != null && _defaults != null)
         {
-            status.Add(ResourceStringTable.GetString(-386590771), _defaults.FindItem(ResourceStringTable.GetString(-386574725)).GetDisplayLabel());
-            status.Add(ResourceStringTable.GetString(-386590749), _defaults.FindItem(ResourceStringTable.GetString(-386566835)).GetDisplayLabel());
-            status.Add(ResourceStringTable.GetString(-386590953), _defaults.FindItem(ResourceStringTable.GetString(-386567100)).GetDisplayLabel());
+            status.Add(ResourceStringTable.GetString(-386590771), _defaults.FindItem(ResourceStringTable.GetString(-386574725)).GetDisplayText());
+            status.Add(ResourceStringTable.GetString(-386590749), _defaults.FindItem(ResourceStringTable.GetString(-386566835)).GetDisplayText());
+            status.Add(ResourceStringTable.GetString(-386590953), _defaults.FindItem(ResourceStringTable.GetString(-386567100)).GetDisplayText());
         }
         return dictionary;
     }
@@ -175,9 +175,9 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         return store.GetRegistrations(name);
     }
 
-    public void PostDiagnostic(string name, TimedKey key)
+    public void AddRegistration(string name, TimedKey key)
     {
-        store.PostDiagnostic(name, key);
+        store.AddRegistration(name, key);
     }
 
     public string GetDataPointName(GuidPairKey key)
@@ -234,7 +234,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
                 }
                 else
                 {
-                    GetListGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayLabel(text);
+                    GetListGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayText(text);
                 }
                 store.SetDirty(false);
                 Reset();
@@ -264,22 +264,22 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
     {
     }
 
-    public void AddProjectSaved(EventHandler handler)
+    public void AddStateChanged(EventHandler handler)
     {
         _projectSaved += handler;
     }
 
-    public void RemoveProjectSaved(EventHandler handler)
+    public void RemoveStateChanged(EventHandler handler)
     {
         _projectSaved -= handler;
     }
 
-    public void AddItemChanged(EventHandler handler)
+    public void AddLayoutChanged(EventHandler handler)
     {
         _itemChanged += handler;
     }
 
-    public void RemoveItemChanged(EventHandler handler)
+    public void RemoveLayoutChanged(EventHandler handler)
     {
         _itemChanged -= handler;
     }

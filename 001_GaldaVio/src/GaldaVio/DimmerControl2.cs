@@ -142,9 +142,9 @@ internal sealed class DimmerControl2 : ModeControl
 
             result . Add ( ResourceStringTable.GetString ( -386566217 ) , BindingRegistry.GetMaximum ( ) ) ;
 
-            result [ ResourceStringTable.GetString ( -386564152 ) ] = levelField . GetDisplayLabel ( ) ;
+            result [ ResourceStringTable.GetString ( -386564152 ) ] = levelField . GetDisplayText ( ) ;
 
-            result [ ResourceStringTable.GetString ( -386576855 ) ] = ratioField . GetDisplayLabel ( ) ;
+            result [ ResourceStringTable.GetString ( -386576855 ) ] = ratioField . GetDisplayText ( ) ;
 
             return result ;
         }

@@ -33,7 +33,7 @@ internal sealed class DimmerController : ControlBase
             }
             maxPosition = 2 * GetStep();
             FieldChangedEventArgs2 changed = e as FieldChangedEventArgs2;
-            double offset = position - (changed.GetChangeSource() as IntValue).GetValue();
+            double offset = position - (changed.GetOldValue() as IntValue).GetValue();
             SetPosition(offset + GetStep());
         }));
         SetScaleSetting(new DataField(ResourceStringTable.GetString(-386589626), new DoubleValue(1d)));

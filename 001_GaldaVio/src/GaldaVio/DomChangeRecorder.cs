@@ -66,7 +66,7 @@ internal sealed class DomChangeRecorder
         ItemCollection node = field.GetOwner();
         data.Add(ResourceStringTable.GetString(-386500801), node == null || node == element ? string.Empty : node.GetName());
         data.Add(ResourceStringTable.GetString(-386572628), field.GetName());
-        data.Add(ResourceStringTable.GetString(-386500802), field.GetDisplayLabel());
+        data.Add(ResourceStringTable.GetString(-386500802), field.GetDisplayText());
         Record(-386500780, data);
     }
 
@@ -200,7 +200,7 @@ internal sealed class DomChangeRecorder
         if (field != null)
         {
             data.Add(ResourceStringTable.GetString(-386572628), field.GetName());
-            data.Add(ResourceStringTable.GetString(-386500802), field.GetDisplayLabel());
+            data.Add(ResourceStringTable.GetString(-386500802), field.GetDisplayText());
         }
         Record(-386500800, data);
     }

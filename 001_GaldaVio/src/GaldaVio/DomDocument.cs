@@ -47,9 +47,9 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     internal DomDocument()
     {
         SetTextStyle(new TextStyle(ResourceStringTable.GetString(-386579954)));
-        AddItem(ResolveStorage());
+        AddItem(GetTextStyle());
         SetThemeOptions(new ThemeOptions(ResourceStringTable.GetString(-386579739)));
-        AddItem(ResolveNetwork());
+        AddItem(GetThemeOptions());
         SetChildren(new ItemCollection(false));
         GetChildren().SetName(ResourceStringTable.GetString(-386566281));
         AddItem(GetChildren());
@@ -73,7 +73,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         pageKeyField = node;
     }
 
-    public TextStyle ResolveStorage()
+    public TextStyle GetTextStyle()
     {
         return textStyle;
     }
@@ -83,7 +83,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         textStyle = style;
     }
 
-    public ThemeOptions ResolveNetwork()
+    public ThemeOptions GetThemeOptions()
     {
         return themeOptions;
     }
@@ -93,7 +93,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         themeOptions = options;
     }
 
-    public ReportSettings ResolveLogger()
+    public ReportSettings GetReportSettings()
     {
         return null;
     }
@@ -125,12 +125,12 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     #endregion
 
     #region Events
-    public void AddValueChanged(EventHandler handler)
+    public void AddChildAdded(EventHandler handler)
     {
         childAdded += handler;
     }
 
-    public void RemoveValueChanged(EventHandler handler)
+    public void RemoveChildAdded(EventHandler handler)
     {
         childAdded -= handler;
     }
@@ -220,42 +220,42 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     internal override void Initialize()
     {
         base.Initialize();
-        ResolveNetwork().SetSettings(owner);
-        ResolveStorage().SetSettings(owner);
-        ResolveNetwork().Initialize();
-        ResolveStorage().Initialize();
+        GetThemeOptions().SetSettings(owner);
+        GetTextStyle().SetSettings(owner);
+        GetThemeOptions().Initialize();
+        GetTextStyle().Initialize();
     }
 
     internal override void LoadAttributes()
     {
         base.LoadAttributes();
-        ResolveNetwork().LoadAttributes();
-        ResolveStorage().LoadAttributes();
+        GetThemeOptions().LoadAttributes();
+        GetTextStyle().LoadAttributes();
     }
 
     internal override void Add2()
     {
         base.Add2();
-        ResolveNetwork().Add2();
-        ResolveStorage().Add2();
+        GetThemeOptions().Add2();
+        GetTextStyle().Add2();
     }
 
     internal override void Remove()
     {
         base.Remove();
-        ResolveNetwork().Remove();
-        ResolveStorage().Remove();
+        GetThemeOptions().Remove();
+        GetTextStyle().Remove();
     }
 
     internal override void GoLive()
     {
         base.GoLive();
-        for (int i = 0; i < GetCurrentIndex(); i++)
+        for (int i = 0; i < GetChildCount(); i++)
         {
             GetItemAt(i).GoLive();
         }
-        ResolveNetwork().GoLive();
-        ResolveStorage().GoLive();
+        GetThemeOptions().GoLive();
+        GetTextStyle().GoLive();
         GetDocumentSite().SetExpiryTicks(DateTime.Now.Ticks);
         GetDocumentSite().SetIsLocked(false);
     }
@@ -263,17 +263,17 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     internal override void Dispose()
     {
         base.Dispose();
-        for (int i = 0; i < GetCurrentIndex(); i++)
+        for (int i = 0; i < GetChildCount(); i++)
         {
             GetItemAt(i).Dispose();
         }
-        ResolveNetwork().Dispose();
-        ResolveStorage().Dispose();
+        GetThemeOptions().Dispose();
+        GetTextStyle().Dispose();
     }
     #endregion
 
     #region Elements
-    public int GetCurrentIndex()
+    public int GetChildCount()
     {
         return GetChildren().GetCount();
     }
@@ -290,7 +290,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         return element;
     }
 
-    public void SetItemAt(ElementNode element)
+    public void AddChild(ElementNode element)
     {
         GetChildren().AddItem(element);
         element.SetParent(this);
@@ -299,7 +299,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         RegisterElement(this, new ItemEventArgs(element));
     }
 
-    public bool IsValidIndex(int index)
+    public bool RemoveChildAt(int index)
     {
         bool result = false;
         ElementNode element = GetChildren()[index] as ElementNode;
@@ -333,16 +333,16 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         }
         if (element is IProjectController)
         {
-            (element as IProjectController).AddProjectLoaded(new EventHandler(RelayValueChanged));
-            (element as IProjectController).AddProjectSaved(new EventHandler(RelayStateChanged));
-            (element as IProjectController).AddItemChanged(new EventHandler(RelayLayoutChanged));
+            (element as IProjectController).AddValueWritten(new EventHandler(RelayValueChanged));
+            (element as IProjectController).AddStateChanged(new EventHandler(RelayStateChanged));
+            (element as IProjectController).AddLayoutChanged(new EventHandler(RelayLayoutChanged));
         }
         if (element is IEventSource)
         {
             IEventSource source = element as IEventSource;
-            source.AddValueChanged(new EventHandler(OnChildAdded));
+            source.AddChildAdded(new EventHandler(OnChildAdded));
             source.AddItemRemoved(new EventHandler(OnChildRemoved));
-            for (int i = 0; i < source.GetCurrentIndex(); i++)
+            for (int i = 0; i < source.GetChildCount(); i++)
             {
                 ElementNode child = source.GetItemAt(i);
                 if (child != null)
@@ -393,16 +393,16 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         }
         if (element is IProjectController)
         {
-            (element as IProjectController).RemoveProjectLoaded(new EventHandler(RelayValueChanged));
-            (element as IProjectController).RemoveProjectSaved(new EventHandler(RelayStateChanged));
-            (element as IProjectController).RemoveItemChanged(new EventHandler(RelayLayoutChanged));
+            (element as IProjectController).RemoveValueWritten(new EventHandler(RelayValueChanged));
+            (element as IProjectController).RemoveStateChanged(new EventHandler(RelayStateChanged));
+            (element as IProjectController).RemoveLayoutChanged(new EventHandler(RelayLayoutChanged));
         }
         if (element is IEventSource)
         {
             IEventSource source = element as IEventSource;
-            source.RemoveValueChanged(new EventHandler(OnChildAdded));
+            source.RemoveChildAdded(new EventHandler(OnChildAdded));
             source.RemoveItemRemoved(new EventHandler(OnChildRemoved));
-            for (int i = 0; i < source.GetCurrentIndex(); i++)
+            for (int i = 0; i < source.GetChildCount(); i++)
             {
                 ElementNode child = source.GetItemAt(i);
                 if (child != null)
@@ -441,7 +441,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         if (element is IEventSource)
         {
             IEventSource source = element as IEventSource;
-            for (int i = 0; i < source.GetCurrentIndex(); i++)
+            for (int i = 0; i < source.GetChildCount(); i++)
             {
                 ElementNode child = source.GetItemAt(i);
                 if (child != null)
@@ -470,7 +470,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         if (element is IEventSource)
         {
             IEventSource source = element as IEventSource;
-            for (int i = 0; i < source.GetCurrentIndex(); i++)
+            for (int i = 0; i < source.GetChildCount(); i++)
             {
                 ElementNode child = source.GetItemAt(i);
                 if (child != null)
@@ -486,7 +486,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     internal IList<ClientDomOperation> BuildClientOperations()
     {
         IList<ClientDomOperation> operations = ClientDomOperation.CreateWithEmptyData(ResourceStringTable.GetString(-386567522));
-        for (int i = 0; i < GetCurrentIndex(); i++)
+        for (int i = 0; i < GetChildCount(); i++)
         {
             ElementNode element = GetItemAt(i);
             if (element != null)
@@ -502,8 +502,8 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         IList<IDictionary<string, object>> nodes = new List<IDictionary<string, object>>();
         data.Add(ResourceStringTable.GetString(-386566281), nodes);
         documentOperation.Data.Add(data);
-        nodes.Add(ElementNode.CreateNodeDictionary(ResolveNetwork()));
-        nodes.Add(ElementNode.CreateNodeDictionary(ResolveStorage()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetThemeOptions()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetTextStyle()));
         operations.Add(documentOperation);
         return operations;
     }
@@ -692,7 +692,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     internal void RouteToElement(object sender, ValueChangeArgs args)
     {
         ElementNode element = null;
-        if (elements.TryGetValue(args.GetValueText(), out element))
+        if (elements.TryGetValue(args.GetId(), out element))
         {
             element.Accepts(sender, args);
         }
@@ -1039,7 +1039,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             AddScale(settings, language);
             IDictionary<string, string> attributes = new Dictionary<string, string>();
             attributes.Add(ResourceStringTable.GetString(-386575970), view.GetCaption());
-            attributes.Add(ResourceStringTable.GetString(-386569152), ErrorMessages.GetMessage01());
+            attributes.Add(ResourceStringTable.GetString(-386569152), ErrorMessages.GetSheetTitle());
             AddBasePath(attributes, view.GetValueSetting().GetStringValue());
             AddResourceLocations(attributes, language);
             attributes.Add(ResourceStringTable.GetString(-386568713), view.GetThirdLabel().GetCaptionValue());
@@ -1092,7 +1092,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         AddScale(settings, language);
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
-        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayLabel());
+        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         AddBasePath(attributes, panel.GetTitleSetting().GetStringValue());
         AddResourceLocations(attributes, language);
         attributes.Add(ResourceStringTable.GetString(-386578625), panel.GetHeaderLabel().GetCaptionValue());
@@ -1159,7 +1159,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         AddScale(settings, language);
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
-        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayLabel());
+        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         AddBasePath(attributes, panel.GetNameField().GetStringValue());
         AddResourceLocations(attributes, language);
         attributes.Add(ResourceStringTable.GetString(-386578625), panel.GetPrimaryOptions().GetCaptionValue());
@@ -1237,7 +1237,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         AddScale(settings, language);
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         attributes.Add(ResourceStringTable.GetString(-386575970), session.GetCaption());
-        attributes.Add(ResourceStringTable.GetString(-386569152), session.GetHeader().GetTitleField().GetDisplayLabel());
+        attributes.Add(ResourceStringTable.GetString(-386569152), session.GetHeader().GetTitleField().GetDisplayText());
         AddBasePath(attributes, session.GetNameSetting().GetStringValue());
         AddResourceLocations(attributes, language);
         attributes.Add(ResourceStringTable.GetString(-386578625), session.GetLeftColumn().GetCaptionValue());
@@ -1297,7 +1297,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         string language = view.GetDataStore().GetLanguage();
         attributes.Add(ResourceStringTable.GetString(-386575970), view.GetCaption());
-        attributes.Add(ResourceStringTable.GetString(-386569152), view.GetHeader().GetTitleField().GetDisplayLabel());
+        attributes.Add(ResourceStringTable.GetString(-386569152), view.GetHeader().GetTitleField().GetDisplayText());
         attributes.Add(ResourceStringTable.GetString(-386569137), owner.GetResourceProvider().GetBasePath());
         AddResourceLocations(attributes, language);
         attributes.Add(ResourceStringTable.GetString(-386578625), view.GetLabelItem().GetCaptionValue());
@@ -1374,7 +1374,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         string language = panel.GetDataStore().GetLanguage();
         attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
-        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayLabel());
+        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         attributes.Add(ResourceStringTable.GetString(-386569137), owner.GetResourceProvider().GetBasePath());
         AddResourceLocations(attributes, language);
         attributes.Add(ResourceStringTable.GetString(-386566569), language);
@@ -1392,7 +1392,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         string language = panel.GetDataStore().GetLanguage();
         attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
-        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayLabel());
+        attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         attributes.Add(ResourceStringTable.GetString(-386569137), owner.GetResourceProvider().GetBasePath());
         AddResourceLocations(attributes, language);
         attributes.Add(ResourceStringTable.GetString(-386566569), language);
@@ -1425,7 +1425,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             {
                 try
                 {
-                    field.SetDisplayLabel(label);
+                    field.SetDisplayText(label);
                 }
                 catch (Exception ex)
                 {
@@ -1460,7 +1460,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             {
                 try
                 {
-                    field.SetDisplayLabel(value);
+                    field.SetDisplayText(value);
                 }
                 catch (Exception ex)
                 {
@@ -1484,7 +1484,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             AddScale(settings, language);
             IDictionary<string, string> attributes = new Dictionary<string, string>();
             attributes.Add(ResourceStringTable.GetString(-386575970), view.GetCaption());
-            attributes.Add(ResourceStringTable.GetString(-386569152), view.GetHeader().GetTitleField().GetDisplayLabel());
+            attributes.Add(ResourceStringTable.GetString(-386569152), view.GetHeader().GetTitleField().GetDisplayText());
             AddBasePath(attributes, view.GetValueSetting().GetStringValue());
             AddResourceLocations(attributes, language);
             attributes.Add(ResourceStringTable.GetString(-386578625), view.GetFirstLabel().GetCaptionValue());
@@ -1566,7 +1566,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
 
     internal void VisitChildren(IDeviceCommandSink sink, int depth)
     {
-        for (int i = 0; i < GetCurrentIndex(); i++)
+        for (int i = 0; i < GetChildCount(); i++)
         {
             GetItemAt(i).AcceptVisitor(sink, depth);
         }

@@ -223,12 +223,12 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         RemoveDisabledChildren();
         IDictionary<string, object> result = base.BuildClientDictionary(operation);
         result.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386566390));
-        result.Add(GetPrimaryFlag().GetName(), GetPrimaryFlag().GetDisplayLabel());
-        result.Add(GetSecondaryFlag().GetName(), GetSecondaryFlag().GetDisplayLabel());
-        result.Add(GetThirdFlag().GetName(), GetThirdFlag().GetDisplayLabel());
-        result.Add(GetFourthFlag().GetName(), GetFourthFlag().GetDisplayLabel());
-        result.Add(GetFifthFlag().GetName(), GetFifthFlag().GetDisplayLabel());
-        result.Add(ResourceStringTable.GetString(-386566340), GetSixthFlag().GetDisplayLabel());
+        result.Add(GetPrimaryFlag().GetName(), GetPrimaryFlag().GetDisplayText());
+        result.Add(GetSecondaryFlag().GetName(), GetSecondaryFlag().GetDisplayText());
+        result.Add(GetThirdFlag().GetName(), GetThirdFlag().GetDisplayText());
+        result.Add(GetFourthFlag().GetName(), GetFourthFlag().GetDisplayText());
+        result.Add(GetFifthFlag().GetName(), GetFifthFlag().GetDisplayText());
+        result.Add(ResourceStringTable.GetString(-386566340), GetSixthFlag().GetDisplayText());
         return result;
     }
 

@@ -55,7 +55,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         SetValueField(new DataField(ResourceStringTable.GetString(-386590072), new StringValue()));
         AddItem(GetDataField());
         SetCompact(true);
-        core.AddProjectLoaded(RaiseChanged);
+        core.AddValueWritten(RaiseChanged);
     }
 
     /// <summary>
@@ -206,12 +206,12 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         ApplyStringValue(GetViewSettings(), name, value);
     }
 
-    public void AddProjectLoaded(EventHandler handler)
+    public void AddValueWritten(EventHandler handler)
     {
         projectLoaded += handler;
     }
 
-    public void RemoveProjectLoaded(EventHandler handler)
+    public void RemoveValueWritten(EventHandler handler)
     {
         projectLoaded -= handler;
     }
@@ -221,9 +221,9 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         return core.IsSubscribedTo(key);
     }
 
-    public void PostDiagnostic(string message, TimedKey key)
+    public void AddRegistration(string message, TimedKey key)
     {
-        core.PostDiagnostic(message, key);
+        core.AddRegistration(message, key);
     }
 
     public IList<TimedKey> GetDiagnostics(string name)
@@ -289,22 +289,22 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         projectLoaded?.Invoke(sender, e);
     }
 
-    public void AddProjectSaved(EventHandler handler)
+    public void AddStateChanged(EventHandler handler)
     {
         projectSaved += handler;
     }
 
-    public void RemoveProjectSaved(EventHandler handler)
+    public void RemoveStateChanged(EventHandler handler)
     {
         projectSaved -= handler;
     }
 
-    public void AddItemChanged(EventHandler handler)
+    public void AddLayoutChanged(EventHandler handler)
     {
         itemChanged += handler;
     }
 
-    public void RemoveItemChanged(EventHandler handler)
+    public void RemoveLayoutChanged(EventHandler handler)
     {
         itemChanged -= handler;
     }

@@ -79,13 +79,13 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		switch (reason)
 		{
 			case 1:
-				msg = ErrorMessages.GetMessage09();
+				msg = ErrorMessages.GetLoginFailed();
 				break;
 			case 2:
-				msg = ErrorMessages.GetMessage02();
+				msg = ErrorMessages.GetMaxSessions();
 				break;
 			default:
-				msg = ErrorMessages.GetMessage07();
+				msg = ErrorMessages.GetConnectionClosed();
 				break;
 		}
 		if (_logger.IsInfoEnabled)
@@ -95,7 +95,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
 		IDictionary<string, object> domData = domOperations[0].Data[0];
 		domData.Add("closeConnection", false);
-		domData.Add("title", ErrorMessages.GetMessage04());
+		domData.Add("title", ErrorMessages.GetConnectionTitle());
 		domData.Add("message", msg);
 		if (changeState)
 		{
@@ -112,7 +112,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 			_logger.Info("Sending cancel request to the external process for: '" + user + "', n.polls: " + requestContext.GetCurrentRevision() + ", session guid: " + requestContext.GetConnection().GetVersion());
 		}
 		IDictionary<string, object> domData = domOperations[0].Data[0];
-		domData["message"] = string.Format(ErrorMessages.GetMessage08(), requestContext.GetConnection().GetVersion());
+		domData["message"] = string.Format(ErrorMessages.GetWaitSeconds(), requestContext.GetConnection().GetVersion());
 		domData.Add("n_polls", requestContext.GetConnection().GetVersion().ToString());
 		requestContext.ChangeState(ClientSession.ErrorState);
 		return domOperations;
@@ -127,7 +127,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		IDictionary<String, Object> domData = domOperations[0].Data[0];
 		domData.Add("closeConnection", false);
 		domData.Add("title", PassThrough("Scene object load"));
-		domData.Add("message", string.Format(ErrorMessages.GetMessage08(), waitSeconds));
+		domData.Add("message", string.Format(ErrorMessages.GetWaitSeconds(), waitSeconds));
 
 		return domOperations;
 	}
@@ -181,7 +181,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		{
 			current.SetRevision(0);
 			current.SetServerRevision(0);
-			return BuildInfoOps(ErrorMessages.GetMessage06());
+			return BuildInfoOps(ErrorMessages.GetLoggedOut());
 		}
 		);
 	}

@@ -255,7 +255,7 @@ internal abstract class ElementNode : LifecycleNode
             DataField field = entry.Value as DataField;
             if (field != null && !field.IsContainer())
             {
-                dictionary[field.GetName()] = field.GetDisplayLabel();
+                dictionary[field.GetName()] = field.GetDisplayText();
             }
         }
         dictionary[ResourceStringTable.GetString(-386575970)] = node.GetName();

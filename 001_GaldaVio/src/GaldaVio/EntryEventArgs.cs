@@ -19,7 +19,7 @@ internal sealed class EntryEventArgs : EventArgs
         return entry as TimedValueItem;
     }
 
-    internal MessageInfo GetMarkerEntry()
+    internal MessageInfo GetSeriesEntry()
     {
         return entry as MessageInfo;
     }

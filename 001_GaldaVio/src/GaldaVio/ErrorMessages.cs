@@ -32,47 +32,47 @@ internal sealed class ErrorMessages
         resourceCulture = value;
     }
 
-    internal static string GetMessage01()
+    internal static string GetSheetTitle()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386532048), resourceCulture);
     }
 
-    internal static string GetMessage02()
+    internal static string GetMaxSessions()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386572723), resourceCulture);
     }
 
-    internal static string GetMessage03()
+    internal static string GetServerError()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386532055), resourceCulture);
     }
 
-    internal static string GetMessage04()
+    internal static string GetConnectionTitle()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386532030), resourceCulture);
     }
 
-    internal static string GetMessage05()
+    internal static string GetSessionExpired()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386574583), resourceCulture);
     }
 
-    internal static string GetMessage06()
+    internal static string GetLoggedOut()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386531980), resourceCulture);
     }
 
-    internal static string GetMessage07()
+    internal static string GetConnectionClosed()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386531990), resourceCulture);
     }
 
-    internal static string GetMessage08()
+    internal static string GetWaitSeconds()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386531688), resourceCulture);
     }
 
-    internal static string GetMessage09()
+    internal static string GetLoginFailed()
     {
         return GetResourceManager().GetString(ResourceStringTable.GetString(-386531698), resourceCulture);
     }

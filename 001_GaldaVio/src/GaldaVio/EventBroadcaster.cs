@@ -26,7 +26,7 @@ internal sealed class EventBroadcaster
         {
             foreach ( IHandlerRegistry listener in this.listeners )
             {
-                listener.HandleStatus ( view ) ;
+                listener.HandleDataChanged ( view ) ;
             }
         }
         else

@@ -18,7 +18,7 @@ internal sealed class FieldChangedEventArgs : EventArgs
         return this.changedField ;
     }
 
-    internal String GetNewValue ( )
+    internal String GetOldLabel ( )
     {
         return this.oldLabel ;
     }

@@ -31,7 +31,7 @@ internal sealed class FieldChangedEventArgs2 : EventArgs
         return changedField;
     }
 
-    internal ValueBase GetChangeSource()
+    internal ValueBase GetOldValue()
     {
         return oldValue;
     }

@@ -27,22 +27,22 @@ internal sealed class GettextTranslator : ISessionContext
 
     private IDictionary<String, Catalog> _catalogs = new Dictionary<String, Catalog>();
 
-    public AppConfiguration GetNavigator()
+    public AppConfiguration GetAppConfiguration()
     {
         return this._appConfiguration;
     }
 
-    public void SetNavigator(AppConfiguration value)
+    public void SetAppConfiguration(AppConfiguration value)
     {
         this._appConfiguration = value;
     }
 
-    public PairLookup GetRenderer()
+    public PairLookup GetPairLookup()
     {
         return this._pairLookup;
     }
 
-    public void SetRenderer(PairLookup value)
+    public void SetPairLookup(PairLookup value)
     {
         this._pairLookup = value;
     }
@@ -67,12 +67,12 @@ internal sealed class GettextTranslator : ISessionContext
         this._configuration = value;
     }
 
-    public String GetLocale()
+    public String GetRootPath()
     {
         return this._contentRootPath;
     }
 
-    public void SetLocale(String value)
+    public void SetRootPath(String value)
     {
         this._contentRootPath = value;
     }
@@ -97,32 +97,32 @@ internal sealed class GettextTranslator : ISessionContext
         this._router = value;
     }
 
-    public FileSyncJob GetTemplates()
+    public FileSyncJob GetSyncJob()
     {
         return this._syncJob;
     }
 
-    public void SetTemplates(FileSyncJob value)
+    public void SetSyncJob(FileSyncJob value)
     {
         this._syncJob = value;
     }
 
-    public String GetTheme()
+    public String GetCatalogDirectory()
     {
         return this._catalogDirectory;
     }
 
-    public void SetTheme(String value)
+    public void SetCatalogDirectory(String value)
     {
         this._catalogDirectory = value;
     }
 
-    public HashSet<String> GetPermissions()
+    public HashSet<String> GetSupportedLanguages()
     {
         return this._supportedLanguages;
     }
 
-    public void SetPermissions(HashSet<String> value)
+    public void SetSupportedLanguages(HashSet<String> value)
     {
         this._supportedLanguages = value;
     }

@@ -3,5 +3,5 @@
 /// </summary>
 internal interface IFilterRule
 {
-    bool Matches(DataField field);
+    bool ResolveLabel(DataField field);
 }

@@ -3,5 +3,5 @@
 /// </summary>
 internal interface IFilterSet
 {
-    bool DsCheckValue(DataField field, string value);
+    bool ApplyLabel(DataField field, string value);
 }

@@ -4,6 +4,6 @@
 /// </summary>
 internal interface IHandlerRegistry
 {
-    void HandleStatus(ViewBase view);
+    void HandleDataChanged(ViewBase view);
     void Refresh();
 }

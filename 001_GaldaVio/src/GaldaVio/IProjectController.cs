@@ -8,14 +8,14 @@ using System.Collections.Generic;
 /// </summary>
 internal interface IProjectController
 {
-    void AddProjectLoaded(EventHandler handler);
-    void RemoveProjectLoaded(EventHandler handler);
-    void AddProjectSaved(EventHandler handler);
-    void RemoveProjectSaved(EventHandler handler);
-    void AddItemChanged(EventHandler handler);
-    void RemoveItemChanged(EventHandler handler);
+    void AddValueWritten(EventHandler handler);
+    void RemoveValueWritten(EventHandler handler);
+    void AddStateChanged(EventHandler handler);
+    void RemoveStateChanged(EventHandler handler);
+    void AddLayoutChanged(EventHandler handler);
+    void RemoveLayoutChanged(EventHandler handler);
     bool IsSubscribedTo(GuidPairKey key);
-    void PostDiagnostic(string name, TimedKey key);
+    void AddRegistration(string name, TimedKey key);
     void UpdateDataPoint(GuidPairKey key, string title, string kind, string source);
     void LinkDataPoints(GuidPairKey key, string name, GuidPairKey target);
     void SetActiveProjects(HashSet<Guid> projects);

@@ -5,12 +5,12 @@
 /// </summary>
 internal interface IProjectSettings
 {
-    string GetLabel();
-    void SetLabel(string value);
+    string GetRootPath();
+    void SetRootPath(string value);
     void SetRetries(int value);
     IFilterSet GetFilter();
-    IDocumentLoader GetProfile();
-    ControlFactory GetSchedule();
+    IDocumentLoader GetDocumentLoader();
+    ControlFactory GetControlFactory();
     IRecordProperties GetPolicy();
     ICatalogLoader GetDescriptorReader();
     ResourceProvider GetResourceProvider();

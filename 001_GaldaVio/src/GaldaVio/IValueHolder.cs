@@ -3,7 +3,7 @@
 /// </summary>
 internal interface IValueHolder
 {
-    bool IsReady();
+    bool MoveNext();
     object GetCurrent();
     void Reset();
 }

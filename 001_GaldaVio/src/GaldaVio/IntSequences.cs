@@ -25,7 +25,7 @@ internal static class IntSequences
 
         }
 
-        bool IValueHolder.IsReady()
+        bool IValueHolder.MoveNext()
         {
             switch (state)
             {

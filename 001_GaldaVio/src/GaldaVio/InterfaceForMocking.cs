@@ -18,11 +18,11 @@ interface IDynamicResponder
 
 interface IConfigurationStore
 {
-    void Load();
-    void Save();
+    void Start();
+    void Stop();
     int Import(string source,string target);
     void SetLimit(int limit);
-    System.Collections.Generic.IList<string> GetNames();
+    System.Collections.Generic.IList<string> GetProjectPaths();
     int GetCount();
     bool Contains(IJobStore store);
     void Add(IJobStore store);
@@ -32,8 +32,8 @@ interface IConfigurationStore
     void RemoveById(System.Guid id);
     void Configure(GaldaVio.Model.JsonModel.ProcessConfiguration configuration);
     ILifecycleGate GetGate(string name);
-    System.Collections.Generic.IList<string> ListKeys();
-    string Translate(string userName);
+    System.Collections.Generic.IList<string> GetUserNames();
+    string GetUserPassword(string userName);
 }
 
 interface IItemCursor<T0> : IValueHolder,IResettable
@@ -49,16 +49,16 @@ interface ILifecycleGate
 
 interface IDocumentLoader
 {
-    string GetSource();
+    string GetFormatVersion();
     DomDocument LoadFromPath(string path);
     DomDocument LoadFromDocument(System.Xml.Linq.XDocument document);
 }
 
 interface IServiceLocator
 {
-    TextStyle ResolveStorage();
-    ThemeOptions ResolveNetwork();
-    ReportSettings ResolveLogger();
+    TextStyle GetTextStyle();
+    ThemeOptions GetThemeOptions();
+    ReportSettings GetReportSettings();
 }
 
 interface ISubscriptionRegistry
@@ -92,34 +92,34 @@ interface IIterableCollection<T0> : IIterable
 
 interface ISessionContext
 {
-    AppConfiguration GetNavigator();
-    void SetNavigator(AppConfiguration appConfiguration);
-    PairLookup GetRenderer();
-    void SetRenderer(PairLookup pairLookup);
+    AppConfiguration GetAppConfiguration();
+    void SetAppConfiguration(AppConfiguration appConfiguration);
+    PairLookup GetPairLookup();
+    void SetPairLookup(PairLookup pairLookup);
     System.Collections.Generic.IDictionary<string,IRecordProperties> GetRecordSets();
     void SetRecordSets(System.Collections.Generic.IDictionary<string,IRecordProperties> recordSets);
     IConfigurationStore GetConfiguration();
     void SetConfiguration(IConfigurationStore configuration);
-    string GetLocale();
-    void SetLocale(string rootPath);
+    string GetRootPath();
+    void SetRootPath(string rootPath);
     System.Exception GetLastError();
     void SetLastError(System.Exception error);
     RouteTable GetRouter();
     void SetRouter(RouteTable router);
-    FileSyncJob GetTemplates();
-    void SetTemplates(FileSyncJob syncJob);
-    string GetTheme();
-    void SetTheme(string catalogDirectory);
-    System.Collections.Generic.HashSet<string> GetPermissions();
-    void SetPermissions(System.Collections.Generic.HashSet<string> supportedLanguages);
+    FileSyncJob GetSyncJob();
+    void SetSyncJob(FileSyncJob syncJob);
+    string GetCatalogDirectory();
+    void SetCatalogDirectory(string catalogDirectory);
+    System.Collections.Generic.HashSet<string> GetSupportedLanguages();
+    void SetSupportedLanguages(System.Collections.Generic.HashSet<string> supportedLanguages);
     System.Collections.Generic.IDictionary<string,NGettext.Catalog> GetCatalogs();
     void SetCatalogs(System.Collections.Generic.IDictionary<string,NGettext.Catalog> catalogs);
 }
 
 interface IDisplayOptions
 {
-    int GetRetryCount();
-    void SetRetryCount(int id);
+    int GetId();
+    void SetId(int id);
     int GetTimeoutSeconds();
     void SetTimeoutSeconds(int timeoutSeconds);
     string GetDisplayName();
@@ -128,20 +128,20 @@ interface IDisplayOptions
 
 interface IEventSource
 {
-    void AddValueChanged(System.EventHandler handler);
-    void RemoveValueChanged(System.EventHandler handler);
+    void AddChildAdded(System.EventHandler handler);
+    void RemoveChildAdded(System.EventHandler handler);
     void AddItemRemoved(System.EventHandler handler);
     void RemoveItemRemoved(System.EventHandler handler);
-    int GetCurrentIndex();
+    int GetChildCount();
     ElementNode GetItemAt(int index);
-    void SetItemAt(ElementNode child);
-    bool IsValidIndex(int index);
+    void AddChild(ElementNode child);
+    bool RemoveChildAt(int index);
 }
 
 interface IRecordProperties
 {
-    string GetTitle();
-    string GetDescription();
+    string GetAccountName();
+    string GetAddress();
     string GetOwner();
     void SetOwner(string owner);
     string GetCreatedBy();
@@ -164,25 +164,25 @@ interface IRecordProperties
 
 interface IJobStore
 {
-    System.Guid GetSessionId();
-    int GetVersion();
-    bool IsLocked();
-    bool IsClosed();
+    System.Guid GetDomainId();
+    int GetClientCount();
+    bool IsStarted();
+    bool Start();
     void Close();
-    int GetStatus();
-    void SetStatus(int clientId);
-    void SetKeys(int clientId,System.Collections.Generic.HashSet<GuidPairKey> keys);
-    void MoveRecord(int clientId,GuidPairKey key,int maxValues);
-    void AddEntry(int clientId,TimedValueItem item);
+    int ConnectClient();
+    void DisconnectClient(int clientId);
+    void Subscribe(int clientId,System.Collections.Generic.HashSet<GuidPairKey> keys);
+    void RequestArchive(int clientId,GuidPairKey key,int maxValues);
+    void SendValue(int clientId,TimedValueItem item);
     void AddEntries(System.Collections.Generic.IList<TimedValueItem> entries);
-    System.Collections.Generic.IDictionary<string,object> GetMetadata(System.Guid id);
-    void SetMetadata(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
-    System.Collections.Generic.IDictionary<string,object> GetAttributes(System.Guid id);
-    void SetAttributes(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
-    System.Collections.Generic.IDictionary<string,object> GetObjectMetadata();
-    void SetObjectMetadata(object target,System.Collections.Generic.IDictionary<string,object> properties);
-    System.Collections.Generic.IDictionary<string,object> GetProperties(System.Guid id);
-    void SetProperties(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
+    System.Collections.Generic.IDictionary<string,object> GetSchedule(System.Guid id);
+    void SetSchedule(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
+    System.Collections.Generic.IDictionary<string,object> GetSceneObject(System.Guid id);
+    void SetSceneObject(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
+    System.Collections.Generic.IDictionary<string,object> GetGlobalProperties();
+    void SetGlobalProperties(object target,System.Collections.Generic.IDictionary<string,object> properties);
+    System.Collections.Generic.IDictionary<string,object> GetArchiveProperties(System.Guid id);
+    void SetArchiveProperties(System.Guid id,System.Collections.Generic.IDictionary<string,object> properties);
     System.Collections.Generic.IList<EntryEventArgs> GetMessages(int clientId);
     System.Collections.Generic.IList<System.Exception> GetErrors(int clientId);
 }

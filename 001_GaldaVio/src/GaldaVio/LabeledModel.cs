@@ -25,7 +25,7 @@ internal sealed class LabeledModel : ClientScriptCall
     /// 返回屬性名稱字符串。
     /// </summary>
     /// <returns>屬性名稱字符串。</returns>
-    internal string GetLabel()
+    internal string GetCommand()
     {
         return command;
     }

@@ -29,21 +29,21 @@ internal sealed class NumericTextField : ViewSettings2
         : base(name)
     {
         this.SetPrecisionField(new DataField("Scaling", new IntValue(0)));
-        this.AddItem(this.GetNumberValue());
+        this.AddItem(this.GetPrecisionField());
 
-        this.GetNumberValue().SetDirty(false);
+        this.GetPrecisionField().SetDirty(false);
 
         this.SetStyleField(new DataField("ScalingStyle", new StringValue()));
-        this.AddItem(this.GetTextValue());
+        this.AddItem(this.GetStyleField());
 
-        this.GetTextValue().SetDirty(false);
+        this.GetStyleField().SetDirty(false);
     }
 
     /// <summary>
     ///     返回描述縮放的精度。
     /// </summary>
     /// <returns>描述縮放的精度。</returns>
-    internal DataField GetNumberValue()
+    internal DataField GetPrecisionField()
     {
         return this.precisionField;
     }
@@ -61,7 +61,7 @@ internal sealed class NumericTextField : ViewSettings2
     ///     返回描述百分比的附加字符。
     /// </summary>
     /// <returns>描述百分比的附加字符。</returns>
-    internal DataField GetTextValue()
+    internal DataField GetStyleField()
     {
         return this.styleField;
     }
@@ -79,36 +79,36 @@ internal sealed class NumericTextField : ViewSettings2
     ///     返回缺省標尺映射精度。
     /// </summary>
     /// <returns>缺省標尺映射精度。</returns>
-    internal int GetNumber()
+    internal int GetPrecision()
     {
-        return GetNumberValue().GetIntValue();
+        return GetPrecisionField().GetIntValue();
     }
 
     /// <summary>
     ///     设置缺省标尺映射精度。
     /// </summary>
     /// <param name="value">标尺映射精度。</param>
-    internal void SetNumber(int value)
+    internal void SetPrecision(int value)
     {
-        GetNumberValue().SetIntValue(value);
+        GetPrecisionField().SetIntValue(value);
     }
 
     /// <summary>
     ///     返回缺省标尺映射符。
     /// </summary>
     /// <returns>缺省标尺映射符。</returns>
-    internal string GetText()
+    internal string GetStyle()
     {
-        return this.GetTextValue().GetStringValue();
+        return this.GetStyleField().GetStringValue();
     }
 
     /// <summary>
     ///     设置缺省标尺映射符。
     /// </summary>
     /// <param name="value">标尺映射符。</param>
-    internal void SetText(string value)
+    internal void SetStyle(string value)
     {
-        GetTextValue().SetStringValue(value);
+        GetStyleField().SetStringValue(value);
     }
 
     /// <summary>
@@ -117,15 +117,15 @@ internal sealed class NumericTextField : ViewSettings2
     /// <param name="value">比例。</param>
     internal void SetFormattedNumber(double value)
     {
-        string formatted = value.ToString("f" + GetNumber());
+        string formatted = value.ToString("f" + GetPrecision());
 
-        if (GetText().Contains("##"))
+        if (GetStyle().Contains("##"))
         {
-            this.GetTitleField().SetStringValue(GetText().Replace("##", formatted));
+            this.GetTitleField().SetStringValue(GetStyle().Replace("##", formatted));
         }
         else
         {
-            this.GetTitleField().SetStringValue((formatted + GetText()));
+            this.GetTitleField().SetStringValue((formatted + GetStyle()));
         }
     }
 

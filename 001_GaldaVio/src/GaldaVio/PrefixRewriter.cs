@@ -89,7 +89,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         List<ElementNode> keyList = new List<ElementNode>();
 
         // ゲームオブジェクト配下の要素をリストに格納
-        for (int i = 0; i < container.GetCurrentIndex(); i++)
+        for (int i = 0; i < container.GetChildCount(); i++)
         {
             keyList.Add(container.GetItemAt(i));
         }
@@ -130,13 +130,13 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         this._nameQueue.Add(new PrefixMapping(operatorView.GetCaption(), container.GetCaption()));
         // 演算子直下の情報を取得
         int count;
-        for (count = 0; count < operatorView.GetCurrentIndex(); count++)
+        for (count = 0; count < operatorView.GetChildCount(); count++)
         {
             keyList.Add(operatorView.GetItemAt(count));
         }
 
         // ゲームオブジェクト、プロパティ移動
-        container.IsValidIndex(index);
+        container.RemoveChildAt(index);
         operatorView.Clear();
 
         this.AniDataRename(keyList);

@@ -136,10 +136,10 @@ internal sealed class RangeSliderModel : ModeControl
         IDictionary<string, object> rv = base.BuildClientDictionary(operation);
         rv.Add(ResourceStringTable.GetString(-386566264), BindingRegistry.GetMinimum());
         rv.Add(ResourceStringTable.GetString(-386566217), BindingRegistry.GetMaximum());
-        rv.Add(ResourceStringTable.GetString(-386592547), GetMinimumSetting().GetDisplayLabel());
-        rv.Add(ResourceStringTable.GetString(-386592522), GetMaximumSetting().GetDisplayLabel());
-        rv.Add(ResourceStringTable.GetString(-386592535), GetCurrentSetting().GetDisplayLabel());
-        rv.Add(ResourceStringTable.GetString(-386592587), positionItem.GetDisplayLabel());
+        rv.Add(ResourceStringTable.GetString(-386592547), GetMinimumSetting().GetDisplayText());
+        rv.Add(ResourceStringTable.GetString(-386592522), GetMaximumSetting().GetDisplayText());
+        rv.Add(ResourceStringTable.GetString(-386592535), GetCurrentSetting().GetDisplayText());
+        rv.Add(ResourceStringTable.GetString(-386592587), positionItem.GetDisplayText());
         return rv;
     }
 

@@ -187,12 +187,12 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         ApplyStringValue(GetViewSettings(), name, value);
     }
 
-    public void AddProjectLoaded(EventHandler handler)
+    public void AddValueWritten(EventHandler handler)
     {
         projectLoaded += handler;
     }
 
-    public void RemoveProjectLoaded(EventHandler handler)
+    public void RemoveValueWritten(EventHandler handler)
     {
         projectLoaded -= handler;
     }
@@ -202,9 +202,9 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         return core.IsSubscribedTo(key);
     }
 
-    public void PostDiagnostic(string name, TimedKey key)
+    public void AddRegistration(string name, TimedKey key)
     {
-        core.PostDiagnostic(name, key);
+        core.AddRegistration(name, key);
     }
 
     public IList<TimedKey> GetDiagnostics(string name)
@@ -261,22 +261,22 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
     {
     }
 
-    public void AddProjectSaved(EventHandler handler)
+    public void AddStateChanged(EventHandler handler)
     {
         projectSaved += handler;
     }
 
-    public void RemoveProjectSaved(EventHandler handler)
+    public void RemoveStateChanged(EventHandler handler)
     {
         projectSaved -= handler;
     }
 
-    public void AddItemChanged(EventHandler handler)
+    public void AddLayoutChanged(EventHandler handler)
     {
         itemChanged += handler;
     }
 
-    public void RemoveItemChanged(EventHandler handler)
+    public void RemoveLayoutChanged(EventHandler handler)
     {
         itemChanged -= handler;
     }

@@ -20,7 +20,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     public override void Subscribe(ClientSession session)
     {
         ProxyContext proxy = session.GetConnection();
-        proxy.SetRetries(proxy.GetNavigator().GetRetryAttempts());
+        proxy.SetRetries(proxy.GetAppConfiguration().GetRetryAttempts());
         proxy.SetEnabled(true);
         new SqliteDataAccess(ConnectionFactory.GetConnection()).InsertEntry((int)session.GetBaseRevision(), session.GetTracker().SecondKey());
     }
@@ -36,7 +36,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             IJobStore store = stations.FindById(client.Key);
             if (store != null)
             {
-                store.SetStatus(client.Value);
+                store.DisconnectClient(client.Value);
             }
         }
         session.GetClients().Clear();
@@ -126,7 +126,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     private void ShowStartPage(ClientSession session)
     {
         ProxyContext proxy = session.GetConnection();
-        AppConfiguration configuration = proxy.GetNavigator();
+        AppConfiguration configuration = proxy.GetAppConfiguration();
         RenderOptions screen = session.GetDisplayOptions().ExtraSettings();
         string projectName = ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386504005)];
         TileCache pages = new TileCache(configuration.GetPrimaryName(), screen, proxy.GetConfiguration().GetGate(projectName));
@@ -156,7 +156,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     /// </summary>
     private void Connect(ClientSession session, DomDocument document)
     {
-        for (int i = 0; i < document.GetCurrentIndex(); i++)
+        for (int i = 0; i < document.GetChildCount(); i++)
         {
             AttachDataRequests(session, document.GetItemAt(i));
         }
@@ -175,14 +175,14 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             int clientId;
             if (!session.GetClients().TryGetValue(domain, out clientId))
             {
-                store.IsClosed();
-                clientId = store.GetStatus();
+                store.Start();
+                clientId = store.ConnectClient();
                 session.GetClients()[domain] = clientId;
             }
             HashSet<GuidPairKey> keys;
             if (subscriptions.TryGetValue(domain, out keys))
             {
-                store.SetKeys(clientId, keys);
+                store.Subscribe(clientId, keys);
             }
         }
     }
@@ -196,7 +196,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
         if (element is IEventSource)
         {
             IEventSource children = element as IEventSource;
-            for (int i = 0; i < children.GetCurrentIndex(); i++)
+            for (int i = 0; i < children.GetChildCount(); i++)
             {
                 if (children.GetItemAt(i) != null)
                 {
@@ -215,7 +215,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
         int clientId;
         if (item != null && session.GetClients().TryGetValue(item.GetKey().GetFirstId(), out clientId))
         {
-            session.GetConnection().GetConfiguration().FindById(item.GetKey().GetFirstId()).AddEntry(clientId, item);
+            session.GetConnection().GetConfiguration().FindById(item.GetKey().GetFirstId()).SendValue(clientId, item);
         }
     }
 
@@ -234,11 +234,11 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             IJobStore current = stations.GetCurrent();
             if (sheets.GetValues() != null)
             {
-                current.SetObjectMetadata(sheets.GetPayload(), sheets.GetValues());
+                current.SetGlobalProperties(sheets.GetPayload(), sheets.GetValues());
             }
             else
             {
-                sheets.SetValues(current.GetObjectMetadata());
+                sheets.SetValues(current.GetGlobalProperties());
             }
             return;
         }
@@ -252,11 +252,11 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             NodeContext2 scene = request as NodeContext2;
             if (scene.GetAttributes() != null)
             {
-                store.SetAttributes(id, scene.GetAttributes());
+                store.SetSceneObject(id, scene.GetAttributes());
             }
             else
             {
-                scene.SetAttributes(store.GetAttributes(id));
+                scene.SetAttributes(store.GetSceneObject(id));
             }
         }
         else if (request is ScopedDataRequest)
@@ -264,15 +264,15 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             ScopedDataRequest data = request as ScopedDataRequest;
             if (data.GetArguments() != null && sender is DynamicPanel)
             {
-                store.SetMetadata(id, data.GetArguments());
+                store.SetSchedule(id, data.GetArguments());
             }
             else if (data.GetArguments() != null)
             {
-                store.SetProperties(id, data.GetArguments());
+                store.SetArchiveProperties(id, data.GetArguments());
             }
             else
             {
-                data.SetArguments(sender is DynamicPanel ? store.GetMetadata(id) : store.GetProperties(id));
+                data.SetArguments(sender is DynamicPanel ? store.GetSchedule(id) : store.GetArchiveProperties(id));
             }
         }
         else
@@ -280,7 +280,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             int clientId;
             if (session.GetClients().TryGetValue(key.GetFirstId(), out clientId))
             {
-                store.MoveRecord(clientId, key, session.GetConnection().GetCacheLimit());
+                store.RequestArchive(clientId, key, session.GetConnection().GetCacheLimit());
             }
         }
     }

@@ -222,7 +222,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
     {
         base.SetSettings(settings);
         GetModel().SetSettings(settings);
-        profileVersion = settings.GetProfile().GetSource();
+        profileVersion = settings.GetDocumentLoader().GetFormatVersion();
     }
 
     internal override void Initialize()
@@ -277,7 +277,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         return true;
     }
 
-    public void HandleStatus(ViewBase view)
+    public void HandleDataChanged(ViewBase view)
     {
         if (CurrentSource == view || view == this)
         {
@@ -502,8 +502,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         {
             CollectUnlistedItems(Details, values, detailsKeys);
             values[ResourceStringTable.GetString(-386591536)] = CurrentSource.GetAltitude().ToString();
-            values[ResourceStringTable.GetString(-386593574)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264))?.GetDisplayLabel();
-            values[ResourceStringTable.GetString(-386593552)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217))?.GetDisplayLabel();
+            values[ResourceStringTable.GetString(-386593574)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264))?.GetDisplayText();
+            values[ResourceStringTable.GetString(-386593552)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217))?.GetDisplayText();
             values[ResourceStringTable.GetString(-386593562)] = CurrentSource.GetCaption();
             values[ResourceStringTable.GetString(-386593764)] = CurrentSource.GetDescriptionText();
             values[ResourceStringTable.GetString(-386593744)] = CurrentSource.GetPriority();
@@ -514,7 +514,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             DataField stepField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
             if (stepField != null)
             {
-                values[ResourceStringTable.GetString(-386593343)] = stepField.GetDisplayLabel();
+                values[ResourceStringTable.GetString(-386593343)] = stepField.GetDisplayText();
             }
         }
         values[ResourceStringTable.GetString(-386593518)] = IsShowDetailsOn();

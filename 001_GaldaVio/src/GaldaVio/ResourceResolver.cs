@@ -9,7 +9,7 @@ internal sealed class ResourceResolver : IFilterRule
         this._resolver = resolver;
     }
 
-    public bool Matches(DataField field)
+    public bool ResolveLabel(DataField field)
     {
         if (field.GetValue() is StringValue && field.GetLabel() != null && !field.GetLabel().Equals(string.Empty))
         {

@@ -54,7 +54,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// ファイルのルート要素から読み取った識別子を返す
   /// </summary>
   /// <returns></returns>
-  string IDocumentLoader.GetSource()
+  string IDocumentLoader.GetFormatVersion()
   {
     return schemaId;
   }
@@ -82,7 +82,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
 
       // XSDのパスを指定してXmlSchemaSetに登録する
       XmlSchemaSet xSchemas = new XmlSchemaSet();
-      xSchemas.Add(schemaNamespace, _Settings.GetLabel() + schemaPath);
+      xSchemas.Add(schemaNamespace, _Settings.GetRootPath() + schemaPath);
       document.Validate(xSchemas, null);
 
       DomDocument domDocument = new DomDocument();
@@ -184,7 +184,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
         // 属性を読み込み
         es.LoadAttributes();
         // 親に登録する
-        domDocument.SetItemAt(es);
+        domDocument.AddChild(es);
       }
     }
   }
@@ -227,7 +227,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       else return null;
     }
 
-    ElementNode es = _Settings.GetSchedule().CreateEs(ce.Name.LocalName);
+    ElementNode es = _Settings.GetControlFactory().CreateEs(ce.Name.LocalName);
 
     if (es != null)
     {
@@ -361,13 +361,13 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   {
     try
     {
-      if (field.GetDefinition() != null || _Settings.GetFilter().DsCheckValue(field, val))
+      if (field.GetDefinition() != null || _Settings.GetFilter().ApplyLabel(field, val))
       {
         field.SetLabel(val);
       }
       else
       {
-        field.SetDisplayLabel(val);
+        field.SetDisplayText(val);
       }
     }
     catch (Exception e)
@@ -960,7 +960,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     {
       TimedValueItem item = new TimedValueItem(default(DateTime), new Guid(first), new Guid(second), null);
       key = item.GetKey();
-      (es as IProjectController).PostDiagnostic(type, item);
+      (es as IProjectController).AddRegistration(type, item);
     }
     return key;
   }
@@ -985,10 +985,10 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XElement eleNetwork = ce.Element(XName.Get(ResourceStringTable.GetString(-386579761), _Version));
     if (eleNetwork != null)
     {
-      RestoreAttribute(es.ResolveNetwork(), eleNetwork);
-      if (es.ResolveNetwork().GetName() != ResourceStringTable.GetString(-386579739))
+      RestoreAttribute(es.GetThemeOptions(), eleNetwork);
+      if (es.GetThemeOptions().GetName() != ResourceStringTable.GetString(-386579739))
       {
-        es.ResolveNetwork().SetName(ResourceStringTable.GetString(-386579739));
+        es.GetThemeOptions().SetName(ResourceStringTable.GetString(-386579739));
       }
     }
   }
@@ -998,10 +998,10 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XElement eleStorage = ce.Element(XName.Get(ResourceStringTable.GetString(-386579944), _Version));
     if (eleStorage != null)
     {
-      RestoreAttribute(es.ResolveStorage(), eleStorage);
-      if (es.ResolveStorage().GetName() != ResourceStringTable.GetString(-386579954))
+      RestoreAttribute(es.GetTextStyle(), eleStorage);
+      if (es.GetTextStyle().GetName() != ResourceStringTable.GetString(-386579954))
       {
-        es.ResolveStorage().SetName(ResourceStringTable.GetString(-386579954));
+        es.GetTextStyle().SetName(ResourceStringTable.GetString(-386579954));
       }
     }
   }
@@ -1011,10 +1011,10 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XElement eleLogger = ce.Element(XName.Get(ResourceStringTable.GetString(-386579932), _Version));
     if (eleLogger != null)
     {
-      RestoreAttribute(es.ResolveLogger(), eleLogger);
-      if (es.ResolveLogger().GetName() != ResourceStringTable.GetString(-386500834))
+      RestoreAttribute(es.GetReportSettings(), eleLogger);
+      if (es.GetReportSettings().GetName() != ResourceStringTable.GetString(-386500834))
       {
-        es.ResolveLogger().SetName(ResourceStringTable.GetString(-386500834));
+        es.GetReportSettings().SetName(ResourceStringTable.GetString(-386500834));
       }
     }
   }
@@ -1051,7 +1051,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     }
     else
     {
-      name = container.GetCurrentIndex().ToString();
+      name = container.GetChildCount().ToString();
     }
     bool attached = false;
     if (ce.HasElements)

@@ -112,7 +112,7 @@ internal abstract class SeriesExporter : ControlBase
     /// </summary>
     public override void NotifyItemChanged(object sender, EntryEventArgs args)
     {
-        MessageInfo series = args.GetMarkerEntry();
+        MessageInfo series = args.GetSeriesEntry();
         if (series == null)
         {
             base.NotifyItemChanged(sender, args);

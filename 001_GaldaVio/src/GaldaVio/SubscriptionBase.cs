@@ -24,7 +24,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         AddItem(GetValueField());
         SetUnknown(true);
         subscriptionManager.AttachTo(this);
-        subscriptionManager.AddProjectLoaded(new System.EventHandler(RaiseInvalidated));
+        subscriptionManager.AddValueWritten(new System.EventHandler(RaiseInvalidated));
         SetKind(ResourceStringTable.GetString(-386594058));
     }
 
@@ -46,7 +46,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     internal void SetUnknown(bool e) => subscriptionManager.SetDirty(e);
 
-    public void AddProjectLoaded(System.EventHandler e)
+    public void AddValueWritten(System.EventHandler e)
     {
         var d = valueWritten;
         while (true)
@@ -59,7 +59,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         }
     }
 
-    public void RemoveProjectLoaded(System.EventHandler e)
+    public void RemoveValueWritten(System.EventHandler e)
     {
         var d = valueWritten;
         while (true)
@@ -72,7 +72,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         }
     }
 
-    public void AddProjectSaved(System.EventHandler e)
+    public void AddStateChanged(System.EventHandler e)
     {
         var d = stateChanged;
         while (true)
@@ -85,7 +85,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         }
     }
 
-    public void RemoveProjectSaved(System.EventHandler e)
+    public void RemoveStateChanged(System.EventHandler e)
     {
         var d = stateChanged;
         while (true)
@@ -113,7 +113,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     public IList<TimedKey> GetRegistrations(string e) => subscriptionManager.GetRegistrations(e);
 
-    public void PostDiagnostic(string e, TimedKey key) => subscriptionManager.PostDiagnostic(e, key);
+    public void AddRegistration(string e, TimedKey key) => subscriptionManager.AddRegistration(e, key);
 
     public string GetDataPointName(GuidPairKey e) => subscriptionManager.GetDataPointName(e);
 
@@ -171,7 +171,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         return false;
     }
 
-    public void AddItemChanged(System.EventHandler e)
+    public void AddLayoutChanged(System.EventHandler e)
     {
         var d = layoutChanged;
         while (true)
@@ -184,7 +184,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         }
     }
 
-    public void RemoveItemChanged(System.EventHandler e)
+    public void RemoveLayoutChanged(System.EventHandler e)
     {
         var d = layoutChanged;
         while (true)

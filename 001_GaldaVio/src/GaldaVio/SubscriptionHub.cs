@@ -66,7 +66,7 @@ internal sealed class SubscriptionHub : IJobStore
 
     private IDictionary<string, object> objectMetadata = new Dictionary<string, object>();
 
-    public Guid GetSessionId()
+    public Guid GetDomainId()
     {
         return sessionId;
     }
@@ -76,12 +76,12 @@ internal sealed class SubscriptionHub : IJobStore
         sessionId = value;
     }
 
-    public int GetVersion()
+    public int GetClientCount()
     {
         return pendingEvents.Count;
     }
 
-    public bool IsLocked()
+    public bool IsStarted()
     {
         lock (stateLock)
         {
@@ -89,7 +89,7 @@ internal sealed class SubscriptionHub : IJobStore
         }
     }
 
-    public bool IsClosed()
+    public bool Start()
     {
         lock (stateLock)
         {
@@ -114,7 +114,7 @@ internal sealed class SubscriptionHub : IJobStore
         }
     }
 
-    public int GetStatus()
+    public int ConnectClient()
     {
         int id = -1;
         lock (subscribersLock)
@@ -130,7 +130,7 @@ internal sealed class SubscriptionHub : IJobStore
         return id;
     }
 
-    public void SetStatus(int id)
+    public void DisconnectClient(int id)
     {
         if (log.IsInfoEnabled)
         {
@@ -155,7 +155,7 @@ internal sealed class SubscriptionHub : IJobStore
     /// </summary>
     /// <param name="id">The subscriber id.</param>
     /// <param name="keys">The data points.</param>
-    public void SetKeys(int id, HashSet<GuidPairKey> keys)
+    public void Subscribe(int id, HashSet<GuidPairKey> keys)
     {
         lock (valuesLock)
         {
@@ -177,7 +177,7 @@ internal sealed class SubscriptionHub : IJobStore
         }
     }
 
-    public void AddEntry(int id, TimedValueItem item)
+    public void SendValue(int id, TimedValueItem item)
     {
         if (!(item.GetValue() is ValueBase2))
         {
@@ -247,47 +247,47 @@ internal sealed class SubscriptionHub : IJobStore
     /// <summary>
     /// The hub keeps no archive: the subscriber gets the latest value of the data point.
     /// </summary>
-    public void MoveRecord(int id, GuidPairKey key, int index)
+    public void RequestArchive(int id, GuidPairKey key, int index)
     {
-        SetKeys(id, new HashSet<GuidPairKey>() { key });
+        Subscribe(id, new HashSet<GuidPairKey>() { key });
     }
 
-    public IDictionary<string, object> GetMetadata(Guid id)
+    public IDictionary<string, object> GetSchedule(Guid id)
     {
         return GetEntry(metadata, id);
     }
 
-    public void SetMetadata(Guid id, IDictionary<string, object> values)
+    public void SetSchedule(Guid id, IDictionary<string, object> values)
     {
         metadata[id] = values;
     }
 
-    public IDictionary<string, object> GetAttributes(Guid id)
+    public IDictionary<string, object> GetSceneObject(Guid id)
     {
         return GetEntry(attributes, id);
     }
 
-    public void SetAttributes(Guid id, IDictionary<string, object> values)
+    public void SetSceneObject(Guid id, IDictionary<string, object> values)
     {
         attributes[id] = values;
     }
 
-    public IDictionary<string, object> GetProperties(Guid id)
+    public IDictionary<string, object> GetArchiveProperties(Guid id)
     {
         return GetEntry(properties, id);
     }
 
-    public void SetProperties(Guid id, IDictionary<string, object> values)
+    public void SetArchiveProperties(Guid id, IDictionary<string, object> values)
     {
         properties[id] = values;
     }
 
-    public IDictionary<string, object> GetObjectMetadata()
+    public IDictionary<string, object> GetGlobalProperties()
     {
         return objectMetadata;
     }
 
-    public void SetObjectMetadata(object owner, IDictionary<string, object> values)
+    public void SetGlobalProperties(object owner, IDictionary<string, object> values)
     {
         objectMetadata = values;
     }

@@ -89,32 +89,32 @@ internal sealed class SubscriptionManager : IProjectController
     #endregion Child nodes Accessors / Fluent
 
     #region Event subscription
-    public void AddProjectLoaded(EventHandler handler)
+    public void AddValueWritten(EventHandler handler)
     {
         ValueWritten += handler;
     }
 
-    public void RemoveProjectLoaded(EventHandler handler)
+    public void RemoveValueWritten(EventHandler handler)
     {
         ValueWritten -= handler;
     }
 
-    public void AddProjectSaved(EventHandler handler)
+    public void AddStateChanged(EventHandler handler)
     {
         StateChanged += handler;
     }
 
-    public void RemoveProjectSaved(EventHandler handler)
+    public void RemoveStateChanged(EventHandler handler)
     {
         StateChanged -= handler;
     }
 
-    public void AddItemChanged(EventHandler handler)
+    public void AddLayoutChanged(EventHandler handler)
     {
         LayoutChanged += handler;
     }
 
-    public void RemoveItemChanged(EventHandler handler)
+    public void RemoveLayoutChanged(EventHandler handler)
     {
         LayoutChanged -= handler;
     }
@@ -224,7 +224,7 @@ internal sealed class SubscriptionManager : IProjectController
         return result;
     }
 
-    public void PostDiagnostic(string name, TimedKey registration)
+    public void AddRegistration(string name, TimedKey registration)
     {
         IList<TimedKey> registrations;
         if (!RegistrationsByName.TryGetValue(name, out registrations))

@@ -43,7 +43,7 @@ internal sealed class TypeResolver
             DataField field = args.GetGroup().FindItem(parameter.Key);
             if (field != null && parameter.Value != null)
             {
-                field.SetDisplayLabel(Convert.ToString(parameter.Value, CultureInfo.InvariantCulture));
+                field.SetDisplayText(Convert.ToString(parameter.Value, CultureInfo.InvariantCulture));
             }
         }
         return args;

@@ -78,7 +78,7 @@ internal sealed class UserStore
         foreach (DataRow row in table.Rows)
         {
             ConnectionSettings2 user = new ConnectionSettings2();
-            user.SetRetryCount(Convert.ToInt32(row[0]));
+            user.SetId(Convert.ToInt32(row[0]));
             user.set_Title(row[1].ToString());
             user.SetNote(row[2].ToString());
             user.SetTimeoutSeconds(Convert.ToInt32(row[3]));
@@ -98,7 +98,7 @@ internal sealed class UserStore
                 using (SQLiteCommand command = connection.CreateCommand())
                 {
                     command.CommandText = sql;
-                    command.Parameters.AddWithValue("@id", user.GetRetryCount());
+                    command.Parameters.AddWithValue("@id", user.GetId());
                     command.Parameters.AddWithValue("@name", user.GetTitle());
                     command.Parameters.AddWithValue("@password", user.GetNote());
                     command.Parameters.AddWithValue("@timeout", user.GetTimeoutSeconds());

@@ -10,7 +10,7 @@ internal class ValueChangeArgs : System.EventArgs
     {
         InitializeFieldDictionary(new ItemCollection(false));
         InitializeIdField(new DataField(ResourceStringTable.GetString(-386575970), new StringValue()));
-        GetGroup().AddItem(GetValueField());
+        GetGroup().AddItem(GetIdField());
     }
 
     internal ItemCollection GetGroup()
@@ -23,7 +23,7 @@ internal class ValueChangeArgs : System.EventArgs
         _FieldDictionary = value;
     }
 
-    internal DataField GetValueField()
+    internal DataField GetIdField()
     {
         return this._idField;
     }
@@ -33,8 +33,8 @@ internal class ValueChangeArgs : System.EventArgs
         _idField = value;
     }
 
-    internal String GetValueText()
+    internal String GetId()
     {
-        return this.GetValueField().GetStringValue();
+        return this.GetIdField().GetStringValue();
     }
 }

@@ -36,12 +36,12 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		stationListener = stationEventListener;
 	}
 
-	public Guid	GetSessionId()
+	public Guid	GetDomainId()
 	{
 		return packetListener.GetGuid();
 	}
 
-	public int	GetVersion()
+	public int	GetClientCount()
 	{
 		lock (messagesLock)
 		{
@@ -49,7 +49,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
-	public bool IsLocked()
+	public bool IsStarted()
 	{
 		lock (stateLock)
 		{
@@ -57,7 +57,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
-	public bool IsClosed()
+	public bool Start()
 	{
 		lock (stateLock)
 		{
@@ -97,7 +97,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
-	public int	GetStatus()
+	public int	ConnectClient()
 	{
 		int		clientId = -1;
 
@@ -118,7 +118,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		return clientId;
 	}
 
-	public void	SetStatus(int clientId)
+	public void	DisconnectClient(int clientId)
 	{
 		if (Log.IsInfoEnabled)
 		{
@@ -160,7 +160,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
-	public void	SetKeys(int clientId, HashSet<GuidPairKey> keys)
+	public void	Subscribe(int clientId, HashSet<GuidPairKey> keys)
 	{
 		lock (cacheLock)
 		{
@@ -179,7 +179,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 					}
 					else
 					{
-						lastValues[key] = new TimedValueItem(new DateTime(0), GetSessionId(), key.GetSecondId(), null);
+						lastValues[key] = new TimedValueItem(new DateTime(0), GetDomainId(), key.GetSecondId(), null);
 						worker.Enqueue(() =>
 						{
 							try
@@ -208,13 +208,13 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
-	public void	MoveRecord(int clientId, GuidPairKey key, int index)
+	public void	RequestArchive(int clientId, GuidPairKey key, int index)
 	{
 		worker.Enqueue(() =>
 		{
 			try
 			{
-				TimedKey placeholder = new TimedValueItem(new DateTime(0), GetSessionId(), key.GetSecondId(), null);
+				TimedKey placeholder = new TimedValueItem(new DateTime(0), GetDomainId(), key.GetSecondId(), null);
 				lock (cacheLock) if (!lastValues.ContainsKey(key)) lastValues[key] = placeholder;
 				packetListener.SendArchiveRequest(key.GetSecondId(), index);
 			}
@@ -228,7 +228,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		});
 	}
 
-	public void	AddEntry(int clientId, TimedValueItem item)
+	public void	SendValue(int clientId, TimedValueItem item)
 	{
 		if (item.GetValue() is ValueBase2)
 		{
@@ -279,42 +279,42 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		}
 	}
 
-	public IDictionary<string, object>	GetMetadata(Guid id)
+	public IDictionary<string, object>	GetSchedule(Guid id)
 	{
 		return packetListener.GetProjectProperties(id);
 	}
 
-	public void	SetMetadata(Guid id, IDictionary<string, object> properties)
+	public void	SetSchedule(Guid id, IDictionary<string, object> properties)
 	{
 		packetListener.SetProjectProperties(id, properties);
 	}
 
-	public IDictionary<string, object>	GetProperties(Guid id)
+	public IDictionary<string, object>	GetArchiveProperties(Guid id)
 	{
 		return packetListener.GetArchiveProperties(id);
 	}
 
-	public void	SetProperties(Guid id, IDictionary<string, object> properties)
+	public void	SetArchiveProperties(Guid id, IDictionary<string, object> properties)
 	{
 		packetListener.SetArchiveProperties(id, properties);
 	}
 
-	public IDictionary<string, object>	GetAttributes(Guid id)
+	public IDictionary<string, object>	GetSceneObject(Guid id)
 	{
 		return packetListener.GetSceneObject(id);
 	}
 
-	public void	SetAttributes(Guid id, IDictionary<string, object> properties)
+	public void	SetSceneObject(Guid id, IDictionary<string, object> properties)
 	{
 		packetListener.SetSceneObject(id, properties);
 	}
 
-	public IDictionary<string, object>	GetObjectMetadata()
+	public IDictionary<string, object>	GetGlobalProperties()
 	{
 		return packetListener.GetGlobalProperties();
 	}
 
-	public void	SetObjectMetadata(object target, IDictionary<string, object> properties)
+	public void	SetGlobalProperties(object target, IDictionary<string, object> properties)
 	{
 		packetListener.SetGlobalProperties(target, properties);
 	}
@@ -438,7 +438,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 
 		if (count > 0)
 		{
-			MessageInfo	message = new MessageInfo(timestamp, GetSessionId(), id);
+			MessageInfo	message = new MessageInfo(timestamp, GetDomainId(), id);
 			Guid	valueInterfaceId = typeof(IEsfAPVValue).GUID;
 
 			for (int index = 0; 
@@ -467,7 +467,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		if (raw != null)
 		{
 			Type	type = raw.GetType();
-			Log.Debug("EsfAPVValueChange: " + GetSessionId() + " - " + id + " -> " + type.ToString());
+			Log.Debug("EsfAPVValueChange: " + GetDomainId() + " - " + id + " -> " + type.ToString());
 
 			if (type == typeof(double) ||
 				type == typeof(int) ||
@@ -494,7 +494,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 			{
 				if (Log.IsErrorEnabled)
 				{
-					Log.Error("EsfAPVValueChange: " + GetSessionId() + " - " + id + " -> Cannot serve: ");
+					Log.Error("EsfAPVValueChange: " + GetDomainId() + " - " + id + " -> Cannot serve: ");
 				}
 			}
 		}
@@ -525,7 +525,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 
 					if (Log.IsDebugEnabled)
 					{
-						Log.Debug("EsfAPVValueChange: " + GetSessionId() + " - " + entry.GetKey().GetSecondId() + " -> will not enqueue - setting is newer!");
+						Log.Debug("EsfAPVValueChange: " + GetDomainId() + " - " + entry.GetKey().GetSecondId() + " -> will not enqueue - setting is newer!");
 					}
 				}
 			}
@@ -564,11 +564,11 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		{
 			if (entry is TimedValueItem)
 			{
-				Log.Debug("EsfAPVValueChange: " + GetSessionId() + " - " + entry.GetKey().GetSecondId()  + " -> change LVC with new value " + (entry as TimedValueItem).GetValue().ToString());
+				Log.Debug("EsfAPVValueChange: " + GetDomainId() + " - " + entry.GetKey().GetSecondId()  + " -> change LVC with new value " + (entry as TimedValueItem).GetValue().ToString());
 			}
 			else
 			{
-				Log.Debug("EsfAPVValueChange: " + GetSessionId() + " - " + entry.GetKey().GetSecondId()  + " -> change LVC - value is null");
+				Log.Debug("EsfAPVValueChange: " + GetDomainId() + " - " + entry.GetKey().GetSecondId()  + " -> change LVC - value is null");
 			}
 		}
 	}
@@ -587,13 +587,13 @@ internal sealed class ValueSubscriptionManager : IJobStore
 	private TimedValueItem	CreateNumericItem(Guid id, DateTime timestamp, object raw)
 	{
 		DoubleValue	value	= new DoubleValue(ValueConverterFactory.Instance.CreateFromValue(raw).ToDouble());
-		return new TimedValueItem(timestamp, GetSessionId(), id, value);
+		return new TimedValueItem(timestamp, GetDomainId(), id, value);
 	}
 
 	private void	HandleDateTimeValue(Guid id, DateTime timestamp, object raw)
 	{
 		ValueBase2	value	= ValueConverterFactory.Instance.CreateFromValue(raw);
-		UpdateAndPublish(new TimedValueItem(timestamp, GetSessionId(), id, value));
+		UpdateAndPublish(new TimedValueItem(timestamp, GetDomainId(), id, value));
 	}
 
 	private void	HandleStringValue(Guid id, DateTime timestamp, object raw)
@@ -605,7 +605,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 		{
 			text.SetValue(text.GetValue().Remove(terminator));
 		}
-		UpdateAndPublish(new TimedValueItem(timestamp, GetSessionId(), id, value));
+		UpdateAndPublish(new TimedValueItem(timestamp, GetDomainId(), id, value));
 	}
 
 	private DateTime FileTimeToDateTime(ESFCCOMMONLib._FILETIME fileTime)

@@ -168,7 +168,7 @@ internal abstract class ViewBase : ElementNode
             DataField field = entry.Value as DataField;
             if (field != null && !field.IsContainer() && !listed.Contains(field.GetName()) && !values.ContainsKey(field.GetName()))
             {
-                values.Add(field.GetName(), field.GetDisplayLabel());
+                values.Add(field.GetName(), field.GetDisplayText());
             }
         }
     }

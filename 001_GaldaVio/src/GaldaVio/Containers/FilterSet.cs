@@ -11,14 +11,14 @@ internal sealed class FilterSet : IFilterSet
         this.rule = rule;
     }
 
-    public bool DsCheckValue(DataField field, string value)
+    public bool ApplyLabel(DataField field, string value)
     {
         if (value == null || !value.StartsWith(ResourceStringTable.GetString(-386564117)) || !(field.GetValue() is StringValue))
         {
             return false;
         }
         field.SetLabel(value);
-        rule.Matches(field);
+        rule.ResolveLabel(field);
         return true;
     }
 }

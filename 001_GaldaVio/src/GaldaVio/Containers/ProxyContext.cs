@@ -43,24 +43,24 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         _target = target;
     }
 
-    public AppConfiguration GetNavigator()
+    public AppConfiguration GetAppConfiguration()
     {
-        return GetTarget().GetNavigator();
+        return GetTarget().GetAppConfiguration();
     }
 
-    public void SetNavigator(AppConfiguration value)
+    public void SetAppConfiguration(AppConfiguration value)
     {
-        GetTarget().SetNavigator(value);
+        GetTarget().SetAppConfiguration(value);
     }
 
-    public PairLookup GetRenderer()
+    public PairLookup GetPairLookup()
     {
-        return GetTarget().GetRenderer();
+        return GetTarget().GetPairLookup();
     }
 
-    public void SetRenderer(PairLookup value)
+    public void SetPairLookup(PairLookup value)
     {
-        GetTarget().SetRenderer(value);
+        GetTarget().SetPairLookup(value);
     }
 
     public IDictionary<string, IRecordProperties> GetRecordSets()
@@ -93,24 +93,24 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         GetTarget().SetConfiguration(value);
     }
 
-    public string GetLocale()
+    public string GetRootPath()
     {
-        return GetTarget().GetLocale();
+        return GetTarget().GetRootPath();
     }
 
-    public void SetLocale(string value)
+    public void SetRootPath(string value)
     {
-        GetTarget().SetLocale(value);
+        GetTarget().SetRootPath(value);
     }
 
-    string IProjectSettings.GetLabel()
+    string IProjectSettings.GetRootPath()
     {
-        return GetLocale();
+        return GetRootPath();
     }
 
-    void IProjectSettings.SetLabel(string value)
+    void IProjectSettings.SetRootPath(string value)
     {
-        SetLocale(value);
+        SetRootPath(value);
     }
 
     public Exception GetLastError()
@@ -133,34 +133,34 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         GetTarget().SetRouter(value);
     }
 
-    public FileSyncJob GetTemplates()
+    public FileSyncJob GetSyncJob()
     {
-        return GetTarget().GetTemplates();
+        return GetTarget().GetSyncJob();
     }
 
-    public void SetTemplates(FileSyncJob value)
+    public void SetSyncJob(FileSyncJob value)
     {
-        GetTarget().SetTemplates(value);
+        GetTarget().SetSyncJob(value);
     }
 
-    public HashSet<string> GetPermissions()
+    public HashSet<string> GetSupportedLanguages()
     {
-        return GetTarget().GetPermissions();
+        return GetTarget().GetSupportedLanguages();
     }
 
-    public void SetPermissions(HashSet<string> value)
+    public void SetSupportedLanguages(HashSet<string> value)
     {
-        GetTarget().SetPermissions(value);
+        GetTarget().SetSupportedLanguages(value);
     }
 
-    public string GetTheme()
+    public string GetCatalogDirectory()
     {
-        return GetTarget().GetTheme();
+        return GetTarget().GetCatalogDirectory();
     }
 
-    public void SetTheme(string value)
+    public void SetCatalogDirectory(string value)
     {
-        GetTarget().SetTheme(value);
+        GetTarget().SetCatalogDirectory(value);
     }
 
     public IDictionary<string, Catalog> GetCatalogs()
@@ -173,7 +173,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         GetTarget().SetCatalogs(value);
     }
 
-    public IDocumentLoader GetProfile()
+    public IDocumentLoader GetDocumentLoader()
     {
         return _documentLoader;
     }
@@ -200,10 +200,10 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     public int GetCacheLimit()
     {
-        return GetNavigator().GetMaxItems();
+        return GetAppConfiguration().GetMaxItems();
     }
 
-    public ControlFactory GetSchedule()
+    public ControlFactory GetControlFactory()
     {
         return _controlFactory;
     }
@@ -384,7 +384,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     internal Catalog GetCatalog()
     {
-        string language = ResolveLanguage(ResourceStringTable.GetString(-386573164), GetPermissions(), GetCatalogLanguages(GetTags()));
+        string language = ResolveLanguage(ResourceStringTable.GetString(-386573164), GetSupportedLanguages(), GetCatalogLanguages(GetTags()));
         Catalog catalog = null;
 
         if (!GetCatalogs().TryGetValue(language, out catalog))
@@ -409,7 +409,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
                     cultureInfo = new CultureInfo(ResourceStringTable.GetString(-386573164));
                 }
             }
-            catalog = new Catalog(ResourceStringTable.GetString(-386573061), GetTheme(), cultureInfo);
+            catalog = new Catalog(ResourceStringTable.GetString(-386573061), GetCatalogDirectory(), cultureInfo);
             GetCatalogs().Add(language, catalog);
         }
         return catalog;

@@ -42,7 +42,7 @@ internal sealed class RouteTable
     /// </summary>
     internal int GoElementModify(string user, string password, ProxyContext proxy)
     {
-        string stored = proxy.GetConfiguration().Translate(user);
+        string stored = proxy.GetConfiguration().GetUserPassword(user);
         if (stored == null || string.Compare(HashHelper.ComputeMd5Hash(stored), password, true) != 0)
         {
             return 1;
@@ -60,7 +60,7 @@ internal sealed class RouteTable
     internal int GetRetryCount(string user)
     {
         AlarmSheetConfig sheet = GetSheet(user);
-        return sheet == null ? 0 : sheet.GetRetryCount();
+        return sheet == null ? 0 : sheet.GetId();
     }
 
     /// <summary>

@@ -208,20 +208,20 @@ internal sealed class LightControl : ModeControl
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
         IDictionary<string, object> state = base.BuildClientDictionary(operation);
-        state[ResourceStringTable.GetString(-386592326)] = GetLevel().GetDisplayLabel();
-        state[ResourceStringTable.GetString(-386592341)] = GetPowerOn().GetDisplayLabel();
-        state[ResourceStringTable.GetString(-386592289)] = GetAutoMode().GetDisplayLabel();
+        state[ResourceStringTable.GetString(-386592326)] = GetLevel().GetDisplayText();
+        state[ResourceStringTable.GetString(-386592341)] = GetPowerOn().GetDisplayText();
+        state[ResourceStringTable.GetString(-386592289)] = GetAutoMode().GetDisplayText();
         if (useHsv)
         {
-            state[ResourceStringTable.GetString(-386564168)] = HueDegrees.GetDisplayLabel();
-            state[ResourceStringTable.GetString(-386564192)] = Saturation.GetDisplayLabel();
-            state[ResourceStringTable.GetString(-386564184)] = ValueLevel.GetDisplayLabel();
+            state[ResourceStringTable.GetString(-386564168)] = HueDegrees.GetDisplayText();
+            state[ResourceStringTable.GetString(-386564192)] = Saturation.GetDisplayText();
+            state[ResourceStringTable.GetString(-386564184)] = ValueLevel.GetDisplayText();
         }
         else
         {
-            state[ResourceStringTable.GetString(-386564144)] = RedChannel.GetDisplayLabel();
-            state[ResourceStringTable.GetString(-386564136)] = GreenChannel.GetDisplayLabel();
-            state[ResourceStringTable.GetString(-386564160)] = BlueChannel.GetDisplayLabel();
+            state[ResourceStringTable.GetString(-386564144)] = RedChannel.GetDisplayText();
+            state[ResourceStringTable.GetString(-386564136)] = GreenChannel.GetDisplayText();
+            state[ResourceStringTable.GetString(-386564160)] = BlueChannel.GetDisplayText();
         }
         return state;
     }

@@ -16,8 +16,8 @@ internal sealed class ContextFactory : IContextFactory
         proxy.SetPolicy(policy);
         proxy.SetResolver(policy.GetTranslator());
         proxy.SetFilter(new FilterSet(new ResourceResolver(policy.GetTranslator())));
-        proxy.SetRetries(context.GetNavigator().GetRetryAttempts());
-        proxy.SetVersion(context.GetNavigator().GetExpiryMinutes() * 60);
+        proxy.SetRetries(context.GetAppConfiguration().GetRetryAttempts());
+        proxy.SetVersion(context.GetAppConfiguration().GetExpiryMinutes() * 60);
         return proxy;
     }
 }

@@ -24,12 +24,12 @@ internal sealed class ItemLoader : IRecordProperties
         this.translator = translator;
     }
 
-    public string GetTitle()
+    public string GetAccountName()
     {
         return account;
     }
 
-    public string GetDescription()
+    public string GetAddress()
     {
         return address;
     }

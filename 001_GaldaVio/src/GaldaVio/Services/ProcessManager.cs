@@ -21,7 +21,7 @@ internal sealed class ProcessManager : IConfigurationStore
     /// Connects to the station (at the start of the application) and opens the job store of the station's vis project
     /// the server belongs to (appSettings ProjectName): it is the current one until a session opens another.
     /// </summary>
-    public void Load()
+    public void Start()
     {
         station.Start();
         ProjectLock project = station.FindDomainByName(ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386504005)]);
@@ -34,7 +34,7 @@ internal sealed class ProcessManager : IConfigurationStore
     /// <summary>
     /// Closes the job stores, which releases their domains, and disconnects from the station (at shutdown).
     /// </summary>
-    public void Save()
+    public void Stop()
     {
         lock (storesLock)
         {
@@ -67,7 +67,7 @@ internal sealed class ProcessManager : IConfigurationStore
     /// <summary>
     /// The paths of the station's vis projects (the sites).
     /// </summary>
-    public IList<string> GetNames()
+    public IList<string> GetProjectPaths()
     {
         return station.GetDomainPaths();
     }
@@ -92,7 +92,7 @@ internal sealed class ProcessManager : IConfigurationStore
     {
         lock (storesLock)
         {
-            stores[store.GetSessionId()] = store;
+            stores[store.GetDomainId()] = store;
             current = store;
         }
     }
@@ -169,7 +169,7 @@ internal sealed class ProcessManager : IConfigurationStore
     /// <summary>
     /// The names of the station's authorised users.
     /// </summary>
-    public IList<string> ListKeys()
+    public IList<string> GetUserNames()
     {
         return station.GetAuthUserNames();
     }
@@ -177,7 +177,7 @@ internal sealed class ProcessManager : IConfigurationStore
     /// <summary>
     /// The password of the station's authorised user of that name, or null.
     /// </summary>
-    public string Translate(string user)
+    public string GetUserPassword(string user)
     {
         return station.GetAuthUserPassword(user);
     }

@@ -39,9 +39,9 @@ internal sealed class SessionManager
         {
             try
             {
-                context.SetTheme(Path.Combine(currentPath, ResourceStringTable.GetString(-386576041)));
+                context.SetCatalogDirectory(Path.Combine(currentPath, ResourceStringTable.GetString(-386576041)));
 
-                context.SetPermissions( GetSupportedLanguages( context.GetTheme() ) );
+                context.SetSupportedLanguages( GetSupportedLanguages( context.GetCatalogDirectory() ) );
 
                 string installDir = Registry.LocalMachine.OpenSubKey(ResourceStringTable.GetString(-386576060)).OpenSubKey(ResourceStringTable.GetString(-386576013)).OpenSubKey(ResourceStringTable.GetString(-386576025)).OpenSubKey(ResourceStringTable.GetString(-386575726)).GetValue(ResourceStringTable.GetString(-386575714)).ToString();
 
@@ -53,7 +53,7 @@ internal sealed class SessionManager
 
                 InitJQueryMenuFilesConfig(installDir, currentPath);
 
-                context.GetTemplates().RunSync();
+                context.GetSyncJob().RunSync();
 
                 new ConfigurationMigrator().MigrateSettings();
             }
@@ -64,7 +64,7 @@ internal sealed class SessionManager
 
             if (context.GetLastError() == null)
             {
-                context.GetConfiguration().Load();
+                context.GetConfiguration().Start();
             }
         }
         catch (ConfigException ce)
@@ -220,13 +220,13 @@ internal sealed class SessionManager
                 }
             }
             FileSyncJob syncJob = new FileSyncJob(remoteDir, localDir);
-            context.SetNavigator(configuration);
-            context.SetRenderer(lookup);
+            context.SetAppConfiguration(configuration);
+            context.SetPairLookup(lookup);
             context.SetConfiguration(store);
-            context.SetLocale(currentPath);
+            context.SetRootPath(currentPath);
             context.SetRecordSets(CreateRecordSets(context));
             context.SetRouter(routes);
-            context.SetTemplates(syncJob);
+            context.SetSyncJob(syncJob);
         }
         catch (ConfigException ce)
         {
@@ -251,16 +251,16 @@ internal sealed class SessionManager
     private static IDictionary<string, IRecordProperties> CreateRecordSets(ISessionContext context)
     {
         Dictionary<string, IRecordProperties> records = new Dictionary<string, IRecordProperties>();
-        string address = context.GetNavigator().GetServiceUrl() + ResourceStringTable.GetString(-386575389) + context.GetNavigator().GetAccountName();
+        string address = context.GetAppConfiguration().GetServiceUrl() + ResourceStringTable.GetString(-386575389) + context.GetAppConfiguration().GetAccountName();
         IStringResolver resolver = new ServiceStringResolver(address, ResourceStringTable.GetString(-386575381));
-        string account = context.GetNavigator().GetAccountName();
-        IRecordProperties record = new ItemLoader(account, address, context.GetLocale(), resolver);
-        record.SetOwner(context.GetNavigator().GetFirstValue(account));
-        record.SetCreatedBy(context.GetNavigator().GetSecondValue(account));
-        record.SetUpdatedBy(context.GetNavigator().GetThirdValue(account));
-        record.SetNotes(context.GetNavigator().GetFourthValue(account));
-        record.SetCategory(context.GetNavigator().GetFifthValue(account));
-        records.Add(record.GetTitle(), record);
+        string account = context.GetAppConfiguration().GetAccountName();
+        IRecordProperties record = new ItemLoader(account, address, context.GetRootPath(), resolver);
+        record.SetOwner(context.GetAppConfiguration().GetFirstValue(account));
+        record.SetCreatedBy(context.GetAppConfiguration().GetSecondValue(account));
+        record.SetUpdatedBy(context.GetAppConfiguration().GetThirdValue(account));
+        record.SetNotes(context.GetAppConfiguration().GetFourthValue(account));
+        record.SetCategory(context.GetAppConfiguration().GetFifthValue(account));
+        records.Add(record.GetAccountName(), record);
         return records;
     }
 
@@ -273,7 +273,7 @@ internal sealed class SessionManager
 
         try
         {
-            context.GetConfiguration().Save();
+            context.GetConfiguration().Stop();
         }
         catch (ConfigException ce)
         {
@@ -439,9 +439,9 @@ internal sealed class SessionManager
     private static int? GetSessionLimit(RequestTracker session)
     {
         int? limit = null;
-        if (session != null && session.Context() != null && session.Context().GetNavigator() != null)
+        if (session != null && session.Context() != null && session.Context().GetAppConfiguration() != null)
         {
-            limit = session.Context().GetNavigator().GetBufferSize();
+            limit = session.Context().GetAppConfiguration().GetBufferSize();
         }
         return limit;
     }

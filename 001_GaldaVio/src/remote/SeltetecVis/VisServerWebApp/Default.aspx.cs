@@ -35,7 +35,7 @@ namespace GaldaVio
             ISessionContext global = (ISessionContext)this.Application["VisServerGlobalObject"];
 
             // Check if we have any users or not
-            IList<string> users = global.GetConfiguration().ListKeys();
+            IList<string> users = global.GetConfiguration().GetUserNames();
 
             // If no users are logged into Web App
             if (users == null || users.Count == 0)

@@ -88,12 +88,12 @@ namespace GaldaVio.Status
                     IJobStore jobStore = globalObject.GetConfiguration().GetCurrent();
                     if (jobStore != null)
                     {
-                        copyright += " CLOUD: " + jobStore.GetVersion();
+                        copyright += " CLOUD: " + jobStore.GetClientCount();
                     }
                 }
 
                 this.copyrightDiv.InnerHtml = "<p>Server started from local time (Epoch time): " + epoch + "<br/>"
-                            + globalObject.GetNavigator().GetBufferSize()
+                            + globalObject.GetAppConfiguration().GetBufferSize()
                             + copyright;
 
                 if (typeof(AppConfiguration).ToString() == "Seltetec.Mgc.Sa.Server.App.GlobalExtension")

@@ -162,7 +162,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                         string startPage = GetDocument().GetRouter().GetStartPage(GetDocument().GetUserName());
                         if (string.IsNullOrEmpty(startPage))
                         {
-                            startPage = GetDocument().GetNavigator().GetSecondaryName();
+                            startPage = GetDocument().GetAppConfiguration().GetSecondaryName();
                         }
                         if (currentEntry.statusText != startPage)
                         {
@@ -214,7 +214,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                     path = Path.Combine(Path.Combine(folder, key), fileName);
                     if (IsInsideFolder(folder, path) && File.Exists(path))
                     {
-                        document = owner.GetProfile().LoadFromPath(path);
+                        document = owner.GetDocumentLoader().LoadFromPath(path);
                         break;
                     }
                 }
@@ -386,7 +386,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                 if (document != null)
                 {
                     List<TimedKey> keys = new List<TimedKey>();
-                    for (index = 0; index < document.GetCurrentIndex(); index++)
+                    for (index = 0; index < document.GetChildCount(); index++)
                     {
                         ElementNode node = document.GetItemAt(index);
                         if (node is ControlBase)
