@@ -127,7 +127,7 @@ public class AdminTests : IDisposable
 
         ConnectionSettings2 admin = AlarmAccessManager.GetInstance().FindDefaultUser();
         Assert.Equal("0d000000-0000-4000-8000-000000000001", admin.GetDisplayName());
-        Assert.Equal("admin", admin.GetNote());
+        Assert.Equal("admin", admin.GetPassword());
         AlarmAccessManager.GetInstance().ClearPendingDomId();
     }
 
@@ -151,15 +151,15 @@ public class AdminTests : IDisposable
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "vis.db"), Path.Combine(storage, "vis.db"));
         UserStore users = new UserStore(ConnectionFactory.GetConnection());
         ConnectionSettings2 added = new ConnectionSettings2();
-        added.set_Title("added-" + Guid.NewGuid());
-        added.SetNote("secret");
+        added.SetName("added-" + Guid.NewGuid());
+        added.SetPassword("secret");
         users.AddUser(added);
-        Assert.NotNull(users.GetUser(added.GetTitle()));
+        Assert.NotNull(users.GetUser(added.GetName()));
         ConfirmPage page = new ConfirmPage("mode=6", new Dictionary<string, object> { { "FileStoragePath", storage } });
 
         Assert.EndsWith("ManageUsers.aspx", page.Submit());
 
-        Assert.Null(users.GetUser(added.GetTitle()));
+        Assert.Null(users.GetUser(added.GetName()));
         Assert.Null(page.SessionValue("FileStoragePath"));
         Directory.Delete(storage, true);
     }

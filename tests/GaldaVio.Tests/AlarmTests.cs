@@ -28,7 +28,7 @@ public class AlarmTests
         {
             ClientDomOperation page = browser.PollFor((op, data) => op.Name == "setDocument").Single(op => op.Name == "setDocument");
             Assert.Equal("Technical room", ((IList<IDictionary<string, object>>)page.Data[0]["children"])[0]["caption"]);
-            Assert.Equal("800x600_linked", browser.Sub.GetPages().GetCurrentEntry().GetRootValue());
+            Assert.Equal("800x600_linked", browser.Sub.GetPages().GetCurrentEntry().GetPageKey());
         }
         finally
         {
@@ -57,7 +57,7 @@ public class AlarmTests
                 Thread.Sleep(20);
                 Assert.DoesNotContain(browser.Poll().DomOps, op => op.Name == "setDocument");
             }
-            Assert.Equal("800x600_start", browser.Sub.GetPages().GetCurrentEntry().GetRootValue());
+            Assert.Equal("800x600_start", browser.Sub.GetPages().GetCurrentEntry().GetPageKey());
         }
         finally
         {

@@ -52,7 +52,7 @@ internal sealed class DomPage
     /// </summary>
     internal ElementNode Create(string key, string id, params string[] attributes)
     {
-        ElementNode element = Proxy.GetControlFactory().CreateEs(key);
+        ElementNode element = Proxy.GetControlFactory().CreateControl(key);
         element.SetSettings(Proxy);
         element.Initialize();
         element.FindItem("id").SetDisplayText(id);
@@ -119,12 +119,12 @@ internal sealed class DomPage
         layout.SetSettings(Proxy);
         foreach (string value in values)
         {
-            BlankRecord record = new BlankRecord(layout.GetSettingsField().GetCount().ToString());
+            BlankRecord record = new BlankRecord(layout.GetRecordsField().GetCount().ToString());
             DomOperationDefaults settings = ComponentFactory.Instance.CreateComponent(component);
             settings.SetName("component");
             settings.FindItem(attribute).SetDisplayText(value);
             record.AddItem(settings);
-            layout.GetSettingsField().AddItem(record);
+            layout.GetRecordsField().AddItem(record);
         }
         operation.AddItem(layout);
     }
@@ -157,7 +157,7 @@ internal sealed class DomPage
     /// </summary>
     internal void Show()
     {
-        Document.Add2();
+        Document.Add();
         Document.GoLive();
         Document.LoadDocument(new SizeScaler(new RenderOptions(), 0, 0, 0));
         Document.GetSubscriptions();

@@ -41,7 +41,7 @@ public class PageLoadingTests
         screen.ApplyValues(new Dictionary<string, string> { { "width", width.ToString() }, { "height", height.ToString() } });
         TileCache cache = new TileCache(basePath, screen, context.GetConfiguration().GetGate("Demo House"));
         cache.SetSettings(new ContextFactory().CreateView(context));
-        cache.ShowRange("start", 0, width, height);
+        cache.ShowPage("start", 0, width, height);
         return cache;
     }
 
@@ -74,13 +74,13 @@ public class PageLoadingTests
     {
         TileCache landscape = (TileCache)OpenCache("Project", 1024, 768);
         DomDocument page = landscape.GetCurrentEntry();
-        Assert.Equal("800x600_start", page.GetRootValue());
+        Assert.Equal("800x600_start", page.GetPageKey());
         Assert.Equal(ControlIds("Project", "800x600_start"), ElementIds(page));
         Assert.Equal(1.28, page.scaleX, 3);
         Assert.Equal("1024", page.BuildClientOperations()[1].Data[0]["version"]);
 
         TileCache portrait = (TileCache)OpenCache("Project", 360, 640);
-        Assert.Equal("480x800_start", portrait.GetCurrentEntry().GetRootValue());
+        Assert.Equal("480x800_start", portrait.GetCurrentEntry().GetPageKey());
         Assert.Equal(ControlIds("Project", "480x800_start"), ElementIds(portrait.GetCurrentEntry()));
     }
 
@@ -91,11 +91,11 @@ public class PageLoadingTests
         cache.GetCurrentEntry().DispatchClientMessage("activate", new Dictionary<string, object> { { "id", "toLinked" }, { "state", true } });
 
         DomDocument linked = cache.GetCurrentEntry();
-        Assert.Equal("800x600_linked", linked.GetRootValue());
+        Assert.Equal("800x600_linked", linked.GetPageKey());
         Assert.Equal(ControlIds("Project", "800x600_linked"), ElementIds(linked));
 
         linked.DispatchClientMessage("activate", new Dictionary<string, object> { { "id", "back" }, { "state", true } });
-        Assert.Equal("800x600_start", cache.GetCurrentEntry().GetRootValue());
+        Assert.Equal("800x600_start", cache.GetCurrentEntry().GetPageKey());
     }
 
     [Fact]
@@ -111,7 +111,7 @@ public class PageLoadingTests
 
             cache.GetCurrentEntry().DispatchClientMessage("activate", new Dictionary<string, object> { { "id", "toLinked" }, { "state", true } });
 
-            Assert.Equal("box_help", cache.GetCurrentEntry().GetRootValue());
+            Assert.Equal("box_help", cache.GetCurrentEntry().GetPageKey());
             Assert.Equal(1d, cache.GetCurrentEntry().scaleX);
         }
         finally
@@ -133,7 +133,7 @@ public class PageLoadingTests
             ConfigException error = Assert.Throws<ConfigException>(() => cache.GetCurrentEntry().DispatchClientMessage("activate", new Dictionary<string, object> { { "id", "toLinked" }, { "state", true } }));
 
             Assert.Equal((int)ExceptionId.FileNotValidSchema, error.GetCode());
-            Assert.Equal("800x600_start", cache.GetCurrentEntry().GetRootValue());
+            Assert.Equal("800x600_start", cache.GetCurrentEntry().GetPageKey());
         }
         finally
         {

@@ -199,8 +199,8 @@ public class WebServiceTests
         ServerResponse page = browser.Open(1024, 768);
         Assert.Equal("switchLevel", Element(page, "light")["type"]);
         Assert.Contains(page.DomOps, op => op.Name == "setDocument");
-        Assert.Equal("800x600_start", browser.Sub.GetPages().GetCurrentEntry().GetRootValue());
-        Assert.Equal("1024", browser.Sub.GetDisplayOptions().ExtraSettings().GetWidth().ToString());
+        Assert.Equal("800x600_start", browser.Sub.GetPages().GetCurrentEntry().GetPageKey());
+        Assert.Equal("1024", browser.Sub.GetDisplayOptions().Screen().GetWidth().ToString());
     }
 
     // the light's state as the switch shows it: the caption of its theme ("On"/"Off"), if the operations change it
@@ -249,7 +249,7 @@ public class WebServiceTests
         browser.Open(800, 600);
         DomDocument before = browser.Sub.GetPages().GetCurrentEntry();
         int writes = 0;
-        browser.Sub.GetPages().AddConnected((sender, e) => writes++);
+        browser.Sub.GetPages().AddChanged((sender, e) => writes++);
         ServerResponse page = browser.Call().Reload("1", new Dictionary<string, object>());
         Assert.Equal("switchLevel", Element(page, "light")["type"]);
         // the page the reload dropped writes no more through the session

@@ -49,8 +49,8 @@ internal sealed class AlarmAccessManager
     private void InsertDefaultAdmin()
     {
         ConnectionSettings2 user = new ConnectionSettings2();
-        user.set_Title(ConnectionFactory.DefaultAdminName);
-        user.SetNote(ConnectionFactory.DefaultAdminPassword);
+        user.SetName(ConnectionFactory.DefaultAdminName);
+        user.SetPassword(ConnectionFactory.DefaultAdminPassword);
         userStore.AddUser(user);
     }
 
@@ -77,7 +77,7 @@ internal sealed class AlarmAccessManager
         var _user = userStore.GetUser(_userName);
         if (_user != null)
         {
-            var _pw = HashPassword(_user.GetNote());
+            var _pw = HashPassword(_user.GetPassword());
             if (String.Compare(_password, _pw, true) == 0)
             {
                 currentUser = _user;
@@ -205,7 +205,7 @@ internal sealed class AlarmAccessManager
         var _user = userStore.GetUser(ConnectionFactory.DefaultAdminName);
         if (_user != null)
         {
-            var _passwordBack = HashPassword(_user.GetNote());
+            var _passwordBack = HashPassword(_user.GetPassword());
             if (String.Compare(HashPassword(_password), _passwordBack, true) == 0)
             {
                 _returnValue = true;

@@ -585,15 +585,15 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     /// <summary>
     ///    Resolves the references of the child elements.
     /// </summary>
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        this.GetTextSet01().ToList().ForEach(text => this.ResolveNodeReference(text));
-        this.GetTextSet02().ToList().ForEach(text => this.ResolveNodeReference(text));
-        this.GetTextSet03().ToList().ForEach(text => this.ResolveNodeReference(text));
-        this.GetEnumSet01().ToList().ForEach(field => this.ResolveNodeReference(field));
-        this.GetTextSet04().ToList().ForEach(text => this.ResolveNodeReference(text));
-        this.ResolveNodeReference(this.GetLastItem());
+        base.ApplyDefaultsToAll();
+        this.GetTextSet01().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.GetTextSet02().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.GetTextSet03().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.GetEnumSet01().ToList().ForEach(field => this.ApplyDefaults(field));
+        this.GetTextSet04().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.ApplyDefaults(this.GetLastItem());
     }
 
     /// <summary>
@@ -681,7 +681,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         base.Reset();
         if (this.IsUnknown())
         {
-            this.ResolveAll();
+            this.ApplyDefaultsToAll();
             return;
         }
 

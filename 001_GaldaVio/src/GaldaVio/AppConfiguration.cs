@@ -32,72 +32,72 @@ internal sealed class AppConfiguration
     }
     #endregion
 
-    internal string GetPrimaryName()
+    internal string GetProjectDirectory()
     {
         return _projectDirectory;
     }
 
-    internal void SetPrimaryName(string value)
+    internal void SetProjectDirectory(string value)
     {
         _projectDirectory = value;
     }
 
-    internal string GetSecondaryName()
+    internal string GetStartPage()
     {
         return _startPage;
     }
 
-    internal void SetSecondaryName(string value)
+    internal void SetStartPage(string value)
     {
         _startPage = value;
     }
 
-    internal string GetTertiaryName()
+    internal string GetLocalDataFolder()
     {
         return _localDataFolder;
     }
 
-    internal void SetTertiaryName(string value)
+    internal void SetLocalDataFolder(string value)
     {
         _localDataFolder = value;
     }
 
-    internal string GetPrimaryDirectory()
+    internal string GetTemplateDirectory()
     {
         return _templateDirectory;
     }
 
-    internal void SetPrimaryDirectory(string value)
+    internal void SetTemplateDirectory(string value)
     {
         _templateDirectory = value;
     }
 
-    internal string GetSecondaryDirectory()
+    internal string GetResourceDirectory()
     {
         return _resourceDirectory;
     }
 
-    internal void SetSecondaryDirectory(string value)
+    internal void SetResourceDirectory(string value)
     {
         _resourceDirectory = value;
     }
 
-    internal int GetMaxItems()
+    internal int GetPageCacheSize()
     {
         return _pageCacheSize;
     }
 
-    internal void SetMaxItems(int value)
+    internal void SetPageCacheSize(int value)
     {
         _pageCacheSize = value;
     }
 
-    internal uint GetThreshold()
+    internal uint GetStartupDelay()
     {
         return _startupDelay;
     }
 
-    internal void SetThreshold(uint value)
+    internal void SetStartupDelay(uint value)
     {
         _startupDelay = value;
     }
@@ -142,12 +142,12 @@ internal sealed class AppConfiguration
         _accountName = value;
     }
 
-    internal int GetBufferSize()
+    internal int GetMaxSessions()
     {
         return _maxSessions;
     }
 
-    internal void SetBufferSize(int value)
+    internal void SetMaxSessions(int value)
     {
         _maxSessions = value;
     }
@@ -158,44 +158,44 @@ internal sealed class AppConfiguration
         {
             log.Info(ResourceStringTable.GetString(-386572585));
         }
-        SetPrimaryName(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572554)));
-        SetTertiaryName(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572569)));
-        SetSecondaryName(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572799)));
-        SetPrimaryDirectory(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572747)));
-        SetPrimaryDirectory(MakeRooted(GetPrimaryDirectory(), baseDirectory));
-        SetSecondaryDirectory(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572716)));
-        SetSecondaryDirectory(MakeRooted(GetSecondaryDirectory(), baseDirectory));
+        SetProjectDirectory(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572554)));
+        SetLocalDataFolder(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572569)));
+        SetStartPage(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572799)));
+        SetTemplateDirectory(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572747)));
+        SetTemplateDirectory(MakeRooted(GetTemplateDirectory(), baseDirectory));
+        SetResourceDirectory(GetRequiredAppSettingValue(ResourceStringTable.GetString(-386572716)));
+        SetResourceDirectory(MakeRooted(GetResourceDirectory(), baseDirectory));
         try
         {
-            SetBufferSize(System.Convert.ToInt32(GetAppSettingValue(ResourceStringTable.GetString(-386572723), 50.ToString())));
-            if (GetBufferSize() <= 0 || GetBufferSize() > 50)
+            SetMaxSessions(System.Convert.ToInt32(GetAppSettingValue(ResourceStringTable.GetString(-386572723), 50.ToString())));
+            if (GetMaxSessions() <= 0 || GetMaxSessions() > 50)
             {
-                SetBufferSize(50);
+                SetMaxSessions(50);
             }
         }
         catch (Exception)
         {
-            SetBufferSize(50);
+            SetMaxSessions(50);
         }
         try
         {
-            SetMaxItems(System.Convert.ToInt32(GetAppSettingValue(ResourceStringTable.GetString(-386572701), ResourceStringTable.GetString(-386572392))));
+            SetPageCacheSize(System.Convert.ToInt32(GetAppSettingValue(ResourceStringTable.GetString(-386572701), ResourceStringTable.GetString(-386572392))));
         }
         catch (Exception)
         {
-            SetMaxItems(5);
+            SetPageCacheSize(5);
         }
         try
         {
-            SetThreshold(System.Convert.ToUInt32(GetAppSettingValue(ResourceStringTable.GetString(-386572416), ResourceStringTable.GetString(-386572365))));
+            SetStartupDelay(System.Convert.ToUInt32(GetAppSettingValue(ResourceStringTable.GetString(-386572416), ResourceStringTable.GetString(-386572365))));
         }
         catch (Exception)
         {
-            SetThreshold(0u);
+            SetStartupDelay(0u);
         }
-        if (GetMaxItems() < 0)
+        if (GetPageCacheSize() < 0)
         {
-            SetMaxItems(0);
+            SetPageCacheSize(0);
         }
         SetRetryAttempts(System.Convert.ToInt32(GetAppSettingValue(ResourceStringTable.GetString(-386572357), ResourceStringTable.GetString(-386572325))));
         if (GetRetryAttempts() <= 0)
@@ -220,7 +220,7 @@ internal sealed class AppConfiguration
 
     private void LogSettings()
     {
-        log.Info(ResourceStringTable.GetString(-386572458) + GetMaxItems());
+        log.Info(ResourceStringTable.GetString(-386572458) + GetPageCacheSize());
         log.Info(ResourceStringTable.GetString(-386572467) + GetRetryAttempts());
         log.Info(ResourceStringTable.GetString(-386572433) + GetExpiryMinutes());
     }
@@ -234,7 +234,7 @@ internal sealed class AppConfiguration
         return path;
     }
 
-    internal string GetFifthValue(string account)
+    internal string GetSummary(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574155);
@@ -245,7 +245,7 @@ internal sealed class AppConfiguration
         return value;
     }
 
-    internal string GetFirstValue(string account)
+    internal string GetOwner(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574143);
@@ -256,7 +256,7 @@ internal sealed class AppConfiguration
         return value;
     }
 
-    internal string GetSecondValue(string account)
+    internal string GetCreatedBy(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574129);
@@ -267,7 +267,7 @@ internal sealed class AppConfiguration
         return value;
     }
 
-    internal string GetThirdValue(string account)
+    internal string GetUpdatedBy(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574088);
@@ -278,7 +278,7 @@ internal sealed class AppConfiguration
         return value;
     }
 
-    internal string GetFourthValue(string account)
+    internal string GetNotes(string account)
     {
         IList<object> options;
         string value = ResourceStringTable.GetString(-386574106);

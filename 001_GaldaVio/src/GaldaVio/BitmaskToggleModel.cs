@@ -73,9 +73,9 @@ internal sealed class BitmaskToggleModel : ControlBase
         return true;
     }
 
-    internal override bool ResolveFlag(bool active)
+    internal override bool HandleActivate(bool active)
     {
-        if (base.ResolveFlag(active))
+        if (base.HandleActivate(active))
         {
             return true;
         }
@@ -89,7 +89,7 @@ internal sealed class BitmaskToggleModel : ControlBase
         return true;
     }
 
-    internal override void ApplyDirection(bool state)
+    internal override void ApplyActivate(bool state)
     {
         SendCount(state);
     }
@@ -134,7 +134,7 @@ internal sealed class BitmaskToggleModel : ControlBase
 
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
 

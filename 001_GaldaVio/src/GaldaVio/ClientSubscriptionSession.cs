@@ -284,7 +284,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         }
     }
 
-    internal override bool ResolveFlag(bool e)
+    internal override bool HandleActivate(bool e)
     {
         StartStreaming(e);
         return true;
@@ -297,7 +297,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         {
             GetProxyContext().SetIsLocked(true);
             isStreaming = true;
-            RaiseContextChanged(this, node);
+            RaiseRequest(this, node);
         }
     }
 
@@ -366,7 +366,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         {
             ItemCollection items = new ItemCollection(false);
             ItemContext context = new ItemContext(item, items);
-            RaiseContextChanged(this, context);
+            RaiseRequest(this, context);
         }
     }
 

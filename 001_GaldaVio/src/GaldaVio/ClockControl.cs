@@ -80,22 +80,22 @@ internal sealed class ClockControl : ElementNode, IProjectController
         return dictionary;
     }
 
-    internal override bool ResolveFlag(bool value)
+    internal override bool HandleActivate(bool value)
     {
         return false;
     }
 
-    internal override bool ToggleFlag(bool value)
+    internal override bool HandleIncrease(bool value)
     {
         return false;
     }
 
-    internal override bool CheckFlag(bool value)
+    internal override bool HandleReset(bool value)
     {
         return false;
     }
 
-    internal override bool ConfirmFlag(bool value)
+    internal override bool HandleConfirm(bool value)
     {
         return false;
     }
@@ -120,16 +120,16 @@ internal sealed class ClockControl : ElementNode, IProjectController
     {
         if (IsEnabled())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyDateToAll(ResourceStringTable.GetString(-386590647), GetLastUpdated().GetDateValue());
     }
 
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        ResolveNodeReference(GetOwnerKey());
+        base.ApplyDefaultsToAll();
+        ApplyDefaults(GetOwnerKey());
     }
 
     internal override void ApplyDateToAll(string name, DateTime value)

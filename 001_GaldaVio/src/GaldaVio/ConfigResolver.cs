@@ -135,15 +135,15 @@ internal sealed class ConfigResolver : LifecycleNode
     /// </summary>
     private BlankRecord SelectRecord(LayoutSettings layout, double value, double minimum, double maximum)
     {
-        BlankRecord record = layout.GetSourceField();
-        ItemCollection records = layout.GetSettingsField();
-        if (!double.IsNaN(layout.GetRatio()))
+        BlankRecord record = layout.GetBlankField();
+        ItemCollection records = layout.GetRecordsField();
+        if (!double.IsNaN(layout.GetMinimum()))
         {
-            minimum = layout.GetRatio();
+            minimum = layout.GetMinimum();
         }
-        if (!double.IsNaN(layout.GetMargin()))
+        if (!double.IsNaN(layout.GetMaximum()))
         {
-            maximum = layout.GetMargin();
+            maximum = layout.GetMaximum();
         }
         if (double.IsNaN(value) || records.GetCount() == 0)
         {

@@ -24,7 +24,7 @@ internal sealed class ConnectionSettings
     SetPort(ResourceStringTable.GetString(-386572948));
     SetUserName(ResourceStringTable.GetString(-386572948));
     SetName(ResourceStringTable.GetString(-386572948));
-    SetExtraSettings(new RenderOptions());
+    SetScreen(new RenderOptions());
   }
 
   internal string Address()
@@ -67,12 +67,12 @@ internal sealed class ConnectionSettings
     _Name = value;
   }
 
-  internal RenderOptions ExtraSettings()
+  internal RenderOptions Screen()
   {
     return _Screen;
   }
 
-  internal void SetExtraSettings(RenderOptions value)
+  internal void SetScreen(RenderOptions value)
   {
     _Screen = value;
   }
@@ -100,6 +100,6 @@ internal sealed class ConnectionSettings
     {
       SetName(value);
     }
-    ExtraSettings().ApplyValues(values);
+    Screen().ApplyValues(values);
   }
 }

@@ -30,22 +30,22 @@ internal sealed class ConnectionSettings2 : IDisplayOptions
         timeoutSeconds = value;
     }
 
-    public string GetTitle()
+    public string GetName()
     {
         return name;
     }
 
-    public void set_Title(string value)
+    public void SetName(string value)
     {
         name = value;
     }
 
-    public string GetNote()
+    public string GetPassword()
     {
         return password;
     }
 
-    public void SetNote(string value)
+    public void SetPassword(string value)
     {
         password = value;
     }

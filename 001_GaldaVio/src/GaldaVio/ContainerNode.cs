@@ -24,17 +24,17 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 
 	public TextStyle GetTextStyle()
 	{
-		return GetListGroup();
+		return GetStyleGroup();
 	}
 
 	public ThemeOptions GetThemeOptions()
 	{
-		return GetLayerGroup();
+		return GetThemeGroup();
 	}
 
 	public ReportSettings GetReportSettings()
 	{
-		return GetSlotGroup();
+		return GetReportGroup();
 	}
 
 	internal ItemCollection GetChildren()
@@ -73,7 +73,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		while (current != previous);
 	}
 
-	public void AddItemRemoved(EventHandler handler)
+	public void AddChildRemoved(EventHandler handler)
 	{
 		EventHandler current = childRemoved;
 		EventHandler previous;
@@ -86,7 +86,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		while (current != previous);
 	}
 
-	public void RemoveItemRemoved(EventHandler handler)
+	public void RemoveChildRemoved(EventHandler handler)
 	{
 		EventHandler current = childRemoved;
 		EventHandler previous;
@@ -109,18 +109,18 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		base.LoadAttributes();
 		if (CultureList.IsMirrored())
 		{
-			NumericSlot8().SetIntValue(NumericSlot12().GetIntValue());
-			NumericSlot12().SetIntValue(0);
-			NumericSlot5().SetIntValue(NumericSlot9().GetIntValue());
-			NumericSlot9().SetIntValue(0);
-			NumericSlot7().SetIntValue(NumericSlot11().GetIntValue());
-			NumericSlot11().SetIntValue(0);
-			NumericSlot6().SetIntValue(NumericSlot10().GetIntValue());
-			NumericSlot10().SetIntValue(0);
+			GetTopPaddingField().SetIntValue(GetBottomPaddingField().GetIntValue());
+			GetBottomPaddingField().SetIntValue(0);
+			GetLeftMarginField().SetIntValue(GetRightMarginField().GetIntValue());
+			GetRightMarginField().SetIntValue(0);
+			GetLeftPaddingField().SetIntValue(GetRightPaddingField().GetIntValue());
+			GetRightPaddingField().SetIntValue(0);
+			GetTopMarginField().SetIntValue(GetBottomMarginField().GetIntValue());
+			GetBottomMarginField().SetIntValue(0);
 		}
 		for (int k = 0; k < GetChildCount(); k++)
 		{
-			ElementNode child = GetItemAt(k);
+			ElementNode child = GetChildAt(k);
 			if (child != null)
 			{
 				child.LoadAttributes();
@@ -128,15 +128,15 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		}
 	}
 
-	internal override void Add2()
+	internal override void Add()
 	{
-		base.Add2();
+		base.Add();
 		for (int i = 0; i < GetChildCount(); i++)
 		{
-			ElementNode child = GetItemAt(i);
+			ElementNode child = GetChildAt(i);
 			if (child != null)
 			{
-				child.Add2();
+				child.Add();
 			}
 		}
 	}
@@ -146,7 +146,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		base.Remove();
 		for (int i = 0; i < GetChildCount(); i++)
 		{
-			ElementNode child = GetItemAt(i);
+			ElementNode child = GetChildAt(i);
 			if (child != null)
 			{
 				child.Remove();
@@ -159,7 +159,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		base.GoLive();
 		for (int i = 0; i < GetChildCount(); i++)
 		{
-			ElementNode child = GetItemAt(i);
+			ElementNode child = GetChildAt(i);
 			if (child != null)
 			{
 				child.GoLive();
@@ -172,7 +172,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		base.Dispose();
 		for (int i = 0; i < GetChildCount(); i++)
 		{
-			ElementNode child = GetItemAt(i);
+			ElementNode child = GetChildAt(i);
 			if (child != null)
 			{
 				child.Dispose();
@@ -185,13 +185,13 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		return GetChildren().GetCount();
 	}
 
-	public ElementNode GetItemAt(int index)
+	public ElementNode GetChildAt(int index)
 	{
 		ElementNode child = null;
 		OwnedNode entry = GetChildren()[index] as OwnedNode;
 		if (entry != null)
 		{
-			child = entry.GetOwner4();
+			child = entry.GetElement();
 		}
 		return child;
 	}
@@ -237,7 +237,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		OwnedNode entry = GetChildren()[index] as OwnedNode;
 		if (entry != null)
 		{
-			ElementNode child = entry.GetOwner4();
+			ElementNode child = entry.GetElement();
 			GetChildren().RemoveItemAt(index);
 			result = true;
 			if (child != null)
@@ -268,7 +268,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		foreach (DictionaryEntry item in GetChildren())
 		{
 			OwnedNode entry = item.Value as OwnedNode;
-			if (entry != null && entry.GetOwner4() == child)
+			if (entry != null && entry.GetElement() == child)
 			{
 				result = entry;
 				break;
@@ -282,22 +282,22 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		return false;
 	}
 
-	internal override bool ResolveFlag(bool flag)
+	internal override bool HandleActivate(bool flag)
 	{
 		return false;
 	}
 
-	internal override bool ToggleFlag(bool flag)
+	internal override bool HandleIncrease(bool flag)
 	{
 		return false;
 	}
 
-	internal override bool CheckFlag(bool flag)
+	internal override bool HandleReset(bool flag)
 	{
 		return false;
 	}
 
-	internal override bool ConfirmFlag(bool flag)
+	internal override bool HandleConfirm(bool flag)
 	{
 		return false;
 	}
@@ -313,7 +313,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 	{
 		for (int index = 0; index < GetChildCount(); index++)
 		{
-			ElementNode child = GetItemAt(index);
+			ElementNode child = GetChildAt(index);
 			if (child != null)
 			{
 				IDictionary<string, object> description = child.BuildClientDictionary(operation);
@@ -331,7 +331,7 @@ internal abstract class ContainerNode : ElementNode, IEventSource, IServiceLocat
 		base.AcceptVisitor(sink, depth);
 		for (int index = 0; index < GetChildCount(); index++)
 		{
-			ElementNode child = GetItemAt(index);
+			ElementNode child = GetChildAt(index);
 			if (child != null)
 			{
 				child.AcceptVisitor(sink, depth);

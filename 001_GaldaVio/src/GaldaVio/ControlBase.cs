@@ -95,7 +95,7 @@ internal abstract class ControlBase : SubscriptionBase
         BindingRegistry.GroupByKey(links, useAlias ? aliasName : defaultName);
     }
 
-    internal override void ValidateFlagPair(bool value, bool locked)
+    internal override void SetLocked(bool value, bool locked)
     {
         GetLockedField().SetBoolValue(locked);
     }

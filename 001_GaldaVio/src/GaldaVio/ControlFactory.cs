@@ -58,7 +58,7 @@ internal sealed class ControlFactory
         _types.Add(ResourceStringTable.GetString(-386596710), typeof(DynamicPanel));
     }
 
-    internal ElementNode CreateEs(string typeName)
+    internal ElementNode CreateControl(string typeName)
     {
         ElementNode element = null;
         Type type;

@@ -210,7 +210,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
             setting.SetSelectedIndex(24 ) ;
 
-            GetChildItems ( ).AddItem ( setting ) ;
+            GetChoices ( ).AddItem ( setting ) ;
         }
 
     internal override void Reset ( )
@@ -219,7 +219,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
             if ( awaitingFirstValue . All ( ( bool flag ) => { return flag ; } ) )
             {
-                ResolveAll ( ) ;
+                ApplyDefaultsToAll ( ) ;
             }
 
             for ( int index = 0 ; index < 2 ; index ++ )
@@ -231,19 +231,19 @@ new DoubleValue ( 0.000000d ) ) ) ;
             }
         }
 
-    internal override void ResolveAll ( )
+    internal override void ApplyDefaultsToAll ( )
         {
-            base.ResolveAll ( ) ;
+            base.ApplyDefaultsToAll ( ) ;
 
-            GetOutputs ( ).ToList ( ).ForEach ( ( ViewSettings2 output ) => { ResolveNodeReference ( output ) ; } ) ;
+            GetOutputs ( ).ToList ( ).ForEach ( ( ViewSettings2 output ) => { ApplyDefaults ( output ) ; } ) ;
 
             GetSensors ( ).ToList ( ).ForEach ( ResolveSensor ) ;
 
-            ResolveNodeReference ( GetFirstElement ( ) ) ;
+            ApplyDefaults ( GetFirstElement ( ) ) ;
 
-            ResolveNodeReference ( GetSecondElement ( ) ) ;
+            ApplyDefaults ( GetSecondElement ( ) ) ;
 
-            ResolveNodeReference ( GetThirdElement ( ) ) ;
+            ApplyDefaults ( GetThirdElement ( ) ) ;
         }
 
     internal void ApplyChannelLevel ( int index , double level , double minimum , double maximum )
@@ -392,7 +392,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
             return new ConfigurationPanel (  );
         }
 
-    internal override bool ResolveFlag ( bool publish )
+    internal override bool HandleActivate ( bool publish )
         {
             PublishSeries ( publish ) ;
 
@@ -406,7 +406,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
 
     private void ResolveSensor ( NumericTextField sensor )
     {
-        ResolveNodeReference ( sensor ) ;
+        ApplyDefaults ( sensor ) ;
     }
     #endregion
 }

@@ -83,22 +83,22 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         return dictionary;
     }
 
-    internal override bool ResolveFlag(bool flag)
+    internal override bool HandleActivate(bool flag)
     {
         return false;
     }
 
-    internal override bool ToggleFlag(bool flag)
+    internal override bool HandleIncrease(bool flag)
     {
         return false;
     }
 
-    internal override bool CheckFlag(bool flag)
+    internal override bool HandleReset(bool flag)
     {
         return false;
     }
 
-    internal override bool ConfirmFlag(bool flag)
+    internal override bool HandleConfirm(bool flag)
     {
         return false;
     }
@@ -131,16 +131,16 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
     {
         if (IsSuspended())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyDateToAll(ResourceStringTable.GetString(-386590647), GetDateCell().GetDateValue());
     }
 
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        ResolveNodeReference(ClientNode());
+        base.ApplyDefaultsToAll();
+        ApplyDefaults(ClientNode());
     }
 
     internal override void ApplyDateToAll(string operation, DateTime date)

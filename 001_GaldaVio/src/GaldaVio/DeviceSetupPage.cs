@@ -139,7 +139,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
     internal override void LoadAttributes()
     {
         base.LoadAttributes();
-        _defaults = GetDataStore().FindDefaults(GetListGroup().GetName());
+        _defaults = GetDataStore().FindDefaults(GetStyleGroup().GetName());
     }
 
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
@@ -230,11 +230,11 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
                 string text = (item.GetValue() as StringValue).GetValue();
                 if (text.StartsWith(ResourceStringTable.GetString(-386564117)))
                 {
-                    GetListGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetLabel(text);
+                    GetStyleGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetLabel(text);
                 }
                 else
                 {
-                    GetListGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayText(text);
+                    GetStyleGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayText(text);
                 }
                 store.SetDirty(false);
                 Reset();
@@ -251,7 +251,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
     {
         if (store.IsDirty() && GetMode() == 0)
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         if (GetMode() == 1)

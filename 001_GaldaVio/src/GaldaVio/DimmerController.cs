@@ -175,20 +175,20 @@ internal sealed class DimmerController : ControlBase
         return true;
     }
 
-    internal override void ApplySecondFlag(bool up)
+    internal override void ApplyIncrease(bool up)
     {
-        ToggleFlag(up);
+        HandleIncrease(up);
     }
 
-    internal override bool ToggleFlag(bool up)
+    internal override bool HandleIncrease(bool up)
     {
         MoveLevel(up);
         return true;
     }
 
-    internal override bool ResolveFlag(bool up)
+    internal override bool HandleActivate(bool up)
     {
-        if (base.ResolveFlag(up))
+        if (base.HandleActivate(up))
         {
             return true;
         }
@@ -200,7 +200,7 @@ internal sealed class DimmerController : ControlBase
         return true;
     }
 
-    internal override void ApplyDirection(bool up)
+    internal override void ApplyActivate(bool up)
     {
         MoveLevel(up);
     }
@@ -289,7 +289,7 @@ internal sealed class DimmerController : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());

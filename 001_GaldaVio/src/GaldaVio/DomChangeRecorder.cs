@@ -52,7 +52,7 @@ internal sealed class DomChangeRecorder
     private IDictionary<string, object> CreateIdData(ElementNode element)
     {
         IDictionary<string, object> data = new Dictionary<string, object>();
-        data.Add(ResourceStringTable.GetString(-386575970), element.GetCaption());
+        data.Add(ResourceStringTable.GetString(-386575970), element.GetId());
         return data;
     }
 
@@ -85,7 +85,7 @@ internal sealed class DomChangeRecorder
     /// <summary>
     /// An element was registered in the document.
     /// </summary>
-    internal void OnSessionEnded(ItemEventArgs args)
+    internal void RecordElementAdd(ItemEventArgs args)
     {
         RecordElement(-386500782, args.GetItem());
     }
@@ -93,7 +93,7 @@ internal sealed class DomChangeRecorder
     /// <summary>
     /// An element was taken out of the page's updates.
     /// </summary>
-    internal void RecordAdd(ElementNode element)
+    internal void RecordElementHide(ElementNode element)
     {
         Record(-386500783, CreateIdData(element));
     }
@@ -101,7 +101,7 @@ internal sealed class DomChangeRecorder
     /// <summary>
     /// An element was put back into the page's updates: it is sent again.
     /// </summary>
-    internal void RecordFlush(ElementNode element)
+    internal void RecordElementShow(ElementNode element)
     {
         RecordElement(-386500784, element);
     }
@@ -195,7 +195,7 @@ internal sealed class DomChangeRecorder
         IDictionary<string, object> data = new Dictionary<string, object>();
         if (sender is ElementNode)
         {
-            data.Add(ResourceStringTable.GetString(-386575970), (sender as ElementNode).GetCaption());
+            data.Add(ResourceStringTable.GetString(-386575970), (sender as ElementNode).GetId());
         }
         if (field != null)
         {

@@ -34,14 +34,14 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     private event EventHandler scriptRequested = delegate { };
     #endregion
 
-    internal int versionCounter;
-    internal int firstIndex;
-    internal int lastIndex;
-    internal int docVersion;
-    internal int docRevision;
+    internal int mode;
+    internal int width;
+    internal int height;
+    internal int scaledWidth;
+    internal int scaledHeight;
     internal double scaleX;
     internal double scaleY;
-    internal string statusText;
+    internal string pageName;
 
     #region Constructor
     internal DomDocument()
@@ -53,22 +53,22 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         SetChildren(new ItemCollection(false));
         GetChildren().SetName(ResourceStringTable.GetString(-386566281));
         AddItem(GetChildren());
-        SetRootNode(new DataField(ResourceStringTable.GetString(-386567886), new StringValue()));
-        AddItem(GetRootNode());
+        SetPageKeyField(new DataField(ResourceStringTable.GetString(-386567886), new StringValue()));
+        AddItem(GetPageKeyField());
         nameItem.SetStringValue(ResourceStringTable.GetString(-386575993));
-        captionItem.SetStringValue(ResourceStringTable.GetString(-386575993));
+        idItem.SetStringValue(ResourceStringTable.GetString(-386575993));
         scaleX = 1d;
         scaleY = 1d;
     }
     #endregion
 
     #region Properties
-    internal DataField GetRootNode()
+    internal DataField GetPageKeyField()
     {
         return pageKeyField;
     }
 
-    internal void SetRootNode(DataField node)
+    internal void SetPageKeyField(DataField node)
     {
         pageKeyField = node;
     }
@@ -98,14 +98,14 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         return null;
     }
 
-    internal string GetRootValue()
+    internal string GetPageKey()
     {
-        return GetRootNode().GetStringValue();
+        return GetPageKeyField().GetStringValue();
     }
 
-    internal void SetRootValue(string value)
+    internal void SetPageKey(string value)
     {
-        GetRootNode().SetStringValue(value);
+        GetPageKeyField().SetStringValue(value);
     }
 
     private ItemCollection GetChildren()
@@ -118,7 +118,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         children = collection;
     }
 
-    internal ProxyContext GetDocumentSite()
+    internal ProxyContext GetProxyContext()
     {
         return owner as ProxyContext;
     }
@@ -135,12 +135,12 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         childAdded -= handler;
     }
 
-    public void AddItemRemoved(EventHandler handler)
+    public void AddChildRemoved(EventHandler handler)
     {
         childRemoved += handler;
     }
 
-    public void RemoveItemRemoved(EventHandler handler)
+    public void RemoveChildRemoved(EventHandler handler)
     {
         childRemoved -= handler;
     }
@@ -175,22 +175,22 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         layoutChanged -= handler;
     }
 
-    internal void AddAlertRaised(EventHandler handler)
+    internal void AddNavigateRequested(EventHandler handler)
     {
         navigateRequested += handler;
     }
 
-    internal void RemoveAlertRaised(EventHandler handler)
+    internal void RemoveNavigateRequested(EventHandler handler)
     {
         navigateRequested -= handler;
     }
 
-    internal void AddProgressChanged(EventHandler handler)
+    internal void AddBackRequested(EventHandler handler)
     {
         backRequested += handler;
     }
 
-    internal void RemoveProgressChanged(EventHandler handler)
+    internal void RemoveBackRequested(EventHandler handler)
     {
         backRequested -= handler;
     }
@@ -233,11 +233,11 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         GetTextStyle().LoadAttributes();
     }
 
-    internal override void Add2()
+    internal override void Add()
     {
-        base.Add2();
-        GetThemeOptions().Add2();
-        GetTextStyle().Add2();
+        base.Add();
+        GetThemeOptions().Add();
+        GetTextStyle().Add();
     }
 
     internal override void Remove()
@@ -252,12 +252,12 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         base.GoLive();
         for (int i = 0; i < GetChildCount(); i++)
         {
-            GetItemAt(i).GoLive();
+            GetChildAt(i).GoLive();
         }
         GetThemeOptions().GoLive();
         GetTextStyle().GoLive();
-        GetDocumentSite().SetExpiryTicks(DateTime.Now.Ticks);
-        GetDocumentSite().SetIsLocked(false);
+        GetProxyContext().SetExpiryTicks(DateTime.Now.Ticks);
+        GetProxyContext().SetIsLocked(false);
     }
 
     internal override void Dispose()
@@ -265,7 +265,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         base.Dispose();
         for (int i = 0; i < GetChildCount(); i++)
         {
-            GetItemAt(i).Dispose();
+            GetChildAt(i).Dispose();
         }
         GetThemeOptions().Dispose();
         GetTextStyle().Dispose();
@@ -278,7 +278,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         return GetChildren().GetCount();
     }
 
-    public ElementNode GetItemAt(int index)
+    public ElementNode GetChildAt(int index)
     {
         return GetChildren()[index] as ElementNode;
     }
@@ -294,8 +294,8 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     {
         GetChildren().AddItem(element);
         element.SetParent(this);
-        element.SetNumericValue13(4);
-        element.SetNumericValue14(4);
+        element.SetHorizontalAnchor(4);
+        element.SetVerticalAnchor(4);
         RegisterElement(this, new ItemEventArgs(element));
     }
 
@@ -316,7 +316,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     internal void RegisterElement(object sender, ItemEventArgs args)
     {
         ElementNode element = args.GetItem();
-        elements.Add(element.GetCaption(), element);
+        elements.Add(element.GetId(), element);
         element.AddRefreshedHandler(new EventHandler(recorder.OnDataChanged));
         element.AddDispatchHandler(new ElementNode.ItemChangedHandler(recorder.RecordValue));
         if (element is ViewBase)
@@ -341,10 +341,10 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         {
             IEventSource source = element as IEventSource;
             source.AddChildAdded(new EventHandler(OnChildAdded));
-            source.AddItemRemoved(new EventHandler(OnChildRemoved));
+            source.AddChildRemoved(new EventHandler(OnChildRemoved));
             for (int i = 0; i < source.GetChildCount(); i++)
             {
-                ElementNode child = source.GetItemAt(i);
+                ElementNode child = source.GetChildAt(i);
                 if (child != null)
                 {
                     RegisterElement(source, new ItemEventArgs(child));
@@ -358,10 +358,10 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         }
         if (sender == this)
         {
-            element.Add2();
+            element.Add();
             childAdded(this, args);
         }
-        recorder.OnSessionEnded(args);
+        recorder.RecordElementAdd(args);
     }
 
     internal void OnChildAdded(object sender, EventArgs args)
@@ -377,7 +377,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     internal void UnregisterElement(object sender, ItemEventArgs args)
     {
         ElementNode element = args.GetItem();
-        elements.Remove(element.GetCaption());
+        elements.Remove(element.GetId());
         element.RemoveRefreshedHandler(new EventHandler(recorder.OnDataChanged));
         element.RemoveDispatchHandler(new ElementNode.ItemChangedHandler(recorder.RecordValue));
         if (element is ViewBase)
@@ -401,10 +401,10 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         {
             IEventSource source = element as IEventSource;
             source.RemoveChildAdded(new EventHandler(OnChildAdded));
-            source.RemoveItemRemoved(new EventHandler(OnChildRemoved));
+            source.RemoveChildRemoved(new EventHandler(OnChildRemoved));
             for (int i = 0; i < source.GetChildCount(); i++)
             {
-                ElementNode child = source.GetItemAt(i);
+                ElementNode child = source.GetChildAt(i);
                 if (child != null)
                 {
                     UnregisterElement(source, new ItemEventArgs(child));
@@ -430,7 +430,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         if (message != null && elements.TryGetValue(message.GetMessage(), out element))
         {
             DetachRecursive(element);
-            recorder.RecordAdd(element);
+            recorder.RecordElementHide(element);
         }
     }
 
@@ -443,7 +443,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             IEventSource source = element as IEventSource;
             for (int i = 0; i < source.GetChildCount(); i++)
             {
-                ElementNode child = source.GetItemAt(i);
+                ElementNode child = source.GetChildAt(i);
                 if (child != null)
                 {
                     DetachRecursive(child);
@@ -459,7 +459,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         if (message != null && elements.TryGetValue(message.GetMessage(), out element))
         {
             AttachRecursive(element);
-            recorder.RecordFlush(element);
+            recorder.RecordElementShow(element);
         }
     }
 
@@ -472,7 +472,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             IEventSource source = element as IEventSource;
             for (int i = 0; i < source.GetChildCount(); i++)
             {
-                ElementNode child = source.GetItemAt(i);
+                ElementNode child = source.GetChildAt(i);
                 if (child != null)
                 {
                     AttachRecursive(child);
@@ -488,7 +488,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         IList<ClientDomOperation> operations = ClientDomOperation.CreateWithEmptyData(ResourceStringTable.GetString(-386567522));
         for (int i = 0; i < GetChildCount(); i++)
         {
-            ElementNode element = GetItemAt(i);
+            ElementNode element = GetChildAt(i);
             if (element != null)
             {
                 element.BuildClientDictionary(operations[0]);
@@ -497,8 +497,8 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         ClientDomOperation documentOperation = new ClientDomOperation(ResourceStringTable.GetString(-386567501));
         IDictionary<string, object> data = new Dictionary<string, object>();
         data.Add(ResourceStringTable.GetString(-386575970), ResourceStringTable.GetString(-386575993));
-        data.Add(ResourceStringTable.GetString(-386576231), docVersion.ToString());
-        data.Add(ResourceStringTable.GetString(-386576246), docRevision.ToString());
+        data.Add(ResourceStringTable.GetString(-386576231), scaledWidth.ToString());
+        data.Add(ResourceStringTable.GetString(-386576246), scaledHeight.ToString());
         IList<IDictionary<string, object>> nodes = new List<IDictionary<string, object>>();
         data.Add(ResourceStringTable.GetString(-386566281), nodes);
         documentOperation.Data.Add(data);
@@ -525,10 +525,10 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
 
     internal void DispatchClientMessage(string message, IDictionary<string, object> parameters)
     {
-        GetDocumentSite().SetExpiryTicks(DateTime.Now.Ticks);
+        GetProxyContext().SetExpiryTicks(DateTime.Now.Ticks);
         if (message == ResourceStringTable.GetString(-386567512) || message == ResourceStringTable.GetString(-386567486))
         {
-            GetDocumentSite().SetIsLocked(false);
+            GetProxyContext().SetIsLocked(false);
         }
         if (!TryHandleStateChange(message, parameters) && !TryHandleActionCall(message, parameters) && !TryHandleLabeledData(message, parameters) && !TryHandleSheetItems(message, parameters) && !TryHandleCommandCall(message, parameters))
         {
@@ -649,27 +649,27 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
                 bool flag = GetStateFlag(parameters);
                 if (parameters.Keys.Contains(ResourceStringTable.GetString(-386567181)))
                 {
-                    SetElementState(id, flag, (bool)parameters[ResourceStringTable.GetString(-386567181)]);
+                    SetElementLocked(id, flag, (bool)parameters[ResourceStringTable.GetString(-386567181)]);
                 }
-                SetElementEnabled(id, flag);
+                ActivateElement(id, flag);
             }
             else if (message == ResourceStringTable.GetString(-386567197))
             {
                 handled = true;
                 bool flag = GetStateFlag(parameters);
-                SetElementChecked(id, flag);
+                IncreaseElement(id, flag);
             }
             else if (message == ResourceStringTable.GetString(-386567403))
             {
                 handled = true;
                 bool flag = GetStateFlag(parameters);
-                SetElementSelected(id, flag);
+                ResetElement(id, flag);
             }
             else if (message == ResourceStringTable.GetString(-386567416))
             {
                 handled = true;
                 bool flag = GetStateFlag(parameters);
-                SetElementExpanded(id, flag);
+                ConfirmElement(id, flag);
             }
         }
         return handled;
@@ -698,48 +698,48 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         }
     }
 
-    internal void SetElementEnabled(string id, bool value)
+    internal void ActivateElement(string id, bool value)
     {
         ElementNode element = null;
         if (elements.TryGetValue(id, out element))
         {
-            element.ResolveFlag(value);
+            element.HandleActivate(value);
         }
     }
 
-    internal void SetElementState(string id, bool value, bool secondValue)
+    internal void SetElementLocked(string id, bool value, bool secondValue)
     {
         ElementNode element = null;
         if (elements.TryGetValue(id, out element))
         {
-            element.ValidateFlagPair(value, secondValue);
+            element.SetLocked(value, secondValue);
         }
     }
 
-    internal void SetElementChecked(string id, bool value)
+    internal void IncreaseElement(string id, bool value)
     {
         ElementNode element = null;
         if (elements.TryGetValue(id, out element))
         {
-            element.ToggleFlag(value);
+            element.HandleIncrease(value);
         }
     }
 
-    internal void SetElementSelected(string id, bool value)
+    internal void ResetElement(string id, bool value)
     {
         ElementNode element = null;
         if (elements.TryGetValue(id, out element))
         {
-            element.CheckFlag(value);
+            element.HandleReset(value);
         }
     }
 
-    internal void SetElementExpanded(string id, bool value)
+    internal void ConfirmElement(string id, bool value)
     {
         ElementNode element = null;
         if (elements.TryGetValue(id, out element))
         {
-            element.ConfirmFlag(value);
+            element.HandleConfirm(value);
         }
     }
 
@@ -794,12 +794,12 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
 
     internal void FlushUpdates(bool checkTimeout)
     {
-        if (checkTimeout && GetDocumentSite().GetStartTicks() != 0L && !GetDocumentSite().GetIsLocked())
+        if (checkTimeout && GetProxyContext().GetStartTicks() != 0L && !GetProxyContext().GetIsLocked())
         {
-            if (DateTime.Now.Ticks - GetDocumentSite().GetExpiryTicks() >= GetDocumentSite().GetStartTicks())
+            if (DateTime.Now.Ticks - GetProxyContext().GetExpiryTicks() >= GetProxyContext().GetStartTicks())
             {
                 ChoiceSetting choice = new ChoiceSetting();
-                choice.SetSettings(GetDocumentSite());
+                choice.SetSettings(GetProxyContext());
                 choice.SetSelectedIndex(18);
                 ItemCollection items = new ItemCollection(false);
                 items.AddItem(choice);
@@ -1038,7 +1038,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             string language = view.GetDataStore().GetLanguage();
             AddScale(settings, language);
             IDictionary<string, string> attributes = new Dictionary<string, string>();
-            attributes.Add(ResourceStringTable.GetString(-386575970), view.GetCaption());
+            attributes.Add(ResourceStringTable.GetString(-386575970), view.GetId());
             attributes.Add(ResourceStringTable.GetString(-386569152), ErrorMessages.GetSheetTitle());
             AddBasePath(attributes, view.GetValueSetting().GetStringValue());
             AddResourceLocations(attributes, language);
@@ -1046,7 +1046,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             attributes.Add(ResourceStringTable.GetString(-386578625), view.GetFirstLabel().GetCaptionValue());
             attributes.Add(ResourceStringTable.GetString(-386568934), view.GetSecondLabel().GetCaptionValue());
             attributes.Add(ResourceStringTable.GetString(-386568947), view.GetFourthLabel().GetCaptionValue());
-            Catalog catalog = GetDocumentSite().GetCatalog();
+            Catalog catalog = GetProxyContext().GetCatalog();
             IDictionary<string, string> texts = new Dictionary<string, string>();
             texts.Add(ResourceStringTable.GetString(-386568922), Translate(catalog, -386568879));
             texts.Add(ResourceStringTable.GetString(-386568868), Translate(catalog, -386568843));
@@ -1054,7 +1054,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             texts.Add(ResourceStringTable.GetString(-386568538), Translate(catalog, -386568481));
             texts.Add(ResourceStringTable.GetString(-386568470), Translate(catalog, -386568682));
             recorder.AddRowOperation(settings, attributes, items, texts);
-            GetDocumentSite().SetIsLocked(true);
+            GetProxyContext().SetIsLocked(true);
         }
     }
 
@@ -1091,7 +1091,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         settings.Add(ResourceStringTable.GetString(-386568666), panel.GetZoomSetting().GetIntValue());
         AddScale(settings, language);
         IDictionary<string, string> attributes = new Dictionary<string, string>();
-        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
+        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         AddBasePath(attributes, panel.GetTitleSetting().GetStringValue());
         AddResourceLocations(attributes, language);
@@ -1100,7 +1100,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         attributes.Add(ResourceStringTable.GetString(-386568934), panel.GetStatusLabel().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386568947), panel.GetHelpLabel().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386578453), panel.GetTitleSetting().GetStringValue());
-        Catalog catalog = GetDocumentSite().GetCatalog();
+        Catalog catalog = GetProxyContext().GetCatalog();
         IDictionary<string, string> texts = new Dictionary<string, string>();
         texts.Add(ResourceStringTable.GetString(-386568622), Translate(catalog, -386568612));
         texts.Add(ResourceStringTable.GetString(-386568634), Translate(catalog, -386568591));
@@ -1158,7 +1158,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         settings.Add(ResourceStringTable.GetString(-386568666), panel.GetSizeField().GetIntValue());
         AddScale(settings, language);
         IDictionary<string, string> attributes = new Dictionary<string, string>();
-        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
+        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         AddBasePath(attributes, panel.GetNameField().GetStringValue());
         AddResourceLocations(attributes, language);
@@ -1167,7 +1167,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         attributes.Add(ResourceStringTable.GetString(-386568934), panel.GetTertiaryOptions().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386568947), panel.GetExtraOptions().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386578453), panel.GetNameField().GetStringValue());
-        Catalog catalog = GetDocumentSite().GetCatalog();
+        Catalog catalog = GetProxyContext().GetCatalog();
         IDictionary<string, string> texts = new Dictionary<string, string>();
         texts.Add(ResourceStringTable.GetString(-386568922), Translate(catalog, -386568879));
         texts.Add(ResourceStringTable.GetString(-386568397), Translate(catalog, -386568416));
@@ -1236,7 +1236,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         settings.Add(ResourceStringTable.GetString(-386568666), session.GetRetrySetting().GetIntValue());
         AddScale(settings, language);
         IDictionary<string, string> attributes = new Dictionary<string, string>();
-        attributes.Add(ResourceStringTable.GetString(-386575970), session.GetCaption());
+        attributes.Add(ResourceStringTable.GetString(-386575970), session.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), session.GetHeader().GetTitleField().GetDisplayText());
         AddBasePath(attributes, session.GetNameSetting().GetStringValue());
         AddResourceLocations(attributes, language);
@@ -1245,7 +1245,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         attributes.Add(ResourceStringTable.GetString(-386568934), session.GetRightColumn().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386568947), session.GetSortColumn().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386578453), session.GetNameSetting().GetStringValue());
-        Catalog catalog = GetDocumentSite().GetCatalog();
+        Catalog catalog = GetProxyContext().GetCatalog();
         IDictionary<string, string> texts = new Dictionary<string, string>();
         texts.Add(ResourceStringTable.GetString(-386571138), Translate(catalog, -386571160));
         texts.Add(ResourceStringTable.GetString(-386570860), Translate(catalog, -386570880));
@@ -1296,7 +1296,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     {
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         string language = view.GetDataStore().GetLanguage();
-        attributes.Add(ResourceStringTable.GetString(-386575970), view.GetCaption());
+        attributes.Add(ResourceStringTable.GetString(-386575970), view.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), view.GetHeader().GetTitleField().GetDisplayText());
         attributes.Add(ResourceStringTable.GetString(-386569137), owner.GetResourceProvider().GetBasePath());
         AddResourceLocations(attributes, language);
@@ -1312,7 +1312,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
 
     private IDictionary<string, string> BuildCommonTexts()
     {
-        Catalog catalog = GetDocumentSite().GetCatalog();
+        Catalog catalog = GetProxyContext().GetCatalog();
         IDictionary<string, string> texts = new Dictionary<string, string>();
         texts.Add(ResourceStringTable.GetString(-386570947), Translate(catalog, -386570966));
         texts.Add(ResourceStringTable.GetString(-386570921), Translate(catalog, -386570942));
@@ -1373,7 +1373,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     {
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         string language = panel.GetDataStore().GetLanguage();
-        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
+        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         attributes.Add(ResourceStringTable.GetString(-386569137), owner.GetResourceProvider().GetBasePath());
         AddResourceLocations(attributes, language);
@@ -1391,7 +1391,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     {
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         string language = panel.GetDataStore().GetLanguage();
-        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetCaption());
+        attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
         attributes.Add(ResourceStringTable.GetString(-386569137), owner.GetResourceProvider().GetBasePath());
         AddResourceLocations(attributes, language);
@@ -1405,7 +1405,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         attributes.Add(ResourceStringTable.GetString(-386578898), panel.GetEnabled().TitleText());
         attributes.Add(ResourceStringTable.GetString(-386570418), panel.GetInterval().TitleText());
         IDictionary<string, string> texts = BuildCommonTexts();
-        Catalog catalog = GetDocumentSite().GetCatalog();
+        Catalog catalog = GetProxyContext().GetCatalog();
         texts.Add(ResourceStringTable.GetString(-386570390), Translate(catalog, -386572134));
         texts.Add(ResourceStringTable.GetString(-386572150), Translate(catalog, -386572106));
         if (panel.GetLabel() != null)
@@ -1483,7 +1483,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             string language = view.GetDataStore().GetLanguage();
             AddScale(settings, language);
             IDictionary<string, string> attributes = new Dictionary<string, string>();
-            attributes.Add(ResourceStringTable.GetString(-386575970), view.GetCaption());
+            attributes.Add(ResourceStringTable.GetString(-386575970), view.GetId());
             attributes.Add(ResourceStringTable.GetString(-386569152), view.GetHeader().GetTitleField().GetDisplayText());
             AddBasePath(attributes, view.GetValueSetting().GetStringValue());
             AddResourceLocations(attributes, language);
@@ -1491,13 +1491,13 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
             attributes.Add(ResourceStringTable.GetString(-386568713), view.GetThirdLabel().GetCaptionValue());
             attributes.Add(ResourceStringTable.GetString(-386568934), view.GetSecondLabel().GetCaptionValue());
             attributes.Add(ResourceStringTable.GetString(-386568947), view.GetFourthLabel().GetCaptionValue());
-            Catalog catalog = GetDocumentSite().GetCatalog();
+            Catalog catalog = GetProxyContext().GetCatalog();
             IDictionary<string, string> texts = new Dictionary<string, string>();
             texts.Add(ResourceStringTable.GetString(-386571892), Translate(catalog, -386571867));
             texts.Add(ResourceStringTable.GetString(-386571818), Translate(catalog, -386571818));
             texts.Add(ResourceStringTable.GetString(-386571809), Translate(catalog, -386571809));
             recorder.AddEventOperation(settings, attributes, texts);
-            GetDocumentSite().SetIsLocked(true);
+            GetProxyContext().SetIsLocked(true);
         }
     }
 
@@ -1568,7 +1568,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     {
         for (int i = 0; i < GetChildCount(); i++)
         {
-            GetItemAt(i).AcceptVisitor(sink, depth);
+            GetChildAt(i).AcceptVisitor(sink, depth);
         }
     }
     #endregion

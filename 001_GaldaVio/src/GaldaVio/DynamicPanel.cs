@@ -204,7 +204,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         return true;
     }
 
-    internal override bool ResolveFlag(bool state)
+    internal override bool HandleActivate(bool state)
     {
         RequestData(state);
         return true;
@@ -219,7 +219,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
             ItemCollection items = new ItemCollection(false);
             ScopedDataRequest request = new ScopedDataRequest(registrations[0].GetKey(), items, owner);
             RaiseDataRequest(this, request);
-            RaiseContextChanged(this, request);
+            RaiseRequest(this, request);
         }
     }
 

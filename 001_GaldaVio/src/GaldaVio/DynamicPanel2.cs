@@ -130,22 +130,22 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         return dictionary;
     }
 
-    internal override bool ResolveFlag(bool value)
+    internal override bool HandleActivate(bool value)
     {
         return false;
     }
 
-    internal override bool ToggleFlag(bool value)
+    internal override bool HandleIncrease(bool value)
     {
         return false;
     }
 
-    internal override bool CheckFlag(bool value)
+    internal override bool HandleReset(bool value)
     {
         return false;
     }
 
-    internal override bool ConfirmFlag(bool value)
+    internal override bool HandleConfirm(bool value)
     {
         return false;
     }
@@ -188,16 +188,16 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     {
         if (IsCompact())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyStringToAll(ResourceStringTable.GetString(-386590647), GetDataField().GetStringValue());
     }
 
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        ResolveNodeReference(GetViewSettings());
+        base.ApplyDefaultsToAll();
+        ApplyDefaults(GetViewSettings());
     }
 
     internal override void ApplyStringToAll(string name, string value)

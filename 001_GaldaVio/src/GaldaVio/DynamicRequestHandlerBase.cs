@@ -335,8 +335,8 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		Dictionary<string, Object> domData = new Dictionary<string, Object>();
 		domData.Add("isAlive", document.scaleX.ToString());
 		domData.Add("vedActivated", document.scaleY.ToString());
-		domData.Add("onGoingUserLogon", document.docVersion.ToString());
-		domData.Add("onGoingAuthentication", document.docRevision.ToString());
+		domData.Add("onGoingUserLogon", document.scaledWidth.ToString());
+		domData.Add("onGoingAuthentication", document.scaledHeight.ToString());
 		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetUserName());
 		domData.Add("layout", requestContext.GetCurrentFile());
 		domData.Add("sceneObjectClass", requestContext.GetConnection().GetRouter().GetRetryCount(requestContext.GetConnection().GetUserName()));

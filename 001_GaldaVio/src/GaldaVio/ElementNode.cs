@@ -30,10 +30,10 @@ internal abstract class ElementNode : LifecycleNode
             numericSlots[i] = new DataField(ResourceStringTable.GetString(-386500700 - i), new IntValue(0));
             AddItem(numericSlots[i]);
         }
-        SetListGroup(new TextStyle(ResourceStringTable.GetString(-386573988)));
-        AddItem(GetListGroup());
-        SetLayerGroup(new ThemeOptions(ResourceStringTable.GetString(-386579761)));
-        AddItem(GetLayerGroup());
+        SetStyleGroup(new TextStyle(ResourceStringTable.GetString(-386573988)));
+        AddItem(GetStyleGroup());
+        SetThemeGroup(new ThemeOptions(ResourceStringTable.GetString(-386579761)));
+        AddItem(GetThemeGroup());
         reportGroup = new ReportSettings(ResourceStringTable.GetString(-386579932));
         AddItem(reportGroup);
         dataStore = new ConfigResolver();
@@ -51,27 +51,27 @@ internal abstract class ElementNode : LifecycleNode
         parent = value;
     }
 
-    internal TextStyle GetListGroup()
+    internal TextStyle GetStyleGroup()
     {
         return styleGroup;
     }
 
-    internal void SetListGroup(TextStyle value)
+    internal void SetStyleGroup(TextStyle value)
     {
         styleGroup = value;
     }
 
-    internal ThemeOptions GetLayerGroup()
+    internal ThemeOptions GetThemeGroup()
     {
         return themeGroup;
     }
 
-    internal void SetLayerGroup(ThemeOptions value)
+    internal void SetThemeGroup(ThemeOptions value)
     {
         themeGroup = value;
     }
 
-    internal ReportSettings GetSlotGroup()
+    internal ReportSettings GetReportGroup()
     {
         return reportGroup;
     }
@@ -82,40 +82,40 @@ internal abstract class ElementNode : LifecycleNode
     }
 
     #region Place and size
-    internal DataField NumericSlot1() { return numericSlots[0]; }
-    internal DataField NumericSlot2() { return numericSlots[1]; }
-    internal DataField NumericSlot3() { return numericSlots[2]; }
-    internal DataField NumericSlot4() { return numericSlots[3]; }
-    internal DataField NumericSlot5() { return numericSlots[4]; }
-    internal DataField NumericSlot6() { return numericSlots[5]; }
-    internal DataField NumericSlot7() { return numericSlots[6]; }
-    internal DataField NumericSlot8() { return numericSlots[7]; }
-    internal DataField NumericSlot9() { return numericSlots[8]; }
-    internal DataField NumericSlot10() { return numericSlots[9]; }
-    internal DataField NumericSlot11() { return numericSlots[10]; }
-    internal DataField NumericSlot12() { return numericSlots[11]; }
+    internal DataField GetXField() { return numericSlots[0]; }
+    internal DataField GetYField() { return numericSlots[1]; }
+    internal DataField GetWidthField() { return numericSlots[2]; }
+    internal DataField GetHeightField() { return numericSlots[3]; }
+    internal DataField GetLeftMarginField() { return numericSlots[4]; }
+    internal DataField GetTopMarginField() { return numericSlots[5]; }
+    internal DataField GetLeftPaddingField() { return numericSlots[6]; }
+    internal DataField GetTopPaddingField() { return numericSlots[7]; }
+    internal DataField GetRightMarginField() { return numericSlots[8]; }
+    internal DataField GetBottomMarginField() { return numericSlots[9]; }
+    internal DataField GetRightPaddingField() { return numericSlots[10]; }
+    internal DataField GetBottomPaddingField() { return numericSlots[11]; }
 
-    internal int GetNumericValue2()
+    internal int GetY()
     {
-        return NumericSlot2().GetIntValue();
+        return GetYField().GetIntValue();
     }
 
-    internal void SetNumericValue1(int value)
+    internal void SetX(int value)
     {
-        NumericSlot1().SetIntValue(value);
+        GetXField().SetIntValue(value);
     }
 
-    internal void SetNumericValue2(int value)
+    internal void SetY(int value)
     {
-        NumericSlot2().SetIntValue(value);
+        GetYField().SetIntValue(value);
     }
 
-    internal void SetNumericValue13(int value)
+    internal void SetHorizontalAnchor(int value)
     {
         numericSlots[12].SetIntValue(value);
     }
 
-    internal void SetNumericValue14(int value)
+    internal void SetVerticalAnchor(int value)
     {
         numericSlots[13].SetIntValue(value);
     }
@@ -231,7 +231,7 @@ internal abstract class ElementNode : LifecycleNode
     /// <summary>
     /// Shows a display part as "no value known yet": its default settings.
     /// </summary>
-    internal void ResolveNodeReference(DomOperationDefaults node)
+    internal void ApplyDefaults(DomOperationDefaults node)
     {
         MergeSettings(node, GetDataStore().FindDefaults(node.GetName()));
     }
@@ -267,18 +267,18 @@ internal abstract class ElementNode : LifecycleNode
     internal override void Initialize()
     {
         base.Initialize();
-        SubscribeSlotChanges(GetListGroup());
-        SubscribeSlotChanges(GetLayerGroup());
-        SubscribeSlotChanges(GetSlotGroup());
+        SubscribeSlotChanges(GetStyleGroup());
+        SubscribeSlotChanges(GetThemeGroup());
+        SubscribeSlotChanges(GetReportGroup());
     }
 
     public override void SetSettings(IProjectSettings settings)
     {
         base.SetSettings(settings);
         GetDataStore().SetSettings(settings);
-        GetListGroup().SetSettings(settings);
-        GetLayerGroup().SetSettings(settings);
-        GetSlotGroup().SetSettings(settings);
+        GetStyleGroup().SetSettings(settings);
+        GetThemeGroup().SetSettings(settings);
+        GetReportGroup().SetSettings(settings);
     }
 
     /// <summary>
@@ -289,22 +289,22 @@ internal abstract class ElementNode : LifecycleNode
         return false;
     }
 
-    internal virtual bool ResolveFlag(bool value)
+    internal virtual bool HandleActivate(bool value)
     {
         return false;
     }
 
-    internal virtual bool ToggleFlag(bool value)
+    internal virtual bool HandleIncrease(bool value)
     {
         return false;
     }
 
-    internal virtual bool CheckFlag(bool value)
+    internal virtual bool HandleReset(bool value)
     {
         return false;
     }
 
-    internal virtual bool ConfirmFlag(bool value)
+    internal virtual bool HandleConfirm(bool value)
     {
         return false;
     }
@@ -312,7 +312,7 @@ internal abstract class ElementNode : LifecycleNode
     /// <summary>
     /// The state message may carry a second flag: whether the element is locked for the user.
     /// </summary>
-    internal virtual void ValidateFlagPair(bool value, bool locked)
+    internal virtual void SetLocked(bool value, bool locked)
     {
     }
 
@@ -323,19 +323,19 @@ internal abstract class ElementNode : LifecycleNode
     internal virtual IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)
     {
         IDictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add(ResourceStringTable.GetString(-386575970), GetCaption());
+        dictionary.Add(ResourceStringTable.GetString(-386575970), GetId());
         if (GetParent() is ContainerNode)
         {
-            dictionary.Add(ResourceStringTable.GetString(-386500714), (GetParent() as ContainerNode).GetCaption());
+            dictionary.Add(ResourceStringTable.GetString(-386500714), (GetParent() as ContainerNode).GetId());
         }
         foreach (DataField slot in numericSlots)
         {
             dictionary.Add(slot.GetName(), slot.GetIntValue());
         }
         IList<IDictionary<string, object>> children = new List<IDictionary<string, object>>();
-        children.Add(CreateNodeDictionary(GetListGroup()));
-        children.Add(CreateNodeDictionary(GetLayerGroup()));
-        children.Add(CreateNodeDictionary(GetSlotGroup()));
+        children.Add(CreateNodeDictionary(GetStyleGroup()));
+        children.Add(CreateNodeDictionary(GetThemeGroup()));
+        children.Add(CreateNodeDictionary(GetReportGroup()));
         dictionary.Add(ResourceStringTable.GetString(-386566281), children);
         operation.Data.Add(dictionary);
         return dictionary;
@@ -351,39 +351,39 @@ internal abstract class ElementNode : LifecycleNode
     /// <summary>
     /// Shows every display part as "no value known yet".
     /// </summary>
-    internal virtual void ResolveAll()
+    internal virtual void ApplyDefaultsToAll()
     {
-        ResolveNodeReference(GetListGroup());
-        ResolveNodeReference(GetLayerGroup());
-        ResolveNodeReference(GetSlotGroup());
+        ApplyDefaults(GetStyleGroup());
+        ApplyDefaults(GetThemeGroup());
+        ApplyDefaults(GetReportGroup());
     }
 
     internal virtual void ApplyDoubleToAll(string name, double value)
     {
-        ApplyDoubleValue(GetListGroup(), name, value);
-        ApplyDoubleValue(GetLayerGroup(), name, value);
-        ApplyDoubleValue(GetSlotGroup(), name, value);
+        ApplyDoubleValue(GetStyleGroup(), name, value);
+        ApplyDoubleValue(GetThemeGroup(), name, value);
+        ApplyDoubleValue(GetReportGroup(), name, value);
     }
 
     internal virtual void ApplyStringToAll(string name, string value)
     {
-        ApplyStringValue(GetListGroup(), name, value);
-        ApplyStringValue(GetLayerGroup(), name, value);
-        ApplyStringValue(GetSlotGroup(), name, value);
+        ApplyStringValue(GetStyleGroup(), name, value);
+        ApplyStringValue(GetThemeGroup(), name, value);
+        ApplyStringValue(GetReportGroup(), name, value);
     }
 
     internal virtual void ApplyDateToAll(string name, DateTime value)
     {
-        ApplyDateValue(GetListGroup(), name, value);
-        ApplyDateValue(GetLayerGroup(), name, value);
-        ApplyDateValue(GetSlotGroup(), name, value);
+        ApplyDateValue(GetStyleGroup(), name, value);
+        ApplyDateValue(GetThemeGroup(), name, value);
+        ApplyDateValue(GetReportGroup(), name, value);
     }
 
     internal virtual void ApplyPointToAll(double value, double minimum, double maximum)
     {
-        ApplyPointValue(GetListGroup(), value, minimum, maximum);
-        ApplyPointValue(GetLayerGroup(), value, minimum, maximum);
-        ApplyPointValue(GetSlotGroup(), value, minimum, maximum);
+        ApplyPointValue(GetStyleGroup(), value, minimum, maximum);
+        ApplyPointValue(GetThemeGroup(), value, minimum, maximum);
+        ApplyPointValue(GetReportGroup(), value, minimum, maximum);
     }
 
     internal virtual void AcceptVisitor(IDeviceCommandSink sink, int depth)

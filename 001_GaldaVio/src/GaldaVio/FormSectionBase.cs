@@ -158,17 +158,17 @@ internal abstract class FormSectionBase : ViewBase
         GetTitleItem().SetStringValue(GetDataStore().GetTitle());
     }
 
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        ResolveNodeReference(GetDetailsGroup());
+        base.ApplyDefaultsToAll();
+        ApplyDefaults(GetDetailsGroup());
         if (!isCompact)
         {
-            ResolveNodeReference(GetOptionsGroup());
-            ResolveNodeReference(GetNotesItem());
+            ApplyDefaults(GetOptionsGroup());
+            ApplyDefaults(GetNotesItem());
         }
 
-        ResolveNodeReference(GetFooterItem());
+        ApplyDefaults(GetFooterItem());
     }
 
     internal override void ApplyDoubleToAll(string name, double value)

@@ -25,9 +25,9 @@ internal sealed class GaugePanel : ControlBase
         return true;
     }
 
-    internal override bool ResolveFlag(bool value)
+    internal override bool HandleActivate(bool value)
     {
-        if (base.ResolveFlag(value))
+        if (base.HandleActivate(value))
         {
             return true;
         }
@@ -84,7 +84,7 @@ internal sealed class GaugePanel : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());

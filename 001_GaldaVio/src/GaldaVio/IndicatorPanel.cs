@@ -35,22 +35,22 @@ internal sealed class IndicatorPanel : ElementNode
             return false ;
         }
 
-    internal override bool ResolveFlag ( bool flag )
+    internal override bool HandleActivate ( bool flag )
         {
             return false ;
         }
 
-    internal override bool ToggleFlag ( bool flag )
+    internal override bool HandleIncrease ( bool flag )
         {
             return false ;
         }
 
-    internal override bool CheckFlag ( bool flag )
+    internal override bool HandleReset ( bool flag )
         {
             return false ;
         }
 
-    internal override bool ConfirmFlag ( bool flag )
+    internal override bool HandleConfirm ( bool flag )
         {
             return false ;
         }
@@ -84,11 +84,11 @@ internal sealed class IndicatorPanel : ElementNode
         {
             ApplyDoubleValue ( GetIndicator ( ) , ResourceStringTable.GetString ( -386594078 ) , 0.000000d ) ;
 
-            ApplyDoubleValue ( GetLayerGroup ( ) , ResourceStringTable.GetString ( -386579761 ) , 0.000000d ) ;
+            ApplyDoubleValue ( GetThemeGroup ( ) , ResourceStringTable.GetString ( -386579761 ) , 0.000000d ) ;
 
-            ApplyDoubleValue ( GetListGroup ( ) , ResourceStringTable.GetString ( -386573988 ) , 0.000000d ) ;
+            ApplyDoubleValue ( GetStyleGroup ( ) , ResourceStringTable.GetString ( -386573988 ) , 0.000000d ) ;
 
-            ApplyDoubleValue ( GetSlotGroup ( ) , ResourceStringTable.GetString ( -386579932 ) , 0.000000d ) ;
+            ApplyDoubleValue ( GetReportGroup ( ) , ResourceStringTable.GetString ( -386579932 ) , 0.000000d ) ;
         }
     #endregion
 }

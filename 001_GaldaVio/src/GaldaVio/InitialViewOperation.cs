@@ -15,6 +15,6 @@ internal sealed class InitialViewOperation : SeriesExporter
         var choiceSetting = new ChoiceSetting();
         choiceSetting.SetSettings(owner);
         choiceSetting.SetSelectedIndex(6);
-        GetChildItems().AddItem(choiceSetting);
+        GetChoices().AddItem(choiceSetting);
     }
 }

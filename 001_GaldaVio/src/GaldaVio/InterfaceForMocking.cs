@@ -130,10 +130,10 @@ interface IEventSource
 {
     void AddChildAdded(System.EventHandler handler);
     void RemoveChildAdded(System.EventHandler handler);
-    void AddItemRemoved(System.EventHandler handler);
-    void RemoveItemRemoved(System.EventHandler handler);
+    void AddChildRemoved(System.EventHandler handler);
+    void RemoveChildRemoved(System.EventHandler handler);
     int GetChildCount();
-    ElementNode GetItemAt(int index);
+    ElementNode GetChildAt(int index);
     void AddChild(ElementNode child);
     bool RemoveChildAt(int index);
 }

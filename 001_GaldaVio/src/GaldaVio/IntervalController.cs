@@ -185,9 +185,9 @@ internal sealed class IntervalController : ControlBase
         return true;
     }
 
-    internal override bool ResolveFlag(bool pressed)
+    internal override bool HandleActivate(bool pressed)
     {
-        if (base.ResolveFlag(pressed))
+        if (base.HandleActivate(pressed))
         {
             return true;
         }
@@ -199,7 +199,7 @@ internal sealed class IntervalController : ControlBase
         return true;
     }
 
-    internal override void ApplyDirection(bool pressed)
+    internal override void ApplyActivate(bool pressed)
     {
         AdvanceMode(pressed);
     }
@@ -297,7 +297,7 @@ internal sealed class IntervalController : ControlBase
         base.Reset();
         if (IsUnknown() || _currentMode < 1 || _currentMode > 4)
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         string name = StatusLabels.GetInstance().GetNameStrict(_currentMode);

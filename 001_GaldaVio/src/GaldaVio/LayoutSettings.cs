@@ -22,14 +22,14 @@ internal sealed class LayoutSettings : LifecycleNode
         SetModeField(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386565165), LayoutModes.GetInstance()));
         AddItem(GetModeField());
         SetBlankField(new BlankRecord(ResourceStringTable.GetString(-386580093)));
-        AddItem(GetSourceField());
+        AddItem(GetBlankField());
         SetRecordsField(new ItemCollection(false));
-        GetSettingsField().SetName(ResourceStringTable.GetString(-386580040));
-        AddItem(GetSettingsField());
+        GetRecordsField().SetName(ResourceStringTable.GetString(-386580040));
+        AddItem(GetRecordsField());
         SetMinimumField(new DataField(ResourceStringTable.GetString(-386566264), new DoubleValue(double.NaN)));
-        AddItem(GetRatioField());
+        AddItem(GetMinimumField());
         SetMaximumField(new DataField(ResourceStringTable.GetString(-386566217), new DoubleValue(double.NaN)));
-        AddItem(GetMarginField());
+        AddItem(GetMaximumField());
         #endregion children pimitives
     }
 
@@ -43,7 +43,7 @@ internal sealed class LayoutSettings : LifecycleNode
         _modeField = value;
     }
 
-    internal BlankRecord GetSourceField()
+    internal BlankRecord GetBlankField()
     {
         return _blankField;
     }
@@ -52,7 +52,7 @@ internal sealed class LayoutSettings : LifecycleNode
         _blankField = value;
     }
 
-    internal ItemCollection GetSettingsField()
+    internal ItemCollection GetRecordsField()
     {
         return _recordsField;
     }
@@ -61,7 +61,7 @@ internal sealed class LayoutSettings : LifecycleNode
         _recordsField = value;
     }
 
-    internal DataField GetRatioField()
+    internal DataField GetMinimumField()
     {
         return _minimumField;
     }
@@ -70,7 +70,7 @@ internal sealed class LayoutSettings : LifecycleNode
         _minimumField = value;
     }
 
-    internal DataField GetMarginField()
+    internal DataField GetMaximumField()
     {
         return _maximumField;
     }
@@ -88,13 +88,13 @@ internal sealed class LayoutSettings : LifecycleNode
         GetModeField().SetIntValue(value);
     }
 
-    internal double GetRatio()
+    internal double GetMinimum()
     {
-        return GetRatioField().GetDoubleValue();
+        return GetMinimumField().GetDoubleValue();
     }
-    internal double GetMargin()
+    internal double GetMaximum()
     {
-        return GetMarginField().GetDoubleValue();
+        return GetMaximumField().GetDoubleValue();
     }
     #endregion Child nodes Accessors / Fluent
 
@@ -102,7 +102,7 @@ internal sealed class LayoutSettings : LifecycleNode
     public override void SetSettings(IProjectSettings settings)
     {
         base.SetSettings(settings);
-        GetSourceField().SetSettings(settings);
+        GetBlankField().SetSettings(settings);
     }
     #endregion Overrides
 

@@ -9,13 +9,13 @@ internal abstract class LifecycleNode : ItemCollection
 
     internal DataField nameItem = new DataField(ResourceStringTable.GetString(-386572628), new StringValue());
 
-    internal DataField captionItem = new DataField(ResourceStringTable.GetString(-386575970), new StringValue());
+    internal DataField idItem = new DataField(ResourceStringTable.GetString(-386575970), new StringValue());
 
     protected LifecycleNode()
         : base(false)
     {
         AddItem(nameItem);
-        AddItem(captionItem);
+        AddItem(idItem);
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ internal abstract class LifecycleNode : ItemCollection
     /// </summary>
     internal override string GetName()
     {
-        return nameItem.GetStringValue() != string.Empty ? nameItem.GetStringValue() : captionItem.GetStringValue();
+        return nameItem.GetStringValue() != string.Empty ? nameItem.GetStringValue() : idItem.GetStringValue();
     }
 
     internal override void SetName(string name)
@@ -35,12 +35,12 @@ internal abstract class LifecycleNode : ItemCollection
     /// <summary>
     /// The node's id (the client's key for it); a node the page file gives only a name goes by its name.
     /// </summary>
-    internal string GetCaption()
+    internal string GetId()
     {
-        return captionItem.GetStringValue() != string.Empty ? captionItem.GetStringValue() : nameItem.GetStringValue();
+        return idItem.GetStringValue() != string.Empty ? idItem.GetStringValue() : nameItem.GetStringValue();
     }
 
-    internal IProjectSettings GetOwner2()
+    internal IProjectSettings GetSettings()
     {
         return owner;
     }
@@ -63,7 +63,7 @@ internal abstract class LifecycleNode : ItemCollection
     {
     }
 
-    internal virtual void Add2()
+    internal virtual void Add()
     {
     }
 

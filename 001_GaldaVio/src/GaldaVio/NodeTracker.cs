@@ -9,12 +9,12 @@ internal sealed class NodeTracker
 
     internal void Track(ViewBase view)
     {
-        views[view.GetCaption()] = view;
+        views[view.GetId()] = view;
     }
 
     internal void Untrack(ViewBase view)
     {
-        views.Remove(view.GetCaption());
+        views.Remove(view.GetId());
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ internal sealed class NodeTracker
         ViewBase view;
         if (id != null && views.TryGetValue(id, out view))
         {
-            view.ResolveFlag(true);
+            view.HandleActivate(true);
         }
     }
 }

@@ -87,7 +87,7 @@ internal sealed class NumericValueBinding : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
         }
         else
         {
@@ -95,8 +95,8 @@ internal sealed class NumericValueBinding : ControlBase
         }
         if (!slotPending)
         {
-            ApplyStringValue(GetListGroup(), ResourceStringTable.GetString(-386594192) + slotIndex, string.Empty);
-            ApplyStringValue(GetLayerGroup(), ResourceStringTable.GetString(-386594192) + slotIndex, string.Empty);
+            ApplyStringValue(GetStyleGroup(), ResourceStringTable.GetString(-386594192) + slotIndex, string.Empty);
+            ApplyStringValue(GetThemeGroup(), ResourceStringTable.GetString(-386594192) + slotIndex, string.Empty);
         }
     }
 

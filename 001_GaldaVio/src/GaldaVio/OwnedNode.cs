@@ -6,7 +6,7 @@ internal sealed class OwnedNode : ItemCollection
     /// <summary>
     /// 登錄類實例。
     /// </summary>
-    internal DataField owner;
+    internal DataField element;
 
     /// <summary>
     /// 初始化類的新實例。
@@ -22,37 +22,37 @@ internal sealed class OwnedNode : ItemCollection
     /// <param name="node">登錄類實例。</param>
     public OwnedNode(ElementNode node)
     {
-        SetOwner(node);
+        SetElement(node);
     }
 
     /// <summary>
     /// 返回登錄類實例。
     /// </summary>
     /// <returns>登錄類實例。</returns>
-    internal ElementNode GetOwner4()
+    internal ElementNode GetElement()
     {
-        return this.owner as ElementNode;
+        return this.element as ElementNode;
     }
 
     /// <summary>
     /// 設置登錄類實例
     /// </summary>
     /// <param name="node">登錄類實例。</param>
-    internal void SetOwner(ElementNode node)
+    internal void SetElement(ElementNode node)
     {
-        if ((object)node != (object)this.owner)
+        if ((object)node != (object)this.element)
         {
-            if (this.owner != null)
+            if (this.element != null)
             {
-                this.Remove(this.owner.GetName());
+                this.Remove(this.element.GetName());
             }
         }
 
-        this.owner = node;
+        this.element = node;
 
-        if (this.owner != null)
+        if (this.element != null)
         {
-            this.AddItem(this.owner);
+            this.AddItem(this.element);
         }
     }
 }

@@ -25,8 +25,8 @@ internal sealed class PanelBase : ElementNode
 
     internal override void Reset()
     {
-        ApplyDoubleValue(GetLayerGroup(), ResourceStringTable.GetString(-386579761), 0d);
-        ApplyDoubleValue(GetListGroup(), ResourceStringTable.GetString(-386573988), 0d);
-        ApplyDoubleValue(GetSlotGroup(), ResourceStringTable.GetString(-386579932), 0d);
+        ApplyDoubleValue(GetThemeGroup(), ResourceStringTable.GetString(-386579761), 0d);
+        ApplyDoubleValue(GetStyleGroup(), ResourceStringTable.GetString(-386573988), 0d);
+        ApplyDoubleValue(GetReportGroup(), ResourceStringTable.GetString(-386579932), 0d);
     }
 }

@@ -91,7 +91,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         // ゲームオブジェクト配下の要素をリストに格納
         for (int i = 0; i < container.GetChildCount(); i++)
         {
-            keyList.Add(container.GetItemAt(i));
+            keyList.Add(container.GetChildAt(i));
         }
 
         for (int i = 0; i < keyList.Count; i++)
@@ -99,7 +99,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
             if (keyList[i] is ViewSettings)
             {
                 // 演算子の場合登録処理を行う
-                if (((ViewSettings)keyList[i]).GetPrimaryText().Equals(ResourceStringTable.GetString(-386566079)))
+                if (((ViewSettings)keyList[i]).GetRole().Equals(ResourceStringTable.GetString(-386566079)))
                 {
                     // 演算子処理実施
                     this.RegisterOperator((ViewSettings)keyList[i], i, container);
@@ -125,14 +125,14 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     private void RegisterOperator(ViewSettings operatorView, int index, ContainerNode container)
     {
         List<ElementNode> keyList = new List<ElementNode>();
-        this._copyPattern = container.GetCaption();
+        this._copyPattern = container.GetId();
         // set the vars to store strings in to derive parent and children objects
-        this._nameQueue.Add(new PrefixMapping(operatorView.GetCaption(), container.GetCaption()));
+        this._nameQueue.Add(new PrefixMapping(operatorView.GetId(), container.GetId()));
         // 演算子直下の情報を取得
         int count;
         for (count = 0; count < operatorView.GetChildCount(); count++)
         {
-            keyList.Add(operatorView.GetItemAt(count));
+            keyList.Add(operatorView.GetChildAt(count));
         }
 
         // ゲームオブジェクト、プロパティ移動
@@ -144,7 +144,7 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
         for (count = keyList.Count; count > 0; count--)
         {
             // まず同じ名前のパスは無いかチェック
-            string path = this._copyPattern + ResourceStringTable.GetString(-386566098) + keyList[count - 1].GetCaption();
+            string path = this._copyPattern + ResourceStringTable.GetString(-386566098) + keyList[count - 1].GetId();
             // 同じ名前のパスがあれば一意な値であろうパス名になるまでサフィックスを付けて探す
             string suffix = String.Empty;
             while (this._document.FindElement(path + suffix) != null)
@@ -182,16 +182,16 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// </param>
     private void AddCopyKeys(ViewBase view)
     {
-        for (int count = 0; count < view.GetChildItems().GetCount(); count++)
+        for (int count = 0; count < view.GetChoices().GetCount(); count++)
         {
-            ChoiceSetting keyData = view.GetChildItems()[count] as ChoiceSetting;
+            ChoiceSetting keyData = view.GetChoices()[count] as ChoiceSetting;
 
             if (keyData.GetSelectedIndex() == 0
                 && keyData.FindItem(ResourceStringTable.GetString(-386566022)).GetStringValue() == ResourceStringTable.GetString(-386566039)
                 && keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue().StartsWith(this._copyPattern))
             {
                 ChoiceSetting copyKey = new ChoiceSetting();
-                copyKey.SetSettings(view.GetOwner2());
+                copyKey.SetSettings(view.GetSettings());
                 copyKey.SetSelectedIndex(2);
                 copyKey.SetItem(ResourceStringTable.GetString(-386565754),
                     new DataField(ResourceStringTable.GetString(-386565735), new StringValue(this._copyPattern)));
@@ -208,9 +208,9 @@ internal sealed class PrefixRewriter : IDeviceCommandSink
     /// </param>
     private void RenameKeys(ViewBase view)
     {
-        for (int count = 0; count < view.GetChildItems().GetCount(); count++)
+        for (int count = 0; count < view.GetChoices().GetCount(); count++)
         {
-            ChoiceSetting keyData = view.GetChildItems()[count] as ChoiceSetting;
+            ChoiceSetting keyData = view.GetChoices()[count] as ChoiceSetting;
             if (keyData.GetSelectedIndex() == 0)
             {
                 string target = keyData.FindItem(ResourceStringTable.GetString(-386565735)).GetStringValue();

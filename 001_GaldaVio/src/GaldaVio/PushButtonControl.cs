@@ -36,7 +36,7 @@ internal class PushButtonControl : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         if (isOn)

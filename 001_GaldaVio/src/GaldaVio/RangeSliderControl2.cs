@@ -34,10 +34,10 @@ internal sealed class RangeSliderControl2 : ModeControl
         return dictionary;
     }
 
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        ResolveNodeReference(GetUnitEntry());
+        base.ApplyDefaultsToAll();
+        ApplyDefaults(GetUnitEntry());
     }
 
     internal override void ApplyPointToAll(double value, double minimum, double maximum)

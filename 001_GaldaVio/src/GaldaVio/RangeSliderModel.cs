@@ -108,9 +108,9 @@ internal sealed class RangeSliderModel : ModeControl
         return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386592366));
     }
 
-    internal override bool ResolveFlag(bool active)
+    internal override bool HandleActivate(bool active)
     {
-        if (base.ResolveFlag(active))
+        if (base.HandleActivate(active))
         {
             return true;
         }

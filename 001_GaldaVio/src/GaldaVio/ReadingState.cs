@@ -127,17 +127,17 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     {
         ProxyContext proxy = session.GetConnection();
         AppConfiguration configuration = proxy.GetAppConfiguration();
-        RenderOptions screen = session.GetDisplayOptions().ExtraSettings();
+        RenderOptions screen = session.GetDisplayOptions().Screen();
         string projectName = ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386504005)];
-        TileCache pages = new TileCache(configuration.GetPrimaryName(), screen, proxy.GetConfiguration().GetGate(projectName));
+        TileCache pages = new TileCache(configuration.GetProjectDirectory(), screen, proxy.GetConfiguration().GetGate(projectName));
         pages.SetSettings(proxy);
-        pages.AddFailed((sender, e) => Connect(session, (e as ItemChangedEventArgs).GetItem()));
-        pages.AddConnected((sender, e) => SendValue(session, e as EntryEventArgs));
+        pages.AddCreated((sender, e) => Connect(session, (e as ItemChangedEventArgs).GetItem()));
+        pages.AddChanged((sender, e) => SendValue(session, e as EntryEventArgs));
         session.SetPages(pages);
         string startPage = session.GetCurrentFile();
         if (string.IsNullOrEmpty(startPage))
         {
-            startPage = configuration.GetSecondaryName();
+            startPage = configuration.GetStartPage();
         }
         int width = session.GetStartLine();
         int height = session.GetEndLine();
@@ -146,7 +146,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             width = screen.GetWidth();
             height = screen.GetHeight();
         }
-        pages.ShowRange(startPage, 0, width, height);
+        pages.ShowPage(startPage, 0, width, height);
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     {
         for (int i = 0; i < document.GetChildCount(); i++)
         {
-            AttachDataRequests(session, document.GetItemAt(i));
+            AttachDataRequests(session, document.GetChildAt(i));
         }
         IConfigurationStore stations = session.GetConnection().GetConfiguration();
         IDictionary<Guid, HashSet<GuidPairKey>> subscriptions = document.GetSubscriptions();
@@ -198,9 +198,9 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
             IEventSource children = element as IEventSource;
             for (int i = 0; i < children.GetChildCount(); i++)
             {
-                if (children.GetItemAt(i) != null)
+                if (children.GetChildAt(i) != null)
                 {
-                    AttachDataRequests(session, children.GetItemAt(i));
+                    AttachDataRequests(session, children.GetChildAt(i));
                 }
             }
         }

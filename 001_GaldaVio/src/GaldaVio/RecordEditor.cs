@@ -59,10 +59,10 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         AddItem(GetTagField());
         SetVersionField(new TextStyle(ResourceStringTable.GetString(-386593261)));
         AddItem(GetVersionField());
-        SetListGroup(new TextStyle(ResourceStringTable.GetString(-386593269)));
-        AddItem(GetListGroup());
-        SetLayerGroup(new ThemeOptions(ResourceStringTable.GetString(-386593246)));
-        AddItem(GetLayerGroup());
+        SetStyleGroup(new TextStyle(ResourceStringTable.GetString(-386593269)));
+        AddItem(GetStyleGroup());
+        SetThemeGroup(new ThemeOptions(ResourceStringTable.GetString(-386593246)));
+        AddItem(GetThemeGroup());
         SetKind(ResourceStringTable.GetString(-386593186));
     }
 
@@ -254,7 +254,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         SubscribeSlotChanges(GetModeField());
         SubscribeSlotChanges(GetTagField());
         SubscribeSlotChanges(GetVersionField());
-        SubscribeSlotChanges(GetLayerGroup());
+        SubscribeSlotChanges(GetThemeGroup());
     }
 
     internal override void LoadAttributes()
@@ -295,7 +295,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             ApplySource(panel, view);
             return;
         }
-        Log.Error(ResourceStringTable.GetString(-386593202) + view.GetCaption() + ResourceStringTable.GetString(-386592868));
+        Log.Error(ResourceStringTable.GetString(-386593202) + view.GetId() + ResourceStringTable.GetString(-386592868));
     }
 
     public void Refresh()
@@ -337,7 +337,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         }
         else if (Log.IsWarnEnabled)
         {
-            Log.Warn(ResourceStringTable.GetString(-386592856) + CurrentSource.GetCaption());
+            Log.Warn(ResourceStringTable.GetString(-386592856) + CurrentSource.GetId());
         }
         DataField maximumField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217));
         if (maximumField != null)
@@ -346,13 +346,13 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         }
         else if (Log.IsWarnEnabled)
         {
-            Log.Warn(ResourceStringTable.GetString(-386592831) + CurrentSource.GetCaption());
+            Log.Warn(ResourceStringTable.GetString(-386592831) + CurrentSource.GetId());
         }
-        Label.SetStringValue(CurrentSource.GetCaption());
+        Label.SetStringValue(CurrentSource.GetId());
         Description.SetStringValue(CurrentSource.GetDescriptionText());
         Priority.SetIntValue(CurrentSource.GetPriority());
         Enabled.SetBoolValue(CurrentSource.IsEnabled());
-        Level.SetIntValue(CurrentSource.GetLevel());
+        Level.SetIntValue(CurrentSource.GetLayer());
         Visible.SetBoolValue(CurrentSource.IsVisible());
         Index.SetIntValue(CurrentSource.GetIndex());
         DataField stepField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
@@ -449,38 +449,38 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         return name.Substring(separator + 1) + suffix;
     }
 
-    internal override bool ResolveFlag(bool value)
+    internal override bool HandleActivate(bool value)
     {
         if (CurrentSource != null)
         {
-            CurrentSource.ApplyDirection(value);
+            CurrentSource.ApplyActivate(value);
         }
         return true;
     }
 
-    internal override bool ToggleFlag(bool value)
+    internal override bool HandleIncrease(bool value)
     {
         if (CurrentSource != null)
         {
-            CurrentSource.ApplySecondFlag(value);
+            CurrentSource.ApplyIncrease(value);
         }
         return true;
     }
 
-    internal override bool CheckFlag(bool value)
+    internal override bool HandleReset(bool value)
     {
         if (CurrentSource != null)
         {
-            CurrentSource.ApplyThirdFlag(value);
+            CurrentSource.ApplyReset(value);
         }
         return true;
     }
 
-    internal override bool ConfirmFlag(bool value)
+    internal override bool HandleConfirm(bool value)
     {
         if (CurrentSource != null)
         {
-            CurrentSource.ConfirmFlag(value);
+            CurrentSource.HandleConfirm(value);
         }
         return true;
     }
@@ -504,11 +504,11 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             values[ResourceStringTable.GetString(-386591536)] = CurrentSource.GetAltitude().ToString();
             values[ResourceStringTable.GetString(-386593574)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264))?.GetDisplayText();
             values[ResourceStringTable.GetString(-386593552)] = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217))?.GetDisplayText();
-            values[ResourceStringTable.GetString(-386593562)] = CurrentSource.GetCaption();
+            values[ResourceStringTable.GetString(-386593562)] = CurrentSource.GetId();
             values[ResourceStringTable.GetString(-386593764)] = CurrentSource.GetDescriptionText();
             values[ResourceStringTable.GetString(-386593744)] = CurrentSource.GetPriority();
             values[ResourceStringTable.GetString(-386593751)] = CurrentSource.IsEnabled();
-            values[ResourceStringTable.GetString(-386593720)] = CurrentSource.GetLevel();
+            values[ResourceStringTable.GetString(-386593720)] = CurrentSource.GetLayer();
             values[ResourceStringTable.GetString(-386593685)] = CurrentSource.IsVisible();
             values[ResourceStringTable.GetString(-386593356)] = CurrentSource.GetIndex();
             DataField stepField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
@@ -520,8 +520,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         values[ResourceStringTable.GetString(-386593518)] = IsShowDetailsOn();
         values[ResourceStringTable.GetString(-386593522)] = IsAutoRefreshOn();
         System.Collections.Generic.IList<System.Collections.Generic.IDictionary<string, object>> nodes = values[ResourceStringTable.GetString(-386566281)] as System.Collections.Generic.IList<System.Collections.Generic.IDictionary<string, object>>;
-        nodes.Add(ElementNode.CreateNodeDictionary(GetListGroup()));
-        nodes.Add(ElementNode.CreateNodeDictionary(GetLayerGroup()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetStyleGroup()));
+        nodes.Add(ElementNode.CreateNodeDictionary(GetThemeGroup()));
         nodes.Add(ElementNode.CreateNodeDictionary(GetNameField()));
         nodes.Add(ElementNode.CreateNodeDictionary(GetPortField()));
         nodes.Add(ElementNode.CreateNodeDictionary(GetHostField()));
@@ -537,12 +537,12 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
 
     private void CopyFieldsToModel()
     {
-        GetModel().SetIdentifierText(GetListGroup().GetDescription());
-        GetModel().SetTitleText(GetLayerGroup().GetCaptionValue());
-        GetModel().SetMaxItemsNumber(GetLayerGroup().GetPriorityValue());
-        GetModel().SetSummaryText(GetLayerGroup().GetLabelValue());
-        GetModel().SetNotesText(GetLayerGroup().GetTooltipValue());
-        GetModel().SetMinItemsNumber(GetLayerGroup().GetOpacityValue());
+        GetModel().SetIdentifierText(GetStyleGroup().GetDescription());
+        GetModel().SetTitleText(GetThemeGroup().GetCaptionValue());
+        GetModel().SetMaxItemsNumber(GetThemeGroup().GetPriorityValue());
+        GetModel().SetSummaryText(GetThemeGroup().GetLabelValue());
+        GetModel().SetNotesText(GetThemeGroup().GetTooltipValue());
+        GetModel().SetMinItemsNumber(GetThemeGroup().GetOpacityValue());
         GetModel().SetAliasText(GetPathField().GetDescription());
         switch (switchMode)
         {
@@ -587,24 +587,24 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             ApplySourceState(CurrentSource);
             return;
         }
-        ResolveAll();
+        ApplyDefaultsToAll();
     }
 
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        ResolveNodeReference(GetListGroup());
-        ResolveNodeReference(GetLayerGroup());
-        ResolveNodeReference(GetNameField());
-        ResolveNodeReference(GetLabelField());
-        ResolveNodeReference(GetHostField());
-        ResolveNodeReference(GetPortField());
-        ResolveNodeReference(GetUserField());
-        ResolveNodeReference(GetTimeoutField());
-        ResolveNodeReference(GetPathField());
-        ResolveNodeReference(GetModeField());
-        ResolveNodeReference(GetVersionField());
-        ResolveNodeReference(GetTagField());
+        base.ApplyDefaultsToAll();
+        ApplyDefaults(GetStyleGroup());
+        ApplyDefaults(GetThemeGroup());
+        ApplyDefaults(GetNameField());
+        ApplyDefaults(GetLabelField());
+        ApplyDefaults(GetHostField());
+        ApplyDefaults(GetPortField());
+        ApplyDefaults(GetUserField());
+        ApplyDefaults(GetTimeoutField());
+        ApplyDefaults(GetPathField());
+        ApplyDefaults(GetModeField());
+        ApplyDefaults(GetVersionField());
+        ApplyDefaults(GetTagField());
     }
 
     internal void ApplySourceState(ViewBase source)
@@ -620,11 +620,11 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         string[] modeKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(primaryKinds, pathKinds));
         string[] userKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(System.Linq.Enumerable.Concat<string>(userOnlyKinds, taggedKinds), primaryKinds));
         string[] titledKinds = System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Concat<string>(taggedKinds, primaryKinds));
-        GetListGroup().SetDescription(string.Empty);
-        GetLayerGroup().SetCaptionValue(string.Empty);
-        GetLayerGroup().SetTooltipValue(string.Empty);
-        GetLayerGroup().SetLabelValue(string.Empty);
-        GetLayerGroup().SetPriorityValue(0);
+        GetStyleGroup().SetDescription(string.Empty);
+        GetThemeGroup().SetCaptionValue(string.Empty);
+        GetThemeGroup().SetTooltipValue(string.Empty);
+        GetThemeGroup().SetLabelValue(string.Empty);
+        GetThemeGroup().SetPriorityValue(0);
         GetNameField().SetDescription(string.Empty);
         GetLabelField().SetDescription(string.Empty);
         GetHostField().SetDescription(string.Empty);
@@ -635,8 +635,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         GetTagField().SetDescription(string.Empty);
         GetUserField().SetDescription(string.Empty);
         GetTimeoutField().SetTitleText(string.Empty);
-        ApplyStringValue(GetListGroup(), kind, string.Empty);
-        ApplyStringValue(GetLayerGroup(), kind, string.Empty);
+        ApplyStringValue(GetStyleGroup(), kind, string.Empty);
+        ApplyStringValue(GetThemeGroup(), kind, string.Empty);
         if (kind == ResourceStringTable.GetString(-386594683))
         {
             switchMode = ((SwitchLevelControl)CurrentSource).GetLevelValue().GetIntValue();
@@ -654,10 +654,10 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         }
         else
         {
-            ResolveNodeReference(GetNameField());
-            ResolveNodeReference(GetLabelField());
-            ResolveNodeReference(GetHostField());
-            ResolveNodeReference(GetPortField());
+            ApplyDefaults(GetNameField());
+            ApplyDefaults(GetLabelField());
+            ApplyDefaults(GetHostField());
+            ApplyDefaults(GetPortField());
         }
         if (System.Linq.Enumerable.Contains<string>(pathFieldKinds, kind))
         {
@@ -665,7 +665,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         }
         else
         {
-            ResolveNodeReference(GetPathField());
+            ApplyDefaults(GetPathField());
         }
         if (System.Linq.Enumerable.Contains<string>(modeKinds, kind))
         {
@@ -673,7 +673,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         }
         else
         {
-            ResolveNodeReference(GetModeField());
+            ApplyDefaults(GetModeField());
         }
         if (System.Linq.Enumerable.Contains<string>(taggedKinds, kind))
         {
@@ -682,8 +682,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         }
         else
         {
-            ResolveNodeReference(GetVersionField());
-            ResolveNodeReference(GetTagField());
+            ApplyDefaults(GetVersionField());
+            ApplyDefaults(GetTagField());
         }
         if (System.Linq.Enumerable.Contains<string>(userKinds, kind))
         {
@@ -695,6 +695,6 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             return;
         }
         GetTimeoutField().SetTitleText(ResourceStringTable.GetString(-386576672));
-        ResolveNodeReference(GetUserField());
+        ApplyDefaults(GetUserField());
     }
 }

@@ -20,9 +20,9 @@ internal sealed class ReportSettings : DomOperationDefaults
         SetPrimaryCountSetting(new DataField(ResourceStringTable.GetString(-386567136), new IntValue(0)));
         AddItem(GetPrimaryCountSetting());
         SetCaptionSetting(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(ResourceStringTable.GetString(-386574088))));
-        AddItem(GetPrimaryLabelSetting());
+        AddItem(GetCaptionSetting());
         SetFormatSetting(new DataField(ResourceStringTable.GetString(-386567124), new StringValue(ResourceStringTable.GetString(-386567080))));
-        AddItem(GetSecondaryLabelSetting());
+        AddItem(GetFormatSetting());
     }
 
     internal DataField GetPrimaryCountSetting()
@@ -55,7 +55,7 @@ internal sealed class ReportSettings : DomOperationDefaults
         _tertiaryCount = value;
     }
 
-    internal DataField GetPrimaryLabelSetting()
+    internal DataField GetCaptionSetting()
     {
         return _caption;
     }
@@ -65,7 +65,7 @@ internal sealed class ReportSettings : DomOperationDefaults
         _caption = value;
     }
 
-    internal DataField GetSecondaryLabelSetting()
+    internal DataField GetFormatSetting()
     {
         return _format;
     }
@@ -105,23 +105,23 @@ internal sealed class ReportSettings : DomOperationDefaults
         GetTertiaryCountSetting().SetIntValue(value);
     }
 
-    internal string GetPrimaryLabel()
+    internal string GetCaptionValue()
     {
-        return GetPrimaryLabelSetting().GetStringValue();
+        return GetCaptionSetting().GetStringValue();
     }
 
-    internal void SetPrimaryLabel(string value)
+    internal void SetCaptionValue(string value)
     {
-        GetPrimaryLabelSetting().SetStringValue(value);
+        GetCaptionSetting().SetStringValue(value);
     }
 
-    internal string GetSecondaryLabel()
+    internal string GetFormat()
     {
-        return GetSecondaryLabelSetting().GetStringValue();
+        return GetFormatSetting().GetStringValue();
     }
 
-    internal void SetSecondaryLabel(string value)
+    internal void SetFormat(string value)
     {
-        GetSecondaryLabelSetting().SetStringValue(value);
+        GetFormatSetting().SetStringValue(value);
     }
 }

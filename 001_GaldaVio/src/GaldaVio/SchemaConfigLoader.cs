@@ -20,7 +20,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// <summary>
   /// ファイルのルート要素の属性から読み取る識別子
   /// </summary>
-  internal string schemaId = ResourceStringTable.GetString(-386579360);
+  internal string formatVersion = ResourceStringTable.GetString(-386579360);
 
   /// <summary>
   /// ファイルのバージョン(スキーマの名前空間)
@@ -56,7 +56,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   /// <returns></returns>
   string IDocumentLoader.GetFormatVersion()
   {
-    return schemaId;
+    return formatVersion;
   }
 
   #endregion
@@ -70,7 +70,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     XAttribute versionAttribute = document.Root.Attribute(ResourceStringTable.GetString(-386579016));
     if (versionAttribute != null)
     {
-      schemaId = versionAttribute.Value;
+      formatVersion = versionAttribute.Value;
     }
 
     // schemaを取得する
@@ -227,7 +227,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       else return null;
     }
 
-    ElementNode es = _Settings.GetControlFactory().CreateEs(ce.Name.LocalName);
+    ElementNode es = _Settings.GetControlFactory().CreateControl(ce.Name.LocalName);
 
     if (es != null)
     {
@@ -1117,7 +1117,7 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
     else
     {
       item = found as T;
-      if (item.GetOwner2() == null)
+      if (item.GetSettings() == null)
       {
         mLog.Error(ResourceStringTable.GetString(-386579575) + item.GetName() + ResourceStringTable.GetString(-386579525));
       }

@@ -131,7 +131,7 @@ internal abstract class SeriesExporter : ControlBase
         {
             (pendingRequest as NodeContext).SetItems(items);
         }
-        RaiseContextChanged(this, pendingRequest);
+        RaiseRequest(this, pendingRequest);
         pendingRequest = null;
     }
 
@@ -147,9 +147,9 @@ internal abstract class SeriesExporter : ControlBase
         return true;
     }
 
-    internal override bool ResolveFlag(bool value)
+    internal override bool HandleActivate(bool value)
     {
-        if (base.ResolveFlag(value))
+        if (base.HandleActivate(value))
         {
             return true;
         }

@@ -31,7 +31,7 @@ internal sealed class SettingsPanel : ControlBase
         this.SetOffsetField(new DataField(ResourceStringTable.GetString(-386567403), new DoubleValue(double.NaN)));
         this.AddItem(this.GetOffsetField());
 
-        this.SetDisplayOrder(0);
+        this.SetIndex(0);
         this.SetVisible(false);
         this.SetRequiredDrawing(false);
         this.SetLayer(0);
@@ -137,9 +137,9 @@ internal sealed class SettingsPanel : ControlBase
         return false;
     }
 
-    internal override bool ResolveFlag(bool interrupt)
+    internal override bool HandleActivate(bool interrupt)
     {
-        if (base.ResolveFlag(interrupt))
+        if (base.HandleActivate(interrupt))
         {
             return true;
         }
@@ -156,9 +156,9 @@ internal sealed class SettingsPanel : ControlBase
         }
     }
 
-    internal override bool ToggleFlag(bool interrupt)
+    internal override bool HandleIncrease(bool interrupt)
     {
-        if (base.ToggleFlag(interrupt))
+        if (base.HandleIncrease(interrupt))
         {
             return true;
         }
@@ -175,9 +175,9 @@ internal sealed class SettingsPanel : ControlBase
         }
     }
 
-    internal override bool CheckFlag(bool interrupt)
+    internal override bool HandleReset(bool interrupt)
     {
-        if (base.CheckFlag(interrupt))
+        if (base.HandleReset(interrupt))
         {
             return true;
         }
@@ -194,7 +194,7 @@ internal sealed class SettingsPanel : ControlBase
         }
     }
 
-    internal override bool ConfirmFlag(bool interrupt)
+    internal override bool HandleConfirm(bool interrupt)
     {
         return false;
     }
@@ -206,8 +206,8 @@ internal sealed class SettingsPanel : ControlBase
     internal override void Reset()
     {
         base.Reset();
-        this.ApplyDoubleValue(this.GetListGroup(), ResourceStringTable.GetString(-386573988), 0d);
-        this.ApplyDoubleValue(this.GetLayerGroup(), ResourceStringTable.GetString(-386579761), 0d);
-        this.ApplyDoubleValue(this.GetSlotGroup(), ResourceStringTable.GetString(-386579932), 0d);
+        this.ApplyDoubleValue(this.GetStyleGroup(), ResourceStringTable.GetString(-386573988), 0d);
+        this.ApplyDoubleValue(this.GetThemeGroup(), ResourceStringTable.GetString(-386579761), 0d);
+        this.ApplyDoubleValue(this.GetReportGroup(), ResourceStringTable.GetString(-386579932), 0d);
     }
 }

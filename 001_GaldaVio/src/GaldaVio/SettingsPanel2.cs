@@ -45,7 +45,7 @@ internal sealed class SettingsPanel2 : SeriesExporter
         ChoiceSetting choice = new ChoiceSetting();
         choice.SetSettings(owner);
         choice.SetSelectedIndex(16);
-        GetChildItems().AddItem(choice);
+        GetChoices().AddItem(choice);
     }
     #endregion Overrides
 }

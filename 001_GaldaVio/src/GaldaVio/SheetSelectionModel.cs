@@ -106,9 +106,9 @@ internal sealed class SheetSelectionModel : ControlBase
         if (element != null)
         {
             DataField field = element.GetField();
-            if (GetChildItems().GetCount() > 0)
+            if (GetChoices().GetCount() > 0)
             {
-                ChoiceSetting choice = GetChildItems()[0] as ChoiceSetting;
+                ChoiceSetting choice = GetChoices()[0] as ChoiceSetting;
                 if (choice != null)
                 {
                     string expected = choice.FindItem(ResourceStringTable.GetString(-386566058)).GetStringValue();
@@ -203,7 +203,7 @@ internal sealed class SheetSelectionModel : ControlBase
         }
 
         items.AddItem(choice);
-        RaiseContextChanged(this, new ContextEventArgs(items));
+        RaiseRequest(this, new ContextEventArgs(items));
     }
 
     internal RequestContext BuildSheetResult(ChoiceSetting choice)
@@ -226,12 +226,12 @@ internal sealed class SheetSelectionModel : ControlBase
         return rv;
     }
 
-    internal override bool ResolveFlag(bool active)
+    internal override bool HandleActivate(bool active)
     {
-        base.ResolveFlag(active);
-        if (GetChildItems().GetCount() > 0)
+        base.HandleActivate(active);
+        if (GetChoices().GetCount() > 0)
         {
-            RaiseContextChanged(this, new ContextEventArgs(GetChildItems()));
+            RaiseRequest(this, new ContextEventArgs(GetChoices()));
         }
 
         return true;
@@ -275,9 +275,9 @@ internal sealed class SheetSelectionModel : ControlBase
 
     private void AddMessageState(IDictionary<string, object> state)
     {
-        if (GetChildItems().GetCount() > 0)
+        if (GetChoices().GetCount() > 0)
         {
-            foreach (DictionaryEntry entry in GetChildItems())
+            foreach (DictionaryEntry entry in GetChoices())
             {
                 ChoiceSetting choice = entry.Value as ChoiceSetting;
                 if (choice != null && choice.GetSelectedIndex() == 2)
@@ -295,9 +295,9 @@ internal sealed class SheetSelectionModel : ControlBase
 
     private void AddSheetState(IDictionary<string, object> state)
     {
-        if (GetChildItems().GetCount() > 0)
+        if (GetChoices().GetCount() > 0)
         {
-            ChoiceSetting choice = (ChoiceSetting)GetChildItems()[0];
+            ChoiceSetting choice = (ChoiceSetting)GetChoices()[0];
             if (choice.GetSelectedIndex() == 9 || choice.GetSelectedIndex() == 10 || choice.GetSelectedIndex() == 11)
             {
                 bool hasTarget = choice.GetSelectedIndex() == 10;
@@ -329,7 +329,7 @@ internal sealed class SheetSelectionModel : ControlBase
 
     private void AddFlagState(IDictionary<string, object> state)
     {
-        if (GetChildItems().GetCount() > 0 && ((ChoiceSetting)GetChildItems()[0]).GetSelectedIndex() == 15)
+        if (GetChoices().GetCount() > 0 && ((ChoiceSetting)GetChoices()[0]).GetSelectedIndex() == 15)
         {
             state.Add(ResourceStringTable.GetString(-386574790), true);
         }

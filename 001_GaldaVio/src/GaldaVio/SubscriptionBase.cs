@@ -162,9 +162,9 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     public void SendValue(string e, object value) => subscriptionManager.SetProperty(e, value);
 
-    internal override bool ResolveFlag(bool e)
+    internal override bool HandleActivate(bool e)
     {
-        if (base.ResolveFlag(e))
+        if (base.HandleActivate(e))
         {
             return true;
         }

@@ -55,9 +55,9 @@ internal class SwitchLevelControl : ControlBase
         return true;
     }
 
-    internal override bool ResolveFlag(bool up)
+    internal override bool HandleActivate(bool up)
     {
-        if (base.ResolveFlag(up))
+        if (base.HandleActivate(up))
         {
             return true;
         }
@@ -69,7 +69,7 @@ internal class SwitchLevelControl : ControlBase
         return true;
     }
 
-    internal override void ApplyDirection(bool up)
+    internal override void ApplyActivate(bool up)
     {
         ApplyLevel(up);
     }
@@ -137,7 +137,7 @@ internal class SwitchLevelControl : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         if (isOn)

@@ -18,23 +18,23 @@ internal sealed class ThemeOptions : DomOperationDefaults
     {
         SetName(name);
         SetCaptionField(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(string.Empty)));
-        GetCaption2().SetNote(string.Empty);
-        AddItem(GetCaption2());
+        GetCaptionField().SetNote(string.Empty);
+        AddItem(GetCaptionField());
         SetOpacityField(new DataField(ResourceStringTable.GetString(-386567100), new IntValue(255)));
-        AddItem(GetOpacity());
+        AddItem(GetOpacityField());
         SetLabelField(new DataField(ResourceStringTable.GetString(-386578589), new StringValue(string.Empty)));
-        GetLabel2().SetNote(string.Empty);
-        AddItem(GetLabel2());
+        GetLabelField().SetNote(string.Empty);
+        AddItem(GetLabelField());
         SetTooltipField(new DataField(ResourceStringTable.GetString(-386580333), new StringValue(string.Empty)));
-        GetTooltip().SetNote(string.Empty);
-        AddItem(GetTooltip());
+        GetTooltipField().SetNote(string.Empty);
+        AddItem(GetTooltipField());
         SetPriorityField(new DataField(ResourceStringTable.GetString(-386567056), new IntValue(0)));
-        GetPriority().SetNote(ResourceStringTable.GetString(-386572365));
-        AddItem(GetPriority());
+        GetPriorityField().SetNote(ResourceStringTable.GetString(-386572365));
+        AddItem(GetPriorityField());
     }
 
     #region Child nodes Accessors / Fluent
-    internal DataField GetCaption2()
+    internal DataField GetCaptionField()
     {
         return _captionField;
     }
@@ -43,7 +43,7 @@ internal sealed class ThemeOptions : DomOperationDefaults
         _captionField = value;
     }
 
-    internal DataField GetOpacity()
+    internal DataField GetOpacityField()
     {
         return _opacityField;
     }
@@ -52,7 +52,7 @@ internal sealed class ThemeOptions : DomOperationDefaults
         _opacityField = value;
     }
 
-    internal DataField GetLabel2()
+    internal DataField GetLabelField()
     {
         return _labelField;
     }
@@ -61,7 +61,7 @@ internal sealed class ThemeOptions : DomOperationDefaults
         _labelField = value;
     }
 
-    internal DataField GetTooltip()
+    internal DataField GetTooltipField()
     {
         return _tooltipField;
     }
@@ -70,7 +70,7 @@ internal sealed class ThemeOptions : DomOperationDefaults
         _tooltipField = value;
     }
 
-    internal DataField GetPriority()
+    internal DataField GetPriorityField()
     {
         return _priorityField;
     }
@@ -81,47 +81,47 @@ internal sealed class ThemeOptions : DomOperationDefaults
 
     internal string GetCaptionValue()
     {
-        return GetCaption2().GetStringValue();
+        return GetCaptionField().GetStringValue();
     }
     internal void SetCaptionValue(string value)
     {
-        GetCaption2().SetStringValue(value);
+        GetCaptionField().SetStringValue(value);
     }
 
     internal int GetOpacityValue()
     {
-        return GetOpacity().GetIntValue();
+        return GetOpacityField().GetIntValue();
     }
     internal void SetOpacityValue(int value)
     {
-        GetOpacity().SetIntValue(value);
+        GetOpacityField().SetIntValue(value);
     }
 
     internal string GetLabelValue()
     {
-        return GetLabel2().GetStringValue();
+        return GetLabelField().GetStringValue();
     }
     internal void SetLabelValue(string value)
     {
-        GetLabel2().SetStringValue(value);
+        GetLabelField().SetStringValue(value);
     }
 
     internal string GetTooltipValue()
     {
-        return GetTooltip().GetStringValue();
+        return GetTooltipField().GetStringValue();
     }
     internal void SetTooltipValue(string value)
     {
-        GetTooltip().SetStringValue(value);
+        GetTooltipField().SetStringValue(value);
     }
 
     internal int GetPriorityValue()
     {
-        return GetPriority().GetIntValue();
+        return GetPriorityField().GetIntValue();
     }
     internal void SetPriorityValue(int value)
     {
-        GetPriority().SetIntValue(value);
+        GetPriorityField().SetIntValue(value);
     }
     #endregion Child nodes Accessors / Fluent
 }

@@ -34,9 +34,9 @@ internal sealed class ThresholdSetting : PushButtonControl
         return true;
     }
 
-    internal override bool ResolveFlag(bool pressed)
+    internal override bool HandleActivate(bool pressed)
     {
-        if (base.ResolveFlag(pressed))
+        if (base.HandleActivate(pressed))
         {
             return true;
         }

@@ -79,8 +79,8 @@ internal sealed class UserStore
         {
             ConnectionSettings2 user = new ConnectionSettings2();
             user.SetId(Convert.ToInt32(row[0]));
-            user.set_Title(row[1].ToString());
-            user.SetNote(row[2].ToString());
+            user.SetName(row[1].ToString());
+            user.SetPassword(row[2].ToString());
             user.SetTimeoutSeconds(Convert.ToInt32(row[3]));
             user.SetDisplayName(row[4] as string);
             users.Add(user);
@@ -99,8 +99,8 @@ internal sealed class UserStore
                 {
                     command.CommandText = sql;
                     command.Parameters.AddWithValue("@id", user.GetId());
-                    command.Parameters.AddWithValue("@name", user.GetTitle());
-                    command.Parameters.AddWithValue("@password", user.GetNote());
+                    command.Parameters.AddWithValue("@name", user.GetName());
+                    command.Parameters.AddWithValue("@password", user.GetPassword());
                     command.Parameters.AddWithValue("@timeout", user.GetTimeoutSeconds());
                     command.Parameters.AddWithValue("@displayName", user.GetDisplayName());
                     command.ExecuteNonQuery();

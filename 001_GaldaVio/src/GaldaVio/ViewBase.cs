@@ -90,7 +90,7 @@ internal abstract class ViewBase : ElementNode
     /// <summary>
     /// The client operations of the view (the ChoiceSettings of the page file and of the view itself).
     /// </summary>
-    internal ItemCollection GetChildItems()
+    internal ItemCollection GetChoices()
     {
         return choices;
     }
@@ -117,7 +117,7 @@ internal abstract class ViewBase : ElementNode
         enabledField.SetBoolValue(value);
     }
 
-    internal int GetLevel()
+    internal int GetLayer()
     {
         return layerField.GetIntValue();
     }
@@ -142,7 +142,7 @@ internal abstract class ViewBase : ElementNode
         return indexField.GetIntValue();
     }
 
-    internal void SetDisplayOrder(int value)
+    internal void SetIndex(int value)
     {
         indexField.SetIntValue(value);
     }
@@ -223,7 +223,7 @@ internal abstract class ViewBase : ElementNode
     /// <summary>
     /// Asks the document for client operations (the ChoiceSettings or the request in the arguments).
     /// </summary>
-    internal void RaiseContextChanged(object sender, ContextEventArgs args)
+    internal void RaiseRequest(object sender, ContextEventArgs args)
     {
         request(sender, args);
     }
@@ -257,19 +257,19 @@ internal abstract class ViewBase : ElementNode
     /// <summary>
     /// The state message's action, without the lock check (the inspector forwards it).
     /// </summary>
-    internal virtual void ApplyDirection(bool value)
+    internal virtual void ApplyActivate(bool value)
     {
-        ResolveFlag(value);
+        HandleActivate(value);
     }
 
-    internal virtual void ApplySecondFlag(bool value)
+    internal virtual void ApplyIncrease(bool value)
     {
-        ToggleFlag(value);
+        HandleIncrease(value);
     }
 
-    internal virtual void ApplyThirdFlag(bool value)
+    internal virtual void ApplyReset(bool value)
     {
-        CheckFlag(value);
+        HandleReset(value);
     }
 
     /// <summary>

@@ -18,12 +18,12 @@ internal sealed class ViewSettings : ContainerNode
         AddItem(belowHeaderField);
     }
 
-    internal string GetPrimaryText()
+    internal string GetRole()
     {
         return roleField.GetStringValue();
     }
 
-    internal bool GetSecondaryFlag()
+    internal bool IsBelowHeader()
     {
         return belowHeaderField.GetBoolValue();
     }
@@ -32,8 +32,8 @@ internal sealed class ViewSettings : ContainerNode
     {
         IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
         dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386567975));
-        dictionary.Add(roleField.GetName(), GetPrimaryText());
-        dictionary.Add(belowHeaderField.GetName(), GetSecondaryFlag());
+        dictionary.Add(roleField.GetName(), GetRole());
+        dictionary.Add(belowHeaderField.GetName(), IsBelowHeader());
         return dictionary;
     }
 }

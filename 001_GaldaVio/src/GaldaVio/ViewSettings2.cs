@@ -56,17 +56,17 @@ internal class ViewSettings2 : DomOperationDefaults
         SetTitleField(new DataField(ResourceStringTable.GetString(-386578909), new StringValue()));
         AddItem(GetTitleField());
         SetResourceField(new DataField(ResourceStringTable.GetString(-386566792), new StringValue()));
-        AddItem(GetSubtitleField());
+        AddItem(GetResourceField());
         SetPageSizeField(new DataField(ResourceStringTable.GetString(-386566813), new IntValue(24)));
         AddItem(GetPageSizeField());
         SetCaptionField(new DataField(ResourceStringTable.GetString(-386578596), new StringValue(ResourceStringTable.GetString(-386566802))));
-        AddItem(GetSortField());
+        AddItem(GetCaptionField());
         SetAlphaField(new DataField(ResourceStringTable.GetString(-386567100), new IntValue(255)));
-        AddItem(GetRowsField());
+        AddItem(GetAlphaField());
         SetFormatField(new DataField(ResourceStringTable.GetString(-386567124), new StringValue(ResourceStringTable.GetString(-386578055))));
-        AddItem(GetFilterField());
+        AddItem(GetFormatField());
         SetAlignmentField(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386566500), DefaultSettings.GetDefault()));
-        AddItem(GetTagField());
+        AddItem(GetAlignmentField());
     }
 
     internal DataField GetTitleField()
@@ -79,7 +79,7 @@ internal class ViewSettings2 : DomOperationDefaults
         titleField = value;
     }
 
-    internal DataField GetSubtitleField()
+    internal DataField GetResourceField()
     {
         return resourceField;
     }
@@ -99,7 +99,7 @@ internal class ViewSettings2 : DomOperationDefaults
         pageSizeField = value;
     }
 
-    internal DataField GetSortField()
+    internal DataField GetCaptionField()
     {
         return captionField;
     }
@@ -109,7 +109,7 @@ internal class ViewSettings2 : DomOperationDefaults
         captionField = value;
     }
 
-    internal DataField GetRowsField()
+    internal DataField GetAlphaField()
     {
         return alphaField;
     }
@@ -119,7 +119,7 @@ internal class ViewSettings2 : DomOperationDefaults
         alphaField = value;
     }
 
-    internal DataField GetFilterField()
+    internal DataField GetFormatField()
     {
         return formatField;
     }
@@ -129,7 +129,7 @@ internal class ViewSettings2 : DomOperationDefaults
         formatField = value;
     }
 
-    internal DataField GetTagField()
+    internal DataField GetAlignmentField()
     {
         return alignmentField;
     }
@@ -149,14 +149,14 @@ internal class ViewSettings2 : DomOperationDefaults
         GetTitleField().SetStringValue(value);
     }
 
-    internal string SubtitleText()
+    internal string ResourceText()
     {
-        return GetSubtitleField().GetStringValue();
+        return GetResourceField().GetStringValue();
     }
 
-    internal void SetSubtitleText(string value)
+    internal void SetResourceText(string value)
     {
-        GetSubtitleField().SetStringValue(value);
+        GetResourceField().SetStringValue(value);
     }
 
     internal int PageSize()
@@ -169,44 +169,44 @@ internal class ViewSettings2 : DomOperationDefaults
         GetPageSizeField().SetIntValue(value);
     }
 
-    internal string SortText()
+    internal string CaptionText()
     {
-        return GetSortField().GetStringValue();
+        return GetCaptionField().GetStringValue();
     }
 
-    internal void SetSortText(string value)
+    internal void SetCaptionText(string value)
     {
-        GetSortField().SetStringValue(value);
+        GetCaptionField().SetStringValue(value);
     }
 
-    internal int Rows()
+    internal int Alpha()
     {
-        return GetRowsField().GetIntValue();
+        return GetAlphaField().GetIntValue();
     }
 
-    internal void SetRows(int value)
+    internal void SetAlpha(int value)
     {
-        GetRowsField().SetIntValue(value);
+        GetAlphaField().SetIntValue(value);
     }
 
-    internal string FilterText()
+    internal string FormatText()
     {
-        return GetFilterField().GetStringValue();
+        return GetFormatField().GetStringValue();
     }
 
-    internal void SetFilterText(string value)
+    internal void SetFormatText(string value)
     {
-        GetFilterField().SetStringValue(value);
+        GetFormatField().SetStringValue(value);
     }
 
-    internal int Tag()
+    internal int Alignment()
     {
-        return GetTagField().GetIntValue();
+        return GetAlignmentField().GetIntValue();
     }
 
-    internal void SetTag(int value)
+    internal void SetAlignment(int value)
     {
-        GetTagField().SetIntValue(value);
+        GetAlignmentField().SetIntValue(value);
     }
 
     /// <summary>

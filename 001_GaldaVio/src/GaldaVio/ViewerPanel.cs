@@ -219,7 +219,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
         return true;
     }
 
-    internal override bool ResolveFlag(bool state)
+    internal override bool HandleActivate(bool state)
     {
         RequestData(state);
         return true;
@@ -237,7 +237,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
 
             RaiseDataRequest(this, request);
 
-            RaiseContextChanged(this, request);
+            RaiseRequest(this, request);
         }
     }
 

@@ -200,7 +200,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     public int GetCacheLimit()
     {
-        return GetAppConfiguration().GetMaxItems();
+        return GetAppConfiguration().GetPageCacheSize();
     }
 
     public ControlFactory GetControlFactory()

@@ -40,20 +40,20 @@ internal sealed class BrightnessControl : ControlBase
         return true;
     }
 
-    internal override void ApplySecondFlag(bool on)
+    internal override void ApplyIncrease(bool on)
     {
-        ToggleFlag(on);
+        HandleIncrease(on);
     }
 
-    internal override bool ToggleFlag(bool on)
+    internal override bool HandleIncrease(bool on)
     {
         StepBrightness(on);
         return true;
     }
 
-    internal override bool ResolveFlag(bool active)
+    internal override bool HandleActivate(bool active)
     {
-        if (base.ResolveFlag(active))
+        if (base.HandleActivate(active))
         {
             return true;
         }
@@ -65,7 +65,7 @@ internal sealed class BrightnessControl : ControlBase
         return true;
     }
 
-    internal override void ApplyDirection(bool on)
+    internal override void ApplyActivate(bool on)
     {
         StepBrightness(on);
     }
@@ -206,7 +206,7 @@ internal sealed class BrightnessControl : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());

@@ -77,7 +77,7 @@ internal class ControlPanelModel : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyDoubleToAll(ResourceStringTable.GetString(-386590647), GetValueField().GetDoubleValue());

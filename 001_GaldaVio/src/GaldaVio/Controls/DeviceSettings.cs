@@ -165,12 +165,12 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         return base.Accepts(sender, args);
     }
 
-    internal override bool ResolveFlag(bool active)
+    internal override bool HandleActivate(bool active)
     {
-        base.ResolveFlag(active);
-        if (GetChildItems().GetCount() > 0)
+        base.HandleActivate(active);
+        if (GetChoices().GetCount() > 0)
         {
-            RaiseContextChanged(this, new ContextEventArgs(GetChildItems()));
+            RaiseRequest(this, new ContextEventArgs(GetChoices()));
         }
         return true;
     }
@@ -237,16 +237,16 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         return parameters;
     }
 
-    internal override void ResolveAll()
+    internal override void ApplyDefaultsToAll()
     {
-        base.ResolveAll();
-        ResolveNodeReference(GetFirstItem());
+        base.ApplyDefaultsToAll();
+        ApplyDefaults(GetFirstItem());
         if (!isCompact)
         {
-            ResolveNodeReference(GetSecondItem());
-            ResolveNodeReference(GetThirdItem());
+            ApplyDefaults(GetSecondItem());
+            ApplyDefaults(GetThirdItem());
         }
-        ResolveNodeReference(GetLastItem());
+        ApplyDefaults(GetLastItem());
     }
 
     internal override void ApplyDoubleToAll(string name, double value)

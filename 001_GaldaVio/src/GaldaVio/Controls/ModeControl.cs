@@ -13,7 +13,7 @@ internal abstract class ModeControl : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());

@@ -16,7 +16,7 @@ internal sealed class SizeScaler : IDeviceCommandSink
 
     internal SizeScaler(RenderOptions screen, int mode, int pageWidth, int pageHeight)
     {
-        SetHost(screen);
+        SetScreen(screen);
         this.mode = mode;
         this.pageWidth = pageWidth;
         this.pageHeight = pageHeight;
@@ -26,12 +26,12 @@ internal sealed class SizeScaler : IDeviceCommandSink
 
     private static readonly ILog log = LogManager.GetLogger(typeof(SizeScaler));
 
-    internal RenderOptions GetHost()
+    internal RenderOptions GetScreen()
     {
         return screen;
     }
 
-    internal void SetHost(RenderOptions value)
+    internal void SetScreen(RenderOptions value)
     {
         screen = value;
     }
@@ -76,8 +76,8 @@ internal sealed class SizeScaler : IDeviceCommandSink
         if (enter)
         {
             document.VisitChildren(this, depth);
-            document.docVersion = (int)(document.firstIndex * scaleX);
-            document.docRevision = (int)(document.lastIndex * scaleY);
+            document.scaledWidth = (int)(document.width * scaleX);
+            document.scaledHeight = (int)(document.height * scaleY);
             document.scaleX = (int)(100d * scaleX);
             document.scaleY = (int)(100d * scaleY);
         }
@@ -98,34 +98,34 @@ internal sealed class SizeScaler : IDeviceCommandSink
     {
         if (element.GetParent() is ContainerNode)
         {
-            element.SetNumericValue1(0);
-            element.SetNumericValue2(0);
+            element.SetX(0);
+            element.SetY(0);
         }
         else
         {
-            ScaleField(element.NumericSlot1(), unitFactorX, scaleX);
-            ScaleField(element.NumericSlot2(), unitFactorY, scaleY);
+            ScaleField(element.GetXField(), unitFactorX, scaleX);
+            ScaleField(element.GetYField(), unitFactorY, scaleY);
         }
-        if (element is ViewSettings && (element as ViewSettings).GetSecondaryFlag() && element.GetParent() is ContainerNode)
+        if (element is ViewSettings && (element as ViewSettings).IsBelowHeader() && element.GetParent() is ContainerNode)
         {
-            element.SetNumericValue2(element.GetNumericValue2() + (int)(Math.Round(846d * unitFactorY, 0) * scaleY));
+            element.SetY(element.GetY() + (int)(Math.Round(846d * unitFactorY, 0) * scaleY));
         }
         ScaleDimensions(element);
     }
 
     private void ScaleDimensions(ElementNode element)
     {
-        ScaleField(element.NumericSlot3(), unitFactorX, scaleX);
-        ScaleField(element.NumericSlot4(), unitFactorY, scaleY);
-        ScaleField(element.NumericSlot5(), unitFactorX, scaleX);
-        ScaleField(element.NumericSlot6(), unitFactorY, scaleY);
-        ScaleField(element.NumericSlot7(), unitFactorX, scaleX);
-        ScaleField(element.NumericSlot8(), unitFactorY, scaleY);
-        ScaleField(element.NumericSlot9(), unitFactorX, scaleX);
-        ScaleField(element.NumericSlot10(), unitFactorY, scaleY);
-        ScaleField(element.NumericSlot11(), unitFactorX, scaleX);
-        ScaleField(element.NumericSlot12(), unitFactorY, scaleY);
-        ScaleReport(element.GetSlotGroup());
+        ScaleField(element.GetWidthField(), unitFactorX, scaleX);
+        ScaleField(element.GetHeightField(), unitFactorY, scaleY);
+        ScaleField(element.GetLeftMarginField(), unitFactorX, scaleX);
+        ScaleField(element.GetTopMarginField(), unitFactorY, scaleY);
+        ScaleField(element.GetLeftPaddingField(), unitFactorX, scaleX);
+        ScaleField(element.GetTopPaddingField(), unitFactorY, scaleY);
+        ScaleField(element.GetRightMarginField(), unitFactorX, scaleX);
+        ScaleField(element.GetBottomMarginField(), unitFactorY, scaleY);
+        ScaleField(element.GetRightPaddingField(), unitFactorX, scaleX);
+        ScaleField(element.GetBottomPaddingField(), unitFactorY, scaleY);
+        ScaleReport(element.GetReportGroup());
         if (element is ReadOnlyPanel)
         {
             ScaleView((element as ReadOnlyPanel).GetViewSettings());

@@ -199,15 +199,15 @@ internal sealed class SessionManager
         {
             AppConfiguration configuration = new AppConfiguration();
             configuration.Load(currentPath);
-            if (configuration.GetThreshold() > 0u)
+            if (configuration.GetStartupDelay() > 0u)
             {
-                Thread.Sleep((int)configuration.GetThreshold() * 1000);
+                Thread.Sleep((int)configuration.GetStartupDelay() * 1000);
             }
             IConfigurationStore store = new ProcessManager();
             PairLookup lookup = new PairLookup();
-            RouteTable routes = new RouteTable(configuration.GetBufferSize());
-            string localDir = Path.Combine(Path.Combine(currentPath, configuration.GetTertiaryName()), ResourceStringTable.GetString(-386575795));
-            string remoteDir = Path.Combine(configuration.GetPrimaryName(), ResourceStringTable.GetString(-386575795));
+            RouteTable routes = new RouteTable(configuration.GetMaxSessions());
+            string localDir = Path.Combine(Path.Combine(currentPath, configuration.GetLocalDataFolder()), ResourceStringTable.GetString(-386575795));
+            string remoteDir = Path.Combine(configuration.GetProjectDirectory(), ResourceStringTable.GetString(-386575795));
             if (!Directory.Exists(localDir))
             {
                 try
@@ -255,11 +255,11 @@ internal sealed class SessionManager
         IStringResolver resolver = new ServiceStringResolver(address, ResourceStringTable.GetString(-386575381));
         string account = context.GetAppConfiguration().GetAccountName();
         IRecordProperties record = new ItemLoader(account, address, context.GetRootPath(), resolver);
-        record.SetOwner(context.GetAppConfiguration().GetFirstValue(account));
-        record.SetCreatedBy(context.GetAppConfiguration().GetSecondValue(account));
-        record.SetUpdatedBy(context.GetAppConfiguration().GetThirdValue(account));
-        record.SetNotes(context.GetAppConfiguration().GetFourthValue(account));
-        record.SetCategory(context.GetAppConfiguration().GetFifthValue(account));
+        record.SetOwner(context.GetAppConfiguration().GetOwner(account));
+        record.SetCreatedBy(context.GetAppConfiguration().GetCreatedBy(account));
+        record.SetUpdatedBy(context.GetAppConfiguration().GetUpdatedBy(account));
+        record.SetNotes(context.GetAppConfiguration().GetNotes(account));
+        record.SetCategory(context.GetAppConfiguration().GetSummary(account));
         records.Add(record.GetAccountName(), record);
         return records;
     }
@@ -441,7 +441,7 @@ internal sealed class SessionManager
         int? limit = null;
         if (session != null && session.Context() != null && session.Context().GetAppConfiguration() != null)
         {
-            limit = session.Context().GetAppConfiguration().GetBufferSize();
+            limit = session.Context().GetAppConfiguration().GetMaxSessions();
         }
         return limit;
     }

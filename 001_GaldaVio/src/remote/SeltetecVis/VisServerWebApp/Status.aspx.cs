@@ -45,8 +45,8 @@ namespace GaldaVio.Status
                             connectionInfo.Add(clientSession.GetDisplayOptions().Port());
                             connectionInfo.Add(clientSession.GetDisplayOptions().UserName());
                             connectionInfo.Add(clientSession.GetDisplayOptions().Name());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().ExtraSettings().GetWidth().ToString());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().ExtraSettings().GetHeight().ToString());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().Screen().GetWidth().ToString());
+                            connectionInfo.Add(clientSession.GetDisplayOptions().Screen().GetHeight().ToString());
 
                             devConnInfos.Add(clientSession.GetBaseRevision(), connectionInfo);
                         }
@@ -93,7 +93,7 @@ namespace GaldaVio.Status
                 }
 
                 this.copyrightDiv.InnerHtml = "<p>Server started from local time (Epoch time): " + epoch + "<br/>"
-                            + globalObject.GetAppConfiguration().GetBufferSize()
+                            + globalObject.GetAppConfiguration().GetMaxSessions()
                             + copyright;
 
                 if (typeof(AppConfiguration).ToString() == "Seltetec.Mgc.Sa.Server.App.GlobalExtension")

@@ -80,9 +80,9 @@ internal class DimmerControl : ControlBase
         return true;
     }
 
-    internal override bool ResolveFlag(bool up)
+    internal override bool HandleActivate(bool up)
     {
-        if (base.ResolveFlag(up) || GetLockedField().GetBoolValue())
+        if (base.HandleActivate(up) || GetLockedField().GetBoolValue())
         {
             return true;
         }
@@ -91,9 +91,9 @@ internal class DimmerControl : ControlBase
         return true;
     }
 
-    internal override bool ToggleFlag(bool up)
+    internal override bool HandleIncrease(bool up)
     {
-        if (base.ToggleFlag(up) || GetLockedField().GetBoolValue())
+        if (base.HandleIncrease(up) || GetLockedField().GetBoolValue())
         {
             return true;
         }
@@ -115,7 +115,7 @@ internal class DimmerControl : ControlBase
         base.Reset();
         if (IsUnknown())
         {
-            ResolveAll();
+            ApplyDefaultsToAll();
             return;
         }
         ApplyPointToAll(GetValueField().GetDoubleValue(), BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum());

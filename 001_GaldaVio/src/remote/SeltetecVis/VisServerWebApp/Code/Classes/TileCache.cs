@@ -38,7 +38,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
     internal TileCache(string basePath, RenderOptions screen, ILifecycleGate lifecycleGate)
     {
         this.basePath = basePath;
-        SetSource(screen);
+        SetScreen(screen);
         gate = lifecycleGate;
     }
 
@@ -52,57 +52,57 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         return currentEntry;
     }
 
-    internal RenderOptions GetSource()
+    internal RenderOptions GetScreen()
     {
         return screen;
     }
 
-    internal void SetSource(RenderOptions screen)
+    internal void SetScreen(RenderOptions screen)
     {
         this.screen = screen;
     }
 
-    internal ProxyContext GetDocument()
+    internal ProxyContext GetProxyContext()
     {
         return owner as ProxyContext;
     }
 
-    public void AddConnected(EventHandler handler)
+    public void AddChanged(EventHandler handler)
     {
         changedHandlers += handler;
     }
 
-    public void RemoveConnected(EventHandler handler)
+    public void RemoveChanged(EventHandler handler)
     {
         changedHandlers -= handler;
     }
 
-    public void AddDisconnected(EventHandler handler)
+    public void AddLoaded(EventHandler handler)
     {
         loadedHandlers += handler;
     }
 
-    public void RemoveDisconnected(EventHandler handler)
+    public void RemoveLoaded(EventHandler handler)
     {
         loadedHandlers -= handler;
     }
 
-    public void AddRefreshed(EventHandler handler)
+    public void AddUpdated(EventHandler handler)
     {
         updatedHandlers += handler;
     }
 
-    public void RemoveRefreshed(EventHandler handler)
+    public void RemoveUpdated(EventHandler handler)
     {
         updatedHandlers -= handler;
     }
 
-    public void AddFailed(EventHandler handler)
+    public void AddCreated(EventHandler handler)
     {
         createdHandlers += handler;
     }
 
-    public void RemoveFailed(EventHandler handler)
+    public void RemoveCreated(EventHandler handler)
     {
         createdHandlers -= handler;
     }
@@ -115,34 +115,34 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         lock (cacheLock)
         {
             log.Debug(ResourceStringTable.GetString(-386567743));
-            document = entries.FirstOrDefault(it => it.GetRootValue() == key);
+            document = entries.FirstOrDefault(it => it.GetPageKey() == key);
             if (document == null)
             {
                 document = ReadDocument(key);
                 if (document != null)
                 {
                     TrimEntries();
-                    document.SetRootValue(key);
-                    document.versionCounter = mode;
+                    document.SetPageKey(key);
+                    document.mode = mode;
                     if (key.IndexOf('_') > 0 && System.Text.RegularExpressions.Regex.IsMatch(key.Substring(0, key.IndexOf('_')), ResourceStringTable.GetString(-386580808)))
                     {
-                        document.firstIndex = Convert.ToInt32(key.Substring(0, key.IndexOf('x')), CultureInfo.InvariantCulture);
-                        document.lastIndex = Convert.ToInt32(key.Substring(key.IndexOf('x') + 1, key.IndexOf('_') - key.IndexOf('x') - 1), CultureInfo.InvariantCulture);
-                        document.statusText = key.Substring(key.IndexOf('_') + 1);
+                        document.width = Convert.ToInt32(key.Substring(0, key.IndexOf('x')), CultureInfo.InvariantCulture);
+                        document.height = Convert.ToInt32(key.Substring(key.IndexOf('x') + 1, key.IndexOf('_') - key.IndexOf('x') - 1), CultureInfo.InvariantCulture);
+                        document.pageName = key.Substring(key.IndexOf('_') + 1);
                     }
                     else
                     {
-                        document.firstIndex = 0;
-                        document.lastIndex = 0;
-                        document.statusText = key;
+                        document.width = 0;
+                        document.height = 0;
+                        document.pageName = key;
                     }
                     entries.Add(document);
                     document.AddChangeListener(RaiseChanged);
                     document.AddStateChanged(RaiseLoaded);
                     document.AddLayoutChanged(RaiseUpdated);
-                    document.AddAlertRaised(HandleNameChanged);
-                    document.AddScriptRequested(ApplyTileData);
-                    document.AddProgressChanged((sender, args) =>
+                    document.AddNavigateRequested(HandleNavigateRequested);
+                    document.AddScriptRequested(CollectPageKeys);
+                    document.AddBackRequested((sender, args) =>
                     {
                         if (!(sender is DomDocument))
                         {
@@ -150,7 +150,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                         }
                         if (!history.IsEmpty())
                         {
-                            ShowRange(history.Pop(), currentEntry.versionCounter, currentEntry.firstIndex, currentEntry.lastIndex);
+                            ShowPage(history.Pop(), currentEntry.mode, currentEntry.width, currentEntry.height);
                         }
                     });
                     document.AddTimeoutElapsed((sender, args) =>
@@ -159,25 +159,25 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                         {
                             return;
                         }
-                        string startPage = GetDocument().GetRouter().GetStartPage(GetDocument().GetUserName());
+                        string startPage = GetProxyContext().GetRouter().GetStartPage(GetProxyContext().GetUserName());
                         if (string.IsNullOrEmpty(startPage))
                         {
-                            startPage = GetDocument().GetAppConfiguration().GetSecondaryName();
+                            startPage = GetProxyContext().GetAppConfiguration().GetStartPage();
                         }
-                        if (currentEntry.statusText != startPage)
+                        if (currentEntry.pageName != startPage)
                         {
                             history.Clear();
-                            ShowRange(startPage, currentEntry.versionCounter, currentEntry.firstIndex, currentEntry.lastIndex);
+                            ShowPage(startPage, currentEntry.mode, currentEntry.width, currentEntry.height);
                         }
                     });
                     createdHandlers(this, new ItemChangedEventArgs(document));
-                    document.Add2();
+                    document.Add();
                     document.GoLive();
                     if (mode == 1)
                     {
                         document.LoadDocument(new PrefixRewriter(document));
                     }
-                    document.LoadDocument(new SizeScaler(GetSource(), mode, document.firstIndex, document.lastIndex));
+                    document.LoadDocument(new SizeScaler(GetScreen(), mode, document.width, document.height));
                 }
             }
             else
@@ -238,9 +238,9 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
     }
 
-    internal int ShowRange(string name, int mode, int width, int height)
+    internal int ShowPage(string name, int mode, int width, int height)
     {
-        int result = CreateRangeEntry(name, mode, width, height);
+        int result = OpenPage(name, mode, width, height);
         if (GetCurrentEntry() != null)
         {
             baseEntry = GetCurrentEntry();
@@ -248,7 +248,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         return result;
     }
 
-    internal int CreateRangeEntry(string name, int mode, int width, int height)
+    internal int OpenPage(string name, int mode, int width, int height)
     {
         string key;
         int lower, upper;
@@ -311,14 +311,14 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
 
     internal void ShiftRange(int mode, bool useBase)
     {
-        if (mode != currentEntry.versionCounter && currentEntry.firstIndex > 0 && currentEntry.lastIndex > 0)
+        if (mode != currentEntry.mode && currentEntry.width > 0 && currentEntry.height > 0)
         {
             if (useBase)
             {
-                CreateRangeEntry(baseEntry.statusText, mode, baseEntry.lastIndex, baseEntry.firstIndex);
+                OpenPage(baseEntry.pageName, mode, baseEntry.height, baseEntry.width);
                 return;
             }
-            string key = string.Concat(new object[] { currentEntry.lastIndex, ResourceStringTable.GetString(-386567926), currentEntry.firstIndex, ResourceStringTable.GetString(-386573846), currentEntry.statusText });
+            string key = string.Concat(new object[] { currentEntry.height, ResourceStringTable.GetString(-386567926), currentEntry.width, ResourceStringTable.GetString(-386573846), currentEntry.pageName });
             TryAddEntry(key, mode, true);
         }
     }
@@ -340,8 +340,8 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
             oldest.RemoveChangeListener(RaiseChanged);
             oldest.RemoveStateChanged(RaiseLoaded);
             oldest.RemoveLayoutChanged(RaiseUpdated);
-            oldest.RemoveScriptRequested(ApplyTileData);
-            oldest.RemoveAlertRaised(HandleNameChanged);
+            oldest.RemoveScriptRequested(CollectPageKeys);
+            oldest.RemoveNavigateRequested(HandleNavigateRequested);
             entries.RemoveAt(0);
             oldest.Remove();
             oldest.Dispose();
@@ -363,7 +363,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         updatedHandlers(this, e);
     }
 
-    internal void ApplyTileData(object sender, EventArgs e)
+    internal void CollectPageKeys(object sender, EventArgs e)
     {
         if (!(sender is DomDocument) || !(e is RequestContext))
         {
@@ -378,7 +378,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
             if (setting != null && setting.ContainsItem(ResourceStringTable.GetString(-386567886)))
             {
                 string targetKey = setting.FindItem(ResourceStringTable.GetString(-386567886)).GetStringValue();
-                document = entries.FirstOrDefault(it => it.GetRootValue() == targetKey);
+                document = entries.FirstOrDefault(it => it.GetPageKey() == targetKey);
                 if (document == null)
                 {
                     document = ReadDocument(targetKey);
@@ -388,7 +388,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                     List<TimedKey> keys = new List<TimedKey>();
                     for (index = 0; index < document.GetChildCount(); index++)
                     {
-                        ElementNode node = document.GetItemAt(index);
+                        ElementNode node = document.GetChildAt(index);
                         if (node is ControlBase)
                         {
                             keys.AddRange((node as ControlBase).GetKeys());
@@ -404,7 +404,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         }
     }
 
-    internal void HandleNameChanged(object sender, EventArgs e)
+    internal void HandleNavigateRequested(object sender, EventArgs e)
     {
         if (!(sender is DomDocument) || !(e is ContextEventArgs))
         {
@@ -419,8 +419,8 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                 string key = setting.FindItem(ResourceStringTable.GetString(-386567886)).GetStringValue();
                 if (key != null)
                 {
-                    history.Push(currentEntry.statusText);
-                    TryAddEntry(key, currentEntry.versionCounter, false);
+                    history.Push(currentEntry.pageName);
+                    TryAddEntry(key, currentEntry.mode, false);
                 }
             }
         }
@@ -431,7 +431,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         if (e.GetEntry() is TimedIdentifier)
         {
             LoadPageLinks();
-            if (GetDocument().IsAuthorized() && descriptors != null)
+            if (GetProxyContext().IsAuthorized() && descriptors != null)
             {
                 foreach (SessionDescriptor descriptor in descriptors)
                 {
@@ -440,8 +440,8 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                         string target = descriptor.Description();
                         if (target != null)
                         {
-                            history.Push(currentEntry.statusText);
-                            ShowRange(target, currentEntry.versionCounter, currentEntry.firstIndex, currentEntry.lastIndex);
+                            history.Push(currentEntry.pageName);
+                            ShowPage(target, currentEntry.mode, currentEntry.width, currentEntry.height);
                             return;
                         }
                     }
@@ -472,14 +472,14 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
             document.RemoveChangeListener(RaiseChanged);
             document.RemoveStateChanged(RaiseLoaded);
             document.RemoveLayoutChanged(RaiseUpdated);
-            document.RemoveScriptRequested(ApplyTileData);
-            document.RemoveAlertRaised(HandleNameChanged);
+            document.RemoveScriptRequested(CollectPageKeys);
+            document.RemoveNavigateRequested(HandleNavigateRequested);
             document.Remove();
             document.Dispose();
         }
         entries.Clear();
-        string key = currentEntry.GetRootValue();
-        int mode = currentEntry.versionCounter;
+        string key = currentEntry.GetPageKey();
+        int mode = currentEntry.mode;
         TryAddEntry(key, mode, true);
         return currentEntry;
     }
@@ -492,7 +492,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
         if (File.Exists(path))
         {
             descriptors = owner.GetDescriptorReader().ReadDescriptors(path);
-            IDictionary<GuidPairKey, bool> permissions = GetDocument().GetRouter().GetPermissions(GetDocument().GetUserName());
+            IDictionary<GuidPairKey, bool> permissions = GetProxyContext().GetRouter().GetPermissions(GetProxyContext().GetUserName());
             if (permissions != null)
             {
                 foreach (KeyValuePair<GuidPairKey, bool> permission in permissions)
