@@ -46,64 +46,64 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     public AlarmSheetControl()
     {
         this.SetMinimumFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566264), new IntValue(0)));
-        this.GetFdSet11().ToList().ForEach(field => this.AddItem(field));
+        this.GetMinimumFields().ToList().ForEach(field => this.AddItem(field));
         this.SetMaximumFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386566217), new IntValue(100)));
-        this.GetFdSet12().ToList().ForEach(field => this.AddItem(field));
+        this.GetMaximumFields().ToList().ForEach(field => this.AddItem(field));
         this.SetUnitFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590167), new StringValue(ResourceStringTable.GetString(-386590117))));
-        this.GetFdSet01().ToList().ForEach(field => this.AddItem(field));
+        this.GetUnitFields().ToList().ForEach(field => this.AddItem(field));
         this.SetInvertedFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386573798), new BooleanValue(false)));
-        this.GetFdSet02().ToList().ForEach(field => this.AddItem(field));
+        this.GetInvertedFields().ToList().ForEach(field => this.AddItem(field));
         this.SetLabelWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590135), new IntValue(79)));
-        this.GetFdSet03().ToList().ForEach(field => this.AddItem(field));
+        this.GetLabelWidthFields().ToList().ForEach(field => this.AddItem(field));
         this.SetLabelHeightFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386590085), new IntValue(53)));
-        this.GetFdSet04().ToList().ForEach(field => this.AddItem(field));
+        this.GetLabelHeightFields().ToList().ForEach(field => this.AddItem(field));
         this.SetShowValueFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589805), new BooleanValue(true)));
-        this.GetFdSet05().ToList().ForEach(field => this.AddItem(field));
+        this.GetShowValueFields().ToList().ForEach(field => this.AddItem(field));
         this.SetValueWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589820), new IntValue(132)));
-        this.GetFdSet06().ToList().ForEach(field => this.AddItem(field));
+        this.GetValueWidthFields().ToList().ForEach(field => this.AddItem(field));
         this.SetValueFormatFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589766), new StringValue(ResourceStringTable.GetString(-386567080))));
-        this.GetFdSet07().ToList().ForEach(field => this.AddItem(field));
+        this.GetValueFormatFields().ToList().ForEach(field => this.AddItem(field));
         this.SetPrefixFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589742), new StringValue(ResourceStringTable.GetString(-386574088))));
-        this.GetFdSet08().ToList().ForEach(field => this.AddItem(field));
+        this.GetPrefixFields().ToList().ForEach(field => this.AddItem(field));
         this.SetWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589750), new IntValue(1693)));
-        this.GetFdSet09().ToList().ForEach(field => this.AddItem(field));
+        this.GetWidthFields().ToList().ForEach(field => this.AddItem(field));
         this.SetHeightFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589702), new IntValue(794)));
-        this.GetFdSet10().ToList().ForEach(field => this.AddItem(field));
+        this.GetHeightFields().ToList().ForEach(field => this.AddItem(field));
         this.SetChartWidthFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589717), new IntValue(1191)));
-        this.GetFdSet13().ToList().ForEach(field => this.AddItem(field));
+        this.GetChartWidthFields().ToList().ForEach(field => this.AddItem(field));
         this.SetChartHeightFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589948), new IntValue(794)));
-        this.GetFdSet14().ToList().ForEach(field => this.AddItem(field));
+        this.GetChartHeightFields().ToList().ForEach(field => this.AddItem(field));
         this.SetShowGridFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589916), new BooleanValue(true)));
-        this.GetFdSet15().ToList().ForEach(field => this.AddItem(field));
+        this.GetShowGridFields().ToList().ForEach(field => this.AddItem(field));
         this.SetShowLegendFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589867), new BooleanValue(true)));
-        this.GetFdSet16().ToList().ForEach(field => this.AddItem(field));
+        this.GetShowLegendFields().ToList().ForEach(field => this.AddItem(field));
         this.SetShowAxisFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589882), new BooleanValue(true)));
-        this.GetFdSet17().ToList().ForEach(field => this.AddItem(field));
+        this.GetShowAxisFields().ToList().ForEach(field => this.AddItem(field));
         this.SetRefreshDelayFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386589833), new IntValue(500)));
-        this.GetFdSet18().ToList().ForEach(field => this.AddItem(field));
+        this.GetRefreshDelayFields().ToList().ForEach(field => this.AddItem(field));
         this.SetRefreshPeriodFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591600), new IntValue(5000)));
-        this.GetFdSet19().ToList().ForEach(field => this.AddItem(field));
+        this.GetRefreshPeriodFields().ToList().ForEach(field => this.AddItem(field));
 
         this.SetUpperTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574003)));
-        this.GetTextSet01().ToList().ForEach(text => this.AddItem(text));
+        this.GetUpperTexts().ToList().ForEach(text => this.AddItem(text));
         this.SetLowerTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386573641)));
-        this.GetTextSet02().ToList().ForEach(text => this.AddItem(text));
+        this.GetLowerTexts().ToList().ForEach(text => this.AddItem(text));
         this.SetCenterTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386574079)));
-        this.GetTextSet03().ToList().ForEach(text => this.AddItem(text));
+        this.GetCenterTexts().ToList().ForEach(text => this.AddItem(text));
         this.SetMinimumLabels(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591611)));
-        this.GetLabelSet01().ToList().ForEach(label => this.AddItem(label));
+        this.GetMinimumLabels().ToList().ForEach(label => this.AddItem(label));
         this.SetMaximumLabels(CreateLabelSlots(SlotCount, ResourceStringTable.GetString(-386591564)));
-        this.GetLabelSet02().ToList().ForEach(label => this.AddItem(label));
+        this.GetMaximumLabels().ToList().ForEach(label => this.AddItem(label));
         this.SetValueTexts(CreateEnumSlots(SlotCount, ResourceStringTable.GetString(-386576855)));
-        this.GetEnumSet01().ToList().ForEach(field => this.AddItem(field));
+        this.GetValueTexts().ToList().ForEach(field => this.AddItem(field));
         this.SetNoteTexts(CreateTextSlots(SlotCount, ResourceStringTable.GetString(-386591581)));
-        this.GetTextSet04().ToList().ForEach(text => this.AddItem(text));
+        this.GetNoteTexts().ToList().ForEach(text => this.AddItem(text));
 
         this.SetAltitudeFields(CreateValueSlots(SlotCount, ResourceStringTable.GetString(-386591536), new DoubleValue(double.NaN)));
         this.SetKind(ResourceStringTable.GetString(-386591547));
     }
 
-    internal DataField[] GetFdSet01()
+    internal DataField[] GetUnitFields()
     {
         return this.unitFields;
     }
@@ -113,7 +113,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.unitFields = value;
     }
 
-    internal DataField[] GetFdSet02()
+    internal DataField[] GetInvertedFields()
     {
         return this.invertedFields;
     }
@@ -123,7 +123,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.invertedFields = value;
     }
 
-    internal DataField[] GetFdSet03()
+    internal DataField[] GetLabelWidthFields()
     {
         return this.labelWidthFields;
     }
@@ -133,7 +133,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.labelWidthFields = value;
     }
 
-    internal DataField[] GetFdSet04()
+    internal DataField[] GetLabelHeightFields()
     {
         return this.labelHeightFields;
     }
@@ -143,7 +143,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.labelHeightFields = value;
     }
 
-    internal DataField[] GetFdSet05()
+    internal DataField[] GetShowValueFields()
     {
         return this.showValueFields;
     }
@@ -153,7 +153,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.showValueFields = value;
     }
 
-    internal DataField[] GetFdSet06()
+    internal DataField[] GetValueWidthFields()
     {
         return this.valueWidthFields;
     }
@@ -163,7 +163,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.valueWidthFields = value;
     }
 
-    internal DataField[] GetFdSet07()
+    internal DataField[] GetValueFormatFields()
     {
         return this.valueFormatFields;
     }
@@ -173,7 +173,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.valueFormatFields = value;
     }
 
-    internal DataField[] GetFdSet08()
+    internal DataField[] GetPrefixFields()
     {
         return this.prefixFields;
     }
@@ -183,7 +183,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.prefixFields = value;
     }
 
-    internal DataField[] GetFdSet09()
+    internal DataField[] GetWidthFields()
     {
         return this.widthFields;
     }
@@ -193,7 +193,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.widthFields = value;
     }
 
-    internal DataField[] GetFdSet10()
+    internal DataField[] GetHeightFields()
     {
         return this.heightFields;
     }
@@ -203,7 +203,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.heightFields = value;
     }
 
-    internal DataField[] GetFdSet11()
+    internal DataField[] GetMinimumFields()
     {
         return this.minimumFields;
     }
@@ -213,7 +213,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.minimumFields = value;
     }
 
-    internal DataField[] GetFdSet12()
+    internal DataField[] GetMaximumFields()
     {
         return this.maximumFields;
     }
@@ -223,7 +223,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.maximumFields = value;
     }
 
-    internal DataField[] GetFdSet13()
+    internal DataField[] GetChartWidthFields()
     {
         return this.chartWidthFields;
     }
@@ -233,7 +233,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.chartWidthFields = value;
     }
 
-    internal DataField[] GetFdSet14()
+    internal DataField[] GetChartHeightFields()
     {
         return this.chartHeightFields;
     }
@@ -243,7 +243,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.chartHeightFields = value;
     }
 
-    internal DataField[] GetFdSet15()
+    internal DataField[] GetShowGridFields()
     {
         return this.showGridFields;
     }
@@ -253,7 +253,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.showGridFields = value;
     }
 
-    internal DataField[] GetFdSet16()
+    internal DataField[] GetShowLegendFields()
     {
         return this.showLegendFields;
     }
@@ -263,7 +263,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.showLegendFields = value;
     }
 
-    internal DataField[] GetFdSet17()
+    internal DataField[] GetShowAxisFields()
     {
         return this.showAxisFields;
     }
@@ -273,7 +273,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.showAxisFields = value;
     }
 
-    internal DataField[] GetFdSet18()
+    internal DataField[] GetRefreshDelayFields()
     {
         return this.refreshDelayFields;
     }
@@ -283,7 +283,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.refreshDelayFields = value;
     }
 
-    internal DataField[] GetFdSet19()
+    internal DataField[] GetRefreshPeriodFields()
     {
         return this.refreshPeriodFields;
     }
@@ -293,7 +293,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.refreshPeriodFields = value;
     }
 
-    internal TextStyle[] GetTextSet01()
+    internal TextStyle[] GetUpperTexts()
     {
         return this.upperTexts;
     }
@@ -303,7 +303,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.upperTexts = value;
     }
 
-    internal TextStyle[] GetTextSet02()
+    internal TextStyle[] GetLowerTexts()
     {
         return this.lowerTexts;
     }
@@ -313,7 +313,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.lowerTexts = value;
     }
 
-    internal TextStyle[] GetTextSet03()
+    internal TextStyle[] GetCenterTexts()
     {
         return this.centerTexts;
     }
@@ -323,7 +323,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.centerTexts = value;
     }
 
-    internal ViewSettings2[] GetLabelSet01()
+    internal ViewSettings2[] GetMinimumLabels()
     {
         return this.minimumLabels;
     }
@@ -333,7 +333,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.minimumLabels = value;
     }
 
-    internal ViewSettings2[] GetLabelSet02()
+    internal ViewSettings2[] GetMaximumLabels()
     {
         return this.maximumLabels;
     }
@@ -343,7 +343,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.maximumLabels = value;
     }
 
-    internal NumericTextField[] GetEnumSet01()
+    internal NumericTextField[] GetValueTexts()
     {
         return this.valueTexts;
     }
@@ -353,7 +353,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.valueTexts = value;
     }
 
-    internal TextStyle[] GetTextSet04()
+    internal TextStyle[] GetNoteTexts()
     {
         return this.noteTexts;
     }
@@ -363,7 +363,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.noteTexts = value;
     }
 
-    internal DataField[] GetFdSet20()
+    internal DataField[] GetAltitudeFields()
     {
         return this.altitudeFields;
     }
@@ -514,40 +514,40 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
 
         for (int slot = 0; slot < SlotCount; slot++)
         {
-            parameters[string.Concat(ResourceStringTable.GetString(-386591740), slot)] = this.GetFdSet13()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591682), slot)] = this.GetFdSet14()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591649), slot)] = this.GetFdSet15()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591631), slot)] = this.GetFdSet11()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591647), slot)] = this.GetFdSet12()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591343), slot)] = this.GetFdSet01()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591356), slot)] = this.GetFdSet02()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591306), slot)] = this.GetFdSet03()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591319), slot)] = this.GetFdSet04()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591294), slot)] = this.GetFdSet05()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591244), slot)] = this.GetFdSet06()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591253), slot)] = this.GetFdSet07()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591484), slot)] = this.GetFdSet08()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591427), slot)] = this.GetFdSet09()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591442), slot)] = this.GetFdSet10()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591424), slot)] = this.GetFdSet20()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591370), slot)] = this.GetFdSet16()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591384), slot)] = this.GetFdSet17()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591078), slot)] = this.GetFdSet18()[slot].GetDisplayText();
-            parameters[string.Concat(ResourceStringTable.GetString(-386591052), slot)] = this.GetFdSet19()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591740), slot)] = this.GetChartWidthFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591682), slot)] = this.GetChartHeightFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591649), slot)] = this.GetShowGridFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591631), slot)] = this.GetMinimumFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591647), slot)] = this.GetMaximumFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591343), slot)] = this.GetUnitFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591356), slot)] = this.GetInvertedFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591306), slot)] = this.GetLabelWidthFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591319), slot)] = this.GetLabelHeightFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591294), slot)] = this.GetShowValueFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591244), slot)] = this.GetValueWidthFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591253), slot)] = this.GetValueFormatFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591484), slot)] = this.GetPrefixFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591427), slot)] = this.GetWidthFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591442), slot)] = this.GetHeightFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591424), slot)] = this.GetAltitudeFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591370), slot)] = this.GetShowLegendFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591384), slot)] = this.GetShowAxisFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591078), slot)] = this.GetRefreshDelayFields()[slot].GetDisplayText();
+            parameters[string.Concat(ResourceStringTable.GetString(-386591052), slot)] = this.GetRefreshPeriodFields()[slot].GetDisplayText();
         }
 
         var children = parameters[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>;
         for (int slot = 0; slot < SlotCount; slot++)
         {
-            children.Add(ElementNode.CreateNodeDictionary(this.GetLabelSet01()[slot]));
-            children.Add(ElementNode.CreateNodeDictionary(this.GetLabelSet02()[slot]));
-            children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet01()[slot]));
-            children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet02()[slot]));
-            children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet03()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetMinimumLabels()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetMaximumLabels()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetUpperTexts()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetLowerTexts()[slot]));
+            children.Add(ElementNode.CreateNodeDictionary(this.GetCenterTexts()[slot]));
             if (!this.isCompact)
             {
-                children.Add(ElementNode.CreateNodeDictionary(this.GetEnumSet01()[slot]));
-                children.Add(ElementNode.CreateNodeDictionary(this.GetTextSet04()[slot]));
+                children.Add(ElementNode.CreateNodeDictionary(this.GetValueTexts()[slot]));
+                children.Add(ElementNode.CreateNodeDictionary(this.GetNoteTexts()[slot]));
             }
         }
 
@@ -562,14 +562,14 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     internal override void Initialize()
     {
         base.Initialize();
-        this.GetTextSet01().ToList().ForEach(text => this.SubscribeSlotChanges(text));
-        this.GetTextSet02().ToList().ForEach(text => this.SubscribeSlotChanges(text));
-        this.GetTextSet03().ToList().ForEach(text => this.SubscribeSlotChanges(text));
-        this.GetLabelSet01().ToList().ForEach(label => this.SubscribeSlotChanges(label));
-        this.GetLabelSet02().ToList().ForEach(label => this.SubscribeSlotChanges(label));
-        this.GetEnumSet01().ToList().ForEach(field => this.SubscribeSlotChanges(field));
-        this.GetTextSet04().ToList().ForEach(text => this.SubscribeSlotChanges(text));
-        this.GetFdSet20().ToList().ForEach(field => field.AddValueChangedHandler(this.HandleItemChanged));
+        this.GetUpperTexts().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetLowerTexts().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetCenterTexts().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetMinimumLabels().ToList().ForEach(label => this.SubscribeSlotChanges(label));
+        this.GetMaximumLabels().ToList().ForEach(label => this.SubscribeSlotChanges(label));
+        this.GetValueTexts().ToList().ForEach(field => this.SubscribeSlotChanges(field));
+        this.GetNoteTexts().ToList().ForEach(text => this.SubscribeSlotChanges(text));
+        this.GetAltitudeFields().ToList().ForEach(field => field.AddValueChangedHandler(this.HandleItemChanged));
     }
 
     /// <summary>
@@ -578,8 +578,8 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     internal override void LoadAttributes()
     {
         base.LoadAttributes();
-        this.GetLabelSet01().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
-        this.GetLabelSet02().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
+        this.GetMinimumLabels().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
+        this.GetMaximumLabels().ToList().ForEach(label => this.ApplyDoubleValue(label, string.Empty, 0d));
     }
 
     /// <summary>
@@ -588,11 +588,11 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     internal override void ApplyDefaultsToAll()
     {
         base.ApplyDefaultsToAll();
-        this.GetTextSet01().ToList().ForEach(text => this.ApplyDefaults(text));
-        this.GetTextSet02().ToList().ForEach(text => this.ApplyDefaults(text));
-        this.GetTextSet03().ToList().ForEach(text => this.ApplyDefaults(text));
-        this.GetEnumSet01().ToList().ForEach(field => this.ApplyDefaults(field));
-        this.GetTextSet04().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.GetUpperTexts().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.GetLowerTexts().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.GetCenterTexts().ToList().ForEach(text => this.ApplyDefaults(text));
+        this.GetValueTexts().ToList().ForEach(field => this.ApplyDefaults(field));
+        this.GetNoteTexts().ToList().ForEach(text => this.ApplyDefaults(text));
         this.ApplyDefaults(this.GetLastItem());
     }
 
@@ -606,11 +606,11 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
     internal void UpdateSlotAt(int slot, double value, double minimum, double maximum)
     {
         base.ApplyDoubleToAll(ResourceStringTable.GetString(-386590647), value);
-        this.ApplyPointValue(this.GetTextSet01()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
-        this.ApplyPointValue(this.GetTextSet03()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
-        this.ApplyPointValue(this.GetTextSet02()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
-        this.ApplyPointValue(this.GetEnumSet01()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
-        this.ApplyPointValue(this.GetTextSet04()[slot], this.GetFdSet20()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetUpperTexts()[slot], this.GetAltitudeFields()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetCenterTexts()[slot], this.GetAltitudeFields()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetLowerTexts()[slot], this.GetAltitudeFields()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetValueTexts()[slot], this.GetAltitudeFields()[slot].GetDoubleValue(), minimum, maximum);
+        this.ApplyPointValue(this.GetNoteTexts()[slot], this.GetAltitudeFields()[slot].GetDoubleValue(), minimum, maximum);
     }
 
     /// <summary>
@@ -702,11 +702,11 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
                 double value = (args.GetItemEntry().GetValue() as DoubleValue).GetValue();
                 if (!double.IsNaN(value))
                 {
-                    if (this.IsUnknown() || value != this.GetFdSet20()[slot].GetDoubleValue())
+                    if (this.IsUnknown() || value != this.GetAltitudeFields()[slot].GetDoubleValue())
                     {
                         this.SetUnknown(false);
                         this.GetValueField().SetDoubleValue(value);
-                        this.GetFdSet20()[slot].SetDoubleValue(value);
+                        this.GetAltitudeFields()[slot].SetDoubleValue(value);
                         this.RefreshSlotAt(slot);
                     }
                 }

@@ -8,7 +8,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
 
     private DateTimeInput _dateTimeInput;
     private DataField _lastUpdated;
-    internal SubscriptionManager store = new SubscriptionManager();
+    internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
     public event EventHandler ProjectLoaded;
     public event EventHandler ProjectSaved;
@@ -24,13 +24,13 @@ internal sealed class ClockControl : ElementNode, IProjectController
     public ClockControl()
     {
         SetDateTimeInput(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
-        AddItem(GetOwnerKey());
+        AddItem(GetDateTimeInput());
         SetLastUpdated(new DataField(ResourceStringTable.GetString(-386590072), new BlobValue()));
         AddItem(GetLastUpdated());
-        SetEnabled(true);
+        SetUnknown(true);
     }
 
-    internal DateTimeInput GetOwnerKey()
+    internal DateTimeInput GetDateTimeInput()
     {
         return _dateTimeInput;
     }
@@ -50,20 +50,20 @@ internal sealed class ClockControl : ElementNode, IProjectController
         _lastUpdated = value;
     }
 
-    internal bool IsEnabled()
+    internal bool IsUnknown()
     {
-        return store.IsDirty();
+        return subscriptionManager.IsDirty();
     }
 
-    internal void SetEnabled(bool value)
+    internal void SetUnknown(bool value)
     {
-        store.SetDirty(value);
+        subscriptionManager.SetDirty(value);
     }
 
     internal override void Initialize()
     {
         base.Initialize();
-        SubscribeSlotChanges(GetOwnerKey());
+        SubscribeSlotChanges(GetDateTimeInput());
     }
 
     internal override void LoadAttributes()
@@ -76,7 +76,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
     {
         IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
         dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590019));
-        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetOwnerKey()));
+        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetDateTimeInput()));
         return dictionary;
     }
 
@@ -110,7 +110,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
         BlobValue value = new BlobValue(args.GetItemEntry().GetTimestamp().ToLocalTime());
         if (value != null)
         {
-            SetEnabled(false);
+            SetUnknown(false);
             GetLastUpdated().SetDateValue(value.GetValue());
             Reset();
         }
@@ -118,7 +118,7 @@ internal sealed class ClockControl : ElementNode, IProjectController
 
     internal override void Reset()
     {
-        if (IsEnabled())
+        if (IsUnknown())
         {
             ApplyDefaultsToAll();
             return;
@@ -129,73 +129,73 @@ internal sealed class ClockControl : ElementNode, IProjectController
     internal override void ApplyDefaultsToAll()
     {
         base.ApplyDefaultsToAll();
-        ApplyDefaults(GetOwnerKey());
+        ApplyDefaults(GetDateTimeInput());
     }
 
     internal override void ApplyDateToAll(string name, DateTime value)
     {
         base.ApplyDateToAll(name, value);
-        ApplyDateValue(GetOwnerKey(), name, value);
+        ApplyDateValue(GetDateTimeInput(), name, value);
     }
 
     public bool IsSubscribedTo(GuidPairKey key)
     {
-        return store.IsSubscribedTo(key);
+        return subscriptionManager.IsSubscribedTo(key);
     }
 
     public void AddRegistration(string name, TimedKey key)
     {
-        store.AddRegistration(name, key);
+        subscriptionManager.AddRegistration(name, key);
     }
 
-    public IList<TimedKey> GetDiagnostics(string name)
+    public IList<TimedKey> GetRegistrations(string name)
     {
-        return store.GetRegistrations(name);
+        return subscriptionManager.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
     {
-        return store.GetDataPointName(key);
+        return subscriptionManager.GetDataPointName(key);
     }
 
-    public bool HasChanges()
+    public bool HasDefaultRegistrations()
     {
-        return store.HasDefaultRegistrations();
+        return subscriptionManager.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)
     {
-        return store.HasProject(projectId);
+        return subscriptionManager.HasProject(projectId);
     }
 
     public bool HasProjectItem(Guid projectId, string itemName)
     {
-        return store.HasProjectItem(projectId, itemName);
+        return subscriptionManager.HasProjectItem(projectId, itemName);
     }
 
     public void SetActiveProjects(HashSet<Guid> projects)
     {
-        store.SetActiveProjects(projects);
+        subscriptionManager.SetActiveProjects(projects);
     }
 
     public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        store.SetProjectLinks(links);
+        subscriptionManager.SetProjectLinks(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)
     {
-        store.UpdateDataPoint(key, name, type, value);
+        subscriptionManager.UpdateDataPoint(key, name, type, value);
     }
 
     public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
     {
-        store.LinkDataPoints(source, name, target);
+        subscriptionManager.LinkDataPoints(source, name, target);
     }
 
     public void SaveAll()
     {
-        store.SaveAll();
+        subscriptionManager.SaveAll();
     }
 
     public void SetProperty(string name, object value)

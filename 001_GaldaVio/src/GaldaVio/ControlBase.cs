@@ -59,7 +59,7 @@ internal abstract class ControlBase : SubscriptionBase
         return lockedField;
     }
 
-    internal DataField GetPercentValue()
+    internal DataField GetPercentField()
     {
         return percentField;
     }
@@ -90,7 +90,7 @@ internal abstract class ControlBase : SubscriptionBase
     /// <summary>
     /// Adds the registrations of the alias name (when it is bound) or else of the default name to the links.
     /// </summary>
-    internal void SaveState(IDictionary<Guid, HashSet<GuidPairKey>> links, bool useAlias, string aliasName, string defaultName)
+    internal void AddLinks(IDictionary<Guid, HashSet<GuidPairKey>> links, bool useAlias, string aliasName, string defaultName)
     {
         BindingRegistry.GroupByKey(links, useAlias ? aliasName : defaultName);
     }

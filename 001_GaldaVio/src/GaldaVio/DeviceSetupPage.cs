@@ -19,7 +19,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
     private DomOperationDefaults _defaults;
     private event EventHandler _projectSaved;
     private event EventHandler _itemChanged;
-    internal SubscriptionManager store = new SubscriptionManager();
+    internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
     public DeviceSetupPage()
     {
@@ -31,7 +31,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         AddItem(GetEnabledValue());
         SetLabelValue(new DataField(ResourceStringTable.GetString(-386590835), new StringValue(ResourceStringTable.GetString(-386590810))));
         AddItem(GetLabelValue());
-        store.SetDirty(true);
+        subscriptionManager.SetDirty(true);
         SetBrightness(0);
         SetPersistent(true);
         SetShared(false);
@@ -167,57 +167,57 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
 
     public bool IsSubscribedTo(GuidPairKey key)
     {
-        return store.IsSubscribedTo(key);
+        return subscriptionManager.IsSubscribedTo(key);
     }
 
-    public IList<TimedKey> GetDiagnostics(string name)
+    public IList<TimedKey> GetRegistrations(string name)
     {
-        return store.GetRegistrations(name);
+        return subscriptionManager.GetRegistrations(name);
     }
 
     public void AddRegistration(string name, TimedKey key)
     {
-        store.AddRegistration(name, key);
+        subscriptionManager.AddRegistration(name, key);
     }
 
     public string GetDataPointName(GuidPairKey key)
     {
-        return store.GetDataPointName(key);
+        return subscriptionManager.GetDataPointName(key);
     }
 
-    public bool HasPendingChanges()
+    public bool HasDefaultRegistrations()
     {
-        return store.HasDefaultRegistrations();
+        return subscriptionManager.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)
     {
-        return store.HasProject(projectId);
+        return subscriptionManager.HasProject(projectId);
     }
 
     public bool HasProjectItem(Guid projectId, string itemName)
     {
-        return store.HasProjectItem(projectId, itemName);
+        return subscriptionManager.HasProjectItem(projectId, itemName);
     }
 
     public void SetActiveProjects(HashSet<Guid> projectIds)
     {
-        store.SetActiveProjects(projectIds);
+        subscriptionManager.SetActiveProjects(projectIds);
     }
 
     public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        store.SetProjectLinks(links);
+        subscriptionManager.SetProjectLinks(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string value, string unit)
     {
-        store.UpdateDataPoint(key, name, value, unit);
+        subscriptionManager.UpdateDataPoint(key, name, value, unit);
     }
 
     public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
     {
-        store.LinkDataPoints(source, name, target);
+        subscriptionManager.LinkDataPoints(source, name, target);
     }
 
     public void NotifyItemChanged(object sender, EntryEventArgs args)
@@ -236,7 +236,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
                 {
                     GetStyleGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayText(text);
                 }
-                store.SetDirty(false);
+                subscriptionManager.SetDirty(false);
                 Reset();
             }
         }
@@ -244,12 +244,12 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
 
     public void SaveAll()
     {
-        store.SaveAll();
+        subscriptionManager.SaveAll();
     }
 
     internal override void Reset()
     {
-        if (store.IsDirty() && GetMode() == 0)
+        if (subscriptionManager.IsDirty() && GetMode() == 0)
         {
             ApplyDefaultsToAll();
             return;

@@ -127,11 +127,11 @@ internal sealed class DimmerControl2 : ModeControl
 
             useAlternateModeKey = BindingRegistry . IsEnabled ( ResourceStringTable.GetString ( -386589478 ) ) ;
 
-            SaveState ( bindings , useAlternateLevelKey , ResourceStringTable.GetString ( -386590508 ) , ResourceStringTable.GetString ( -386592430 ) ) ;
+            AddLinks ( bindings , useAlternateLevelKey , ResourceStringTable.GetString ( -386590508 ) , ResourceStringTable.GetString ( -386592430 ) ) ;
 
-            SaveState ( bindings , useAlternateRatioKey , ResourceStringTable.GetString ( -386590515 ) , ResourceStringTable.GetString ( -386592106 ) ) ;
+            AddLinks ( bindings , useAlternateRatioKey , ResourceStringTable.GetString ( -386590515 ) , ResourceStringTable.GetString ( -386592106 ) ) ;
 
-            SaveState ( bindings , useAlternateModeKey , ResourceStringTable.GetString ( -386589478 ) , ResourceStringTable.GetString ( -386592632 ) ) ;
+            AddLinks ( bindings , useAlternateModeKey , ResourceStringTable.GetString ( -386589478 ) , ResourceStringTable.GetString ( -386592632 ) ) ;
         }
 
     internal override IDictionary < string , object > BuildClientDictionary ( ClientDomOperation operation )

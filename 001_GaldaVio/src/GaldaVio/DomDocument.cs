@@ -1093,13 +1093,13 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
-        AddBasePath(attributes, panel.GetTitleSetting().GetStringValue());
+        AddBasePath(attributes, panel.GetModeSetting().GetStringValue());
         AddResourceLocations(attributes, language);
         attributes.Add(ResourceStringTable.GetString(-386578625), panel.GetHeaderLabel().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386568713), panel.GetFooterLabel().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386568934), panel.GetStatusLabel().GetCaptionValue());
         attributes.Add(ResourceStringTable.GetString(-386568947), panel.GetHelpLabel().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386578453), panel.GetTitleSetting().GetStringValue());
+        attributes.Add(ResourceStringTable.GetString(-386578453), panel.GetModeSetting().GetStringValue());
         Catalog catalog = GetProxyContext().GetCatalog();
         IDictionary<string, string> texts = new Dictionary<string, string>();
         texts.Add(ResourceStringTable.GetString(-386568622), Translate(catalog, -386568612));
@@ -1150,23 +1150,23 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
     {
         IDictionary<string, object> settings = new Dictionary<string, object>();
         string language = panel.GetDataStore().GetLanguage();
-        if (panel.GetEnabledField().GetBoolValue())
+        if (panel.GetAutoRefreshSetting().GetBoolValue())
         {
-            settings.Add(ResourceStringTable.GetString(-386568655), panel.GetLimitField().GetIntValue());
-            settings.Add(ResourceStringTable.GetString(-386568644), panel.GetOffsetField().GetIntValue());
+            settings.Add(ResourceStringTable.GetString(-386568655), panel.GetPageIndexSetting().GetIntValue());
+            settings.Add(ResourceStringTable.GetString(-386568644), panel.GetPageCountSetting().GetIntValue());
         }
-        settings.Add(ResourceStringTable.GetString(-386568666), panel.GetSizeField().GetIntValue());
+        settings.Add(ResourceStringTable.GetString(-386568666), panel.GetZoomSetting().GetIntValue());
         AddScale(settings, language);
         IDictionary<string, string> attributes = new Dictionary<string, string>();
         attributes.Add(ResourceStringTable.GetString(-386575970), panel.GetId());
         attributes.Add(ResourceStringTable.GetString(-386569152), panel.GetHeader().GetTitleField().GetDisplayText());
-        AddBasePath(attributes, panel.GetNameField().GetStringValue());
+        AddBasePath(attributes, panel.GetModeSetting().GetStringValue());
         AddResourceLocations(attributes, language);
-        attributes.Add(ResourceStringTable.GetString(-386578625), panel.GetPrimaryOptions().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386568713), panel.GetSecondaryOptions().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386568934), panel.GetTertiaryOptions().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386568947), panel.GetExtraOptions().GetCaptionValue());
-        attributes.Add(ResourceStringTable.GetString(-386578453), panel.GetNameField().GetStringValue());
+        attributes.Add(ResourceStringTable.GetString(-386578625), panel.GetHeaderLabel().GetCaptionValue());
+        attributes.Add(ResourceStringTable.GetString(-386568713), panel.GetFooterLabel().GetCaptionValue());
+        attributes.Add(ResourceStringTable.GetString(-386568934), panel.GetStatusLabel().GetCaptionValue());
+        attributes.Add(ResourceStringTable.GetString(-386568947), panel.GetHelpLabel().GetCaptionValue());
+        attributes.Add(ResourceStringTable.GetString(-386578453), panel.GetModeSetting().GetStringValue());
         Catalog catalog = GetProxyContext().GetCatalog();
         IDictionary<string, string> texts = new Dictionary<string, string>();
         texts.Add(ResourceStringTable.GetString(-386568922), Translate(catalog, -386568879));

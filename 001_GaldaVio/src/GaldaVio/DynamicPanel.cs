@@ -21,24 +21,24 @@ internal sealed class DynamicPanel : SwitchLevelControl
     public DynamicPanel()
     {
         SetAutoRefreshSetting(new DataField(ResourceStringTable.GetString(-386594712), new BooleanValue(false)));
-        AddItem(GetEnabledField());
+        AddItem(GetAutoRefreshSetting());
         SetPageIndexSetting(new DataField(ResourceStringTable.GetString(-386594432), new IntValue(0)));
-        AddItem(GetLimitField());
+        AddItem(GetPageIndexSetting());
         SetPageCountSetting(new DataField(ResourceStringTable.GetString(-386594381), new IntValue(0)));
-        AddItem(GetOffsetField());
+        AddItem(GetPageCountSetting());
         SetZoomSetting(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
-        AddItem(GetSizeField());
+        AddItem(GetZoomSetting());
         SetKind(ResourceStringTable.GetString(-386594114));
         SetHeaderLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
-        AddItem(GetPrimaryOptions());
+        AddItem(GetHeaderLabel());
         SetFooterLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
-        AddItem(GetSecondaryOptions());
+        AddItem(GetFooterLabel());
         SetStatusLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
-        AddItem(GetTertiaryOptions());
+        AddItem(GetStatusLabel());
         SetHelpLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
-        AddItem(GetExtraOptions());
-        SetNameField(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
-        AddItem(GetNameField());
+        AddItem(GetHelpLabel());
+        SetModeSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
+        AddItem(GetModeSetting());
     }
 
     private ProxyContext GetProxyContext()
@@ -47,7 +47,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
     }
 
     #region Child nodes Accessors / Fluent
-    internal DataField GetEnabledField()
+    internal DataField GetAutoRefreshSetting()
     {
         return _autoRefreshSetting;
     }
@@ -56,7 +56,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         _autoRefreshSetting = value;
     }
 
-    internal DataField GetLimitField()
+    internal DataField GetPageIndexSetting()
     {
         return _pageIndexSetting;
     }
@@ -65,7 +65,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         _pageIndexSetting = value;
     }
 
-    internal DataField GetOffsetField()
+    internal DataField GetPageCountSetting()
     {
         return _pageCountSetting;
     }
@@ -74,7 +74,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         _pageCountSetting = value;
     }
 
-    internal DataField GetSizeField()
+    internal DataField GetZoomSetting()
     {
         return _zoomSetting;
     }
@@ -83,61 +83,61 @@ internal sealed class DynamicPanel : SwitchLevelControl
         _zoomSetting = value;
     }
 
-    internal DataField GetNameField()
+    internal DataField GetModeSetting()
     {
         return _modeSetting;
     }
-    internal void SetNameField(DataField value)
+    internal void SetModeSetting(DataField value)
     {
         _modeSetting = value;
     }
 
-    internal bool GetEnabled()
+    internal bool IsAutoRefresh()
     {
-        return GetEnabledField().GetBoolValue();
+        return GetAutoRefreshSetting().GetBoolValue();
     }
-    internal void SetEnabled(bool value)
+    internal void SetAutoRefresh(bool value)
     {
-        GetEnabledField().SetBoolValue(value);
-    }
-
-    internal int GetLimit()
-    {
-        return GetLimitField().GetIntValue();
-    }
-    internal void SetLimit(int value)
-    {
-        GetLimitField().SetIntValue(value);
+        GetAutoRefreshSetting().SetBoolValue(value);
     }
 
-    internal int GetOffset()
+    internal int GetPageIndex()
     {
-        return GetOffsetField().GetIntValue();
+        return GetPageIndexSetting().GetIntValue();
     }
-    internal void SetOffset(int value)
+    internal void SetPageIndex(int value)
     {
-        GetOffsetField().SetIntValue(value);
-    }
-
-    internal int GetSize()
-    {
-        return GetSizeField().GetIntValue();
-    }
-    internal void SetSize(int value)
-    {
-        GetSizeField().SetIntValue(value);
+        GetPageIndexSetting().SetIntValue(value);
     }
 
-    internal string GetName()
+    internal int GetPageCount()
     {
-        return GetNameField().GetStringValue();
+        return GetPageCountSetting().GetIntValue();
     }
-    internal void SetName(string value)
+    internal void SetPageCount(int value)
     {
-        GetNameField().SetStringValue(value);
+        GetPageCountSetting().SetIntValue(value);
     }
 
-    internal ThemeOptions GetPrimaryOptions()
+    internal int GetZoom()
+    {
+        return GetZoomSetting().GetIntValue();
+    }
+    internal void SetZoom(int value)
+    {
+        GetZoomSetting().SetIntValue(value);
+    }
+
+    internal string GetMode()
+    {
+        return GetModeSetting().GetStringValue();
+    }
+    internal void SetMode(string value)
+    {
+        GetModeSetting().SetStringValue(value);
+    }
+
+    internal ThemeOptions GetHeaderLabel()
     {
         return _headerLabel;
     }
@@ -146,7 +146,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         _headerLabel = value;
     }
 
-    internal ThemeOptions GetSecondaryOptions()
+    internal ThemeOptions GetFooterLabel()
     {
         return _footerLabel;
     }
@@ -155,7 +155,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         _footerLabel = value;
     }
 
-    internal ThemeOptions GetTertiaryOptions()
+    internal ThemeOptions GetStatusLabel()
     {
         return _statusLabel;
     }
@@ -164,7 +164,7 @@ internal sealed class DynamicPanel : SwitchLevelControl
         _statusLabel = value;
     }
 
-    internal ThemeOptions GetExtraOptions()
+    internal ThemeOptions GetHelpLabel()
     {
         return _helpLabel;
     }
@@ -248,21 +248,21 @@ internal sealed class DynamicPanel : SwitchLevelControl
         IDictionary<string, object> state = base.BuildClientDictionary(operation);
         if (!state.ContainsKey(ResourceStringTable.GetString(-386578453)))
         {
-            state.Add(ResourceStringTable.GetString(-386578453), GetNameField().GetStringValue());
+            state.Add(ResourceStringTable.GetString(-386578453), GetModeSetting().GetStringValue());
         }
         if (state[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))
         {
-            GetPrimaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386574088));
-            GetSecondaryOptions().SetCaptionValue(GetPrimaryOptions().GetCaptionValue());
-            GetTertiaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386566802));
-            GetExtraOptions().SetCaptionValue(GetTertiaryOptions().GetCaptionValue());
+            GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386574088));
+            GetFooterLabel().SetCaptionValue(GetHeaderLabel().GetCaptionValue());
+            GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+            GetHelpLabel().SetCaptionValue(GetStatusLabel().GetCaptionValue());
         }
         else if (state[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
         {
-            GetSecondaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386588954));
-            GetPrimaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386594309));
-            GetTertiaryOptions().SetCaptionValue(ResourceStringTable.GetString(-386589164));
-            GetExtraOptions().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+            GetFooterLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
+            GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386594309));
+            GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386589164));
+            GetHelpLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
         }
         return state;
     }

@@ -43,7 +43,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// <summary>
     /// The subscription manager that handles the project access.
     /// </summary>
-    internal SubscriptionManager core = new SubscriptionManager();
+    internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
     /// <summary>
     /// Default constructor.
@@ -53,9 +53,9 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         SetViewSettings(new ViewSettings2(ResourceStringTable.GetString(-386576855)));
         AddItem(GetViewSettings());
         SetValueField(new DataField(ResourceStringTable.GetString(-386590072), new StringValue()));
-        AddItem(GetDataField());
-        SetCompact(true);
-        core.AddValueWritten(RaiseChanged);
+        AddItem(GetValueField());
+        SetUnknown(true);
+        subscriptionManager.AddValueWritten(RaiseProjectLoaded);
     }
 
     /// <summary>
@@ -80,7 +80,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// Getter for the data field.
     /// </summary>
     /// <returns>The data field.</returns>
-    internal DataField GetDataField()
+    internal DataField GetValueField()
     {
         return valueField;
     }
@@ -97,17 +97,17 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// <summary>
     /// Gets the compact state.
     /// </summary>
-    internal bool IsCompact()
+    internal bool IsUnknown()
     {
-        return core.IsDirty();
+        return subscriptionManager.IsDirty();
     }
 
     /// <summary>
     /// Sets the compact state.
     /// </summary>
-    internal void SetCompact(bool value)
+    internal void SetUnknown(bool value)
     {
-        core.SetDirty(value);
+        subscriptionManager.SetDirty(value);
     }
 
     internal override void Initialize()
@@ -168,7 +168,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         if (IsValidValue(text))
         {
             SetProperty(ResourceStringTable.GetString(-386589559), text);
-            GetDataField().SetStringValue(text);
+            GetValueField().SetStringValue(text);
         }
         return true;
     }
@@ -178,20 +178,20 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         StringValue value = args.GetItemEntry().GetValue() as StringValue;
         if (value != null)
         {
-            SetCompact(false);
-            GetDataField().SetStringValue(value.GetValue());
+            SetUnknown(false);
+            GetValueField().SetStringValue(value.GetValue());
             Reset();
         }
     }
 
     internal override void Reset()
     {
-        if (IsCompact())
+        if (IsUnknown())
         {
             ApplyDefaultsToAll();
             return;
         }
-        ApplyStringToAll(ResourceStringTable.GetString(-386590647), GetDataField().GetStringValue());
+        ApplyStringToAll(ResourceStringTable.GetString(-386590647), GetValueField().GetStringValue());
     }
 
     internal override void ApplyDefaultsToAll()
@@ -218,73 +218,73 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
 
     public bool IsSubscribedTo(GuidPairKey key)
     {
-        return core.IsSubscribedTo(key);
+        return subscriptionManager.IsSubscribedTo(key);
     }
 
     public void AddRegistration(string message, TimedKey key)
     {
-        core.AddRegistration(message, key);
+        subscriptionManager.AddRegistration(message, key);
     }
 
-    public IList<TimedKey> GetDiagnostics(string name)
+    public IList<TimedKey> GetRegistrations(string name)
     {
-        return core.GetRegistrations(name);
+        return subscriptionManager.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
     {
-        return core.GetDataPointName(key);
+        return subscriptionManager.GetDataPointName(key);
     }
 
-    public bool HasChanges()
+    public bool HasDefaultRegistrations()
     {
-        return core.HasDefaultRegistrations();
+        return subscriptionManager.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)
     {
-        return core.HasProject(projectId);
+        return subscriptionManager.HasProject(projectId);
     }
 
     public bool HasProjectItem(Guid projectId, string name)
     {
-        return core.HasProjectItem(projectId, name);
+        return subscriptionManager.HasProjectItem(projectId, name);
     }
 
     public void SetActiveProjects(HashSet<Guid> projects)
     {
-        core.SetActiveProjects(projects);
+        subscriptionManager.SetActiveProjects(projects);
     }
 
     public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        core.SetProjectLinks(links);
+        subscriptionManager.SetProjectLinks(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)
     {
-        core.UpdateDataPoint(key, name, type, value);
+        subscriptionManager.UpdateDataPoint(key, name, type, value);
     }
 
     public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
     {
-        core.LinkDataPoints(source, name, target);
+        subscriptionManager.LinkDataPoints(source, name, target);
     }
 
     public void SaveAll()
     {
-        core.SaveAll();
+        subscriptionManager.SaveAll();
     }
 
     public void SetProperty(string name, object value)
     {
-        core.SetProperty(name, value);
+        subscriptionManager.SetProperty(name, value);
     }
 
     /// <summary>
     /// Forwards the project loaded notification to the own subscribers.
     /// </summary>
-    public void RaiseChanged(object sender, EventArgs e)
+    public void RaiseProjectLoaded(object sender, EventArgs e)
     {
         projectLoaded?.Invoke(sender, e);
     }

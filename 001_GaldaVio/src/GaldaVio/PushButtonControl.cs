@@ -24,7 +24,7 @@ internal class PushButtonControl : ControlBase
             {
                 SetUnknown(false);
                 GetValueField().SetDoubleValue(value);
-                GetPercentValue().SetDoubleValue(value * 100d);
+                GetPercentField().SetDoubleValue(value * 100d);
                 isOn = on;
                 Reset();
             }

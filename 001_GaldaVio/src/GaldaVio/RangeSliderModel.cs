@@ -127,8 +127,8 @@ internal sealed class RangeSliderModel : ModeControl
     public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> dependencies)
     {
         hasInputBinding = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386589478));
-        SaveState(dependencies, hasInputBinding, ResourceStringTable.GetString(-386589478), ResourceStringTable.GetString(-386589559));
-        SaveState(dependencies, hasExtraBinding, ResourceStringTable.GetString(-386592642), ResourceStringTable.GetString(-386592632));
+        AddLinks(dependencies, hasInputBinding, ResourceStringTable.GetString(-386589478), ResourceStringTable.GetString(-386589559));
+        AddLinks(dependencies, hasExtraBinding, ResourceStringTable.GetString(-386592642), ResourceStringTable.GetString(-386592632));
     }
 
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)

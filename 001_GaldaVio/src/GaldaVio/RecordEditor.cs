@@ -18,8 +18,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
     private string profileVersion = ResourceStringTable.GetString(-386579360);
     internal ChannelGroup Details = new ChannelGroup(ResourceStringTable.GetString(-386593604));
     internal DataField Altitude = new DataField(ResourceStringTable.GetString(-386591536), new DoubleValue(double.NaN));
-    internal DataField Latitude = new DataField(ResourceStringTable.GetString(-386593574), new DoubleValue(double.NaN));
-    internal DataField Longitude = new DataField(ResourceStringTable.GetString(-386593552), new DoubleValue(double.NaN));
+    internal DataField Minimum = new DataField(ResourceStringTable.GetString(-386593574), new DoubleValue(double.NaN));
+    internal DataField Maximum = new DataField(ResourceStringTable.GetString(-386593552), new DoubleValue(double.NaN));
     internal DataField Label = new DataField(ResourceStringTable.GetString(-386593562), new StringValue(string.Empty));
     internal DataField Description = new DataField(ResourceStringTable.GetString(-386593764), new StringValue(string.Empty));
     internal DataField Priority = new DataField(ResourceStringTable.GetString(-386593744), new IntValue(-1));
@@ -27,7 +27,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
     internal DataField Level = new DataField(ResourceStringTable.GetString(-386593720), new IntValue(-1));
     internal DataField Visible = new DataField(ResourceStringTable.GetString(-386593685), new BooleanValue(false));
     internal DataField Index = new DataField(ResourceStringTable.GetString(-386593356), new IntValue(-1));
-    internal DataField Slot = new DataField(ResourceStringTable.GetString(-386593343), new IntValue(-1));
+    internal DataField Step = new DataField(ResourceStringTable.GetString(-386593343), new IntValue(-1));
     private readonly System.Collections.Generic.HashSet<string> modelKeys = new System.Collections.Generic.HashSet<string>() { ResourceStringTable.GetString(-386572628), ResourceStringTable.GetString(-386578089), ResourceStringTable.GetString(-386574068), ResourceStringTable.GetString(-386574045), ResourceStringTable.GetString(-386593311) };
     private readonly System.Collections.Generic.HashSet<string> detailsKeys = new System.Collections.Generic.HashSet<string>() { ResourceStringTable.GetString(-386572628), ResourceStringTable.GetString(-386578089) };
 
@@ -232,8 +232,8 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         SubscribeSlotChanges(GetModel());
         SubscribeSlotChanges(Details);
         Altitude.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
-        Latitude.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
-        Longitude.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Minimum.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Maximum.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
         Label.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
         Description.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
         Priority.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
@@ -241,7 +241,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         Level.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
         Visible.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
         Index.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
-        Slot.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
+        Step.AddValueChangedHandler(new System.EventHandler(HandleItemChanged));
         GetModel().FindItem(ResourceStringTable.GetString(-386573988)).AddValueChangedHandler(new System.EventHandler(OnSelectionChanged));
         GetModel().FindItem(ResourceStringTable.GetString(-386573619)).AddValueChangedHandler(new System.EventHandler(OnSelectionChanged));
         SubscribeSlotChanges(GetNameField());
@@ -333,7 +333,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         DataField minimumField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566264));
         if (minimumField != null)
         {
-            Latitude.SetDoubleValue(minimumField.GetDoubleValue());
+            Minimum.SetDoubleValue(minimumField.GetDoubleValue());
         }
         else if (Log.IsWarnEnabled)
         {
@@ -342,7 +342,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         DataField maximumField = CurrentSource.FindItem(ResourceStringTable.GetString(-386566217));
         if (maximumField != null)
         {
-            Longitude.SetDoubleValue(maximumField.GetDoubleValue());
+            Maximum.SetDoubleValue(maximumField.GetDoubleValue());
         }
         else if (Log.IsWarnEnabled)
         {
@@ -358,7 +358,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         DataField stepField = CurrentSource.FindItem(ResourceStringTable.GetString(-386589652));
         if (stepField != null)
         {
-            Slot.SetIntValue(stepField.GetIntValue());
+            Step.SetIntValue(stepField.GetIntValue());
         }
     }
 
@@ -639,7 +639,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
         ApplyStringValue(GetThemeGroup(), kind, string.Empty);
         if (kind == ResourceStringTable.GetString(-386594683))
         {
-            switchMode = ((SwitchLevelControl)CurrentSource).GetLevelValue().GetIntValue();
+            switchMode = ((SwitchLevelControl)CurrentSource).GetLevelModeSetting().GetIntValue();
         }
         else
         {

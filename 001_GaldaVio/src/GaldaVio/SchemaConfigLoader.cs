@@ -517,12 +517,12 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       XElement eleName = eleProp.Element(XName.Get(ResourceStringTable.GetString(-386578453), _Version));
       if (eleName != null)
       {
-        es.GetTitleSetting().SetStringValue(GetValueByXmlAttr(eleName, ResourceStringTable.GetString(-386578909)));
+        es.GetModeSetting().SetStringValue(GetValueByXmlAttr(eleName, ResourceStringTable.GetString(-386578909)));
       }
     }
-    if (es.GetTitleSetting().GetStringValue() == null || es.GetTitleSetting().GetStringValue() == string.Empty)
+    if (es.GetModeSetting().GetStringValue() == null || es.GetModeSetting().GetStringValue() == string.Empty)
     {
-      es.GetTitleSetting().SetStringValue(ResourceStringTable.GetString(-386578658));
+      es.GetModeSetting().SetStringValue(ResourceStringTable.GetString(-386578658));
     }
   }
 
@@ -539,12 +539,12 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       XElement eleName = eleProp.Element(XName.Get(ResourceStringTable.GetString(-386578453), _Version));
       if (eleName != null)
       {
-        es.GetNameField().SetStringValue(GetValueByXmlAttr(eleName, ResourceStringTable.GetString(-386578909)));
+        es.GetModeSetting().SetStringValue(GetValueByXmlAttr(eleName, ResourceStringTable.GetString(-386578909)));
       }
     }
-    if (es.GetNameField().GetStringValue() == null || es.GetNameField().GetStringValue() == string.Empty)
+    if (es.GetModeSetting().GetStringValue() == null || es.GetModeSetting().GetStringValue() == string.Empty)
     {
-      es.GetNameField().SetStringValue(ResourceStringTable.GetString(-386578658));
+      es.GetModeSetting().SetStringValue(ResourceStringTable.GetString(-386578658));
     }
   }
 

@@ -11,13 +11,13 @@ internal sealed class SettingsPanel2 : SeriesExporter
     public SettingsPanel2()
     {
         SetShownField(new DataField(ResourceStringTable.GetString(-386590994), new BooleanValue(true)));
-        AddItem(GetToggleField());
+        AddItem(GetShownField());
 
         SetKind(ResourceStringTable.GetString(-386591201));
     }
 
     #region Child nodes Accessors / Fluent
-    internal DataField GetToggleField()
+    internal DataField GetShownField()
     {
         return _shownField;
     }
@@ -27,14 +27,14 @@ internal sealed class SettingsPanel2 : SeriesExporter
         _shownField = value;
     }
 
-    internal bool GetToggle()
+    internal bool IsShown()
     {
-        return GetToggleField().GetBoolValue();
+        return GetShownField().GetBoolValue();
     }
 
-    internal void SetToggle(bool value)
+    internal void SetShown(bool value)
     {
-        GetToggleField().SetBoolValue(value);
+        GetShownField().SetBoolValue(value);
     }
     #endregion Child nodes Accessors / Fluent
 

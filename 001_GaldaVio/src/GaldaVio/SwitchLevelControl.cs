@@ -18,13 +18,13 @@ internal class SwitchLevelControl : ControlBase
         BindingRegistry.SetMaximum(1d);
         isOn = false;
         SetLevelModeSetting(DataField.CreateWithDefinition(ResourceStringTable.GetString(-386589516), LegendEntries.GetDefault()));
-        AddItem(GetLevelValue());
+        AddItem(GetLevelModeSetting());
         SetKind(ResourceStringTable.GetString(-386594683));
     }
 
     private static readonly ILog log = LogManager.GetLogger(typeof(SwitchLevelControl));
 
-    internal DataField GetLevelValue()
+    internal DataField GetLevelModeSetting()
     {
         return _levelModeSetting;
     }
@@ -34,20 +34,20 @@ internal class SwitchLevelControl : ControlBase
         _levelModeSetting = field;
     }
 
-    internal int GetLevelIndex()
+    internal int GetLevelMode()
     {
-        return GetLevelValue().GetIntValue();
+        return GetLevelModeSetting().GetIntValue();
     }
 
-    internal void SetLevelIndex(int index)
+    internal void SetLevelMode(int index)
     {
-        GetLevelValue().SetIntValue(index);
+        GetLevelModeSetting().SetIntValue(index);
     }
 
     internal override ConfigurationPanel CreateConfigurationPanel()
     {
         return owner.GetPolicy().CreateChoicePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386594474),
-                LegendEntries.GetDefault().GetNameStrict(GetLevelValue().GetIntValue()));
+                LegendEntries.GetDefault().GetNameStrict(GetLevelModeSetting().GetIntValue()));
     }
 
     internal override bool Accepts(object sender, ValueChangeArgs args)
@@ -86,7 +86,7 @@ internal class SwitchLevelControl : ControlBase
     private double ComputeLevel(bool up)
     {
         double level = double.NaN;
-        switch (GetLevelValue().GetIntValue())
+        switch (GetLevelModeSetting().GetIntValue())
         {
             case 0:
                 if (!IsUnknown())
@@ -125,7 +125,7 @@ internal class SwitchLevelControl : ControlBase
             {
                 SetUnknown(false);
                 GetValueField().SetDoubleValue(value);
-                GetPercentValue().SetDoubleValue(value * 100d);
+                GetPercentField().SetDoubleValue(value * 100d);
                 isOn = on;
                 Reset();
             }

@@ -38,7 +38,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
         SetZoomSetting(new DataField(ResourceStringTable.GetString(-386594395), new IntValue(0)));
         AddItem(GetZoomSetting());
         SetModeSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
-        AddItem(GetTitleSetting());
+        AddItem(GetModeSetting());
         SetKind(ResourceStringTable.GetString(-386594454));
     }
 
@@ -89,7 +89,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
         zoomSetting = value;
     }
 
-    internal DataField GetTitleSetting()
+    internal DataField GetModeSetting()
     {
         return modeSetting;
     }
@@ -139,14 +139,14 @@ internal sealed class ViewerPanel : SwitchLevelControl
         GetZoomSetting().SetIntValue(value);
     }
 
-    internal string GetTitle()
+    internal string GetMode()
     {
-        return GetTitleSetting().GetStringValue();
+        return GetModeSetting().GetStringValue();
     }
 
-    internal void SetTitle(string value)
+    internal void SetMode(string value)
     {
-        GetTitleSetting().SetStringValue(value);
+        GetModeSetting().SetStringValue(value);
     }
 
     internal ThemeOptions GetHeaderLabel()
@@ -267,7 +267,7 @@ internal sealed class ViewerPanel : SwitchLevelControl
         IDictionary<string, object> state = base.BuildClientDictionary(operation);
         if (!state.ContainsKey(ResourceStringTable.GetString(-386578453)))
         {
-            state.Add(ResourceStringTable.GetString(-386578453), GetTitleSetting().GetStringValue());
+            state.Add(ResourceStringTable.GetString(-386578453), GetModeSetting().GetStringValue());
         }
 
         if (state[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))

@@ -195,14 +195,14 @@ internal sealed class LightControl : ModeControl
 
     public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> updates)
     {
-        SaveState(updates, hueBound, ResourceStringTable.GetString(-386588862), ResourceStringTable.GetString(-386592512));
-        SaveState(updates, saturationBound, ResourceStringTable.GetString(-386588813), ResourceStringTable.GetString(-386592502));
-        SaveState(updates, valueBound, ResourceStringTable.GetString(-386588821), ResourceStringTable.GetString(-386568205));
-        SaveState(updates, redBound, ResourceStringTable.GetString(-386590562), ResourceStringTable.GetString(-386592490));
-        SaveState(updates, greenBound, ResourceStringTable.GetString(-386590577), ResourceStringTable.GetString(-386592453));
-        SaveState(updates, blueBound, ResourceStringTable.GetString(-386590558), ResourceStringTable.GetString(-386592473));
-        SaveState(updates, argbBound, ResourceStringTable.GetString(-386590491), ResourceStringTable.GetString(-386588707));
-        SaveState(updates, levelBound, ResourceStringTable.GetString(-386589478), ResourceStringTable.GetString(-386592632));
+        AddLinks(updates, hueBound, ResourceStringTable.GetString(-386588862), ResourceStringTable.GetString(-386592512));
+        AddLinks(updates, saturationBound, ResourceStringTable.GetString(-386588813), ResourceStringTable.GetString(-386592502));
+        AddLinks(updates, valueBound, ResourceStringTable.GetString(-386588821), ResourceStringTable.GetString(-386568205));
+        AddLinks(updates, redBound, ResourceStringTable.GetString(-386590562), ResourceStringTable.GetString(-386592490));
+        AddLinks(updates, greenBound, ResourceStringTable.GetString(-386590577), ResourceStringTable.GetString(-386592453));
+        AddLinks(updates, blueBound, ResourceStringTable.GetString(-386590558), ResourceStringTable.GetString(-386592473));
+        AddLinks(updates, argbBound, ResourceStringTable.GetString(-386590491), ResourceStringTable.GetString(-386588707));
+        AddLinks(updates, levelBound, ResourceStringTable.GetString(-386589478), ResourceStringTable.GetString(-386592632));
     }
 
     internal override IDictionary<string, object> BuildClientDictionary(ClientDomOperation operation)

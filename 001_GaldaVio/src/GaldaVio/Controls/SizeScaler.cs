@@ -144,7 +144,7 @@ internal sealed class SizeScaler : IDeviceCommandSink
         }
         if (element is ClockControl)
         {
-            ScaleView((element as ClockControl).GetOwnerKey());
+            ScaleView((element as ClockControl).GetDateTimeInput());
         }
         if (element is FormSectionBase)
         {
@@ -165,13 +165,13 @@ internal sealed class SizeScaler : IDeviceCommandSink
         {
             for (int index = 0; index < 2; index++)
             {
-                ScaleField((element as AlarmSheetControl).GetFdSet13()[index], unitFactorX, scaleX);
-                ScaleField((element as AlarmSheetControl).GetFdSet14()[index], unitFactorX, scaleX);
-                ScaleField((element as AlarmSheetControl).GetFdSet03()[index], unitFactorX, scaleX);
-                ScaleField((element as AlarmSheetControl).GetFdSet04()[index], unitFactorX, scaleX);
-                ScaleField((element as AlarmSheetControl).GetFdSet06()[index], unitFactorX, scaleX);
-                ScaleField((element as AlarmSheetControl).GetFdSet09()[index], unitFactorX, scaleX);
-                ScaleField((element as AlarmSheetControl).GetFdSet10()[index], unitFactorY, scaleY);
+                ScaleField((element as AlarmSheetControl).GetChartWidthFields()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetChartHeightFields()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetLabelWidthFields()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetLabelHeightFields()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetValueWidthFields()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetWidthFields()[index], unitFactorX, scaleX);
+                ScaleField((element as AlarmSheetControl).GetHeightFields()[index], unitFactorY, scaleY);
             }
         }
     }
