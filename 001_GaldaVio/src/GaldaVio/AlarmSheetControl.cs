@@ -551,8 +551,8 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
             }
         }
 
-        children.Add(ElementNode.CreateNodeDictionary(this.GetFirstItem()));
-        children.Add(ElementNode.CreateNodeDictionary(this.GetLastItem()));
+        children.Add(ElementNode.CreateNodeDictionary(this.GetDetailsGroup()));
+        children.Add(ElementNode.CreateNodeDictionary(this.GetFooterItem()));
         return parameters;
     }
 
@@ -593,7 +593,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
         this.GetCenterTexts().ToList().ForEach(text => this.ApplyDefaults(text));
         this.GetValueTexts().ToList().ForEach(field => this.ApplyDefaults(field));
         this.GetNoteTexts().ToList().ForEach(text => this.ApplyDefaults(text));
-        this.ApplyDefaults(this.GetLastItem());
+        this.ApplyDefaults(this.GetFooterItem());
     }
 
     /// <summary>

@@ -71,7 +71,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
         secondaryChannels = channels ;
     }
 
-    internal DataField[] GetTertiaryChannels ( )
+    internal DataField[] GetCurrentValues ( )
     {
         return currentValues ;
     }
@@ -226,7 +226,7 @@ new DoubleValue ( 0.000000d ) ) ) ;
             {
                 if ( !awaitingFirstValue [ index ] )
                 {
-                    ApplyChannelLevel ( index , GetTertiaryChannels ( ) [ index ].GetDoubleValue ( ) , BindingRegistry.GetMinimum ( ) , BindingRegistry.GetMaximum ( ) ) ;
+                    ApplyChannelLevel ( index , GetCurrentValues ( ) [ index ].GetDoubleValue ( ) , BindingRegistry.GetMinimum ( ) , BindingRegistry.GetMaximum ( ) ) ;
                 }
             }
         }
@@ -265,11 +265,11 @@ new DoubleValue ( 0.000000d ) ) ) ;
             value = ReadChannelValue ( args . GetItemEntry ( ) , out index ) ;
             if ( !( double.IsNaN ( value ) || index == - 1 ) )
             {
-                if ( awaitingFirstValue [ index ] || value != GetTertiaryChannels ( ) [ index ].GetDoubleValue ( ) )
+                if ( awaitingFirstValue [ index ] || value != GetCurrentValues ( ) [ index ].GetDoubleValue ( ) )
                 {
                     awaitingFirstValue [ index ] = false ;
 
-                    GetTertiaryChannels ( ) [ index ].SetDoubleValue ( value ) ;
+                    GetCurrentValues ( ) [ index ].SetDoubleValue ( value ) ;
                 }
 
                 Reset ( ) ;

@@ -32,9 +32,9 @@ internal sealed class DimmerControl2 : ModeControl
         ratioField . AddValueChangedHandler ( HandleItemChanged ) ;
 
         SetOffset ( new DataField ( ResourceStringTable.GetString ( -386588699 ) , new DoubleValue ( 0.000000d ) ) ) ;
-        AddItem ( GetIntensity ( ) ) ;
+        AddItem ( GetOffset ( ) ) ;
         SetMaxLevel ( new DataField ( ResourceStringTable.GetString ( -386588901 ) , new DoubleValue ( 255.000000d ) ) ) ;
-        AddItem ( GetBrightness ( ) ) ;
+        AddItem ( GetMaxLevel ( ) ) ;
         SetMode ( new DataField ( ResourceStringTable.GetString ( -386588879 ) , new IntValue ( 0 ) ) ) ;
         AddItem ( GetMode ( ) ) ;
 
@@ -42,7 +42,7 @@ internal sealed class DimmerControl2 : ModeControl
     }
     #region Constructor accessors 
 
-    internal DataField GetIntensity ( )
+    internal DataField GetOffset ( )
     {
         return offset ;
     }
@@ -52,7 +52,7 @@ internal sealed class DimmerControl2 : ModeControl
         offset = field ;
     }
 
-    internal DataField GetBrightness ( )
+    internal DataField GetMaxLevel ( )
     {
         return maxLevel ;
     }
@@ -72,32 +72,32 @@ internal sealed class DimmerControl2 : ModeControl
         mode = field ;
     }
 
-    internal double GetIntensityValue ( )
+    internal double GetOffsetValue ( )
     {
-        return GetIntensity ( ) . GetDoubleValue ( ) ;
+        return GetOffset ( ) . GetDoubleValue ( ) ;
     }
 
-    internal void SetIntensityValue ( double value )
+    internal void SetOffsetValue ( double value )
     {
-        GetIntensity ( ) . SetDoubleValue ( value ) ;
+        GetOffset ( ) . SetDoubleValue ( value ) ;
     }
 
-    internal double GetBrightnessValue ( )
+    internal double GetMaxValue ( )
     {
-        return GetBrightness ( ) . GetDoubleValue ( ) ;
+        return GetMaxLevel ( ) . GetDoubleValue ( ) ;
     }
 
-    internal void SetBrightnessValue ( double value )
+    internal void SetMaxValue ( double value )
     {
-        GetBrightness ( ) . SetDoubleValue ( value ) ;
+        GetMaxLevel ( ) . SetDoubleValue ( value ) ;
     }
 
-    internal int GetModeValue2 ( )
+    internal int GetModeValue ( )
     {
         return GetMode ( ) . GetIntValue ( ) ;
     }
 
-    internal void SetModeValue2 ( int value )
+    internal void SetModeValue ( int value )
     {
         GetMode ( ) . SetIntValue ( value ) ;
     }
@@ -182,19 +182,19 @@ internal sealed class DimmerControl2 : ModeControl
         {
             double clamped ;clamped = level . Clamp ( BindingRegistry.GetMinimum ( ) , BindingRegistry.GetMaximum ( ) ) ;
 
-            if ( GetModeValue2 ( ) == 0 )
+            if ( GetModeValue ( ) == 0 )
             {
                 double range ;range = BindingRegistry.GetMaximum ( ) - BindingRegistry.GetMinimum ( ) ;
 
                 double scaled ;scaled = 0.000000d ;
 
-                if ( GetBrightnessValue ( ) == 65535.000000d && GetIntensityValue () == 0.000000d )
+                if ( GetMaxValue ( ) == 65535.000000d && GetOffsetValue () == 0.000000d )
                 {
                     scaled = level . Clamp ( BindingRegistry.GetMinimum ( ) , BindingRegistry.GetMaximum ( ) ) ;
                 }
                 else
                 {
-                    scaled = Math.Floor ( ( clamped - BindingRegistry.GetMinimum ( ) ) / range * GetBrightnessValue() );
+                    scaled = Math.Floor ( ( clamped - BindingRegistry.GetMinimum ( ) ) / range * GetMaxValue() );
                 }
 
                 SendValue ( ResourceStringTable.GetString ( -386592430 ) , scaled ) ;
@@ -214,9 +214,9 @@ internal sealed class DimmerControl2 : ModeControl
 
             double scaled ;scaled = 0.000000d ;
 
-            if ( GetBrightnessValue ( ) == 255.000000d || GetBrightnessValue ( ) == 100.000000d )
+            if ( GetMaxValue ( ) == 255.000000d || GetMaxValue ( ) == 100.000000d )
             {
-                scaled = Math.Floor ( clamped * GetBrightnessValue() );
+                scaled = Math.Floor ( clamped * GetMaxValue() );
             }
             else
             {
@@ -250,9 +250,9 @@ internal sealed class DimmerControl2 : ModeControl
 
             if ( ( useAlternateLevelKey && key == ResourceStringTable.GetString ( -386590508 ) ) || ( !useAlternateLevelKey && key == ResourceStringTable.GetString ( -386592430 ) ) )
             {
-                if ( GetModeValue2 ( ) == 0 )
+                if ( GetModeValue ( ) == 0 )
                 {
-                    if ( GetBrightnessValue ( ) == 65535.000000d && GetIntensityValue () == 0.000000d )
+                    if ( GetMaxValue ( ) == 65535.000000d && GetOffsetValue () == 0.000000d )
                     {
                         levelField.SetDoubleValue(value.Clamp(BindingRegistry.GetMinimum(), BindingRegistry.GetMaximum()));
                     }
@@ -260,7 +260,7 @@ internal sealed class DimmerControl2 : ModeControl
                     {
                         double range ;range = BindingRegistry.GetMaximum ( ) - BindingRegistry.GetMinimum ( ) ;
 
-                        levelField.SetDoubleValue(Math.Floor(BindingRegistry.GetMinimum() + value.Clamp(0.000000d, GetBrightnessValue()) / GetBrightnessValue() * range));
+                        levelField.SetDoubleValue(Math.Floor(BindingRegistry.GetMinimum() + value.Clamp(0.000000d, GetMaxValue()) / GetMaxValue() * range));
                     }
                 }
                 else
@@ -270,9 +270,9 @@ internal sealed class DimmerControl2 : ModeControl
             }
             else if ( ( useAlternateRatioKey && key == ResourceStringTable.GetString ( -386590515 ) ) || ( !useAlternateRatioKey && key == ResourceStringTable.GetString ( -386592106 ) ) )
             {
-                if ( GetBrightnessValue ( ) == 255.000000d || GetBrightnessValue ( ) == 100.000000d )
+                if ( GetMaxValue ( ) == 255.000000d || GetMaxValue ( ) == 100.000000d )
                 {
-                    ratioField . SetDoubleValue ( value . Clamp ( 0.000000d , GetBrightnessValue ( ) ) / GetBrightnessValue ( ) ) ;
+                    ratioField . SetDoubleValue ( value . Clamp ( 0.000000d , GetMaxValue ( ) ) / GetMaxValue ( ) ) ;
                 }
                 else
                 {

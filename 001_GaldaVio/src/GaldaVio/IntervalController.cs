@@ -28,19 +28,19 @@ internal sealed class IntervalController : ControlBase
         SetIntervalSetting(new DataField(ResourceStringTable.GetString(-386590269), new IntValue(5)));
         AddItem(GetIntervalSetting());
         SetBitmaskOption(new DataField(ResourceStringTable.GetString(-386590611), new BooleanValue(false)));
-        AddItem(GetFirstOption());
+        AddItem(GetBitmaskOption());
         SetMode1Option(new DataField(ResourceStringTable.GetString(-386590221), new BooleanValue(true)));
-        AddItem(GetSecondOption());
+        AddItem(GetMode1Option());
         SetMode2Option(new DataField(ResourceStringTable.GetString(-386590231), new BooleanValue(true)));
-        AddItem(GetThirdOption());
+        AddItem(GetMode2Option());
         SetMode3Option(new DataField(ResourceStringTable.GetString(-386590433), new BooleanValue(true)));
-        AddItem(GetFourthOption());
+        AddItem(GetMode3Option());
         SetMode4Option(new DataField(ResourceStringTable.GetString(-386590413), new BooleanValue(true)));
-        AddItem(GetFifthOption());
+        AddItem(GetMode4Option());
         SetKind(ResourceStringTable.GetString(-386590420));
     }
 
-    internal DataField GetFirstOption()
+    internal DataField GetBitmaskOption()
     {
         return _bitmaskOption;
     }
@@ -50,7 +50,7 @@ internal sealed class IntervalController : ControlBase
         _bitmaskOption = value;
     }
 
-    internal DataField GetSecondOption()
+    internal DataField GetMode1Option()
     {
         return _mode1Option;
     }
@@ -60,7 +60,7 @@ internal sealed class IntervalController : ControlBase
         _mode1Option = value;
     }
 
-    internal DataField GetThirdOption()
+    internal DataField GetMode2Option()
     {
         return _mode2Option;
     }
@@ -70,7 +70,7 @@ internal sealed class IntervalController : ControlBase
         _mode2Option = value;
     }
 
-    internal DataField GetFourthOption()
+    internal DataField GetMode3Option()
     {
         return _mode3Option;
     }
@@ -80,7 +80,7 @@ internal sealed class IntervalController : ControlBase
         _mode3Option = value;
     }
 
-    internal DataField GetFifthOption()
+    internal DataField GetMode4Option()
     {
         return _mode4Option;
     }
@@ -100,54 +100,54 @@ internal sealed class IntervalController : ControlBase
         _intervalSetting = value;
     }
 
-    internal bool IsFirstOn()
+    internal bool IsBitmaskOn()
     {
-        return GetFirstOption().GetBoolValue();
+        return GetBitmaskOption().GetBoolValue();
     }
 
-    internal void SetFirstOn(bool value)
+    internal void SetBitmaskOn(bool value)
     {
-        GetFirstOption().SetBoolValue(value);
+        GetBitmaskOption().SetBoolValue(value);
     }
 
-    internal bool IsSecondOn()
+    internal bool IsMode1On()
     {
-        return GetSecondOption().GetBoolValue();
+        return GetMode1Option().GetBoolValue();
     }
 
-    internal void SetSecondOn(bool value)
+    internal void SetMode1On(bool value)
     {
-        GetSecondOption().SetBoolValue(value);
+        GetMode1Option().SetBoolValue(value);
     }
 
-    internal bool IsThirdOn()
+    internal bool IsMode2On()
     {
-        return GetThirdOption().GetBoolValue();
+        return GetMode2Option().GetBoolValue();
     }
 
-    internal void SetThirdOn(bool value)
+    internal void SetMode2On(bool value)
     {
-        GetThirdOption().SetBoolValue(value);
+        GetMode2Option().SetBoolValue(value);
     }
 
-    internal bool IsFourthOn()
+    internal bool IsMode3On()
     {
-        return GetFourthOption().GetBoolValue();
+        return GetMode3Option().GetBoolValue();
     }
 
-    internal void SetFourthOn(bool value)
+    internal void SetMode3On(bool value)
     {
-        GetFourthOption().SetBoolValue(value);
+        GetMode3Option().SetBoolValue(value);
     }
 
-    internal bool IsFifthOn()
+    internal bool IsMode4On()
     {
-        return GetFifthOption().GetBoolValue();
+        return GetMode4Option().GetBoolValue();
     }
 
-    internal void SetFifthOn(bool value)
+    internal void SetMode4On(bool value)
     {
-        GetFifthOption().SetBoolValue(value);
+        GetMode4Option().SetBoolValue(value);
     }
 
     internal int GetInterval()
@@ -164,15 +164,15 @@ internal sealed class IntervalController : ControlBase
     {
         base.LoadAttributes();
         _hasEnabledModes = AnyModeEnabled();
-        _enabledModes[0] = IsSecondOn();
-        _enabledModes[1] = IsThirdOn();
-        _enabledModes[2] = IsFourthOn();
-        _enabledModes[3] = IsFifthOn();
+        _enabledModes[0] = IsMode1On();
+        _enabledModes[1] = IsMode2On();
+        _enabledModes[2] = IsMode3On();
+        _enabledModes[3] = IsMode4On();
     }
 
     private bool AnyModeEnabled()
     {
-        return IsSecondOn() || IsThirdOn() || IsFourthOn() || IsFifthOn();
+        return IsMode1On() || IsMode2On() || IsMode3On() || IsMode4On();
     }
 
     internal override ConfigurationPanel CreateConfigurationPanel()
@@ -245,7 +245,7 @@ internal sealed class IntervalController : ControlBase
         {
             int mode = 0;
             int raw = (int)(args.GetItemEntry().GetValue() as DoubleValue).GetValue();
-            if (!IsFirstOn())
+            if (!IsBitmaskOn())
             {
                 for (int bit = 0; bit < 4; bit++)
                 {

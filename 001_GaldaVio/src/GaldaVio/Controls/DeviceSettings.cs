@@ -11,27 +11,27 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
     private ViewSettings2 valueGroup;
     private TextStyle notesItem;
     private ThemeOptions footerItem;
-    internal string title;
+    internal string itemType;
     internal bool isCompact;
     private DataField descriptionField;
 
     public DeviceSettings()
     {
-        title = ResourceStringTable.GetString(-386594635);
+        itemType = ResourceStringTable.GetString(-386594635);
         isCompact = false;
         SetTitleField(new DataField(ResourceStringTable.GetString(-386578814), new StringValue(ResourceStringTable.GetString(-386594653))));
-        AddItem(GetName());
+        AddItem(GetTitle());
         SetDetailsGroup(new ViewSettings2(ResourceStringTable.GetString(-386594604)));
-        AddItem(GetFirstItem());
+        AddItem(GetDetailsGroup());
         if (!isCompact)
         {
             SetValueGroup(new NumericTextField(ResourceStringTable.GetString(-386576855)));
-            AddItem(GetSecondItem());
+            AddItem(GetValueGroup());
             SetNotesItem(new TextStyle(ResourceStringTable.GetString(-386591581)));
-            AddItem(GetThirdItem());
+            AddItem(GetNotesItem());
         }
         SetFooterItem(new ThemeOptions(ResourceStringTable.GetString(-386594624)));
-        AddItem(GetLastItem());
+        AddItem(GetFooterItem());
         SetKind(ResourceStringTable.GetString(-386594610));
         SetDescriptionField(new DataField(ResourceStringTable.GetString(-386594583), new StringValue(string.Empty)));
         AddItem(GetDescription());
@@ -39,7 +39,7 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
 
     private static readonly ILog log = LogManager.GetLogger(typeof(DeviceSettings));
 
-    internal DataField GetName()
+    internal DataField GetTitle()
     {
         return titleField;
     }
@@ -49,7 +49,7 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         titleField = field;
     }
 
-    internal ViewSettings2 GetFirstItem()
+    internal ViewSettings2 GetDetailsGroup()
     {
         return detailsGroup;
     }
@@ -59,7 +59,7 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         detailsGroup = item;
     }
 
-    internal ViewSettings2 GetSecondItem()
+    internal ViewSettings2 GetValueGroup()
     {
         return valueGroup;
     }
@@ -69,7 +69,7 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         valueGroup = item;
     }
 
-    internal TextStyle GetThirdItem()
+    internal TextStyle GetNotesItem()
     {
         return notesItem;
     }
@@ -79,7 +79,7 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         notesItem = item;
     }
 
-    internal ThemeOptions GetLastItem()
+    internal ThemeOptions GetFooterItem()
     {
         return footerItem;
     }
@@ -89,14 +89,14 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         footerItem = item;
     }
 
-    internal string GetNameValue()
+    internal string GetTitleValue()
     {
-        return GetName().GetStringValue();
+        return GetTitle().GetStringValue();
     }
 
-    internal void SetNameValue(string value)
+    internal void SetTitleValue(string value)
     {
-        GetName().SetStringValue(value);
+        GetTitle().SetStringValue(value);
     }
 
     internal DataField GetDescription()
@@ -122,23 +122,23 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
     internal override void Initialize()
     {
         base.Initialize();
-        GetFirstItem().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594790));
-        SubscribeSlotChanges(GetFirstItem());
+        GetDetailsGroup().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594790));
+        SubscribeSlotChanges(GetDetailsGroup());
         if (!isCompact)
         {
-            GetSecondItem().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594808));
-            GetLastItem().FindItem(ResourceStringTable.GetString(-386578596)).SetStringValue(ResourceStringTable.GetString(-386594767));
-            GetLastItem().FindItem(ResourceStringTable.GetString(-386567100)).SetIntValue(0);
-            SubscribeSlotChanges(GetSecondItem());
-            SubscribeSlotChanges(GetThirdItem());
+            GetValueGroup().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594808));
+            GetFooterItem().FindItem(ResourceStringTable.GetString(-386578596)).SetStringValue(ResourceStringTable.GetString(-386594767));
+            GetFooterItem().FindItem(ResourceStringTable.GetString(-386567100)).SetIntValue(0);
+            SubscribeSlotChanges(GetValueGroup());
+            SubscribeSlotChanges(GetNotesItem());
         }
-        SubscribeSlotChanges(GetLastItem());
+        SubscribeSlotChanges(GetFooterItem());
     }
 
     internal override void LoadAttributes()
     {
         base.LoadAttributes();
-        GetName().SetStringValue(GetDataStore().GetTitle());
+        GetTitle().SetStringValue(GetDataStore().GetTitle());
     }
 
     internal override bool Accepts(object sender, ValueChangeArgs args)
@@ -220,56 +220,56 @@ internal class DeviceSettings : ControlPanelModel, IProjectController
         }
         if (!parameters.ContainsKey(ResourceStringTable.GetString(-386578814)))
         {
-            parameters.Add(ResourceStringTable.GetString(-386578814), GetName().GetStringValue());
+            parameters.Add(ResourceStringTable.GetString(-386578814), GetTitle().GetStringValue());
         }
         if (!parameters.ContainsKey(ResourceStringTable.GetString(-386594583)))
         {
             parameters.Add(ResourceStringTable.GetString(-386594583), GetDescription().GetStringValue());
         }
         IList<IDictionary<string, object>> children = parameters[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>;
-        children.Add(ElementNode.CreateNodeDictionary(GetFirstItem()));
+        children.Add(ElementNode.CreateNodeDictionary(GetDetailsGroup()));
         if (!isCompact)
         {
-            children.Add(ElementNode.CreateNodeDictionary(GetSecondItem()));
-            children.Add(ElementNode.CreateNodeDictionary(GetThirdItem()));
+            children.Add(ElementNode.CreateNodeDictionary(GetValueGroup()));
+            children.Add(ElementNode.CreateNodeDictionary(GetNotesItem()));
         }
-        children.Add(ElementNode.CreateNodeDictionary(GetLastItem()));
+        children.Add(ElementNode.CreateNodeDictionary(GetFooterItem()));
         return parameters;
     }
 
     internal override void ApplyDefaultsToAll()
     {
         base.ApplyDefaultsToAll();
-        ApplyDefaults(GetFirstItem());
+        ApplyDefaults(GetDetailsGroup());
         if (!isCompact)
         {
-            ApplyDefaults(GetSecondItem());
-            ApplyDefaults(GetThirdItem());
+            ApplyDefaults(GetValueGroup());
+            ApplyDefaults(GetNotesItem());
         }
-        ApplyDefaults(GetLastItem());
+        ApplyDefaults(GetFooterItem());
     }
 
     internal override void ApplyDoubleToAll(string name, double value)
     {
         base.ApplyDoubleToAll(name, value);
-        ApplyDoubleValue(GetFirstItem(), name, value);
+        ApplyDoubleValue(GetDetailsGroup(), name, value);
         if (!isCompact)
         {
-            ApplyDoubleValue(GetSecondItem(), name, value);
-            ApplyDoubleValue(GetThirdItem(), name, value);
+            ApplyDoubleValue(GetValueGroup(), name, value);
+            ApplyDoubleValue(GetNotesItem(), name, value);
         }
-        ApplyDoubleValue(GetLastItem(), name, value);
+        ApplyDoubleValue(GetFooterItem(), name, value);
     }
 
     internal override void ApplyPointToAll(double value, double minimum, double maximum)
     {
         base.ApplyPointToAll(value, minimum, maximum);
-        ApplyPointValue(GetFirstItem(), value, minimum, maximum);
+        ApplyPointValue(GetDetailsGroup(), value, minimum, maximum);
         if (!isCompact)
         {
-            ApplyPointValue(GetSecondItem(), value, minimum, maximum);
-            ApplyPointValue(GetThirdItem(), value, minimum, maximum);
+            ApplyPointValue(GetValueGroup(), value, minimum, maximum);
+            ApplyPointValue(GetNotesItem(), value, minimum, maximum);
         }
-        ApplyPointValue(GetLastItem(), value, minimum, maximum);
+        ApplyPointValue(GetFooterItem(), value, minimum, maximum);
     }
 }

@@ -106,7 +106,7 @@ internal sealed class LightControl : ModeControl
         maxLevelField = field;
     }
 
-    internal double GetLevelValue2()
+    internal double GetLevelValue()
     {
         return GetLevel().GetDoubleValue();
     }
@@ -238,7 +238,7 @@ internal sealed class LightControl : ModeControl
                 ExtensionMethods.Clamp<double>(group.WeightValue(), 0d, 255d),
                 ExtensionMethods.Clamp<double>(group.LengthValue(), 0d, 255d),
                 ExtensionMethods.Clamp<double>(group.MarginValue(), 0d, 255d),
-                GetLevelValue2());
+                GetLevelValue());
         }
         return true;
     }
