@@ -10,7 +10,7 @@ using ESFCPROJECTOBJECTSLib;
 /// </summary>
 internal static class AioSelector
 {
-    internal static IDictionary<string, object> load(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, Guid id)
+    internal static IDictionary<string, object> LoadArchiveProperties(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, Guid id)
     {
         IEsfAPropertyObject stored = (IEsfAPropertyObject)((ISeltetecALogProjectObjStore)projectController).SeltetecObjStoreLoad((uint)OBJ_STORE_INFO._OBJ_STORE_INFO_PROPERTIES, id, 0);
         if (stored == null)
@@ -22,7 +22,7 @@ internal static class AioSelector
         return stored.EsfGetProperties();
     }
 
-    internal static void store(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, Guid id, IDictionary<string, object> properties)
+    internal static void SaveArchiveProperties(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, Guid id, IDictionary<string, object> properties)
     {
         IDictionary<string, object> values = new Dictionary<string, object>(properties);
         values[ResourceStringTable.GetString(-386568702)] = ((IEnumerable)properties[ResourceStringTable.GetString(-386568702)]).Cast<IDictionary<string, object>>().ToList();

@@ -9,7 +9,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
 {
     private DateTimeInput clientNode;
     private DataField dateCell;
-    internal SubscriptionManager registry = new SubscriptionManager();
+    internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
     public event EventHandler ProjectLoaded;
     public event EventHandler ProjectSaved;
@@ -25,15 +25,15 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
     public DateValueBinding()
     {
         SetClientNode(new DateTimeInput(ResourceStringTable.GetString(-386576855)));
-        AddItem(ClientNode());
+        AddItem(GetClientNode());
         SetDateCell(new DataField(ResourceStringTable.GetString(-386590072), new BlobValue()));
         AddItem(GetDateCell());
-        SetSuspended(true);
+        SetUnknown(true);
     }
 
     private static readonly ILog Log = LogManager.GetLogger(typeof(DateValueBinding));
 
-    internal DateTimeInput ClientNode()
+    internal DateTimeInput GetClientNode()
     {
         return clientNode;
     }
@@ -53,20 +53,20 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         dateCell = cell;
     }
 
-    internal bool IsSuspended()
+    internal bool IsUnknown()
     {
-        return registry.IsDirty();
+        return subscriptionManager.IsDirty();
     }
 
-    internal void SetSuspended(bool suspended)
+    internal void SetUnknown(bool suspended)
     {
-        registry.SetDirty(suspended);
+        subscriptionManager.SetDirty(suspended);
     }
 
     internal override void Initialize()
     {
         base.Initialize();
-        SubscribeSlotChanges(ClientNode());
+        SubscribeSlotChanges(GetClientNode());
     }
 
     internal override void LoadAttributes()
@@ -79,7 +79,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
     {
         IDictionary<string, object> dictionary = base.BuildClientDictionary(operation);
         dictionary.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386590019));
-        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(ClientNode()));
+        (dictionary[ResourceStringTable.GetString(-386566281)] as IList<IDictionary<string, object>>).Add(ElementNode.CreateNodeDictionary(GetClientNode()));
         return dictionary;
     }
 
@@ -121,7 +121,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         }
         if (value != null)
         {
-            SetSuspended(false);
+            SetUnknown(false);
             GetDateCell().SetDateValue(value.GetValue());
             Reset();
         }
@@ -129,7 +129,7 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
 
     internal override void Reset()
     {
-        if (IsSuspended())
+        if (IsUnknown())
         {
             ApplyDefaultsToAll();
             return;
@@ -140,73 +140,73 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
     internal override void ApplyDefaultsToAll()
     {
         base.ApplyDefaultsToAll();
-        ApplyDefaults(ClientNode());
+        ApplyDefaults(GetClientNode());
     }
 
     internal override void ApplyDateToAll(string operation, DateTime date)
     {
         base.ApplyDateToAll(operation, date);
-        ApplyDateValue(ClientNode(), operation, date);
+        ApplyDateValue(GetClientNode(), operation, date);
     }
 
     public bool IsSubscribedTo(GuidPairKey key)
     {
-        return registry.IsSubscribedTo(key);
+        return subscriptionManager.IsSubscribedTo(key);
     }
 
     public void AddRegistration(string name, TimedKey key)
     {
-        registry.AddRegistration(name, key);
+        subscriptionManager.AddRegistration(name, key);
     }
 
-    public IList<TimedKey> GetKeys(string name)
+    public IList<TimedKey> GetRegistrations(string name)
     {
-        return registry.GetRegistrations(name);
+        return subscriptionManager.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
     {
-        return registry.GetDataPointName(key);
+        return subscriptionManager.GetDataPointName(key);
     }
 
-    public bool HasChanges()
+    public bool HasDefaultRegistrations()
     {
-        return registry.HasDefaultRegistrations();
+        return subscriptionManager.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)
     {
-        return registry.HasProject(projectId);
+        return subscriptionManager.HasProject(projectId);
     }
 
     public bool HasProjectItem(Guid projectId, string itemName)
     {
-        return registry.HasProjectItem(projectId, itemName);
+        return subscriptionManager.HasProjectItem(projectId, itemName);
     }
 
     public void SetActiveProjects(HashSet<Guid> projectIds)
     {
-        registry.SetActiveProjects(projectIds);
+        subscriptionManager.SetActiveProjects(projectIds);
     }
 
     public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        registry.SetProjectLinks(links);
+        subscriptionManager.SetProjectLinks(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string value, string unit)
     {
-        registry.UpdateDataPoint(key, name, value, unit);
+        subscriptionManager.UpdateDataPoint(key, name, value, unit);
     }
 
     public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
     {
-        registry.LinkDataPoints(source, name, target);
+        subscriptionManager.LinkDataPoints(source, name, target);
     }
 
     public void SaveAll()
     {
-        registry.SaveAll();
+        subscriptionManager.SaveAll();
     }
 
     public void SetProperty(string name, object value)

@@ -20,22 +20,22 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
     public DomFlagPanel()
     {
         SetVerticalFlag(new DataField(ResourceStringTable.GetString(-386566234), new BooleanValue()));
-        AddItem(GetPrimaryFlag());
+        AddItem(GetVerticalFlag());
         SetShowLeftFlag(new DataField(ResourceStringTable.GetString(-386566181), new BooleanValue()));
-        AddItem(GetSecondaryFlag());
+        AddItem(GetShowLeftFlag());
         SetShowRightFlag(new DataField(ResourceStringTable.GetString(-386566198), new BooleanValue()));
-        AddItem(GetThirdFlag());
+        AddItem(GetShowRightFlag());
         SetShowTopFlag(new DataField(ResourceStringTable.GetString(-386566150), new BooleanValue()));
-        AddItem(GetFourthFlag());
+        AddItem(GetShowTopFlag());
         SetShowBottomFlag(new DataField(ResourceStringTable.GetString(-386566165), new BooleanValue()));
-        AddItem(GetFifthFlag());
+        AddItem(GetShowBottomFlag());
         SetCollapsedFlag(new DataField(ResourceStringTable.GetString(-386566375), new BooleanValue()));
-        AddItem(GetSixthFlag());
+        AddItem(GetCollapsedFlag());
     }
 
     private static readonly ILog Log = LogManager.GetLogger(typeof(DomFlagPanel));
 
-    internal DataField GetPrimaryFlag()
+    internal DataField GetVerticalFlag()
     {
         return verticalFlag;
     }
@@ -45,7 +45,7 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         verticalFlag = value;
     }
 
-    internal DataField GetSecondaryFlag()
+    internal DataField GetShowLeftFlag()
     {
         return showLeftFlag;
     }
@@ -55,7 +55,7 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         showLeftFlag = value;
     }
 
-    internal DataField GetThirdFlag()
+    internal DataField GetShowRightFlag()
     {
         return showRightFlag;
     }
@@ -65,7 +65,7 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         showRightFlag = value;
     }
 
-    internal DataField GetFourthFlag()
+    internal DataField GetShowTopFlag()
     {
         return showTopFlag;
     }
@@ -75,7 +75,7 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         showTopFlag = value;
     }
 
-    internal DataField GetFifthFlag()
+    internal DataField GetShowBottomFlag()
     {
         return showBottomFlag;
     }
@@ -85,7 +85,7 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         showBottomFlag = value;
     }
 
-    internal DataField GetSixthFlag()
+    internal DataField GetCollapsedFlag()
     {
         return collapsedFlag;
     }
@@ -95,64 +95,64 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         collapsedFlag = value;
     }
 
-    internal bool IsPrimaryFlagSet()
+    internal bool IsVerticalFlagSet()
     {
-        return GetPrimaryFlag().GetBoolValue();
+        return GetVerticalFlag().GetBoolValue();
     }
 
-    internal void SetPrimaryFlagValue(bool value)
+    internal void SetVerticalFlagValue(bool value)
     {
-        GetPrimaryFlag().SetBoolValue(value);
+        GetVerticalFlag().SetBoolValue(value);
     }
 
-    internal bool IsSecondaryFlagSet()
+    internal bool IsShowLeftFlagSet()
     {
-        return GetSecondaryFlag().GetBoolValue();
+        return GetShowLeftFlag().GetBoolValue();
     }
 
-    internal void SetSecondaryFlagValue(bool value)
+    internal void SetShowLeftFlagValue(bool value)
     {
-        GetSecondaryFlag().SetBoolValue(value);
+        GetShowLeftFlag().SetBoolValue(value);
     }
 
-    internal bool IsThirdFlagSet()
+    internal bool IsShowRightFlagSet()
     {
-        return GetThirdFlag().GetBoolValue();
+        return GetShowRightFlag().GetBoolValue();
     }
 
-    internal void SetThirdFlagValue(bool value)
+    internal void SetShowRightFlagValue(bool value)
     {
-        GetThirdFlag().SetBoolValue(value);
+        GetShowRightFlag().SetBoolValue(value);
     }
 
-    internal bool IsFourthFlagSet()
+    internal bool IsShowTopFlagSet()
     {
-        return GetFourthFlag().GetBoolValue();
+        return GetShowTopFlag().GetBoolValue();
     }
 
-    internal void SetFourthFlagValue(bool value)
+    internal void SetShowTopFlagValue(bool value)
     {
-        GetFourthFlag().SetBoolValue(value);
+        GetShowTopFlag().SetBoolValue(value);
     }
 
-    internal bool IsFifthFlagSet()
+    internal bool IsShowBottomFlagSet()
     {
-        return GetFifthFlag().GetBoolValue();
+        return GetShowBottomFlag().GetBoolValue();
     }
 
-    internal void SetFifthFlagValue(bool value)
+    internal void SetShowBottomFlagValue(bool value)
     {
-        GetFifthFlag().SetBoolValue(value);
+        GetShowBottomFlag().SetBoolValue(value);
     }
 
-    internal bool IsSixthFlagSet()
+    internal bool IsCollapsedFlagSet()
     {
-        return GetSixthFlag().GetBoolValue();
+        return GetCollapsedFlag().GetBoolValue();
     }
 
-    internal void SetSixthFlagValue(bool value)
+    internal void SetCollapsedFlagValue(bool value)
     {
-        GetSixthFlag().SetBoolValue(value);
+        GetCollapsedFlag().SetBoolValue(value);
     }
 
     public void AddStarted(EventHandler handler)
@@ -207,12 +207,12 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         while (current != previous);
     }
 
-    internal void RaiseChanged(MessageEventArgs2 args)
+    internal void RaiseStarted(MessageEventArgs2 args)
     {
         startedHandler(this, args);
     }
 
-    internal void RaiseNotified(MessageEventArgs2 args)
+    internal void RaiseStopped(MessageEventArgs2 args)
     {
         stoppedHandler(this, args);
     }
@@ -223,33 +223,33 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
         RemoveDisabledChildren();
         IDictionary<string, object> result = base.BuildClientDictionary(operation);
         result.Add(ResourceStringTable.GetString(-386565165), ResourceStringTable.GetString(-386566390));
-        result.Add(GetPrimaryFlag().GetName(), GetPrimaryFlag().GetDisplayText());
-        result.Add(GetSecondaryFlag().GetName(), GetSecondaryFlag().GetDisplayText());
-        result.Add(GetThirdFlag().GetName(), GetThirdFlag().GetDisplayText());
-        result.Add(GetFourthFlag().GetName(), GetFourthFlag().GetDisplayText());
-        result.Add(GetFifthFlag().GetName(), GetFifthFlag().GetDisplayText());
-        result.Add(ResourceStringTable.GetString(-386566340), GetSixthFlag().GetDisplayText());
+        result.Add(GetVerticalFlag().GetName(), GetVerticalFlag().GetDisplayText());
+        result.Add(GetShowLeftFlag().GetName(), GetShowLeftFlag().GetDisplayText());
+        result.Add(GetShowRightFlag().GetName(), GetShowRightFlag().GetDisplayText());
+        result.Add(GetShowTopFlag().GetName(), GetShowTopFlag().GetDisplayText());
+        result.Add(GetShowBottomFlag().GetName(), GetShowBottomFlag().GetDisplayText());
+        result.Add(ResourceStringTable.GetString(-386566340), GetCollapsedFlag().GetDisplayText());
         return result;
     }
 
     private void RemoveDisabledChildren()
     {
-        if (!IsSecondaryFlagSet())
+        if (!IsShowLeftFlagSet())
         {
             GetChildren().Remove(ResourceStringTable.GetString(-386576582));
         }
 
-        if (!IsThirdFlagSet())
+        if (!IsShowRightFlagSet())
         {
             GetChildren().Remove(ResourceStringTable.GetString(-386576603));
         }
 
-        if (!IsFourthFlagSet())
+        if (!IsShowTopFlagSet())
         {
             GetChildren().Remove(ResourceStringTable.GetString(-386577765));
         }
 
-        if (!IsFifthFlagSet())
+        if (!IsShowBottomFlagSet())
         {
             GetChildren().Remove(ResourceStringTable.GetString(-386577775));
         }
@@ -262,13 +262,13 @@ internal sealed class DomFlagPanel : ContainerNode, IStateNotifier
             string key = entry.Key as string;
             if (key == ResourceStringTable.GetString(-386576582) || key == ResourceStringTable.GetString(-386576603))
             {
-                GetPrimaryFlag().SetBoolValue(false);
+                GetVerticalFlag().SetBoolValue(false);
                 return;
             }
 
             if (key == ResourceStringTable.GetString(-386577775) || key == ResourceStringTable.GetString(-386577765))
             {
-                GetPrimaryFlag().SetBoolValue(true);
+                GetVerticalFlag().SetBoolValue(true);
                 return;
             }
         }

@@ -32,7 +32,7 @@ internal abstract class FormSectionBase : ViewBase
         if (!isCompact)
         {
             SetValueGroup(new NumericTextField(ResourceStringTable.GetString(-386576855)));
-            AddItem(GetOptionsGroup());
+            AddItem(GetValueGroup());
             SetNotesItem(new TextStyle(ResourceStringTable.GetString(-386591581)));
             AddItem(GetNotesItem());
         }
@@ -60,7 +60,7 @@ internal abstract class FormSectionBase : ViewBase
     {
         detailsGroup = value;
     }
-    internal ViewSettings2 GetOptionsGroup()
+    internal ViewSettings2 GetValueGroup()
     {
         return valueGroup;
     }
@@ -104,10 +104,10 @@ internal abstract class FormSectionBase : ViewBase
         SubscribeSlotChanges(GetDetailsGroup());
         if (!isCompact)
         {
-            GetOptionsGroup().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594808));
+            GetValueGroup().FindItem(ResourceStringTable.GetString(-386578909)).SetStringValue(ResourceStringTable.GetString(-386594808));
             GetFooterItem().FindItem(ResourceStringTable.GetString(-386578596)).SetStringValue(ResourceStringTable.GetString(-386594767));
             GetFooterItem().FindItem(ResourceStringTable.GetString(-386567100)).SetIntValue(0);
-            SubscribeSlotChanges(GetOptionsGroup());
+            SubscribeSlotChanges(GetValueGroup());
             SubscribeSlotChanges(GetNotesItem());
         }
 
@@ -139,7 +139,7 @@ internal abstract class FormSectionBase : ViewBase
         children.Add(ElementNode.CreateNodeDictionary(GetDetailsGroup()));
         if (!isCompact)
         {
-            children.Add(ElementNode.CreateNodeDictionary(GetOptionsGroup()));
+            children.Add(ElementNode.CreateNodeDictionary(GetValueGroup()));
             children.Add(ElementNode.CreateNodeDictionary(GetNotesItem()));
         }
 
@@ -164,7 +164,7 @@ internal abstract class FormSectionBase : ViewBase
         ApplyDefaults(GetDetailsGroup());
         if (!isCompact)
         {
-            ApplyDefaults(GetOptionsGroup());
+            ApplyDefaults(GetValueGroup());
             ApplyDefaults(GetNotesItem());
         }
 
@@ -177,7 +177,7 @@ internal abstract class FormSectionBase : ViewBase
         ApplyDoubleValue(GetDetailsGroup(), name, value);
         if (!isCompact)
         {
-            ApplyDoubleValue(GetOptionsGroup(), name, value);
+            ApplyDoubleValue(GetValueGroup(), name, value);
             ApplyDoubleValue(GetNotesItem(), name, value);
         }
 
@@ -190,7 +190,7 @@ internal abstract class FormSectionBase : ViewBase
         ApplyPointValue(GetDetailsGroup(), x, y, z);
         if (!isCompact)
         {
-            ApplyPointValue(GetOptionsGroup(), x, y, z);
+            ApplyPointValue(GetValueGroup(), x, y, z);
             ApplyPointValue(GetNotesItem(), x, y, z);
         }
 

@@ -267,7 +267,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 	{
 		try
 		{
-			return AioSelector.load(_esfProjectCtlr, aGuid);
+			return AioSelector.LoadArchiveProperties(_esfProjectCtlr, aGuid);
 		}
 		catch (System.Exception e)
 		{
@@ -279,7 +279,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 	{
 		try
 		{
-			AioSelector.store(_esfProjectCtlr, aGuid, infos);
+			AioSelector.SaveArchiveProperties(_esfProjectCtlr, aGuid, infos);
 		}
 		catch (System.Exception e)
 		{
@@ -315,7 +315,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 	{
 		try
 		{
-			return SheetConverter.loadSceneObjectProperties(_esfProjectCtlr);
+			return SheetConverter.LoadGlobalProperties(_esfProjectCtlr);
 		}
 		catch (System.Exception e)
 		{
@@ -326,7 +326,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 	{
 		try
 		{
-			SheetConverter.storeSceneObjectProperties(owner, _esfProjectCtlr, infos);
+			SheetConverter.SaveGlobalProperties(owner, _esfProjectCtlr, infos);
 		}
 		catch (System.Exception e)
 		{

@@ -25,7 +25,7 @@ internal sealed class RangeSliderModel : ModeControl
         positionItem.AddValueChangedHandler(new EventHandler(HandleItemChanged));
 
         SetShowMinimumSetting(new DataField(ResourceStringTable.GetString(-386592547), new BooleanValue(true)));
-        AddItem(GetMinimumSetting());
+        AddItem(GetShowMinimumSetting());
 
         SetMaximumSetting(new DataField(ResourceStringTable.GetString(-386592522), new StringValue(ResourceStringTable.GetString(-386574088))));
         AddItem(GetMaximumSetting());
@@ -36,7 +36,7 @@ internal sealed class RangeSliderModel : ModeControl
         SetKind(ResourceStringTable.GetString(-386592695));
     }
 
-    internal DataField GetMinimumSetting()
+    internal DataField GetShowMinimumSetting()
     {
         return showMinimumSetting;
     }
@@ -66,14 +66,14 @@ internal sealed class RangeSliderModel : ModeControl
         currentSetting = value;
     }
 
-    internal bool GetMinimumFlag()
+    internal bool GetShowMinimum()
     {
-        return GetMinimumSetting().GetBoolValue();
+        return GetShowMinimumSetting().GetBoolValue();
     }
 
-    internal void SetMinimumFlag(bool value)
+    internal void SetShowMinimum(bool value)
     {
-        GetMinimumSetting().SetBoolValue(value);
+        GetShowMinimumSetting().SetBoolValue(value);
     }
 
     internal string GetMaximumText()
@@ -136,7 +136,7 @@ internal sealed class RangeSliderModel : ModeControl
         IDictionary<string, object> rv = base.BuildClientDictionary(operation);
         rv.Add(ResourceStringTable.GetString(-386566264), BindingRegistry.GetMinimum());
         rv.Add(ResourceStringTable.GetString(-386566217), BindingRegistry.GetMaximum());
-        rv.Add(ResourceStringTable.GetString(-386592547), GetMinimumSetting().GetDisplayText());
+        rv.Add(ResourceStringTable.GetString(-386592547), GetShowMinimumSetting().GetDisplayText());
         rv.Add(ResourceStringTable.GetString(-386592522), GetMaximumSetting().GetDisplayText());
         rv.Add(ResourceStringTable.GetString(-386592535), GetCurrentSetting().GetDisplayText());
         rv.Add(ResourceStringTable.GetString(-386592587), positionItem.GetDisplayText());

@@ -43,7 +43,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
     /// <summary>
     /// The subscription manager that handles the project access.
     /// </summary>
-    internal SubscriptionManager core = new SubscriptionManager();
+    internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
     /// <summary>
     /// Default constructor.
@@ -54,7 +54,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         AddItem(GetViewSettings());
         SetDataField(new DataField(ResourceStringTable.GetString(-386590072), new StringValue()));
         AddItem(GetDataField());
-        SetCompact(true);
+        SetUnknown(true);
     }
 
     /// <summary>
@@ -96,17 +96,17 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
     /// <summary>
     /// Gets the compact state.
     /// </summary>
-    internal bool IsCompact()
+    internal bool IsUnknown()
     {
-        return core.IsDirty();
+        return subscriptionManager.IsDirty();
     }
 
     /// <summary>
     /// Sets the compact state.
     /// </summary>
-    internal void SetCompact(bool value)
+    internal void SetUnknown(bool value)
     {
-        core.SetDirty(value);
+        subscriptionManager.SetDirty(value);
     }
 
     internal override void Initialize()
@@ -159,7 +159,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         StringValue value = args.GetItemEntry().GetValue() as StringValue;
         if (value != null)
         {
-            SetCompact(false);
+            SetUnknown(false);
             GetDataField().SetStringValue(value.GetValue());
             Reset();
         }
@@ -167,7 +167,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
 
     internal override void Reset()
     {
-        if (IsCompact())
+        if (IsUnknown())
         {
             ApplyDefaultsToAll();
             return;
@@ -199,62 +199,62 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
 
     public bool IsSubscribedTo(GuidPairKey key)
     {
-        return core.IsSubscribedTo(key);
+        return subscriptionManager.IsSubscribedTo(key);
     }
 
     public void AddRegistration(string name, TimedKey key)
     {
-        core.AddRegistration(name, key);
+        subscriptionManager.AddRegistration(name, key);
     }
 
-    public IList<TimedKey> GetDiagnostics(string name)
+    public IList<TimedKey> GetRegistrations(string name)
     {
-        return core.GetRegistrations(name);
+        return subscriptionManager.GetRegistrations(name);
     }
 
     public string GetDataPointName(GuidPairKey key)
     {
-        return core.GetDataPointName(key);
+        return subscriptionManager.GetDataPointName(key);
     }
 
-    public bool HasChanges()
+    public bool HasDefaultRegistrations()
     {
-        return core.HasDefaultRegistrations();
+        return subscriptionManager.HasDefaultRegistrations();
     }
 
     public bool HasProject(Guid projectId)
     {
-        return core.HasProject(projectId);
+        return subscriptionManager.HasProject(projectId);
     }
 
     public bool HasProjectItem(Guid projectId, string name)
     {
-        return core.HasProjectItem(projectId, name);
+        return subscriptionManager.HasProjectItem(projectId, name);
     }
 
     public void SetActiveProjects(HashSet<Guid> projects)
     {
-        core.SetActiveProjects(projects);
+        subscriptionManager.SetActiveProjects(projects);
     }
 
     public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        core.SetProjectLinks(links);
+        subscriptionManager.SetProjectLinks(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)
     {
-        core.UpdateDataPoint(key, name, type, value);
+        subscriptionManager.UpdateDataPoint(key, name, type, value);
     }
 
     public void LinkDataPoints(GuidPairKey source, string name, GuidPairKey target)
     {
-        core.LinkDataPoints(source, name, target);
+        subscriptionManager.LinkDataPoints(source, name, target);
     }
 
     public void SaveAll()
     {
-        core.SaveAll();
+        subscriptionManager.SaveAll();
     }
 
     public void SetProperty(string name, object value)

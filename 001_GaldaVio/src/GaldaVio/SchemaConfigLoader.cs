@@ -617,12 +617,12 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
       XElement eleName = eleProp.Element(XName.Get(ResourceStringTable.GetString(-386578453), _Version));
       if (eleName != null)
       {
-        es.GetValueSetting().SetStringValue(GetValueByXmlAttr(eleName, ResourceStringTable.GetString(-386578909)));
+        es.GetModeSetting().SetStringValue(GetValueByXmlAttr(eleName, ResourceStringTable.GetString(-386578909)));
       }
     }
-    if (es.GetValueSetting().GetStringValue() == null || es.GetValueSetting().GetStringValue() == string.Empty)
+    if (es.GetModeSetting().GetStringValue() == null || es.GetModeSetting().GetStringValue() == string.Empty)
     {
-      es.GetValueSetting().SetStringValue(ResourceStringTable.GetString(-386578658));
+      es.GetModeSetting().SetStringValue(ResourceStringTable.GetString(-386578658));
     }
   }
 

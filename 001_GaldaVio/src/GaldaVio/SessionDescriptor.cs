@@ -15,12 +15,12 @@ internal sealed class SessionDescriptor
         this.page = page;
     }
 
-    internal GuidPairKey Identity()
+    internal GuidPairKey GetKey()
     {
         return key;
     }
 
-    internal string Description()
+    internal string GetPage()
     {
         return page;
     }

@@ -29,13 +29,13 @@ internal static class SheetConverter
         return values;
     }
 
-    internal static IDictionary<string, object> loadSceneObjectProperties(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController)
+    internal static IDictionary<string, object> LoadGlobalProperties(ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController)
     {
         IEsfAPropertyObject stored = (IEsfAPropertyObject)((ISeltetecALogProjectObjStore)projectController).SeltetecObjStoreLoad((uint)OBJ_STORE_INFO._OBJ_STORE_INFO_PROPERTIES, GlobalPropertiesId, 0);
         return stored == null ? null : stored.EsfGetProperties();
     }
 
-    internal static void storeSceneObjectProperties(object owner, ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, IDictionary<string, object> properties)
+    internal static void SaveGlobalProperties(object owner, ESFCPROJECTOBJECTSLib.IEsfALogProjectCtlr projectController, IDictionary<string, object> properties)
     {
         IEsfAPropertyObject stored = new EsfCPropertyObject();
         stored.EsfSetProperties(properties);

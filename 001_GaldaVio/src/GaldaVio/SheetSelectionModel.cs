@@ -20,42 +20,42 @@ internal sealed class SheetSelectionModel : ControlBase
         SetKind(ResourceStringTable.GetString(-386589361));
 
         SetHeaderLabel(new ThemeOptions(ResourceStringTable.GetString(-386578625)));
-        AddItem(GetFirstLabel());
+        AddItem(GetHeaderLabel());
 
         SetStatusLabel(new ThemeOptions(ResourceStringTable.GetString(-386568934)));
-        AddItem(GetSecondLabel());
+        AddItem(GetStatusLabel());
 
         SetFooterLabel(new ThemeOptions(ResourceStringTable.GetString(-386568713)));
-        AddItem(GetThirdLabel());
+        AddItem(GetFooterLabel());
 
         SetHelpLabel(new ThemeOptions(ResourceStringTable.GetString(-386568947)));
-        AddItem(GetFourthLabel());
+        AddItem(GetHelpLabel());
 
-        SetValueSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
-        AddItem(GetValueSetting());
+        SetModeSetting(new DataField(ResourceStringTable.GetString(-386578453), new StringValue(string.Empty)));
+        AddItem(GetModeSetting());
     }
 
-    internal DataField GetValueSetting()
+    internal DataField GetModeSetting()
     {
         return modeSetting;
     }
 
-    internal void SetValueSetting(DataField value)
+    internal void SetModeSetting(DataField value)
     {
         modeSetting = value;
     }
 
-    internal string GetValueText()
+    internal string GetModeText()
     {
-        return GetValueSetting().GetStringValue();
+        return GetModeSetting().GetStringValue();
     }
 
-    internal void SetValueText(string value)
+    internal void SetModeText(string value)
     {
-        GetValueSetting().SetStringValue(value);
+        GetModeSetting().SetStringValue(value);
     }
 
-    internal ThemeOptions GetFirstLabel()
+    internal ThemeOptions GetHeaderLabel()
     {
         return headerLabel;
     }
@@ -65,7 +65,7 @@ internal sealed class SheetSelectionModel : ControlBase
         headerLabel = value;
     }
 
-    internal ThemeOptions GetSecondLabel()
+    internal ThemeOptions GetStatusLabel()
     {
         return statusLabel;
     }
@@ -75,7 +75,7 @@ internal sealed class SheetSelectionModel : ControlBase
         statusLabel = value;
     }
 
-    internal ThemeOptions GetThirdLabel()
+    internal ThemeOptions GetFooterLabel()
     {
         return footerLabel;
     }
@@ -85,7 +85,7 @@ internal sealed class SheetSelectionModel : ControlBase
         footerLabel = value;
     }
 
-    internal ThemeOptions GetFourthLabel()
+    internal ThemeOptions GetHelpLabel()
     {
         return helpLabel;
     }
@@ -186,7 +186,7 @@ internal sealed class SheetSelectionModel : ControlBase
         return rv;
     }
 
-    internal void SendRefresh()
+    internal void SendClear()
     {
         SendChoice(22, null);
     }
@@ -252,22 +252,22 @@ internal sealed class SheetSelectionModel : ControlBase
 
         if (!rv.ContainsKey(ResourceStringTable.GetString(-386578453)))
         {
-            rv.Add(ResourceStringTable.GetString(-386578453), GetValueText());
+            rv.Add(ResourceStringTable.GetString(-386578453), GetModeText());
         }
 
         if (rv[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386578658))
         {
-            GetFirstLabel().SetCaptionValue(ResourceStringTable.GetString(-386574088));
-            GetSecondLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
-            GetThirdLabel().SetCaptionValue(GetFirstLabel().GetCaptionValue());
-            GetFourthLabel().SetCaptionValue(GetSecondLabel().GetCaptionValue());
+            GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386574088));
+            GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+            GetFooterLabel().SetCaptionValue(GetHeaderLabel().GetCaptionValue());
+            GetHelpLabel().SetCaptionValue(GetStatusLabel().GetCaptionValue());
         }
         else if (rv[ResourceStringTable.GetString(-386578453)].ToString() == ResourceStringTable.GetString(-386569113))
         {
-            GetFirstLabel().SetCaptionValue(ResourceStringTable.GetString(-386594309));
-            GetSecondLabel().SetCaptionValue(ResourceStringTable.GetString(-386589164));
-            GetThirdLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
-            GetFourthLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
+            GetHeaderLabel().SetCaptionValue(ResourceStringTable.GetString(-386594309));
+            GetStatusLabel().SetCaptionValue(ResourceStringTable.GetString(-386589164));
+            GetFooterLabel().SetCaptionValue(ResourceStringTable.GetString(-386588954));
+            GetHelpLabel().SetCaptionValue(ResourceStringTable.GetString(-386566802));
         }
 
         return rv;

@@ -140,7 +140,7 @@ internal sealed class SizeScaler : IDeviceCommandSink
         }
         if (element is DateValueBinding)
         {
-            ScaleView((element as DateValueBinding).ClientNode());
+            ScaleView((element as DateValueBinding).GetClientNode());
         }
         if (element is ClockControl)
         {
@@ -149,7 +149,7 @@ internal sealed class SizeScaler : IDeviceCommandSink
         if (element is FormSectionBase)
         {
             ScaleView((element as FormSectionBase).GetDetailsGroup());
-            ScaleView((element as FormSectionBase).GetOptionsGroup());
+            ScaleView((element as FormSectionBase).GetValueGroup());
         }
         if (element is ControlPanelModel)
         {

@@ -435,9 +435,9 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
             {
                 foreach (SessionDescriptor descriptor in descriptors)
                 {
-                    if (descriptor.Identity().IsSamePair(e.GetEntry().GetKey()))
+                    if (descriptor.GetKey().IsSamePair(e.GetEntry().GetKey()))
                     {
-                        string target = descriptor.Description();
+                        string target = descriptor.GetPage();
                         if (target != null)
                         {
                             history.Push(currentEntry.pageName);
@@ -500,7 +500,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
                     hidden = null;
                     foreach (SessionDescriptor descriptor in descriptors)
                     {
-                        if (descriptor.Identity().IsSamePair(permission.Key))
+                        if (descriptor.GetKey().IsSamePair(permission.Key))
                         {
                             if (permission.Value)
                             {
