@@ -32,7 +32,7 @@ public class ComponentTests
         Assert.Equal("Aktualisieren", german.Proxy.GetCatalog().GetString("Refresh"));
         Assert.Equal("30 Minuten", german.Proxy.GetCatalog().GetString("{0} minutes", 30));
         Assert.Equal(3, german.Proxy.GetRetries());
-        Assert.Equal(3600, german.Proxy.GetVersion());
+        Assert.Equal(3600, german.Proxy.GetThrottleSeconds());
 
         DomPage french = new DomPage("fr-FR");
         Assert.Equal("en", french.Proxy.GetCatalog().CultureInfo.Name);

@@ -30,7 +30,7 @@ internal sealed class DomPage
         IStringResolver resolver = new ServiceStringResolver("http://localhost/strings/main", "strings");
         context.SetRecordSets(new Dictionary<string, IRecordProperties> { { "main", new ItemLoader("main", "http://localhost/strings/main", WebRoot, resolver) } });
         Proxy = new ContextFactory().CreateView(context);
-        Proxy.SetTags(languages);
+        Proxy.SetUserLanguages(languages);
         Document.SetSettings(Proxy);
         Document.Initialize();
         Document.LoadAttributes();

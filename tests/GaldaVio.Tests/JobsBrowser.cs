@@ -43,7 +43,7 @@ internal sealed class JobsBrowser
         session = new HttpSessionStateContainer("J" + Interlocked.Increment(ref sessions), items, new HttpStaticObjectsCollection(), 20, true,
             HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
         Call();
-        foreach (KeyValuePair<string, object> entry in SessionManager.BuildRequestContext(Context(), session.SessionID))
+        foreach (KeyValuePair<string, object> entry in SessionManager.StartSession(Context(), session.SessionID))
         {
             items[entry.Key] = entry.Value;
         }
@@ -56,7 +56,7 @@ internal sealed class JobsBrowser
 
     internal ClientSession Sub
     {
-        get { return ((RequestTracker)items["RequestTracker"]).Requests()[1u]; }
+        get { return ((RequestTracker)items["RequestTracker"]).ClientSessions()[1u]; }
     }
 
     internal VisServer Call()

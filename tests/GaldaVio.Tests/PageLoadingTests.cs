@@ -39,7 +39,7 @@ public class PageLoadingTests
         context.GetConfiguration().Start();
         RenderOptions screen = new RenderOptions();
         screen.ApplyValues(new Dictionary<string, string> { { "width", width.ToString() }, { "height", height.ToString() } });
-        TileCache cache = new TileCache(basePath, screen, context.GetConfiguration().GetGate("Demo House"));
+        TileCache cache = new TileCache(basePath, screen, context.GetConfiguration().GetProjectLock("Demo House"));
         cache.SetSettings(new ContextFactory().CreateView(context));
         cache.ShowPage("start", 0, width, height);
         return cache;

@@ -276,7 +276,7 @@ public class SceneScheduleTests
     [Fact]
     public void APageReadWhileAnotherHolderHasTheProjectLockIsRefused()
     {
-        ILifecycleGate holder = JobsBrowser.Context().GetConfiguration().GetGate("Demo House");
+        ILifecycleGate holder = JobsBrowser.Context().GetConfiguration().GetProjectLock("Demo House");
         ServerResponse page;
         Assert.True(holder.IsReady());
         try

@@ -67,7 +67,7 @@ public class WebServiceTests
                     key.SetValue("InstallDir", Path.GetFullPath(Path.Combine(DomPage.WebRoot, "..", "..", "..", "..", "..", "install")));
                 }
                 KeepAppConfig();
-                context = (ISessionContext)SessionManager.CreateSession(DomPage.WebRoot + Path.DirectorySeparatorChar)["VisServerGlobalObject"];
+                context = (ISessionContext)SessionManager.StartApplication(DomPage.WebRoot + Path.DirectorySeparatorChar)["VisServerGlobalObject"];
                 KeepAppConfig();
             }
             return context;
@@ -85,7 +85,7 @@ public class WebServiceTests
             session = new HttpSessionStateContainer("S" + Interlocked.Increment(ref sessions), items,
                 new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
             Call();
-            foreach (KeyValuePair<string, object> entry in SessionManager.BuildRequestContext(Start(), session.SessionID))
+            foreach (KeyValuePair<string, object> entry in SessionManager.StartSession(Start(), session.SessionID))
             {
                 items[entry.Key] = entry.Value;
             }
@@ -98,7 +98,7 @@ public class WebServiceTests
 
         internal ClientSession Sub
         {
-            get { return Tracker.Requests()[1u]; }
+            get { return Tracker.ClientSessions()[1u]; }
         }
 
         internal VisServer Call()
@@ -200,7 +200,7 @@ public class WebServiceTests
         Assert.Equal("switchLevel", Element(page, "light")["type"]);
         Assert.Contains(page.DomOps, op => op.Name == "setDocument");
         Assert.Equal("800x600_start", browser.Sub.GetPages().GetCurrentEntry().GetPageKey());
-        Assert.Equal("1024", browser.Sub.GetDisplayOptions().Screen().GetWidth().ToString());
+        Assert.Equal("1024", browser.Sub.GetClientInfo().Screen().GetWidth().ToString());
     }
 
     // the light's state as the switch shows it: the caption of its theme ("On"/"Off"), if the operations change it
@@ -274,7 +274,7 @@ public class WebServiceTests
         Assert.True(browser.Abandoned);
         Assert.Same(ClientSession.ClosedState, browser.Sub.GetState());
         Assert.Empty(browser.Sub.GetClients());
-        Assert.DoesNotContain(browser.Tracker.SecondKey(), new SqliteDataAccess(ConnectionFactory.GetConnection()).ListNames());
+        Assert.DoesNotContain(browser.Tracker.SessionId(), new SqliteDataAccess(ConnectionFactory.GetConnection()).ListNames());
     }
 
     [Fact]

@@ -726,7 +726,7 @@ internal sealed class AlarmSheetControl : DeviceSettings, IProjectController
             {
                 targeted = true;
             }
-            else if (!BindingRegistry.IsEnabled(secondaryId) && this.HasProjectItem(args.GetItemEntry().GetKey().GetSecondId(), primaryId))
+            else if (!BindingRegistry.HasRegistrations(secondaryId) && this.HasProjectItem(args.GetItemEntry().GetKey().GetSecondId(), primaryId))
             {
                 targeted = true;
             }

@@ -3,9 +3,9 @@
 /// </summary>
 internal static class ClientOps
 {
-    internal static readonly string KickOffOperation = ResourceStringTable.GetString(-386500822);
-    internal static readonly string SessionDataRequest = ResourceStringTable.GetString(-386500823);
-    internal static readonly string ServiceSessionDataRequest = ResourceStringTable.GetString(-386500824);
-    internal static readonly string WebServiceSessionDataRequest = ResourceStringTable.GetString(-386500825);
+    internal static readonly string KickOff = ResourceStringTable.GetString(-386500822);
+    internal static readonly string ServerInfoMessage = ResourceStringTable.GetString(-386500823);
+    internal static readonly string ServerWarningMessage = ResourceStringTable.GetString(-386500824);
+    internal static readonly string ServerMessage = ResourceStringTable.GetString(-386500825);
     internal static readonly string UpdateControls = ResourceStringTable.GetString(-386500826);
 }

@@ -252,7 +252,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
         if (currentKey != null)
         {
             TimedValueItem item = new TimedValueItem(DateTime.Now, currentKey.GetFirstId(), currentKey.GetSecondId(), new DoubleValue(1d));
-            RaiseInvalidated(this, new EntryEventArgs(item));
+            RaiseValueWritten(this, new EntryEventArgs(item));
         }
     }
 
@@ -266,7 +266,7 @@ internal sealed class ClientSubscriptionSession : ControlBase
             Guid secondId = new Guid(itemValue as string);
             DoubleValue value = new DoubleValue(Convert.ToDouble(numberValue));
             TimedValueItem item = new TimedValueItem(DateTime.Now, firstId, secondId, value);
-            RaiseInvalidated(this, new EntryEventArgs(item));
+            RaiseValueWritten(this, new EntryEventArgs(item));
         }
     }
 
@@ -370,14 +370,14 @@ internal sealed class ClientSubscriptionSession : ControlBase
         }
     }
 
-    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> e)
+    public override void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> e)
     {
         NodeContext2 node = BuildNode();
         if (node != null)
         {
             RegisterEntries(node.GetAttributes(), e);
         }
-        base.SetProjectLinks(e);
+        base.CollectSubscriptions(e);
     }
 
     private void RegisterEntries(IDictionary<string, object> attributes, IDictionary<Guid, HashSet<GuidPairKey>> subscriptions)

@@ -52,12 +52,12 @@ internal sealed class ClockControl : ElementNode, IProjectController
 
     internal bool IsUnknown()
     {
-        return subscriptionManager.IsDirty();
+        return subscriptionManager.IsUnknown();
     }
 
     internal void SetUnknown(bool value)
     {
-        subscriptionManager.SetDirty(value);
+        subscriptionManager.SetUnknown(value);
     }
 
     internal override void Initialize()
@@ -173,14 +173,14 @@ internal sealed class ClockControl : ElementNode, IProjectController
         return subscriptionManager.HasProjectItem(projectId, itemName);
     }
 
-    public void SetActiveProjects(HashSet<Guid> projects)
+    public void CollectActiveIds(HashSet<Guid> projects)
     {
-        subscriptionManager.SetActiveProjects(projects);
+        subscriptionManager.CollectActiveIds(projects);
     }
 
-    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        subscriptionManager.SetProjectLinks(links);
+        subscriptionManager.CollectSubscriptions(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)

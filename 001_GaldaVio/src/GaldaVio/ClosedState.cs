@@ -5,9 +5,9 @@
 /// </summary>
 internal sealed class ClosedState : DynamicRequestHandlerBase
 {
-    public override GaldaVio.Dom.Dynamic.ServerResponse InvokeCommand(RequestTracker tracker, ClientSession session, string user, string password)
+    public override GaldaVio.Dom.Dynamic.ServerResponse Login(RequestTracker tracker, ClientSession session, string user, string password)
     {
-        GaldaVio.Dom.Dynamic.ServerResponse response = HandleWithContext(tracker, session, user, password);
+        GaldaVio.Dom.Dynamic.ServerResponse response = HandleLogin(tracker, session, user, password);
         if (session.GetState() == this && session.GetConnection().GetRetries() > 1)
         {
             session.GetConnection().SetRetries(session.GetConnection().GetRetries() - 1);

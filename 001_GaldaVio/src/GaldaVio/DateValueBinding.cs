@@ -55,12 +55,12 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
 
     internal bool IsUnknown()
     {
-        return subscriptionManager.IsDirty();
+        return subscriptionManager.IsUnknown();
     }
 
     internal void SetUnknown(bool suspended)
     {
-        subscriptionManager.SetDirty(suspended);
+        subscriptionManager.SetUnknown(suspended);
     }
 
     internal override void Initialize()
@@ -184,14 +184,14 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
         return subscriptionManager.HasProjectItem(projectId, itemName);
     }
 
-    public void SetActiveProjects(HashSet<Guid> projectIds)
+    public void CollectActiveIds(HashSet<Guid> projectIds)
     {
-        subscriptionManager.SetActiveProjects(projectIds);
+        subscriptionManager.CollectActiveIds(projectIds);
     }
 
-    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        subscriptionManager.SetProjectLinks(links);
+        subscriptionManager.CollectSubscriptions(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string value, string unit)

@@ -31,7 +31,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         AddItem(GetEnabledValue());
         SetLabelValue(new DataField(ResourceStringTable.GetString(-386590835), new StringValue(ResourceStringTable.GetString(-386590810))));
         AddItem(GetLabelValue());
-        subscriptionManager.SetDirty(true);
+        subscriptionManager.SetUnknown(true);
         SetBrightness(0);
         SetPersistent(true);
         SetShared(false);
@@ -200,14 +200,14 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
         return subscriptionManager.HasProjectItem(projectId, itemName);
     }
 
-    public void SetActiveProjects(HashSet<Guid> projectIds)
+    public void CollectActiveIds(HashSet<Guid> projectIds)
     {
-        subscriptionManager.SetActiveProjects(projectIds);
+        subscriptionManager.CollectActiveIds(projectIds);
     }
 
-    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        subscriptionManager.SetProjectLinks(links);
+        subscriptionManager.CollectSubscriptions(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string value, string unit)
@@ -236,7 +236,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
                 {
                     GetStyleGroup().FindItem(ResourceStringTable.GetString(-386574725)).SetDisplayText(text);
                 }
-                subscriptionManager.SetDirty(false);
+                subscriptionManager.SetUnknown(false);
                 Reset();
             }
         }
@@ -249,7 +249,7 @@ internal sealed class DeviceSetupPage : ViewBase, IProjectController
 
     internal override void Reset()
     {
-        if (subscriptionManager.IsDirty() && GetMode() == 0)
+        if (subscriptionManager.IsUnknown() && GetMode() == 0)
         {
             ApplyDefaultsToAll();
             return;

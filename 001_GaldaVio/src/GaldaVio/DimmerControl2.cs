@@ -119,13 +119,13 @@ internal sealed class DimmerControl2 : ModeControl
                 . CreatePanel ( owner , BindingRegistry.GetRootModel ( ) . GetCodeText ( ) , ResourceStringTable.GetString ( -386592411 ) ) ;
         }
 
-    public override void SetProjectLinks ( IDictionary < Guid , HashSet < GuidPairKey > > bindings )
+    public override void CollectSubscriptions ( IDictionary < Guid , HashSet < GuidPairKey > > bindings )
         {
-            useAlternateLevelKey = BindingRegistry . IsEnabled ( ResourceStringTable.GetString ( -386590508 ) ) ;
+            useAlternateLevelKey = BindingRegistry . HasRegistrations ( ResourceStringTable.GetString ( -386590508 ) ) ;
 
-            useAlternateRatioKey = BindingRegistry . IsEnabled ( ResourceStringTable.GetString ( -386590515 ) ) ;
+            useAlternateRatioKey = BindingRegistry . HasRegistrations ( ResourceStringTable.GetString ( -386590515 ) ) ;
 
-            useAlternateModeKey = BindingRegistry . IsEnabled ( ResourceStringTable.GetString ( -386589478 ) ) ;
+            useAlternateModeKey = BindingRegistry . HasRegistrations ( ResourceStringTable.GetString ( -386589478 ) ) ;
 
             AddLinks ( bindings , useAlternateLevelKey , ResourceStringTable.GetString ( -386590508 ) , ResourceStringTable.GetString ( -386592430 ) ) ;
 

@@ -164,9 +164,9 @@ internal sealed class DimmerController : ControlBase
         return owner.GetPolicy().CreatePanel(owner, BindingRegistry.GetRootModel().GetCodeText(), ResourceStringTable.GetString(-386589307));
     }
 
-    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public override void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        base.SetProjectLinks(links);
+        base.CollectSubscriptions(links);
         BindingRegistry.GroupByKey(links, ResourceStringTable.GetString(-386589273));
     }
 

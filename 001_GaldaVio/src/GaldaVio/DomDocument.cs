@@ -256,7 +256,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         }
         GetThemeOptions().GoLive();
         GetTextStyle().GoLive();
-        GetProxyContext().SetExpiryTicks(DateTime.Now.Ticks);
+        GetProxyContext().SetLastActivityTicks(DateTime.Now.Ticks);
         GetProxyContext().SetIsLocked(false);
     }
 
@@ -525,7 +525,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
 
     internal void DispatchClientMessage(string message, IDictionary<string, object> parameters)
     {
-        GetProxyContext().SetExpiryTicks(DateTime.Now.Ticks);
+        GetProxyContext().SetLastActivityTicks(DateTime.Now.Ticks);
         if (message == ResourceStringTable.GetString(-386567512) || message == ResourceStringTable.GetString(-386567486))
         {
             GetProxyContext().SetIsLocked(false);
@@ -757,7 +757,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         {
             if (pair.Value is IProjectController)
             {
-                (pair.Value as IProjectController).SetActiveProjects(ids);
+                (pair.Value as IProjectController).CollectActiveIds(ids);
             }
         }
         return ids;
@@ -770,7 +770,7 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
         {
             if (pair.Value is IProjectController)
             {
-                (pair.Value as IProjectController).SetProjectLinks(subscriptions);
+                (pair.Value as IProjectController).CollectSubscriptions(subscriptions);
             }
         }
         return subscriptions;
@@ -794,9 +794,9 @@ internal sealed class DomDocument : LifecycleNode, IEventSource, ISubscriptionRe
 
     internal void FlushUpdates(bool checkTimeout)
     {
-        if (checkTimeout && GetProxyContext().GetStartTicks() != 0L && !GetProxyContext().GetIsLocked())
+        if (checkTimeout && GetProxyContext().GetInactivityTimeoutTicks() != 0L && !GetProxyContext().GetIsLocked())
         {
-            if (DateTime.Now.Ticks - GetProxyContext().GetExpiryTicks() >= GetProxyContext().GetStartTicks())
+            if (DateTime.Now.Ticks - GetProxyContext().GetLastActivityTicks() >= GetProxyContext().GetInactivityTimeoutTicks())
             {
                 ChoiceSetting choice = new ChoiceSetting();
                 choice.SetSettings(GetProxyContext());

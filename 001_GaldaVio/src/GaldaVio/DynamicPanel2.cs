@@ -99,7 +99,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// </summary>
     internal bool IsUnknown()
     {
-        return subscriptionManager.IsDirty();
+        return subscriptionManager.IsUnknown();
     }
 
     /// <summary>
@@ -107,7 +107,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// </summary>
     internal void SetUnknown(bool value)
     {
-        subscriptionManager.SetDirty(value);
+        subscriptionManager.SetUnknown(value);
     }
 
     internal override void Initialize()
@@ -251,14 +251,14 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         return subscriptionManager.HasProjectItem(projectId, name);
     }
 
-    public void SetActiveProjects(HashSet<Guid> projects)
+    public void CollectActiveIds(HashSet<Guid> projects)
     {
-        subscriptionManager.SetActiveProjects(projects);
+        subscriptionManager.CollectActiveIds(projects);
     }
 
-    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        subscriptionManager.SetProjectLinks(links);
+        subscriptionManager.CollectSubscriptions(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)
@@ -278,7 +278,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
 
     public void SetProperty(string name, object value)
     {
-        subscriptionManager.SetProperty(name, value);
+        subscriptionManager.SendValue(name, value);
     }
 
     /// <summary>

@@ -13,33 +13,33 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	{
 	}
 	private static readonly ILog _logger = LogManager.GetLogger(typeof(DynamicRequestHandlerBase));
-	public virtual void Subscribe(ClientSession requestContext)
+	public virtual void Enter(ClientSession requestContext)
 	{
 	}
-	public virtual void Unsubscribe(ClientSession requestContext)
+	public virtual void Leave(ClientSession requestContext)
 	{
 	}
-	public virtual ServerResponse InvokeCommand(RequestTracker tracker, ClientSession requestContext, string user, string password)
-	{
-		return BeginResponse(requestContext);
-	}
-	public virtual ServerResponse HandleGet(ClientSession requestContext, IDictionary<string, string> requestParameters)
+	public virtual ServerResponse Login(RequestTracker tracker, ClientSession requestContext, string user, string password)
 	{
 		return BeginResponse(requestContext);
 	}
-	public virtual ServerResponse HandlePost(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	public virtual ServerResponse HandleClientInfo(ClientSession requestContext, IDictionary<string, string> requestParameters)
 	{
 		return BeginResponse(requestContext);
 	}
-	public virtual ServerResponse HandlePut(ClientSession requestContext, IDictionary<string, string> requestParameters)
+	public virtual ServerResponse HandleEvent(ClientSession requestContext, IDictionary<string, Object> requestParameters)
 	{
 		return BeginResponse(requestContext);
 	}
-	public virtual ServerResponse HandlePatch(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	public virtual ServerResponse Poll(ClientSession requestContext, IDictionary<string, string> requestParameters)
 	{
 		return BeginResponse(requestContext);
 	}
-	public virtual ServerResponse HandleDelete(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	public virtual ServerResponse Reload(ClientSession requestContext, IDictionary<string, Object> requestParameters)
+	{
+		return BeginResponse(requestContext);
+	}
+	public virtual ServerResponse Logout(ClientSession requestContext, IDictionary<string, Object> requestParameters)
 	{
 		return BeginResponse(requestContext);
 	}
@@ -47,11 +47,11 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	{
 		return CreateResponse(requestContext);
 	}
-	internal IList<ClientDomOperation> BuildPrimaryOps(ClientSession requestContext, string user)
+	internal IList<ClientDomOperation> BuildLoginFailedOps(ClientSession requestContext, string user)
 	{
 		return BuildCloseOps(requestContext, user, true, 1);
 	}
-	internal IList<ClientDomOperation> BuildSecondaryOps(ClientSession requestContext, string user)
+	internal IList<ClientDomOperation> BuildMaxSessionsOps(ClientSession requestContext, string user)
 	{
 		return BuildCloseOps(requestContext, user, true, 2);
 	}
@@ -104,20 +104,20 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		requestContext.SetCurrentRevision(requestContext.GetCurrentRevision() + 1);
 		return domOperations;
 	}
-	internal IList<ClientDomOperation> BuildTimedOps(ClientSession requestContext, string user)
+	internal IList<ClientDomOperation> BuildThrottledOps(ClientSession requestContext, string user)
 	{
 		IList<ClientDomOperation> domOperations = BuildCloseOps(requestContext, user, false, 0);
 		if (_logger.IsInfoEnabled)
 		{
-			_logger.Info("Sending cancel request to the external process for: '" + user + "', n.polls: " + requestContext.GetCurrentRevision() + ", session guid: " + requestContext.GetConnection().GetVersion());
+			_logger.Info("Sending cancel request to the external process for: '" + user + "', n.polls: " + requestContext.GetCurrentRevision() + ", session guid: " + requestContext.GetConnection().GetThrottleSeconds());
 		}
 		IDictionary<string, object> domData = domOperations[0].Data[0];
-		domData["message"] = string.Format(ErrorMessages.GetWaitSeconds(), requestContext.GetConnection().GetVersion());
-		domData.Add("n_polls", requestContext.GetConnection().GetVersion().ToString());
+		domData["message"] = string.Format(ErrorMessages.GetWaitSeconds(), requestContext.GetConnection().GetThrottleSeconds());
+		domData.Add("n_polls", requestContext.GetConnection().GetThrottleSeconds().ToString());
 		requestContext.ChangeState(ClientSession.ErrorState);
 		return domOperations;
 	}
-	internal IList<ClientDomOperation> BuildValueOps(ClientSession requestContext, long waitSeconds)
+	internal IList<ClientDomOperation> BuildWaitOps(ClientSession requestContext, long waitSeconds)
 	{
 		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
 		if (_logger.IsInfoEnabled)
@@ -131,28 +131,28 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 
 		return domOperations;
 	}
-	internal IList<ClientDomOperation> BuildExpiryOps(ClientSession requestContext, string user)
+	internal IList<ClientDomOperation> BuildLoggedInOps(ClientSession requestContext, string user)
 	{
 		if (_logger.IsInfoEnabled)
 		{
 			_logger.Info("Retrieving error from the client request of the external process for: '" + user + "'");
 		}
-		requestContext.SetRetryCount(requestContext.GetConnection().GetRouter().GetRetryCount(user));
+		requestContext.SetSheetId(requestContext.GetConnection().GetRouter().GetSheetId(user));
 		requestContext.GetConnection().SetUserName(user);
-		int timeoutSeconds = requestContext.GetConnection().GetRouter().GetClientWaitDuration(user);
+		int timeoutSeconds = requestContext.GetConnection().GetRouter().GetInactivityTimeoutSeconds(user);
 		ProxyContext connection = requestContext.GetConnection();
 		System.DateTime t = new DateTime(0);
 		t = t.AddSeconds(timeoutSeconds);
-		connection.SetStartTicks(t.Ticks);
+		connection.SetInactivityTimeoutTicks(t.Ticks);
 		IList<ClientDomOperation> domOperations = ClientDomOperation.CreateWithEmptyData("ServerCloseMessage");
 		IDictionary<string, object> domData = domOperations[0].Data[0];
 		domData.Add("closeConnection", true);
-		domData.Add("errorCode", requestContext.GetBaseRevision());
+		domData.Add("errorCode", requestContext.GetKey());
 		requestContext.SetIsDirty(true);
 		requestContext.ChangeState(ClientSession.ReadingState);
 		return domOperations;
 	}
-	internal int StoreRequestResult(RequestTracker tracker, ClientSession requestContext, string user, string password)
+	internal int CheckLogin(RequestTracker tracker, ClientSession requestContext, string user, string password)
 	{
 		int ret = 0;
 		lock (_syncRoot)
@@ -163,7 +163,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 			}
 			SessionManager.EnforceLimit(tracker);
 			AlarmSiteSynchronizer.GetInstance().SynchronizeSites(requestContext.GetConnection());
-			ret = requestContext.GetConnection().GetRouter().GoElementModify(user, password, requestContext.GetConnection());
+			ret = requestContext.GetConnection().GetRouter().CheckLogin(user, password, requestContext.GetConnection());
 			if (_logger.IsDebugEnabled)
 			{
 				_logger.Debug("End modification of the element");
@@ -173,7 +173,7 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal bool IsSessionActive(ClientSession requestContext)
 	{
-		return requestContext.GetConnection().GetRouter().IsRefreshStep(HttpContext.Current.Session.SessionID);
+		return requestContext.GetConnection().GetRouter().IsSessionActive(HttpContext.Current.Session.SessionID);
 	}
 	internal ServerResponse ResetState(ClientSession requestContext)
 	{
@@ -206,9 +206,9 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 		{
 			serverResponse = CreateResponse(requestContext);
 			serverResponse.DomOps = ClientDomOperation.CreateWithEmptyData(ClientOps.UpdateControls);
-			if (requestContext.GetActivePanel() != null)
+			if (requestContext.GetCompletion() != null)
 			{
-				requestContext.GetActivePanel().Complete();
+				requestContext.GetCompletion().Complete();
 			}
 		}
 		else
@@ -311,15 +311,15 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal IList<ClientDomOperation> BuildInfoOps(string message)
 	{
-		return BuildServerMessageOps(message, ClientOps.SessionDataRequest);
+		return BuildServerMessageOps(message, ClientOps.ServerInfoMessage);
 	}
 	internal IList<ClientDomOperation> BuildWarningOps(string message)
 	{
-		return BuildServerMessageOps(message, ClientOps.ServiceSessionDataRequest);
+		return BuildServerMessageOps(message, ClientOps.ServerWarningMessage);
 	}
 	internal IList<ClientDomOperation> BuildMessageOps(string message)
 	{
-		return BuildServerMessageOps(message, ClientOps.WebServiceSessionDataRequest);
+		return BuildServerMessageOps(message, ClientOps.ServerMessage);
 	}
 	private IList<ClientDomOperation> BuildServerMessageOps(string message, string op)
 	{
@@ -331,16 +331,16 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal ClientDomOperation CreateRequestOp(ClientSession requestContext, DomDocument document)
 	{
-		ClientDomOperation domOperation = new ClientDomOperation(ClientOps.KickOffOperation);
+		ClientDomOperation domOperation = new ClientDomOperation(ClientOps.KickOff);
 		Dictionary<string, Object> domData = new Dictionary<string, Object>();
 		domData.Add("isAlive", document.scaleX.ToString());
 		domData.Add("vedActivated", document.scaleY.ToString());
 		domData.Add("onGoingUserLogon", document.scaledWidth.ToString());
 		domData.Add("onGoingAuthentication", document.scaledHeight.ToString());
 		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetUserName());
-		domData.Add("layout", requestContext.GetCurrentFile());
-		domData.Add("sceneObjectClass", requestContext.GetConnection().GetRouter().GetRetryCount(requestContext.GetConnection().GetUserName()));
-		domData.Add("waitControllerStepCounter", requestContext.GetRetryCount());
+		domData.Add("layout", requestContext.GetStartPage());
+		domData.Add("sceneObjectClass", requestContext.GetConnection().GetRouter().GetSheetId(requestContext.GetConnection().GetUserName()));
+		domData.Add("waitControllerStepCounter", requestContext.GetSheetId());
 		string language = "*";
 		try
 		{
@@ -365,11 +365,11 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal ClientDomOperation CreateRequestDataOp(ClientSession requestContext)
 	{
-		ClientDomOperation domOperation = new ClientDomOperation(ClientOps.KickOffOperation);
+		ClientDomOperation domOperation = new ClientDomOperation(ClientOps.KickOff);
 		Dictionary<string, Object> domData = new Dictionary<string, Object>();
 		domData.Add("sceneObjectGuid", requestContext.GetConnection().GetUserName());
-		domData.Add("layout", requestContext.GetCurrentFile());
-		domData.Add("sceneObjectClass", requestContext.GetConnection().GetRouter().GetRetryCount(requestContext.GetConnection().GetUserName()));
+		domData.Add("layout", requestContext.GetStartPage());
+		domData.Add("sceneObjectClass", requestContext.GetConnection().GetRouter().GetSheetId(requestContext.GetConnection().GetUserName()));
 		string language = "*";
 		try
 		{
@@ -392,29 +392,29 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 
 		return domOperation;
 	}
-	internal ServerResponse HandleWithContext(RequestTracker tracker, ClientSession requestContext, string user, string password)
+	internal ServerResponse HandleLogin(RequestTracker tracker, ClientSession requestContext, string user, string password)
 	{
 		return ExecuteSafely(requestContext, (session) =>
 		{
 			IList<ClientDomOperation> domOperations = null;
-			switch (StoreRequestResult(tracker, session, user, password))
+			switch (CheckLogin(tracker, session, user, password))
 			{
 				case 0:
 					LoadSettings(session, user);
-					domOperations = BuildExpiryOps(session, user);
+					domOperations = BuildLoggedInOps(session, user);
 					break;
 				case 1:
 					if (session.GetConnection().GetRetries() == 1)
 					{
-						domOperations = BuildTimedOps(session, user);
+						domOperations = BuildThrottledOps(session, user);
 					}
 					else
 					{
-						domOperations = BuildPrimaryOps(session, user);
+						domOperations = BuildLoginFailedOps(session, user);
 					}
 					break;
 				case 2:
-					domOperations = BuildSecondaryOps(session, user);
+					domOperations = BuildMaxSessionsOps(session, user);
 					break;
 			}
 			return domOperations;
@@ -428,17 +428,17 @@ internal abstract class DynamicRequestHandlerBase : IDynamicResponder
 	}
 	internal void LoadSettings(ClientSession requestContext, String user)
 	{
-		requestContext.SetCurrentFile(requestContext.GetConnection().GetRouter().GetFileName(user));
-		requestContext.SetStartLine(requestContext.GetConnection().GetRouter().GetStartLine(user));
-		requestContext.SetEndLine(requestContext.GetConnection().GetRouter().GetEndLine(user));
-		requestContext.SetIsReady(requestContext.GetConnection().GetRouter().IsReady(user));
-		if (requestContext.GetStartLine() == 0)
+		requestContext.SetStartPage(requestContext.GetConnection().GetRouter().GetFileName(user));
+		requestContext.SetPageWidth(requestContext.GetConnection().GetRouter().GetPageWidth(user));
+		requestContext.SetPageHeight(requestContext.GetConnection().GetRouter().GetPageHeight(user));
+		requestContext.SetSwitchToSuitableSheet(requestContext.GetConnection().GetRouter().IsSwitchToSuitableSheet(user));
+		if (requestContext.GetPageWidth() == 0)
 		{
-			requestContext.SetStartLine(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshTemplateServerSide"]));
+			requestContext.SetPageWidth(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshTemplateServerSide"]));
 		}
-		if (requestContext.GetEndLine() == 0)
+		if (requestContext.GetPageHeight() == 0)
 		{
-			requestContext.SetEndLine(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshRootServerSide"]));
+			requestContext.SetPageHeight(Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MinWaitMillisecondsBeforeRefreshRootServerSide"]));
 		}
 	}
 	internal static string PassThrough(string value)

@@ -18,8 +18,8 @@ internal interface IProjectController
     void AddRegistration(string name, TimedKey key);
     void UpdateDataPoint(GuidPairKey key, string title, string kind, string source);
     void LinkDataPoints(GuidPairKey key, string name, GuidPairKey target);
-    void SetActiveProjects(HashSet<Guid> projects);
-    void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links);
+    void CollectActiveIds(HashSet<Guid> projects);
+    void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links);
     void NotifyItemChanged(object sender, EntryEventArgs args);
     void SaveAll();
 }

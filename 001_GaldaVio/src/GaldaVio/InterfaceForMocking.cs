@@ -6,14 +6,14 @@ using Newtonsoft.Json.Linq;
 
 interface IDynamicResponder
 {
-    void Subscribe(ClientSession session);
-    void Unsubscribe(ClientSession session);
-    GaldaVio.Dom.Dynamic.ServerResponse InvokeCommand(RequestTracker tracker,ClientSession session,string command,string argument);
-    GaldaVio.Dom.Dynamic.ServerResponse HandleGet(ClientSession session,System.Collections.Generic.IDictionary<string,string> parameters);
-    GaldaVio.Dom.Dynamic.ServerResponse HandlePost(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
-    GaldaVio.Dom.Dynamic.ServerResponse HandlePut(ClientSession session,System.Collections.Generic.IDictionary<string,string> parameters);
-    GaldaVio.Dom.Dynamic.ServerResponse HandlePatch(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
-    GaldaVio.Dom.Dynamic.ServerResponse HandleDelete(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
+    void Enter(ClientSession session);
+    void Leave(ClientSession session);
+    GaldaVio.Dom.Dynamic.ServerResponse Login(RequestTracker tracker,ClientSession session,string user,string password);
+    GaldaVio.Dom.Dynamic.ServerResponse HandleClientInfo(ClientSession session,System.Collections.Generic.IDictionary<string,string> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse HandleEvent(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse Poll(ClientSession session,System.Collections.Generic.IDictionary<string,string> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse Reload(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
+    GaldaVio.Dom.Dynamic.ServerResponse Logout(ClientSession session,System.Collections.Generic.IDictionary<string,object> parameters);
 }
 
 interface IConfigurationStore
@@ -31,7 +31,7 @@ interface IConfigurationStore
     IJobStore FindById(System.Guid id);
     void RemoveById(System.Guid id);
     void Configure(GaldaVio.Model.JsonModel.ProcessConfiguration configuration);
-    ILifecycleGate GetGate(string name);
+    ILifecycleGate GetProjectLock(string name);
     System.Collections.Generic.IList<string> GetUserNames();
     string GetUserPassword(string userName);
 }

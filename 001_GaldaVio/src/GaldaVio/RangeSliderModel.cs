@@ -100,7 +100,7 @@ internal sealed class RangeSliderModel : ModeControl
     {
         base.LoadAttributes();
         positionItem.SetDoubleValue(BindingRegistry.GetMinimum());
-        hasExtraBinding = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386592642));
+        hasExtraBinding = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386592642));
     }
 
     internal override ConfigurationPanel CreateConfigurationPanel()
@@ -124,9 +124,9 @@ internal sealed class RangeSliderModel : ModeControl
         SendValue(ResourceStringTable.GetString(-386589559), value);
     }
 
-    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> dependencies)
+    public override void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> dependencies)
     {
-        hasInputBinding = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386589478));
+        hasInputBinding = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386589478));
         AddLinks(dependencies, hasInputBinding, ResourceStringTable.GetString(-386589478), ResourceStringTable.GetString(-386589559));
         AddLinks(dependencies, hasExtraBinding, ResourceStringTable.GetString(-386592642), ResourceStringTable.GetString(-386592632));
     }

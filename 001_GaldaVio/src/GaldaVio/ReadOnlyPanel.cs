@@ -98,7 +98,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
     /// </summary>
     internal bool IsUnknown()
     {
-        return subscriptionManager.IsDirty();
+        return subscriptionManager.IsUnknown();
     }
 
     /// <summary>
@@ -106,7 +106,7 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
     /// </summary>
     internal void SetUnknown(bool value)
     {
-        subscriptionManager.SetDirty(value);
+        subscriptionManager.SetUnknown(value);
     }
 
     internal override void Initialize()
@@ -232,14 +232,14 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
         return subscriptionManager.HasProjectItem(projectId, name);
     }
 
-    public void SetActiveProjects(HashSet<Guid> projects)
+    public void CollectActiveIds(HashSet<Guid> projects)
     {
-        subscriptionManager.SetActiveProjects(projects);
+        subscriptionManager.CollectActiveIds(projects);
     }
 
-    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
-        subscriptionManager.SetProjectLinks(links);
+        subscriptionManager.CollectSubscriptions(links);
     }
 
     public void UpdateDataPoint(GuidPairKey key, string name, string type, string value)

@@ -17,18 +17,18 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     /// The session has logged in: it takes a seat in the session table, its failed logins are forgotten, its
     /// pages run in mode 1 (a control the user has locked reports its changes to the page's inspector).
     /// </summary>
-    public override void Subscribe(ClientSession session)
+    public override void Enter(ClientSession session)
     {
         ProxyContext proxy = session.GetConnection();
         proxy.SetRetries(proxy.GetAppConfiguration().GetRetryAttempts());
         proxy.SetEnabled(true);
-        new SqliteDataAccess(ConnectionFactory.GetConnection()).InsertEntry((int)session.GetBaseRevision(), session.GetTracker().SecondKey());
+        new SqliteDataAccess(ConnectionFactory.GetConnection()).InsertEntry((int)session.GetKey(), session.GetTracker().SessionId());
     }
 
     /// <summary>
     /// The session logs out or ends: it leaves the job stores, drops its pages and frees its seat.
     /// </summary>
-    public override void Unsubscribe(ClientSession session)
+    public override void Leave(ClientSession session)
     {
         IConfigurationStore stations = session.GetConnection().GetConfiguration();
         foreach (KeyValuePair<Guid, int> client in session.GetClients())
@@ -41,17 +41,17 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
         }
         session.GetClients().Clear();
         session.SetPages(null);
-        new SqliteDataAccess(ConnectionFactory.GetConnection()).DeleteByName(session.GetTracker().SecondKey());
+        new SqliteDataAccess(ConnectionFactory.GetConnection()).DeleteByName(session.GetTracker().SessionId());
     }
 
     /// <summary>
     /// Client info: the client's screen decides the size of the user's start page, which is answered whole.
     /// </summary>
-    public override ServerResponse HandleGet(ClientSession session, IDictionary<string, string> parameters)
+    public override ServerResponse HandleClientInfo(ClientSession session, IDictionary<string, string> parameters)
     {
         return ExecuteWithParams(session, parameters, current =>
         {
-            current.GetDisplayOptions().ApplyDictionary(parameters);
+            current.GetClientInfo().ApplyDictionary(parameters);
             ShowStartPage(current);
             return BuildPage(current.GetPages().GetCurrentEntry());
         });
@@ -61,7 +61,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     /// An event of the client goes to the current page; the answer is what the pages changed, with what the
     /// station answered meanwhile.
     /// </summary>
-    public override ServerResponse HandlePost(ClientSession session, IDictionary<string, object> parameters)
+    public override ServerResponse HandleEvent(ClientSession session, IDictionary<string, object> parameters)
     {
         return ExecuteSafely(session, current =>
         {
@@ -82,7 +82,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     /// errors the job stores hold for the session go to them; their changes are the answer (the whole page when
     /// the current page changed).
     /// </summary>
-    public override ServerResponse HandlePut(ClientSession session, IDictionary<string, string> parameters)
+    public override ServerResponse Poll(ClientSession session, IDictionary<string, string> parameters)
     {
         return ExecuteWithParams(session, parameters, current =>
         {
@@ -96,7 +96,7 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     /// Reload: with the reload flag the client reloads the application; else the current page is read again
     /// and answered whole.
     /// </summary>
-    public override ServerResponse HandlePatch(ClientSession session, IDictionary<string, object> parameters)
+    public override ServerResponse Reload(ClientSession session, IDictionary<string, object> parameters)
     {
         if (parameters.ContainsKey(RequestParameters.PARAM_NAME_RELOAD))
         {
@@ -108,12 +108,12 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     /// <summary>
     /// Logout: the session leaves this state and its HTTP session is abandoned.
     /// </summary>
-    public override ServerResponse HandleDelete(ClientSession session, IDictionary<string, object> parameters)
+    public override ServerResponse Logout(ClientSession session, IDictionary<string, object> parameters)
     {
         session.ChangeState(ClientSession.ClosedState);
-        if (session.GetActivePanel() != null)
+        if (session.GetCompletion() != null)
         {
-            session.GetActivePanel().Complete();
+            session.GetCompletion().Complete();
         }
         return ResetState(session);
     }
@@ -127,21 +127,21 @@ internal sealed class ReadingState : DynamicRequestHandlerBase
     {
         ProxyContext proxy = session.GetConnection();
         AppConfiguration configuration = proxy.GetAppConfiguration();
-        RenderOptions screen = session.GetDisplayOptions().Screen();
+        RenderOptions screen = session.GetClientInfo().Screen();
         string projectName = ConfigurationManager.AppSettings[ResourceStringTable.GetString(-386504005)];
-        TileCache pages = new TileCache(configuration.GetProjectDirectory(), screen, proxy.GetConfiguration().GetGate(projectName));
+        TileCache pages = new TileCache(configuration.GetProjectDirectory(), screen, proxy.GetConfiguration().GetProjectLock(projectName));
         pages.SetSettings(proxy);
         pages.AddCreated((sender, e) => Connect(session, (e as ItemChangedEventArgs).GetItem()));
         pages.AddChanged((sender, e) => SendValue(session, e as EntryEventArgs));
         session.SetPages(pages);
-        string startPage = session.GetCurrentFile();
+        string startPage = session.GetStartPage();
         if (string.IsNullOrEmpty(startPage))
         {
             startPage = configuration.GetStartPage();
         }
-        int width = session.GetStartLine();
-        int height = session.GetEndLine();
-        if (session.IsReady() || width == 0 || height == 0)
+        int width = session.GetPageWidth();
+        int height = session.GetPageHeight();
+        if (session.IsSwitchToSuitableSheet() || width == 0 || height == 0)
         {
             width = screen.GetWidth();
             height = screen.GetHeight();

@@ -24,7 +24,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
         AddItem(GetValueField());
         SetUnknown(true);
         subscriptionManager.AttachTo(this);
-        subscriptionManager.AddValueWritten(new System.EventHandler(RaiseInvalidated));
+        subscriptionManager.AddValueWritten(new System.EventHandler(RaiseValueWritten));
         SetKind(ResourceStringTable.GetString(-386594058));
     }
 
@@ -42,9 +42,9 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     internal void SetCurrentValue(double e) => GetValueField().SetDoubleValue(e);
 
-    internal bool IsUnknown() => subscriptionManager.IsDirty();
+    internal bool IsUnknown() => subscriptionManager.IsUnknown();
 
-    internal void SetUnknown(bool e) => subscriptionManager.SetDirty(e);
+    internal void SetUnknown(bool e) => subscriptionManager.SetUnknown(e);
 
     public void AddValueWritten(System.EventHandler e)
     {
@@ -123,11 +123,11 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
 
     public bool HasProjectItem(Guid e, string item) => subscriptionManager.HasProjectItem(e, item);
 
-    public void SetActiveProjects(HashSet<Guid> e) => subscriptionManager.SetActiveProjects(e);
+    public void CollectActiveIds(HashSet<Guid> e) => subscriptionManager.CollectActiveIds(e);
 
-    public virtual void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> e) => subscriptionManager.SetProjectLinks(e);
+    public virtual void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> e) => subscriptionManager.CollectSubscriptions(e);
 
-    internal virtual void RaiseInvalidated(object e, System.EventArgs args)
+    internal virtual void RaiseValueWritten(object e, System.EventArgs args)
     {
         valueWritten(this, args);
     }
@@ -160,7 +160,7 @@ internal abstract class SubscriptionBase : ViewBase, IProjectController
     {
     }
 
-    public void SendValue(string e, object value) => subscriptionManager.SetProperty(e, value);
+    public void SendValue(string e, object value) => subscriptionManager.SendValue(e, value);
 
     internal override bool HandleActivate(bool e)
     {

@@ -60,11 +60,11 @@ internal sealed class SubscriptionManager : IProjectController
         _maximumField = value;
     }
 
-    internal bool IsDirty()
+    internal bool IsUnknown()
     {
         return _unknown;
     }
-    internal void SetDirty(bool value)
+    internal void SetUnknown(bool value)
     {
         _unknown = value;
     }
@@ -187,10 +187,10 @@ internal sealed class SubscriptionManager : IProjectController
 
     public bool HasDefaultRegistrations()
     {
-        return IsEnabled(ResourceStringTable.GetString(-386589478));
+        return HasRegistrations(ResourceStringTable.GetString(-386589478));
     }
 
-    public bool IsEnabled(string name)
+    public bool HasRegistrations(string name)
     {
         bool result = false;
         IList<TimedKey> registrations = GetRegistrations(name);
@@ -285,7 +285,7 @@ internal sealed class SubscriptionManager : IProjectController
         return category;
     }
 
-    public void SetActiveProjects(HashSet<Guid> projects)
+    public void CollectActiveIds(HashSet<Guid> projects)
     {
         foreach (KeyValuePair<string, IList<TimedKey>> pair in RegistrationsByName)
         {
@@ -296,7 +296,7 @@ internal sealed class SubscriptionManager : IProjectController
         }
     }
 
-    public void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> links)
+    public void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> links)
     {
         if (HasDefaultRegistrations())
         {
@@ -376,7 +376,7 @@ internal sealed class SubscriptionManager : IProjectController
     {
     }
 
-    public void SetProperty(string name, object value)
+    public void SendValue(string name, object value)
     {
         IList<TimedKey> registrations = GetRegistrations(name);
         if (registrations != null)

@@ -10,12 +10,12 @@ internal sealed class ThrottledRequestHandler : DynamicRequestHandlerBase
     {
     }
 
-    public override void Subscribe(ClientSession session)
+    public override void Enter(ClientSession session)
     {
-        session.SetLastSaveTicks(DateTime.UtcNow.Ticks);
+        session.SetThrottleStartTicks(DateTime.UtcNow.Ticks);
     }
 
-    public override ServerResponse InvokeCommand(RequestTracker tracker, ClientSession session, string user, string password)
+    public override ServerResponse Login(RequestTracker tracker, ClientSession session, string user, string password)
     {
         return ExecuteSafely(session, current =>
         {
@@ -23,31 +23,31 @@ internal sealed class ThrottledRequestHandler : DynamicRequestHandlerBase
             long remainingWaitSeconds;
             if (IsThrottleElapsed(session, out remainingWaitSeconds))
             {
-                switch (StoreRequestResult(tracker, current, user, password))
+                switch (CheckLogin(tracker, current, user, password))
                 {
                     case 0:
                         LoadSettings(current, user);
-                        response = BuildExpiryOps(current, user);
+                        response = BuildLoggedInOps(current, user);
                         break;
                     case 1:
                         if (current.GetConnection().GetRetries() == 1)
                         {
-                            Subscribe(current);
-                            response = BuildTimedOps(current, user);
+                            Enter(current);
+                            response = BuildThrottledOps(current, user);
                         }
                         else
                         {
-                            response = BuildPrimaryOps(current, user);
+                            response = BuildLoginFailedOps(current, user);
                         }
                         break;
                     case 2:
-                        response = BuildSecondaryOps(current, user);
+                        response = BuildMaxSessionsOps(current, user);
                         break;
                 }
             }
             else
             {
-                response = BuildValueOps(current, remainingWaitSeconds);
+                response = BuildWaitOps(current, remainingWaitSeconds);
             }
             return response;
         });
@@ -55,17 +55,17 @@ internal sealed class ThrottledRequestHandler : DynamicRequestHandlerBase
 
     private bool IsThrottleElapsed(ClientSession session, out long remainingSeconds)
     {
-        long elapsedTicks = DateTime.UtcNow.Ticks - session.GetLastSaveTicks();
+        long elapsedTicks = DateTime.UtcNow.Ticks - session.GetThrottleStartTicks();
         long ticksPerSecond = TimeSpan.TicksPerSecond;
-        if (elapsedTicks >= session.GetConnection().GetVersion() * ticksPerSecond)
+        if (elapsedTicks >= session.GetConnection().GetThrottleSeconds() * ticksPerSecond)
         {
             remainingSeconds = 0;
             return true;
         }
 
-        remainingSeconds = (session.GetConnection().GetVersion() * ticksPerSecond - elapsedTicks) / ticksPerSecond;
+        remainingSeconds = (session.GetConnection().GetThrottleSeconds() * ticksPerSecond - elapsedTicks) / ticksPerSecond;
         return false;
     }
 
-    public override ServerResponse HandleDelete(ClientSession session, IDictionary<string, object> parameters) => ProcessPendingReset(session, parameters);
+    public override ServerResponse Logout(ClientSession session, IDictionary<string, object> parameters) => ProcessPendingReset(session, parameters);
 }

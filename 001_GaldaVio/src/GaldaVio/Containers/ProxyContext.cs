@@ -178,7 +178,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         return _documentLoader;
     }
 
-    public void SetProfile(IDocumentLoader value)
+    public void SetDocumentLoader(IDocumentLoader value)
     {
         _documentLoader = value;
     }
@@ -188,7 +188,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         return _descriptorReader;
     }
 
-    public void SetCatalog(ICatalogLoader value)
+    public void SetDescriptorReader(ICatalogLoader value)
     {
         _descriptorReader = value;
     }
@@ -208,7 +208,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         return _controlFactory;
     }
 
-    public void SetSchedule(ControlFactory value)
+    public void SetControlFactory(ControlFactory value)
     {
         _controlFactory = value;
     }
@@ -223,12 +223,12 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         _resolver = value;
     }
 
-    public string[] GetTags()
+    public string[] GetUserLanguages()
     {
         return _userLanguages;
     }
 
-    public void SetTags(string[] value)
+    public void SetUserLanguages(string[] value)
     {
         _userLanguages = value;
     }
@@ -273,12 +273,12 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         _retries = value;
     }
 
-    internal int GetVersion()
+    internal int GetThrottleSeconds()
     {
         return _throttleSeconds;
     }
 
-    internal void SetVersion(int value)
+    internal void SetThrottleSeconds(int value)
     {
         _throttleSeconds = value;
     }
@@ -298,22 +298,22 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
         _userName = value;
     }
 
-    internal long GetStartTicks()
+    internal long GetInactivityTimeoutTicks()
     {
         return _inactivityTimeoutTicks;
     }
 
-    internal void SetStartTicks(long value)
+    internal void SetInactivityTimeoutTicks(long value)
     {
         _inactivityTimeoutTicks = value;
     }
 
-    internal long GetExpiryTicks()
+    internal long GetLastActivityTicks()
     {
         return _lastActivityTicks;
     }
 
-    internal void SetExpiryTicks(long value)
+    internal void SetLastActivityTicks(long value)
     {
         _lastActivityTicks = value;
     }
@@ -384,7 +384,7 @@ internal sealed class ProxyContext : ISessionContext, IProjectSettings
 
     internal Catalog GetCatalog()
     {
-        string language = ResolveLanguage(ResourceStringTable.GetString(-386573164), GetSupportedLanguages(), GetCatalogLanguages(GetTags()));
+        string language = ResolveLanguage(ResourceStringTable.GetString(-386573164), GetSupportedLanguages(), GetCatalogLanguages(GetUserLanguages()));
         Catalog catalog = null;
 
         if (!GetCatalogs().TryGetValue(language, out catalog))

@@ -40,7 +40,7 @@ internal sealed class RouteTable
     /// Checks a login against the station's users (the client sends the MD5 hash of the password): 0 = the user
     /// may log in, 1 = unknown user or wrong password, 2 = every seat of the session table is taken.
     /// </summary>
-    internal int GoElementModify(string user, string password, ProxyContext proxy)
+    internal int CheckLogin(string user, string password, ProxyContext proxy)
     {
         string stored = proxy.GetConfiguration().GetUserPassword(user);
         if (stored == null || string.Compare(HashHelper.ComputeMd5Hash(stored), password, true) != 0)
@@ -57,7 +57,7 @@ internal sealed class RouteTable
     /// <summary>
     /// The id of the user's sheet (0: none).
     /// </summary>
-    internal int GetRetryCount(string user)
+    internal int GetSheetId(string user)
     {
         AlarmSheetConfig sheet = GetSheet(user);
         return sheet == null ? 0 : sheet.GetId();
@@ -66,7 +66,7 @@ internal sealed class RouteTable
     /// <summary>
     /// Seconds without input after which the user's session goes back to its start page (0: never).
     /// </summary>
-    internal int GetClientWaitDuration(string user)
+    internal int GetInactivityTimeoutSeconds(string user)
     {
         AlarmSheetConfig sheet = GetSheet(user);
         return sheet == null ? 0 : sheet.InactivityTimeoutInSeconds;
@@ -77,13 +77,13 @@ internal sealed class RouteTable
         return GetStartPage(user);
     }
 
-    internal int GetStartLine(string user)
+    internal int GetPageWidth(string user)
     {
         AlarmSheetConfig sheet = GetSheet(user);
         return sheet == null ? 0 : sheet.Width;
     }
 
-    internal int GetEndLine(string user)
+    internal int GetPageHeight(string user)
     {
         AlarmSheetConfig sheet = GetSheet(user);
         return sheet == null ? 0 : sheet.Height;
@@ -92,7 +92,7 @@ internal sealed class RouteTable
     /// <summary>
     /// Whether the user's session switches to the page that suits the device.
     /// </summary>
-    internal bool IsReady(string user)
+    internal bool IsSwitchToSuitableSheet(string user)
     {
         AlarmSheetConfig sheet = GetSheet(user);
         return sheet != null && sheet.SwitchToSuitableSheet;
@@ -101,7 +101,7 @@ internal sealed class RouteTable
     /// <summary>
     /// Whether the ASP.NET session is still in use.
     /// </summary>
-    internal bool IsRefreshStep(string sessionId)
+    internal bool IsSessionActive(string sessionId)
     {
         return !SessionManager.IsSessionExpired(sessionId);
     }

@@ -92,7 +92,7 @@ internal sealed class BrightnessControl : ControlBase
         SendValue(ResourceStringTable.GetString(-386589648), value);
     }
 
-    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> updates)
+    public override void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> updates)
     {
         BindingRegistry.GroupAllByGuid(updates);
     }

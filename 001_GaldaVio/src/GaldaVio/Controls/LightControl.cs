@@ -164,16 +164,16 @@ internal sealed class LightControl : ModeControl
     internal override void LoadAttributes()
     {
         base.LoadAttributes();
-        hueBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386588862));
-        saturationBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386588813));
-        valueBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386588821));
-        redBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386590562));
-        greenBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386590577));
-        blueBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386590558));
-        argbBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386590491));
-        levelBound = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386589478));
-        bool redTarget = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386592490));
-        bool argbTarget = BindingRegistry.IsEnabled(ResourceStringTable.GetString(-386588707));
+        hueBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386588862));
+        saturationBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386588813));
+        valueBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386588821));
+        redBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386590562));
+        greenBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386590577));
+        blueBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386590558));
+        argbBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386590491));
+        levelBound = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386589478));
+        bool redTarget = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386592490));
+        bool argbTarget = BindingRegistry.HasRegistrations(ResourceStringTable.GetString(-386588707));
         if (hueBound && saturationBound && valueBound)
         {
             useHsv = true;
@@ -193,7 +193,7 @@ internal sealed class LightControl : ModeControl
         SetPowerOnState(useHsv);
     }
 
-    public override void SetProjectLinks(IDictionary<Guid, HashSet<GuidPairKey>> updates)
+    public override void CollectSubscriptions(IDictionary<Guid, HashSet<GuidPairKey>> updates)
     {
         AddLinks(updates, hueBound, ResourceStringTable.GetString(-386588862), ResourceStringTable.GetString(-386592512));
         AddLinks(updates, saturationBound, ResourceStringTable.GetString(-386588813), ResourceStringTable.GetString(-386592502));

@@ -48,7 +48,7 @@ internal sealed class ClientSession
         this.connection = connection;
         lastUpdateTicks = DateTime.Now.Ticks;
         state = ClosedState;
-        state.Subscribe(this);
+        state.Enter(this);
     }
 
     internal RequestTracker GetTracker()
@@ -67,9 +67,9 @@ internal sealed class ClientSession
 
     internal void ChangeState(IDynamicResponder value)
     {
-        state.Unsubscribe(this);
+        state.Leave(this);
         state = value;
-        state.Subscribe(this);
+        state.Enter(this);
     }
 
     /// <summary>
@@ -77,10 +77,10 @@ internal sealed class ClientSession
     /// </summary>
     internal void Close()
     {
-        state.Unsubscribe(this);
+        state.Leave(this);
     }
 
-    internal uint GetBaseRevision()
+    internal uint GetKey()
     {
         return key;
     }
@@ -120,52 +120,52 @@ internal sealed class ClientSession
         return pendingUpdates;
     }
 
-    internal string GetCurrentFile()
+    internal string GetStartPage()
     {
         return startPage;
     }
 
-    internal void SetCurrentFile(string value)
+    internal void SetStartPage(string value)
     {
         startPage = value;
     }
 
-    internal int GetStartLine()
+    internal int GetPageWidth()
     {
         return pageWidth;
     }
 
-    internal void SetStartLine(int value)
+    internal void SetPageWidth(int value)
     {
         pageWidth = value;
     }
 
-    internal int GetEndLine()
+    internal int GetPageHeight()
     {
         return pageHeight;
     }
 
-    internal void SetEndLine(int value)
+    internal void SetPageHeight(int value)
     {
         pageHeight = value;
     }
 
-    internal bool IsReady()
+    internal bool IsSwitchToSuitableSheet()
     {
         return switchToSuitableSheet;
     }
 
-    internal void SetIsReady(bool value)
+    internal void SetSwitchToSuitableSheet(bool value)
     {
         switchToSuitableSheet = value;
     }
 
-    internal int GetRetryCount()
+    internal int GetSheetId()
     {
         return sheetId;
     }
 
-    internal void SetRetryCount(int value)
+    internal void SetSheetId(int value)
     {
         sheetId = value;
     }
@@ -175,12 +175,12 @@ internal sealed class ClientSession
         isDirty = value;
     }
 
-    internal long GetLastSaveTicks()
+    internal long GetThrottleStartTicks()
     {
         return throttleStartTicks;
     }
 
-    internal void SetLastSaveTicks(long value)
+    internal void SetThrottleStartTicks(long value)
     {
         throttleStartTicks = value;
     }
@@ -190,12 +190,12 @@ internal sealed class ClientSession
         return lastUpdateTicks;
     }
 
-    internal RequestTracker.IRequestCallback GetActivePanel()
+    internal RequestTracker.IRequestCallback GetCompletion()
     {
         return completion;
     }
 
-    internal void SetActivePanel(RequestTracker.IRequestCallback value)
+    internal void SetCompletion(RequestTracker.IRequestCallback value)
     {
         completion = value;
     }
@@ -203,7 +203,7 @@ internal sealed class ClientSession
     /// <summary>
     /// The client's info (address, port, user, name and screen) as the client reports it.
     /// </summary>
-    internal ConnectionSettings GetDisplayOptions()
+    internal ConnectionSettings GetClientInfo()
     {
         return clientInfo;
     }

@@ -9,15 +9,15 @@ internal sealed class ContextFactory : IContextFactory
     {
         ProxyContext proxy = new ProxyContext();
         proxy.SetTarget(context);
-        proxy.SetProfile(new SchemaConfigLoader(proxy));
-        proxy.SetSchedule(new ControlFactory(proxy));
-        proxy.SetCatalog(new ConfigLoader(proxy));
+        proxy.SetDocumentLoader(new SchemaConfigLoader(proxy));
+        proxy.SetControlFactory(new ControlFactory(proxy));
+        proxy.SetDescriptorReader(new ConfigLoader(proxy));
         IRecordProperties policy = context.GetRecordSets().Values.First();
         proxy.SetPolicy(policy);
         proxy.SetResolver(policy.GetTranslator());
         proxy.SetFilter(new FilterSet(new ResourceResolver(policy.GetTranslator())));
         proxy.SetRetries(context.GetAppConfiguration().GetRetryAttempts());
-        proxy.SetVersion(context.GetAppConfiguration().GetExpiryMinutes() * 60);
+        proxy.SetThrottleSeconds(context.GetAppConfiguration().GetExpiryMinutes() * 60);
         return proxy;
     }
 }

@@ -161,7 +161,7 @@ internal sealed class ProcessManager : IConfigurationStore
     /// <summary>
     /// The lock of the station's vis project of that name, or null.
     /// </summary>
-    public ILifecycleGate GetGate(string name)
+    public ILifecycleGate GetProjectLock(string name)
     {
         return station.FindDomainByName(name);
     }

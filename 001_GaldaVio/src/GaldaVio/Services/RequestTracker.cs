@@ -28,12 +28,12 @@ internal sealed class RequestTracker
         this.context = context;
     }
 
-    internal string FirstKey()
+    internal string RemoteAddress()
     {
         return remoteAddress;
     }
 
-    internal string SecondKey()
+    internal string SessionId()
     {
         return sessionId;
     }
@@ -43,7 +43,7 @@ internal sealed class RequestTracker
         return context;
     }
 
-    internal IDictionary<uint, ClientSession> Requests()
+    internal IDictionary<uint, ClientSession> ClientSessions()
     {
         return clientSessions;
     }

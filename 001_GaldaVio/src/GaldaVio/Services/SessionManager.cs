@@ -22,7 +22,7 @@ internal sealed class SessionManager
     {
     }
 
-    internal static Dictionary<string, object> CreateSession(string currentPath)
+    internal static Dictionary<string, object> StartApplication(string currentPath)
     {
         if (Log.IsInfoEnabled)
         {
@@ -297,7 +297,7 @@ internal sealed class SessionManager
         }
     }
 
-    internal static Dictionary<string, object> BuildRequestContext(ISessionContext context, string sessionId)
+    internal static Dictionary<string, object> StartSession(ISessionContext context, string sessionId)
     {
         if (Log.IsInfoEnabled)
         {
@@ -355,7 +355,7 @@ internal sealed class SessionManager
     {
         lock (SyncRoot)
         {
-            RequestTracker existing = Sessions.Find(s => s != null && s.SecondKey() == session.SecondKey());
+            RequestTracker existing = Sessions.Find(s => s != null && s.SessionId() == session.SessionId());
             if (existing != null)
             {
                 Sessions.Remove(existing);
@@ -363,7 +363,7 @@ internal sealed class SessionManager
             Sessions.Add(session);
             if (Log.IsDebugEnabled)
             {
-                Log.Debug(ResourceStringTable.GetString(-386577272) + session.SecondKey() + ResourceStringTable.GetString(-386577211) + Sessions.Count());
+                Log.Debug(ResourceStringTable.GetString(-386577272) + session.SessionId() + ResourceStringTable.GetString(-386577211) + Sessions.Count());
             }
         }
     }
@@ -390,20 +390,20 @@ internal sealed class SessionManager
                     Log.Debug(ResourceStringTable.GetString(-386577170) + removed.ToString() + ResourceStringTable.GetString(-386577374) + Sessions.Count());
                     return;
                 }
-                Log.Debug(ResourceStringTable.GetString(-386573009) + session.SecondKey() + ResourceStringTable.GetString(-386577341) + removed.ToString() + ResourceStringTable.GetString(-386577292) + Sessions.Count());
+                Log.Debug(ResourceStringTable.GetString(-386573009) + session.SessionId() + ResourceStringTable.GetString(-386577341) + removed.ToString() + ResourceStringTable.GetString(-386577292) + Sessions.Count());
             }
         }
     }
 
-    internal static ServerResponse DispatchRequest(RequestTracker session, string userName, string password)
+    internal static ServerResponse Login(RequestTracker session, string userName, string password)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386574921));
         }
         ClientSession clientSession = GetClientSession(session, 0u);
-        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return clientSession.GetState().InvokeCommand(session, clientSession, userName, password);
+        clientSession.GetConnection().SetUserLanguages(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().Login(session, clientSession, userName, password);
     }
 
     internal static bool IsSessionExpired(string key)
@@ -411,10 +411,10 @@ internal sealed class SessionManager
         bool expired = true;
         lock (SyncRoot)
         {
-            RequestTracker session = Sessions.Find(s => s != null && s.SecondKey() == key);
+            RequestTracker session = Sessions.Find(s => s != null && s.SessionId() == key);
             if (session != null)
             {
-                if (DateTime.Now.Ticks - session.Requests()[1u].GetLastUpdateTicks() <= 50000000L)
+                if (DateTime.Now.Ticks - session.ClientSessions()[1u].GetLastUpdateTicks() <= 50000000L)
                 {
                     expired = false;
                 }
@@ -429,7 +429,7 @@ internal sealed class SessionManager
         int? limit = GetSessionLimit(session);
         while (dataAccess.CountRecords() > 49 || (limit.HasValue && dataAccess.CountRecords() > limit.Value - 1))
         {
-            if (!RemoveStaleSession(session.SecondKey(), dataAccess))
+            if (!RemoveStaleSession(session.SessionId(), dataAccess))
             {
                 return;
             }
@@ -459,7 +459,7 @@ internal sealed class SessionManager
                 if (names[i] != currentKey)
                 {
                     string name = names[i];
-                    RequestTracker session = Sessions.Find(s => s != null && s.SecondKey() == name);
+                    RequestTracker session = Sessions.Find(s => s != null && s.SessionId() == name);
                     if (session != null)
                     {
                         oldest = SelectOlder(oldest, session);
@@ -478,9 +478,9 @@ internal sealed class SessionManager
             {
                 if (Log.IsDebugEnabled)
                 {
-                    Log.Debug(ResourceStringTable.GetString(-386577309) + oldest.SecondKey() + ResourceStringTable.GetString(-386576934));
+                    Log.Debug(ResourceStringTable.GetString(-386577309) + oldest.SessionId() + ResourceStringTable.GetString(-386576934));
                 }
-                removed = dataAccess.DeleteByName(oldest.SecondKey());
+                removed = dataAccess.DeleteByName(oldest.SessionId());
                 if (oldest.Completion() != null)
                 {
                     oldest.Completion().Complete();
@@ -497,14 +497,14 @@ internal sealed class SessionManager
     private static RequestTracker SelectOlder(RequestTracker current, RequestTracker candidate)
     {
         long now = DateTime.Now.Ticks;
-        long lastUpdate = candidate.Requests()[1u].GetLastUpdateTicks();
+        long lastUpdate = candidate.ClientSessions()[1u].GetLastUpdateTicks();
         if (now - lastUpdate > 50000000L)
         {
             if (current == null)
             {
                 current = candidate;
             }
-            else if (current.Requests()[1u].GetLastUpdateTicks() > lastUpdate)
+            else if (current.ClientSessions()[1u].GetLastUpdateTicks() > lastUpdate)
             {
                 current = candidate;
             }
@@ -512,59 +512,59 @@ internal sealed class SessionManager
         return current;
     }
 
-    internal static ServerResponse InvokeStringArgs(RequestTracker session, string subSessionId, IDictionary<string, string> queryParams)
+    internal static ServerResponse HandleClientInfo(RequestTracker session, string subSessionId, IDictionary<string, string> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386577104));
         }
         ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
-        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return clientSession.GetState().HandleGet(clientSession, queryParams);
+        clientSession.GetConnection().SetUserLanguages(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().HandleClientInfo(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeObjectArgs(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
+    internal static ServerResponse HandleEvent(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386577113));
         }
         ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
-        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return clientSession.GetState().HandlePost(clientSession, queryParams);
+        clientSession.GetConnection().SetUserLanguages(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().HandleEvent(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeStringArgsQuiet(RequestTracker session, string subSessionId, IDictionary<string, string> queryParams)
+    internal static ServerResponse Poll(RequestTracker session, string subSessionId, IDictionary<string, string> queryParams)
     {
         ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
-        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return clientSession.GetState().HandlePut(clientSession, queryParams);
+        clientSession.GetConnection().SetUserLanguages(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().Poll(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeObjectArgsLogged(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
+    internal static ServerResponse Reload(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386577063));
         }
         ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
-        clientSession.GetConnection().SetTags(HttpContext.Current.Request.UserLanguages);
-        return clientSession.GetState().HandlePatch(clientSession, queryParams);
+        clientSession.GetConnection().SetUserLanguages(HttpContext.Current.Request.UserLanguages);
+        return clientSession.GetState().Reload(clientSession, queryParams);
     }
 
-    internal static ServerResponse InvokeWithContext(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
+    internal static ServerResponse Logout(RequestTracker session, string subSessionId, IDictionary<string, object> queryParams)
     {
         if (Log.IsDebugEnabled)
         {
             Log.Debug(ResourceStringTable.GetString(-386574790));
         }
         ClientSession clientSession = GetClientSession(session, Convert.ToUInt32(subSessionId));
-        clientSession.SetActivePanel(session.Completion());
-        return clientSession.GetState().HandleDelete(clientSession, queryParams);
+        clientSession.SetCompletion(session.Completion());
+        return clientSession.GetState().Logout(clientSession, queryParams);
     }
 
     internal static ClientSession GetClientSession(RequestTracker session, uint subSessionId)
     {
-        return session.Requests()[1u];
+        return session.ClientSessions()[1u];
     }
 }

@@ -69,7 +69,7 @@ namespace GaldaVio.App
             long startTicks = DateTime.Now.Ticks;
             long endTicks;
             DateTime duration;
-            foreach (KeyValuePair<string, object> entry in SessionManager.CreateSession(HttpRuntime.AppDomainAppPath))
+            foreach (KeyValuePair<string, object> entry in SessionManager.StartApplication(HttpRuntime.AppDomainAppPath))
             {
                 Application.Add(entry.Key, entry.Value);
             }
@@ -89,7 +89,7 @@ namespace GaldaVio.App
                 log.Debug(ResourceStringTable.GetString(-386572853) + Session.SessionID + ResourceStringTable.GetString(-386572831) + Session.IsNewSession.ToString()
                     + ResourceStringTable.GetString(-386573034) + Session.IsReadOnly.ToString());
             }
-            foreach (KeyValuePair<string, object> entry in SessionManager.BuildRequestContext(Application[ResourceStringTable.GetString(-386573049)] as ISessionContext, Session.SessionID))
+            foreach (KeyValuePair<string, object> entry in SessionManager.StartSession(Application[ResourceStringTable.GetString(-386573049)] as ISessionContext, Session.SessionID))
             {
                 Session.Add(entry.Key, entry.Value);
             }

@@ -35,23 +35,23 @@ namespace GaldaVio.Status
                     {
                         IDictionary<uint, List<string>> devConnInfos = new Dictionary<uint, List<string>>();
 
-                        foreach (KeyValuePair<uint, ClientSession> cr in requestTracker.Requests())
+                        foreach (KeyValuePair<uint, ClientSession> cr in requestTracker.ClientSessions())
                         {
                             ClientSession clientSession = cr.Value;
                             connectionInfo = new List<string>();
-                            connectionInfo.Add(requestTracker.FirstKey());
-                            connectionInfo.Add(clientSession.GetBaseRevision().ToString());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().Address());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().Port());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().UserName());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().Name());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().Screen().GetWidth().ToString());
-                            connectionInfo.Add(clientSession.GetDisplayOptions().Screen().GetHeight().ToString());
+                            connectionInfo.Add(requestTracker.RemoteAddress());
+                            connectionInfo.Add(clientSession.GetKey().ToString());
+                            connectionInfo.Add(clientSession.GetClientInfo().Address());
+                            connectionInfo.Add(clientSession.GetClientInfo().Port());
+                            connectionInfo.Add(clientSession.GetClientInfo().UserName());
+                            connectionInfo.Add(clientSession.GetClientInfo().Name());
+                            connectionInfo.Add(clientSession.GetClientInfo().Screen().GetWidth().ToString());
+                            connectionInfo.Add(clientSession.GetClientInfo().Screen().GetHeight().ToString());
 
-                            devConnInfos.Add(clientSession.GetBaseRevision(), connectionInfo);
+                            devConnInfos.Add(clientSession.GetKey(), connectionInfo);
                         }
 
-                        connInfoTable[requestTracker.SecondKey()] = devConnInfos;
+                        connInfoTable[requestTracker.SessionId()] = devConnInfos;
                     }
                 }
 

@@ -27,7 +27,7 @@ namespace GaldaVio.App
                 return null;
             }
             tracker.SetCompletion(new SessionAbandoner(Session));
-            return SessionManager.DispatchRequest(tracker, username, hashedPw);
+            return SessionManager.Login(tracker, username, hashedPw);
         }
 
         [WebMethod(EnableSession = true)]
@@ -40,7 +40,7 @@ namespace GaldaVio.App
             {
                 return null;
             }
-            return SessionManager.InvokeStringArgs(tracker, SubSessionId, keyValues);
+            return SessionManager.HandleClientInfo(tracker, SubSessionId, keyValues);
         }
 
         [WebMethod(EnableSession = true)]
@@ -53,7 +53,7 @@ namespace GaldaVio.App
             {
                 return null;
             }
-            return SessionManager.InvokeObjectArgs(tracker, SubSessionId, keyValues);
+            return SessionManager.HandleEvent(tracker, SubSessionId, keyValues);
         }
 
         [WebMethod(EnableSession = true)]
@@ -66,7 +66,7 @@ namespace GaldaVio.App
             {
                 return null;
             }
-            return SessionManager.InvokeStringArgsQuiet(tracker, SubSessionId, keyValues);
+            return SessionManager.Poll(tracker, SubSessionId, keyValues);
         }
 
         [WebMethod(EnableSession = true)]
@@ -79,7 +79,7 @@ namespace GaldaVio.App
             {
                 return null;
             }
-            return SessionManager.InvokeObjectArgsLogged(tracker, SubSessionId, keyValues);
+            return SessionManager.Reload(tracker, SubSessionId, keyValues);
         }
 
         [WebMethod(EnableSession = true)]
@@ -92,7 +92,7 @@ namespace GaldaVio.App
                 return null;
             }
             tracker.SetCompletion(new SessionAbandoner(Session));
-            return SessionManager.InvokeWithContext(tracker, SubSessionId, keyValues);
+            return SessionManager.Logout(tracker, SubSessionId, keyValues);
         }
 
         [WebMethod(EnableSession = true)]
