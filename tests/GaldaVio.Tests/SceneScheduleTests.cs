@@ -278,7 +278,7 @@ public class SceneScheduleTests
     {
         ILifecycleGate holder = JobsBrowser.Context().GetConfiguration().GetProjectLock("Demo House");
         ServerResponse page;
-        Assert.True(holder.IsReady());
+        Assert.True(holder.TryLock());
         try
         {
             new JobsBrowser("operator", "op123", 800, 600, out page);
@@ -286,7 +286,7 @@ public class SceneScheduleTests
         }
         finally
         {
-            holder.Start();
+            holder.Unlock();
         }
         new JobsBrowser("operator", "op123", 800, 600, out page);
         Assert.Contains(page.DomOps, op => op.Name == "setDocument");

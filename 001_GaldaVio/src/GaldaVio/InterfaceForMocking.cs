@@ -43,8 +43,8 @@ interface IItemCursor<T0> : IValueHolder,IResettable
 
 interface ILifecycleGate
 {
-    bool IsReady();
-    void Start();
+    bool TryLock();
+    void Unlock();
 }
 
 interface IDocumentLoader

@@ -143,7 +143,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 		}
 	}
 
-	internal void SendGuidEvent(Guid aGuid)
+	internal void RequestValue(Guid aGuid)
 	{
 		try
 		{
@@ -239,7 +239,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 		}
 	}
 
-	internal System.Collections.Generic.IDictionary<String, Object> GetProjectProperties(Guid aGuid)
+	internal System.Collections.Generic.IDictionary<String, Object> GetSchedule(Guid aGuid)
 	{
 		try
 		{
@@ -251,7 +251,7 @@ sealed class PacketListener : ESFCPROJECTOBJECTSLib.IEsfAPacketListener
 		}
 	}
 
-	internal void SetProjectProperties(Guid aGuid, System.Collections.Generic.IDictionary<String, Object> infos)
+	internal void SetSchedule(Guid aGuid, System.Collections.Generic.IDictionary<String, Object> infos)
 	{
 		try
 		{

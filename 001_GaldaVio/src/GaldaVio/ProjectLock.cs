@@ -53,11 +53,11 @@ internal sealed class ProjectLock : ILifecycleGate {
     ///     locks the site
     /// </summary>
     /// <returns></returns>
-    public bool IsReady() {
+    public bool TryLock() {
         return LockVisApi(true);
     }
 
-    public void Start() {
+    public void Unlock() {
         LockVisApi(false);
     }
 

@@ -184,7 +184,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 						{
 							try
 							{
-								packetListener.SendGuidEvent(key.GetSecondId());
+								packetListener.RequestValue(key.GetSecondId());
 							}
 							catch (Exception ex)
 							{
@@ -281,12 +281,12 @@ internal sealed class ValueSubscriptionManager : IJobStore
 
 	public IDictionary<string, object>	GetSchedule(Guid id)
 	{
-		return packetListener.GetProjectProperties(id);
+		return packetListener.GetSchedule(id);
 	}
 
 	public void	SetSchedule(Guid id, IDictionary<string, object> properties)
 	{
-		packetListener.SetProjectProperties(id, properties);
+		packetListener.SetSchedule(id, properties);
 	}
 
 	public IDictionary<string, object>	GetArchiveProperties(Guid id)

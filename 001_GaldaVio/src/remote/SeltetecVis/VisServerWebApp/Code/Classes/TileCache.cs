@@ -203,7 +203,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
     private DomDocument ReadDocument(string key)
     {
         DomDocument document = null;
-        if (gate != null && gate.IsReady())
+        if (gate != null && gate.TryLock())
         {
             try
             {
@@ -221,7 +221,7 @@ internal sealed class TileCache : LifecycleNode, IStatusNotifier
             }
             finally
             {
-                gate.Start();
+                gate.Unlock();
             }
         }
         else
