@@ -190,7 +190,7 @@ internal sealed class AlarmAccessManager
         currentUser = null;
     }
 
-    internal Boolean HasAnyCounter()
+    internal Boolean ClearSessions()
     {
         return dataAccess.ClearAll();
     }

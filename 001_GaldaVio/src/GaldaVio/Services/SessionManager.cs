@@ -49,7 +49,7 @@ internal sealed class SessionManager
 
                 InitDbConfig(installDir, currentPath);
 
-                AlarmAccessManager.GetInstance().HasAnyCounter();
+                AlarmAccessManager.GetInstance().ClearSessions();
 
                 InitJQueryMenuFilesConfig(installDir, currentPath);
 
