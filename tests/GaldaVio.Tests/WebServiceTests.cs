@@ -14,8 +14,8 @@ using GaldaVio.Dom.Dynamic;
 using Microsoft.Win32;
 using Xunit;
 
-// The web service as the browser calls it: the application context SessionManager.CreateSession makes at the
-// start, an HTTP session per browser (its tracker from SessionManager.BuildRequestContext, as Session_Start
+// The web service as the browser calls it: the application context SessionManager.StartApplication makes at the
+// start, an HTTP session per browser (its tracker from SessionManager.StartSession, as Session_Start
 // stores it), and VisServer's web methods with the HttpContext of each call. They run alone: the other tests write
 // the same station stand-in.
 [CollectionDefinition("WebService", DisableParallelization = true)]

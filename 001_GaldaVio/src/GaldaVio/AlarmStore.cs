@@ -32,7 +32,7 @@ internal sealed class AlarmStore
     }
 
     /// <summary>
-    /// The sheet with the id (AlarmSheetConfig.GetRetryCount()), or null.
+    /// The sheet with the id (AlarmSheetConfig.GetId()), or null.
     /// </summary>
     internal AlarmSheetConfig GetSheetById(int id)
     {

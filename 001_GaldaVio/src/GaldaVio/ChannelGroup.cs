@@ -4,8 +4,6 @@ using GaldaVio.DataTypes;
 using log4net;
 using System.Text;
 
-#region classic class declaration
-
 
 internal sealed class ChannelGroup : ItemCollection
 {
@@ -114,4 +112,3 @@ internal sealed class ChannelGroup : ItemCollection
     }
     #endregion
 }
-#endregion

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 
-#region classic class declaration
-
 internal class CodeNameMap
 {
     private int ? selectedCode;
@@ -87,4 +85,3 @@ internal class CodeNameMap
         return codesByName.ContainsKey(name);
     }
 }
-#endregion

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using GaldaVio.Dom.Dynamic;
 
-#region classic class declaration
-
 internal sealed class ComponentFactory
 {
     internal static readonly ComponentFactory Instance = new ComponentFactory ( ) ;
@@ -39,4 +37,3 @@ internal sealed class ComponentFactory
         return component ;
     }
 }
-#endregion

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-#region classic class declaration
-
 internal sealed class ControlPanel : SeriesExporter
 {
     private DataField[] primaryChannels ;
@@ -410,4 +408,3 @@ new DoubleValue ( 0.000000d ) ) ) ;
     }
     #endregion
 }
-#endregion

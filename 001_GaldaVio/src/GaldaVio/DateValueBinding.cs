@@ -11,16 +11,16 @@ internal sealed class DateValueBinding : ElementNode, IProjectController
     private DataField dateCell;
     internal SubscriptionManager subscriptionManager = new SubscriptionManager();
 
-    public event EventHandler ProjectLoaded;
-    public event EventHandler ProjectSaved;
-    public event EventHandler ItemChanged;
+    public event EventHandler ValueWritten;
+    public event EventHandler StateChanged;
+    public event EventHandler LayoutChanged;
 
-    public void AddValueWritten(EventHandler handler) { ProjectLoaded += handler; }
-    public void RemoveValueWritten(EventHandler handler) { ProjectLoaded -= handler; }
-    public void AddStateChanged(EventHandler handler) { ProjectSaved += handler; }
-    public void RemoveStateChanged(EventHandler handler) { ProjectSaved -= handler; }
-    public void AddLayoutChanged(EventHandler handler) { ItemChanged += handler; }
-    public void RemoveLayoutChanged(EventHandler handler) { ItemChanged -= handler; }
+    public void AddValueWritten(EventHandler handler) { ValueWritten += handler; }
+    public void RemoveValueWritten(EventHandler handler) { ValueWritten -= handler; }
+    public void AddStateChanged(EventHandler handler) { StateChanged += handler; }
+    public void RemoveStateChanged(EventHandler handler) { StateChanged -= handler; }
+    public void AddLayoutChanged(EventHandler handler) { LayoutChanged += handler; }
+    public void RemoveLayoutChanged(EventHandler handler) { LayoutChanged -= handler; }
 
     public DateValueBinding()
     {

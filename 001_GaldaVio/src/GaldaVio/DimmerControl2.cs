@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-#region classic class declaration
-
 internal sealed class DimmerControl2 : ModeControl
 {
     internal DataField levelField = new DataField ( ResourceStringTable.GetString ( -386564152 ) , new DoubleValue ( 0.000000d ) ) ;
@@ -282,4 +280,3 @@ internal sealed class DimmerControl2 : ModeControl
         }
     #endregion
 }
-#endregion

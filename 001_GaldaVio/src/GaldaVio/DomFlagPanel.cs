@@ -2,7 +2,6 @@ using GaldaVio.Dom.Dynamic;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using log4net;
 

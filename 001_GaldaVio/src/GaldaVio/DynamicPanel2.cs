@@ -28,17 +28,17 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// <summary>
     /// Raised when a project was loaded.
     /// </summary>
-    private event EventHandler projectLoaded;
+    private event EventHandler valueWritten;
 
     /// <summary>
     /// Raised when a project was saved.
     /// </summary>
-    private event EventHandler projectSaved;
+    private event EventHandler stateChanged;
 
     /// <summary>
     /// Raised when an item changed.
     /// </summary>
-    private event EventHandler itemChanged;
+    private event EventHandler layoutChanged;
 
     /// <summary>
     /// The subscription manager that handles the project access.
@@ -55,7 +55,7 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
         SetValueField(new DataField(ResourceStringTable.GetString(-386590072), new StringValue()));
         AddItem(GetValueField());
         SetUnknown(true);
-        subscriptionManager.AddValueWritten(RaiseProjectLoaded);
+        subscriptionManager.AddValueWritten(RaiseValueWritten);
     }
 
     /// <summary>
@@ -208,12 +208,12 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
 
     public void AddValueWritten(EventHandler handler)
     {
-        projectLoaded += handler;
+        valueWritten += handler;
     }
 
     public void RemoveValueWritten(EventHandler handler)
     {
-        projectLoaded -= handler;
+        valueWritten -= handler;
     }
 
     public bool IsSubscribedTo(GuidPairKey key)
@@ -284,28 +284,28 @@ internal sealed class DynamicPanel2 : ElementNode, IProjectController
     /// <summary>
     /// Forwards the project loaded notification to the own subscribers.
     /// </summary>
-    public void RaiseProjectLoaded(object sender, EventArgs e)
+    public void RaiseValueWritten(object sender, EventArgs e)
     {
-        projectLoaded?.Invoke(sender, e);
+        valueWritten?.Invoke(sender, e);
     }
 
     public void AddStateChanged(EventHandler handler)
     {
-        projectSaved += handler;
+        stateChanged += handler;
     }
 
     public void RemoveStateChanged(EventHandler handler)
     {
-        projectSaved -= handler;
+        stateChanged -= handler;
     }
 
     public void AddLayoutChanged(EventHandler handler)
     {
-        itemChanged += handler;
+        layoutChanged += handler;
     }
 
     public void RemoveLayoutChanged(EventHandler handler)
     {
-        itemChanged -= handler;
+        layoutChanged -= handler;
     }
 }

@@ -5,9 +5,9 @@ using System.Globalization;
 using GaldaVio.Dom.Dynamic;
 
 /// <summary>
-/// An element of a page: it has an id (its caption), a place and a size, three display groups (list, layer
-/// and slot group) and the display states of its parts (its ConfigResolver). The document routes the client's
-/// messages to it (Accepts, ResolveFlag, ToggleFlag, CheckFlag, ConfirmFlag), asks it for its client state
+/// An element of a page: it has an id, a place and a size, three display groups (style, theme
+/// and report group) and the display states of its parts (its ConfigResolver). The document routes the client's
+/// messages to it (Accepts, HandleActivate, HandleIncrease, HandleReset, HandleConfirm), asks it for its client state
 /// (BuildClientDictionary) and records every change of a subscribed display field (the dispatch event).
 /// </summary>
 internal abstract class ElementNode : LifecycleNode

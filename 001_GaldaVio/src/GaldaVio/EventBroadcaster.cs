@@ -2,8 +2,6 @@ using log4net;
 using System;
 using System.Collections.Generic;
 
-#region classic class declaration
-
 internal sealed class EventBroadcaster
 {
     private static readonly ILog log = LogManager. GetLogger ( typeof ( EventBroadcaster ) ) ;
@@ -50,4 +48,3 @@ internal sealed class EventBroadcaster
         }
     }
 }
-#endregion

@@ -1,8 +1,6 @@
 using System;
 using GaldaVio.Dom.Dynamic;
 
-#region custom class event arguments
-
 internal sealed class FieldChangedEventArgs : EventArgs
 {
     private DataField changedField;
@@ -23,5 +21,3 @@ internal sealed class FieldChangedEventArgs : EventArgs
         return this.oldLabel ;
     }
 }
-
-#endregion

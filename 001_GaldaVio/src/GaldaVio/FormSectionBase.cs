@@ -1,9 +1,6 @@
 using GaldaVio.Dom.Dynamic;
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using log4net;
 
 internal abstract class FormSectionBase : ViewBase

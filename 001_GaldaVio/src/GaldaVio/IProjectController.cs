@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// An element bound to data points: the page file registers its points (PostDiagnostic, UpdateDataPoint,
+/// An element bound to data points: the page file registers its points (AddRegistration, UpdateDataPoint,
 /// LinkDataPoints), the document collects its subscriptions, hands it the values of its points and relays
-/// the values it writes (ProjectLoaded), and flushes it on every poll (SaveAll).
+/// the values it writes (ValueWritten), and flushes it on every poll (SaveAll).
 /// </summary>
 internal interface IProjectController
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// A cursor over values: IsReady moves to the next one.
+/// A cursor over values: MoveNext moves to the next one.
 /// </summary>
 internal interface IValueHolder
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using GaldaVio.Dom.Dynamic;
 using GaldaVio.DataTypes;
 
-#region classic class declaration
-
 internal sealed class IndicatorPanel : ElementNode
 {
     private static readonly ILog log = LogManager. GetLogger ( typeof ( PanelBase ) ) ;
@@ -92,4 +90,3 @@ internal sealed class IndicatorPanel : ElementNode
         }
     #endregion
 }
-#endregion

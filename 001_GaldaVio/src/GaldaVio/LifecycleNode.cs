@@ -1,6 +1,6 @@
 /// <summary>
 /// A node of a page: a named set of fields that belongs to the project settings of its session and goes
-/// through the steps the loader and the page cache run on it (Initialize, LoadAttributes, Add2, GoLive,
+/// through the steps the loader and the page cache run on it (Initialize, LoadAttributes, Add, GoLive,
 /// Remove, Dispose). Its name and its id are fields of their own, so the page file can set them.
 /// </summary>
 internal abstract class LifecycleNode : ItemCollection

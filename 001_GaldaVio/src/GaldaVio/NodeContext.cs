@@ -1,10 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Xml;
-using System.Xml.Linq;
-using log4net;
 
 /// <summary>
 /// Context of a node with its caption, description, tooltip, items and group

@@ -28,17 +28,17 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
     /// <summary>
     /// Raised when a project was loaded.
     /// </summary>
-    private event EventHandler projectLoaded;
+    private event EventHandler valueWritten;
 
     /// <summary>
     /// Raised when a project was saved.
     /// </summary>
-    private event EventHandler projectSaved;
+    private event EventHandler stateChanged;
 
     /// <summary>
     /// Raised when an item changed.
     /// </summary>
-    private event EventHandler itemChanged;
+    private event EventHandler layoutChanged;
 
     /// <summary>
     /// The subscription manager that handles the project access.
@@ -189,12 +189,12 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
 
     public void AddValueWritten(EventHandler handler)
     {
-        projectLoaded += handler;
+        valueWritten += handler;
     }
 
     public void RemoveValueWritten(EventHandler handler)
     {
-        projectLoaded -= handler;
+        valueWritten -= handler;
     }
 
     public bool IsSubscribedTo(GuidPairKey key)
@@ -263,21 +263,21 @@ internal sealed class ReadOnlyPanel : ElementNode, IProjectController
 
     public void AddStateChanged(EventHandler handler)
     {
-        projectSaved += handler;
+        stateChanged += handler;
     }
 
     public void RemoveStateChanged(EventHandler handler)
     {
-        projectSaved -= handler;
+        stateChanged -= handler;
     }
 
     public void AddLayoutChanged(EventHandler handler)
     {
-        itemChanged += handler;
+        layoutChanged += handler;
     }
 
     public void RemoveLayoutChanged(EventHandler handler)
     {
-        itemChanged -= handler;
+        layoutChanged -= handler;
     }
 }

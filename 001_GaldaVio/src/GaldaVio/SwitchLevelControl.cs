@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-
 using log4net;
 
 /// <summary>

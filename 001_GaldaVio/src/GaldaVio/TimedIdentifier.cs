@@ -1,10 +1,4 @@
-using GaldaVio.Dom.Dynamic;
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using System.Threading;
-using log4net;
 
 internal sealed class TimedIdentifier : TimedKey
 {

@@ -5,7 +5,7 @@ using System.Data.SQLite;
 using log4net;
 
 /// <summary>
-/// The users of the administration pages (name = title, password = note) in the server's database.
+/// The users of the administration pages in the server's database.
 /// </summary>
 internal sealed class UserStore
 {

@@ -1,8 +1,6 @@
 using log4net;
 using System;
 using System.Collections.Generic;
-using System.Configuration;
-using System.IO;
 
 /// <summary>
 /// Holds the viewer panel of the visualization.
