@@ -38,11 +38,11 @@ internal sealed class AlarmAccessManager
 			{
 				instanceField = new AlarmAccessManager();
 			}
+            if (!instanceField.HasDefaultUser())
+            {
+                instanceField.InsertDefaultAdmin();
+            }
 		}
-        if (!instanceField.HasDefaultUser())
-        {
-            instanceField.InsertDefaultAdmin();
-        }
         return instanceField;
 	}
 

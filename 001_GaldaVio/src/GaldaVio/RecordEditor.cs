@@ -400,7 +400,7 @@ internal sealed class RecordEditor : ViewBase, IHandlerRegistry
             }
             index++;
         }
-        return true;
+        return versionParts.Length >= requiredParts.Length;
     }
 
     internal void OnSelectionChanged(object sender, System.EventArgs e)

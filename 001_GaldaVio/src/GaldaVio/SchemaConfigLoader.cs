@@ -127,10 +127,12 @@ internal sealed class SchemaConfigLoader : IDocumentLoader
   {
     try
     {
-      XDocument xDoc = XDocument.Load(
-        XmlReader.Create(new System.IO.FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)));
+      using (System.IO.FileStream stream = new System.IO.FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+      {
+        XDocument xDoc = XDocument.Load(XmlReader.Create(stream));
 
-      return LoadFromDocument(xDoc);
+        return LoadFromDocument(xDoc);
+      }
     }
     catch (FileNotFoundException e)
     {

@@ -125,7 +125,7 @@ internal abstract class SeriesExporter : ControlBase
         IList<IDictionary<string, object>> items = pendingRequest is RowSetController ? (pendingRequest as RowSetController).GetRows() : new List<IDictionary<string, object>>();
         foreach (KeyValuePair<DateTime, ValueBase2> sample in series.GetSamples())
         {
-            items.Add(new Dictionary<string, object> { { ResourceStringTable.GetString(-386576868), sample.Key }, { ResourceStringTable.GetString(-386568205), sample.Value.GetBoxedValue() } });
+            items.Add(new Dictionary<string, object> { { ResourceStringTable.GetString(-386576868), sample.Key }, { ResourceStringTable.GetString(-386568205), sample.Value == null ? null : sample.Value.GetBoxedValue() } });
         }
         if (pendingRequest is NodeContext)
         {

@@ -170,8 +170,8 @@ internal sealed class StationEventListener : IEsfAPacketListener
                 this.CreateStationLog();
                 CreateAuthUsersDataMgr();
                 CreateAlarmMgr();
-                RegisterListener();
                 CreateConfigHandler();
+                RegisterListener();
 
                 started = true;
 
@@ -514,6 +514,9 @@ internal sealed class StationEventListener : IEsfAPacketListener
 
         ReleaseObject(user);
         user = null;
+
+        ReleaseObject(configHandler);
+        configHandler = null;
     }
 
     /// <summary>

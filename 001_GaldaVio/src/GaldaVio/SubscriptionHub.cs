@@ -183,7 +183,7 @@ internal sealed class SubscriptionHub : IJobStore
         {
             if (log.IsWarnEnabled)
             {
-                log.Warn(ResourceStringTable.GetString(-386545758) + item.GetValue().ToString());
+                log.Warn(ResourceStringTable.GetString(-386545758) + item.GetValue());
             }
             return;
         }

@@ -107,7 +107,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 			nextClientId = nextClientId + 1;
 
 			clientMessages.Add(clientId, new List<EntryEventArgs>());
-			clientErrors.Add(clientId, new List<Exception>());
+			lock (errorsLock) clientErrors.Add(clientId, new List<Exception>());
 		}
 
 		if (Log.IsInfoEnabled)
@@ -448,7 +448,7 @@ internal sealed class ValueSubscriptionManager : IJobStore
 				IEsfAPVValue	value = (IEsfAPVValue)response.EsfGetValueAt(index, ref valueInterfaceId);
 				if (value != null)
 				{
-					Log.Debug("cmc.   [" + value + value.EsfGetValue() + " - " + value.EsfGetValue().ToString());
+					Log.Debug("cmc.   [" + value + value.EsfGetValue() + " - " + value.EsfGetValue());
 					ESFCPVOBJECTSLib._FILETIME
 						fileTime		= value.EsfGetTimestamp();
 					DateTime

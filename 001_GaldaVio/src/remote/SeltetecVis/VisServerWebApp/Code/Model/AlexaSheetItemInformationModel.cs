@@ -66,7 +66,7 @@ namespace GaldaVio.Model
                 {
                     if (values.Keys.Contains(property.Name))
                     {
-                        property.SetValue(this, values[property.Name].ToString(), null);
+                        property.SetValue(this, System.Convert.ToString(values[property.Name]), null);
                     }
                     else
                     {

@@ -173,13 +173,19 @@ namespace GaldaVio.SimpleUserManagement.Pages
 
         private void DeleteConfiguration()
         {
+            bool deleted = false;
             try
             {
                 SqliteDataAccess dataAccess = new SqliteDataAccess(ConnectionFactory.GetConnection());
-                dataAccess.DeleteByName(Request.QueryString[GaldaVio.SimpleUserManagement.Constants.ConfigurationName]);
+                deleted = dataAccess.DeleteByName(Request.QueryString[GaldaVio.SimpleUserManagement.Constants.ConfigurationName]);
             }
             catch (Exception)
             {
+            }
+            if (!deleted)
+            {
+                submitLabel.Text = ErrorMessages.GetServerError();
+                return;
             }
             Response.Redirect(GaldaVio.SimpleUserManagement.Constants.MANAGE_SETTINGS);
         }
