@@ -11,6 +11,7 @@ using Xunit;
 
 // The value flow between the station stand-in (stubs/EsfStation/Station.xml) and the sessions' job stores,
 // through ProcessManager as SessionManager creates it.
+[Collection("WebService")]
 public class StationTests
 {
     private static readonly Guid House = new Guid("0d000000-0000-4000-8000-000000000001");
